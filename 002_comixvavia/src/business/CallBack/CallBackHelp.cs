@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Linq;
+using System.Text;
+using Discuz.Toolkit;
+using com.ixvavia.common;
+using com.ixvavia.common.Helper;
+using com.ixvavia.business;
+using com.ixvavia.engine.Currencys;
+using com.ixvavia.engine.Web;
+using com.ixvavia.model;
+using com.ixvavia.pays;
+using com.ixvavia.business.View.Account;
+using com.ixvavia.business.Control;
+using com.ixvavia.common.Enums;
+using com.ixvavia.business.View.Games;
+using com.ixvavia.business.View.PaymentGateway;
+using com.ixvavia.business.View.Order;
+using DS.Web.UCenter;
+using NetPay;
+using com.ixvavia.engine;
+
+namespace com.ixvavia.business.CallBack
+{
+    class CallBackHelp
+    {
+        internal static void ShowResults(HttpResponse Response, Dictionary<string, string> param)
+        {
+            StringBuilder str = new System.Text.StringBuilder();
+            str.AppendLine("<form id='results' name='results' action='/pay-results.html' method='post'>");
+            foreach (var item in param)
+            {
+                str.AppendLine("<input type='hidden' name='" + item.Key + "' value='" + item.Value + "'/>");
+            }
+            str.AppendLine(" </form>");
+            str.Append("<script>document.forms['results'].submit();</script>");
+            Response.Write(str);
+            Response.End();
+        }
+    }
+}

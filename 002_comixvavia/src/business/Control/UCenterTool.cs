@@ -1,0 +1,25 @@
+using DS.Web.UCenter.Client;
+using DS.Web.UCenter;
+
+namespace com.ixvavia.business.Control
+{
+    class UCenterTool
+    {
+        private IUcClient client = new UcClient();
+
+       public string Login(string account, string password,string isuid)
+        {
+            return "-155";
+        }
+
+        public string Reg(string account, string password,string email)
+        {
+            return "200";
+        }
+
+        public string  Updata(string account,string oldpws,string newpw,string email)
+        { 
+            return "200";
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using com.ixvavia.DB.Interface;
+namespace com.ixvavia.database
+{
+    public class LinkManage : General
+    {
+
+    }
+}

@@ -1,0 +1,9 @@
+using System.Web;
+
+
+namespace com.ixvavia.modulecontrol
+{
+    public class Sms
+    {
+    }
+}
