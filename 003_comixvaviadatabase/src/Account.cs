@@ -15,8 +15,8 @@ public   class Account
 private readonly IDataBase _engine = EngineFactory.CreateEngine();	
 		public  virtual object GetObject(string sql)
         {
-              string s = PELDAREL.MD5(sql);
-              object cached = PELDAREL.Cache.Get(s);
+              string s = XY.MD5(sql);
+              object cached = XY.Cache.Get(s);
               if (cached==null)
               {
                     DataTable dt = _engine.Query(sql);
@@ -24,7 +24,7 @@ private readonly IDataBase _engine = EngineFactory.CreateEngine();
                     {
                           return null;
                     }
-                    PELDAREL.Cache.Add(s, dt.Rows[0][0], new TimeSpan(0, 30, 0));
+                    XY.Cache.Add(s, dt.Rows[0][0], new TimeSpan(0, 30, 0));
                     try{
                           return dt.Rows[0][0];
                     }
@@ -107,9 +107,9 @@ public IList<T> GetDatas1<T>(string tableName, int pageSize, int pageIndex, stri
             if (pageIndex <= 0)
                 pageIndex = 1;
            var sql = string.Format("select top {0} a.* from(select ROW_NUMBER() OVER (order by {1} desc) as row,* from {2} {3})a where a.row >( {4} * ({5}-1))", pageSize,"ID", tableName, whereAndOrderby, pageSize, pageIndex);
-            var key = PELDAREL.MD5(sql);
+            var key = XY.MD5(sql);
             var key_count = key + "_count";
-            var value = PELDAREL.Cache.Get(key);
+            var value = XY.Cache.Get(key);
             if (value == null)
             {
                 var countsql = string.Format("select count(*) from {0} {1}", tableName, whereAndOrderby);
@@ -124,13 +124,13 @@ public IList<T> GetDatas1<T>(string tableName, int pageSize, int pageIndex, stri
                     count = 0;
                 }
                 var list = DataTableToList<T>(dataTable);
-                PELDAREL.Cache.Add(key, list, new TimeSpan(0, 30, 0));
-                PELDAREL.Cache.Add(key_count, count, new TimeSpan(0, 30, 0));
+                XY.Cache.Add(key, list, new TimeSpan(0, 30, 0));
+                XY.Cache.Add(key_count, count, new TimeSpan(0, 30, 0));
                 return list;
             }
             else
             {
-                var countvalue = PELDAREL.Cache.Get(key_count);
+                var countvalue = XY.Cache.Get(key_count);
                 count = Convert.ToInt32(countvalue);
                 return (IList<T>)value;
             }
@@ -138,13 +138,13 @@ public IList<T> GetDatas1<T>(string tableName, int pageSize, int pageIndex, stri
         }
       public IList<T> GetDatas2<T>(string sql) where T : IModelContext
         {            
-            var key = PELDAREL.MD5(sql);
-            var value = PELDAREL.Cache.Get(key);
+            var key = XY.MD5(sql);
+            var value = XY.Cache.Get(key);
             if (value == null)
             {
                 var dataTable = _engine.Query(sql);
                   var list = DataTableToList<T>(dataTable);
-                PELDAREL.Cache.Add(key, list, new TimeSpan(0, 30, 0));
+                XY.Cache.Add(key, list, new TimeSpan(0, 30, 0));
                 return list;
             }
             else
@@ -233,7 +233,7 @@ public IList<T> GetDatas1<T>(string tableName, int pageSize, int pageIndex, stri
         public xy_user_fields GetUserFieldById(int id)
         {
             string sql= "select * from xy_user_fields where UserId=" + id;
-            PELDAREL.Cache.Delete(PELDAREL.MD5(sql));
+            XY.Cache.Delete(XY.MD5(sql));
             var a = GetDatas2<xy_user_fields>(sql);
             if (a.Count > 0)
             {
@@ -244,7 +244,7 @@ public IList<T> GetDatas1<T>(string tableName, int pageSize, int pageIndex, stri
         public xy_Spread_Admin GetSpreadById(int id)
         {
             string sql = "select * from xy_Spread_Admin where UserID=" + id;
-            PELDAREL.Cache.Delete(PELDAREL.MD5(sql));
+            XY.Cache.Delete(XY.MD5(sql));
             var a = GetDatas2<xy_Spread_Admin>(sql);
             if (a.Count > 0)
             {

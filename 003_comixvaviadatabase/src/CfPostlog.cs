@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
-using com.ixvavia.common;
 using com.ixvavia.DB.Interface;
 using com.ixvavia.engine;
 using System.Data;
@@ -65,7 +64,7 @@ namespace com.ixvavia.database
         #endregion
 
         #region IQuery 成员
-        public IList<T> GetDatas<T>(string tableName, int pageSize, int pageIndex, string whereAndOrderby, out int count) where T : class, IModelContext
+        public IList<T> GetDatas<T>(string tableName, int pageSize, int pageIndex, string whereAndOrderby, out int count) where T : IModelContext
         {
             IDataBase _engine = EngineFactory.CreateEngine();
 
@@ -106,7 +105,7 @@ namespace com.ixvavia.database
                 return (IList<T>)cacheData;
             }
         }
-        public IList<T> GetDatas<T>(string sql) where T : class, IModelContext
+        public IList<T> GetDatas<T>(string sql) where T : IModelContext
         {
             IDataBase _engine = EngineFactory.CreateEngine();
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using com.ixvavia.DB.Interface;
 using com.ixvavia.engine;
 using System.Data;
-using com.ixvavia.common;
 using System.Reflection;
 using com.ixvavia.model;
 using System.Collections.Specialized;

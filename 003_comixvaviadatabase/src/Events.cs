@@ -88,10 +88,10 @@ namespace com.ixvavia.database
                 pageIndex = 1;
 
             string sql = string.Format("select top {0} a.* from(select ROW_NUMBER() OVER (order by {1} desc) as row,* from {2} {3})a where a.row >( {4} * ({5}-1))", pageSize, "ID", tableName, whereAndOrderby, pageSize, pageIndex);
-            string transStr = PELDAREL.MD5(sql);
+            string transStr = XY.MD5(sql);
             string countTrans = transStr + "_count";
 
-            object objStr = PELDAREL.Cache.Get(transStr);
+            object objStr = XY.Cache.Get(transStr);
             if (objStr == null)
             {
                 string countSql = string.Format("select count(*) from {0} {1}", tableName, whereAndOrderby);
@@ -108,13 +108,13 @@ namespace com.ixvavia.database
                 }
 
                 IList<T> list = DataTableToList<T>(dt);
-                PELDAREL.Cache.Add(transStr, list, new TimeSpan(0, 30, 0));
-                PELDAREL.Cache.Add(countTrans, count, new TimeSpan(0, 30, 0));
+                XY.Cache.Add(transStr, list, new TimeSpan(0, 30, 0));
+                XY.Cache.Add(countTrans, count, new TimeSpan(0, 30, 0));
                 return list;
             }
             else
             {
-                object countStr = PELDAREL.Cache.Get(countTrans);
+                object countStr = XY.Cache.Get(countTrans);
                 count = Convert.ToInt32(countStr);
                 return (IList<T>)objStr;
             }
@@ -123,13 +123,13 @@ namespace com.ixvavia.database
 
         public IList<T> GetDatas2<T>(string sql) where T : IModelContext
         {
-            string transStr = PELDAREL.MD5(sql);
-            object objStr = PELDAREL.Cache.Get(transStr);
+            string transStr = XY.MD5(sql);
+            object objStr = XY.Cache.Get(transStr);
             if (objStr == null)
             {
                 DataTable dt = _engine.Query(sql);
                 IList<T> list = DataTableToList<T>(dt);
-                PELDAREL.Cache.Add(transStr, list, new TimeSpan(0, 30, 0));
+                XY.Cache.Add(transStr, list, new TimeSpan(0, 30, 0));
                 return list;
             }
             else

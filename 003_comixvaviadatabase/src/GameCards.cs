@@ -151,7 +151,7 @@ namespace com.ixvavia.database
         /// <typeparam name="T"></typeparam>
         /// <param name="sql"></param>
         /// <returns></returns>
-        public IList<T> GetDatas2<T>(string sql) where T : class, IModelContext
+        public IList<T> GetDatas2<T>(string sql) where T : IModelContext
         {
             string key = XY.MD5(sql);
             object obj = XY.Cache.Get(key);

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Data;
-using com.ixvavia.common;
 using com.ixvavia.DB.Interface;
 using com.ixvavia.engine;
 using com.ixvavia.database.Factory;
@@ -63,6 +62,14 @@ namespace com.ixvavia.database
         public virtual long Add<T>(T item) where T : IModelContext
         {
             string sql = Produce.Append(item);
+            return _engine.Append(sql);
+        }
+        /// <summary>
+        /// 添加实体(排除): with shield the named column is left out of the insert
+        /// </summary>
+        public virtual long Add<T>(T item, bool shield, string column) where T : IModelContext
+        {
+            string sql = Produce.Append(item, shield ? column : null);
             return _engine.Append(sql);
         }
         /// <summary>

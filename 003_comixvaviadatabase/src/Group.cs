@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using com.ixvavia.engine;
 using System.Collections;
-using com.ixvavia.common;
 using com.ixvavia.DB.Interface;
 using System.Data;
 using System.Reflection;

@@ -30,13 +30,13 @@ private readonly IDataBase _engine = EngineFactory.CreateEngine();
         
         public  virtual IList<T> GetDatas<T>(string sql) where T : IModelContext
         {            
-            var key = PELDAREL.MD5(sql);
-            var value = PELDAREL.Cache.Get(key);
+            var key = XY.MD5(sql);
+            var value = XY.Cache.Get(key);
             if (value == null)
             {
                 var dataTable = _engine.Query(sql);
                   var list = DataTableToList<T>(dataTable);
-                PELDAREL.Cache.Add(key, list, new TimeSpan(0, 30, 0));
+                XY.Cache.Add(key, list, new TimeSpan(0, 30, 0));
                 return list;
             }
             else
@@ -52,9 +52,9 @@ private readonly IDataBase _engine = EngineFactory.CreateEngine();
             if (pageIndex <= 0)
                 pageIndex = 1;
            var sql = string.Format("select top {0} a.* from(select ROW_NUMBER() OVER (order by {1} desc) as row,* from {2} {3})a where a.row >( {4} * ({5}-1))", pageSize,"ID", tableName, whereAndOrderby, pageSize, pageIndex);
-            var key = PELDAREL.MD5(sql);
+            var key = XY.MD5(sql);
             var key_count = key + "_count";
-            var value = PELDAREL.Cache.Get(key);
+            var value = XY.Cache.Get(key);
             if (value == null)
             {
                 var countsql = string.Format("select count(*) from {0} {1}", tableName, whereAndOrderby);
@@ -69,13 +69,13 @@ private readonly IDataBase _engine = EngineFactory.CreateEngine();
                     count = 0;
                 }
                 var list = DataTableToList<T>(dataTable);
-                PELDAREL.Cache.Add(key, list, new TimeSpan(0, 30, 0));
-                PELDAREL.Cache.Add(key_count, count, new TimeSpan(0, 30, 0));
+                XY.Cache.Add(key, list, new TimeSpan(0, 30, 0));
+                XY.Cache.Add(key_count, count, new TimeSpan(0, 30, 0));
                 return list;
             }
             else
             {
-                var countvalue = PELDAREL.Cache.Get(key_count);
+                var countvalue = XY.Cache.Get(key_count);
                 count = Convert.ToInt32(countvalue);
                 return (IList<T>)value;
             }
@@ -119,12 +119,12 @@ private readonly IDataBase _engine = EngineFactory.CreateEngine();
 
         public virtual DataSet GetDataSet(string sql)
         {
-            string s = PELDAREL.MD5(sql);
-            object cached = PELDAREL.Cache.Get(s);
+            string s = XY.MD5(sql);
+            object cached = XY.Cache.Get(s);
             if (cached == null)
             {
                 DataSet ds = _engine.QueryDataSet(sql);
-                PELDAREL.Cache.Add(s, ds, new TimeSpan(0, 30, 0));
+                XY.Cache.Add(s, ds, new TimeSpan(0, 30, 0));
                 try
                 {
                     return ds;
@@ -305,12 +305,12 @@ private readonly IDataBase _engine = EngineFactory.CreateEngine();
             if (lst.Count > 0)
             {
                 xy_mygame my = lst[0];
-                my.LastJoin = (PELDAREL.NowTime);
+                my.LastJoin = (XY.NowTime);
                 Update<xy_mygame>(my);
             }
             else
             {
-                mygame.LastJoin = (PELDAREL.NowTime);
+                mygame.LastJoin = (XY.NowTime);
                 Add(mygame);
             }
         }

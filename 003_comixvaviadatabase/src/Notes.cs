@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Reflection;
-using com.ixvavia.common;
 using com.ixvavia.DB.Interface;
 using com.ixvavia.model;
 

@@ -5,7 +5,6 @@ using System.Text;
 using System.Data;
 using com.ixvavia.DB.Interface;
 using com.ixvavia.model;
-using com.ixvavia.common;
 using System.Reflection;
 using com.ixvavia.engine;
 
@@ -16,7 +15,7 @@ namespace com.ixvavia.database
         private readonly IDataBase _engine = EngineFactory.CreateEngine();
         #region Find
 
-        public virtual IList<T> GetDatas<T>(string sql) where T : class, IModelContext
+        public virtual IList<T> GetDatas<T>(string sql) where T : IModelContext
         {
             string MD5Str = XY.MD5(sql);
             object obj = XY.Cache.Get(MD5Str);
@@ -46,7 +45,7 @@ namespace com.ixvavia.database
         /// <param name="whereAndOrderby">查询条件</param>
         /// <param name="count">输出记录行数</param>
         /// <returns></returns>
-        public virtual IList<T> GetDatas<T>(string tableName, int pageSize, int pageIndex, string whereAndOrderby, out int count) where T : class, IModelContext
+        public virtual IList<T> GetDatas<T>(string tableName, int pageSize, int pageIndex, string whereAndOrderby, out int count) where T : IModelContext
         {
 
             if (pageIndex <= 0) pageIndex = 1;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using com.ixvavia.engine;
-using com.ixvavia.common;
 using com.ixvavia.DB.Interface;
 using System.Data.SqlClient;
 using System.Reflection;

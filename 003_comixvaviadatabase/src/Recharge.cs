@@ -18,7 +18,7 @@ namespace com.ixvavia.database
         /// </summary>
         /// <param name="sql"></param>
         /// <returns></returns>
-        public virtual IList<T> GetDatas<T>(string sql) where T : class, IModelContext
+        public virtual IList<T> GetDatas<T>(string sql) where T : IModelContext
         {
             string cachekey = XY.MD5(sql);
             object item = XY.Cache.Get(cachekey);
@@ -39,7 +39,7 @@ namespace com.ixvavia.database
         /// 分页查询
         /// </summary>
         /// <returns></returns>
-        public virtual IList<T> GetDatas<T>(string tableName, int pageSize, int pageIndex, string whereAndOrderby, out int count) where T : class, IModelContext
+        public virtual IList<T> GetDatas<T>(string tableName, int pageSize, int pageIndex, string whereAndOrderby, out int count) where T : IModelContext
         {
             if (pageIndex <= 0)
             {

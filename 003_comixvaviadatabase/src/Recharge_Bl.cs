@@ -4,9 +4,7 @@ using System.Linq;
 using System.Text;
 using com.ixvavia.DB.Interface;
 using com.ixvavia.engine;
-using com.ixvavia.common;
 using System.Data;
-using com.ixvavia.tool;
 using System.Reflection;
 using com.ixvavia.model;
 

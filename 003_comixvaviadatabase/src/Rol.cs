@@ -6,7 +6,6 @@ using System.Reflection;
 using System.Text;
 using System.Linq;
 using com.ixvavia.DB.Interface;
-using com.ixvavia.DataBase;
 using com.ixvavia.model;
 using com.ixvavia.engine;
 using System.Collections;

@@ -6,9 +6,7 @@ using com.ixvavia.engine;
 using com.ixvavia.database.Factory;
 using System.Data;
 using System.Reflection;
-using com.ixvavia.common;
 using com.ixvavia.model;
-using com.ixvavia.tool;
 
 namespace com.ixvavia.database
 {

@@ -24,13 +24,13 @@ public class scorearticle
         }   
     public IList<T> GetDatas2<T>(string sql) where T : IModelContext
     {
-        var key = PELDAREL.MD5(sql);
-        var value = PELDAREL.Cache.Get(key);
+        var key = XY.MD5(sql);
+        var value = XY.Cache.Get(key);
         if (value == null)
         {
             var dataTable = _engine.Query(sql);
             var list = DataTableToList<T>(dataTable);
-            PELDAREL.Cache.Add(key, list, new TimeSpan(0, 30, 0));
+            XY.Cache.Add(key, list, new TimeSpan(0, 30, 0));
             return list;
         }
         else
@@ -46,9 +46,9 @@ public class scorearticle
         if (pageIndex <= 0)
             pageIndex = 1;
         var sql = string.Format("select top {0} a.* from(select ROW_NUMBER() OVER (order by {1} desc) as row,* from {2} {3})a where a.row >( {4} * ({5}-1))", pageSize, "ID", tableName, whereAndOrderby, pageSize, pageIndex);
-        var key = PELDAREL.MD5(sql);
+        var key = XY.MD5(sql);
         var key_count = key + "_count";
-        var value = PELDAREL.Cache.Get(key);
+        var value = XY.Cache.Get(key);
         if (value == null)
         {
             var countsql = string.Format("select count(*) from {0} {1}", tableName, whereAndOrderby);
@@ -63,13 +63,13 @@ public class scorearticle
                 count = 0;
             }
             var list = DataTableToList<T>(dataTable);
-            PELDAREL.Cache.Add(key, list, new TimeSpan(0, 30, 0));
-            PELDAREL.Cache.Add(key_count, count, new TimeSpan(0, 30, 0));
+            XY.Cache.Add(key, list, new TimeSpan(0, 30, 0));
+            XY.Cache.Add(key_count, count, new TimeSpan(0, 30, 0));
             return list;
         }
         else
         {
-            var countvalue = PELDAREL.Cache.Get(key_count);
+            var countvalue = XY.Cache.Get(key_count);
             count = Convert.ToInt32(countvalue);
             return (IList<T>)value;
         }

@@ -7,7 +7,6 @@ using com.ixvavia.model;
 using com.ixvavia.DB.Interface;
 using System.Data;
 using com.ixvavia.engine;
-using com.ixvavia.common.Comon;
 
 namespace com.ixvavia.database
 {

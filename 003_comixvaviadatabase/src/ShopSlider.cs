@@ -1,4 +1,3 @@
-using com.ixvavia.common.Comon;
 using com.ixvavia.common.Enums;
 using com.ixvavia.database.Factory;
 using com.ixvavia.DB.Interface;

@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Globalization;
 using com.ixvavia.model;
-using com.ixvavia.common;
 using com.ixvavia.engine;
 
 namespace com.ixvavia.database

@@ -2,12 +2,9 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using com.ixvavia.DB.Interface;
-using com.ixvavia.DBUtility;
 using com.ixvavia.engine;
 using System.Security.Cryptography;
 using com.ixvavia.model;
-using com.ixvavia.Model;
-using com.ixvavia.common;
 
 namespace com.ixvavia.database
 {

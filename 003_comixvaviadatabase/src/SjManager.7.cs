@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using com.ixvavia.model;
 using com.ixvavia.engine;
-using com.ixvavia.common;
 using System.Data;
 using System.Data.SqlClient;
 
@@ -32,15 +31,15 @@ namespace com.ixvavia.database
             // literal. ttt is spliced into every Convert(datetime, '...') below.
             ttt = ttt.Replace("'", "''");
             // gamename and servername are concatenated unquoted after "gameid=" and "serverid=",
-            // so each passes through ToSqlNumber first. Integer text is kept as written, any other
+            // so each passes through ToSqlNumberOrNull first. Integer text is kept as written, any other
             // text becomes the SQL keyword NULL, and null stays null. A "NULL" game id still
             // counts as a real id in the checks below. It produces "gameid=NULL", which under SQL
             // Server's default ANSI_NULLS setting matches no row, so every day reads 0.
-            gamename = ToSqlNumber(gamename);
+            gamename = ToSqlNumberOrNull(gamename);
             // The same rule applies to servername. A non-numeric server with a valid game lands in
             // the game-and-server query, where serverid=NULL matches no row: every day reads 0,
             // with no fallback to the game-wide total.
-            servername = ToSqlNumber(servername);
+            servername = ToSqlNumberOrNull(servername);
             DataSet ds = new DataSet();
             // This is an exact text comparison, so only "2" selects the 28-day query. "02" or " 2"
             // fall through to the 30-day query, where the day-30 literal is never a valid February
@@ -49,12 +48,12 @@ namespace com.ixvavia.database
             if (month == "2")
             {
                 // Either id being null selects the all-games query below and ignores the other id.
-                // This is only possible when the caller passed null, because ToSqlNumber maps
+                // This is only possible when the caller passed null, because ToSqlNumberOrNull maps
                 // every non-null input to non-null text.
                 if (gamename != null && servername != null)
                 {
                     // "-1" means no filter at that level. The test compares the exact text
-                    // ToSqlNumber returned, so " -1" or "-01" parse as integers, are kept as
+                    // ToSqlNumberOrNull returned, so " -1" or "-01" parse as integers, are kept as
                     // written, and are treated here as real ids (gameid=-01).
                     if (gamename != "-1" && servername != "-1")
                     {
@@ -139,7 +138,7 @@ namespace com.ixvavia.database
         /// reformatted, so "+7" stays "+7", "007" stays "007" and " 12 " keeps its spaces. The
         /// caller's "-1" check therefore sees exactly what was passed in.
         /// </summary>
-        private static string ToSqlNumber(string value)
+        private static string ToSqlNumberOrNull(string value)
         {
             // null passes through unchanged instead of becoming "NULL". This lets the caller's
             // null checks pick the all-games query rather than build a filter that matches

@@ -2,8 +2,7 @@ using com.ixvavia.DB.Interface;
 using com.ixvavia.engine;
 
 namespace com.ixvavia.database {
-	public class SjManager {
-        private readonly IDataBase _engine;
+	public partial class SjManager {
 		/// <summary>
 		/// 查询指定的数据集
 		/// </summary>

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using com.ixvavia.common;
 using com.ixvavia.model;
 using com.ixvavia.engine;
 using com.ixvavia.DB.Interface;
@@ -437,6 +436,12 @@ namespace com.ixvavia.database
         public IList<xy_slides> GetSlidesGPstyle()
         {
             string sql = "select * from xy_slides where [Page] =  'GPstyle'";
+            return GetDatas<xy_slides>(sql);
+        }
+        //盒子动画轮播
+        public IList<xy_slides> GetSlidesHezi()
+        {
+            string sql = "select * from xy_slides where [Page] =  'hezi'";
             return GetDatas<xy_slides>(sql);
         }
 

@@ -15,7 +15,7 @@ namespace com.ixvavia.database
     {
         private readonly IDataBase _engine = EngineFactory.CreateEngine();     
         public virtual IList<T> GetDatas<T>(string sql)
-                  where T : class, IModelContext
+                  where T : IModelContext
         {
             string md5sql = XY.MD5(sql);
             //检查是否有缓存
@@ -45,7 +45,7 @@ namespace com.ixvavia.database
         /// <param name="count">返回条数</param>
         /// <returns></returns>
         public virtual IList<T> GetDatas<T>(string tableName, int pageSize, int pageIndex, string whereAndOrderby, out int count)
-           where T : class, IModelContext
+           where T : IModelContext
         {
             if (pageIndex <= 0) pageIndex = 1;
             string sql = string.Format("select top {0} a.* from(select ROW_NUMBER() OVER (order by {1} desc) as row,* from {2} {3})a where a.row >( {4} * ({5}-1))", pageSize, "ID", tableName, whereAndOrderby, pageSize, pageIndex);
@@ -420,10 +420,10 @@ namespace com.ixvavia.database
             return null;
         }
 
-        public tg_Spread_Admin tg_GetSpreadBase(string name)
+        public model.tg_Spread_Admin tg_GetSpreadBase(string name)
         {
 
-            IList<tg_Spread_Admin> list = GetDatas<tg_Spread_Admin>("select * from tg_Spread_Admin where UserID=(select id from xy_users where Account = '" + (name ?? "").Replace("'", "''") + "')");
+            IList<model.tg_Spread_Admin> list = GetDatas<model.tg_Spread_Admin>("select * from tg_Spread_Admin where UserID=(select id from xy_users where Account = '" + (name ?? "").Replace("'", "''") + "')");
             if (list.Count > 0)
             {
                 return list[0];

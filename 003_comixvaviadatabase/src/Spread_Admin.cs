@@ -6,7 +6,6 @@ using com.ixvavia.DB.Interface;
 using com.ixvavia.model;
 using com.ixvavia.engine;
 using System.Reflection;
-using com.ixvavia.common;
 
 namespace com.ixvavia.database
 {
@@ -20,7 +19,7 @@ namespace com.ixvavia.database
         private readonly IDataBase _engine = EngineFactory.CreateEngine();
 
 
-        public virtual IList<T> GetDatas<T>(string sql) where T : class, IModelContext
+        public virtual IList<T> GetDatas<T>(string sql) where T : IModelContext
         {
             string Key = XY.MD5(sql);
             object o = XY.Cache.Get(Key);
@@ -41,7 +40,7 @@ namespace com.ixvavia.database
         }
 
 
-        public virtual IList<T> GetDatas<T>(string tableName, int pageSize, int pageIndex, string whereAndOrderby, out int count) where T : class, IModelContext
+        public virtual IList<T> GetDatas<T>(string tableName, int pageSize, int pageIndex, string whereAndOrderby, out int count) where T : IModelContext
         {
             if (pageIndex <= 0)
             {
@@ -84,7 +83,7 @@ namespace com.ixvavia.database
             }
         }
 
-        public virtual IList<T> GetDatasRen<T>(string tableName, int pageSize, int pageIndex, string whereAndOrderby, out int count) where T : class, IModelContext
+        public virtual IList<T> GetDatasRen<T>(string tableName, int pageSize, int pageIndex, string whereAndOrderby, out int count) where T : IModelContext
         {
             if (pageIndex <= 0)
             {

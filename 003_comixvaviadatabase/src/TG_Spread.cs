@@ -404,7 +404,7 @@ namespace com.ixvavia.database
         /// </summary>
         public string GetSpreadUserBase(string uid)
         {
-            var s = GetDatas<tg_Spread_Admin>("SELECT     dbo.tg_Spread_Admin.id, dbo.tg_Spread_Admin.SpreadID, dbo.tg_Spread_Admin.UserID, dbo.tg_Spread_Admin.UserName, dbo.tg_Spread_Admin.IP," +
+            var s = GetDatas<model.tg_Spread_Admin>("SELECT     dbo.tg_Spread_Admin.id, dbo.tg_Spread_Admin.SpreadID, dbo.tg_Spread_Admin.UserID, dbo.tg_Spread_Admin.UserName, dbo.tg_Spread_Admin.IP," +
             "dbo.tg_Spread_Admin.GameID, dbo.tg_Spread_Admin.GameName, dbo.tg_Spread_Admin.ServerID, dbo.tg_Spread_Admin.ServerName,"+
             "dbo.tg_Spread_Admin.date_ZC, dbo.xy_users.Account FROM dbo.tg_Spread_Admin INNER JOIN dbo.xy_users ON dbo.tg_Spread_Admin.SpreadID = dbo.xy_users.ID where tg_Spread_Admin.UserID= '" + EscapeSql(uid) + "' ");
             if (s.Count > 0)
@@ -421,9 +421,9 @@ namespace com.ixvavia.database
         /// <summary>
         /// 根据用户名查询推广机构
         /// </summary>
-        public tg_Spread_Admin GetSpreadBase(string name)
+        public model.tg_Spread_Admin GetSpreadBase(string name)
         {
-            var s = GetDatas<tg_Spread_Admin>("select * from tg_Spread_Admin where UserID=(select id from xy_users where Account = '" + EscapeSql(name) + "')");
+            var s = GetDatas<model.tg_Spread_Admin>("select * from tg_Spread_Admin where UserID=(select id from xy_users where Account = '" + EscapeSql(name) + "')");
             if (s.Count > 0)
             {
                 return s[0];
@@ -436,9 +436,9 @@ namespace com.ixvavia.database
         /// <summary>
         /// 根据用户ID查询推广机构是否存在
         /// </summary>
-        public tg_Spread_Admin yanzheng(int name)
+        public model.tg_Spread_Admin yanzheng(int name)
         {
-            var s = GetDatas<tg_Spread_Admin>("select * from tg_Spread_Admin where UserID= " + name + "");
+            var s = GetDatas<model.tg_Spread_Admin>("select * from tg_Spread_Admin where UserID= " + name + "");
             if (s.Count > 0)
             {
                 return s[0];
@@ -463,7 +463,7 @@ namespace com.ixvavia.database
 
         public void SpreadUserBaseAdd(int uid, int baseId, string username)
         {
-            var model = new tg_Spread_Admin()
+            var model = new model.tg_Spread_Admin()
             {
                 ServerID = 0,
                 ServerName = "新建推广",

@@ -7,7 +7,6 @@ using System.Reflection;
 using com.ixvavia.DB.Interface;
 using com.ixvavia.database.Factory;
 using com.ixvavia.engine;
-using com.ixvavia.common;
 
 namespace com.ixvavia.database
 {

@@ -84,7 +84,7 @@ namespace com.ixvavia.database
         /// <param name="whereAndOrderby"></param>
         /// <param name="count"></param>
         /// <returns></returns>
-        public IList<T> GetDatas<T>(string tableName, int pageSize, int pageIndex, string whereAndOrderby, out int count) where T : class, IModelContext
+        public IList<T> GetDatas<T>(string tableName, int pageSize, int pageIndex, string whereAndOrderby, out int count) where T : IModelContext
         {
             IDataBase engine = EngineFactory.CreateEngine();
             if (pageIndex <= 0)
@@ -130,7 +130,7 @@ namespace com.ixvavia.database
         /// <typeparam name="T"></typeparam>
         /// <param name="sql"></param>
         /// <returns></returns>
-        public IList<T> GetDatas<T>(string sql) where T : class, IModelContext
+        public IList<T> GetDatas<T>(string sql) where T : IModelContext
         {
             IDataBase engine = EngineFactory.CreateEngine();
 
@@ -151,7 +151,7 @@ namespace com.ixvavia.database
         /// </summary>
         /// <typeparam name="T"></typeparam>
         /// <returns></returns>
-        public IList<T> GetDatas<T>() where T : class, IModelContext
+        public IList<T> GetDatas<T>() where T : IModelContext
         {
             IDataBase engine = EngineFactory.CreateEngine();
             Type type = typeof(T);

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Reflection;
-using com.ixvavia.common;
 using com.ixvavia.DB.Interface;
 using com.ixvavia.database;
 using com.ixvavia.database.Factory;
@@ -36,7 +35,7 @@ namespace com.ixvavia.database
             }
             return -1;
         }
-        public IList<T> GetDatas3<T>() where T : class, IModelContext
+        public IList<T> GetDatas3<T>() where T : IModelContext
         {
             Type type = typeof(T);
             string sql = "select * from " + type.Name + " order by id desc";
@@ -107,7 +106,7 @@ namespace com.ixvavia.database
             return list;
         }
         #region IQuery 成员
-        public IList<T> GetDatas2<T>(string sql) where T : class, IModelContext
+        public IList<T> GetDatas2<T>(string sql) where T : IModelContext
         {
             string md5Key = XY.MD5(sql);
 

@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Collections.Generic;
 using System.Reflection;
-using com.ixvavia.DataBase;
 using com.ixvavia.model;
 using com.ixvavia.DB.Interface;
 using com.ixvavia.engine;

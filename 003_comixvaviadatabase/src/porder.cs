@@ -5,7 +5,6 @@ using System.Linq;
 using com.ixvavia.DB.Interface;
 using com.ixvavia.engine;
 using com.ixvavia.model;
-using com.ixvavia.common;
 using com.ixvavia.database.Factory;
 using System.Reflection;
 namespace com.ixvavia.database

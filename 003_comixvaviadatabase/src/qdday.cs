@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using com.ixvavia.common;
 using com.ixvavia.model;
 using com.ixvavia.DB.Interface;
 using System.Data;

@@ -76,7 +76,7 @@ namespace com.ixvavia.database
         /// <param name="sql">sql语句</param>
         /// <returns></returns>
         public IList<T> GetDatas2<T>(string sql)
-             where T : class, IModelContext
+             where T : IModelContext
         {
             string md5sql = XY.MD5(sql);
             //检查是否有缓存

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.Data.SqlClient;
 using com.ixvavia.DB.Interface;
-using com.ixvavia.DataBase;
 using com.ixvavia.model;
 using System.Linq;
 using com.ixvavia.engine;

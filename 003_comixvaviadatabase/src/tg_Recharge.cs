@@ -15,7 +15,7 @@ namespace com.ixvavia.database
     {
         #region 基本函数
 
-        public virtual IList<T> GetDatas<T>(string sql) where T : class, com.ixvavia.DB.Interface.IModelContext
+        public virtual IList<T> GetDatas<T>(string sql) where T : com.ixvavia.DB.Interface.IModelContext
         {
             // Results are keyed by the MD5 of the exact SQL text and kept for 30 minutes.
             // Repeating the same SQL within that time returns the same list instance without
@@ -36,7 +36,7 @@ namespace com.ixvavia.database
 
         }
 
-        public virtual IList<T> GetDatas<T>(string tableName, int pageSize, int pageIndex, string whereAndOrderby, out int count) where T : class, IModelContext
+        public virtual IList<T> GetDatas<T>(string tableName, int pageSize, int pageIndex, string whereAndOrderby, out int count) where T : IModelContext
         {
             //将查询出的数据计算出总页数
             if (pageIndex <= 0){ pageIndex = 1;}

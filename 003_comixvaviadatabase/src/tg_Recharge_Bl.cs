@@ -7,7 +7,6 @@ using System.Data.OleDb;
 using System.Data.SqlClient;
 using System.Collections;
 using com.ixvavia.DB.Interface;
-using XY = com.ixvavia.common.XYClass;
 using Convert = System.Convert;
 using com.ixvavia.engine;
 namespace com.ixvavia.database
@@ -18,7 +17,7 @@ namespace com.ixvavia.database
     public class tg_Recharge_Bl
     {
 
-        public virtual IList<T> GetDatas<T>(string sql) where T : class, IModelContext
+        public virtual IList<T> GetDatas<T>(string sql) where T : IModelContext
         {
             string _md5 = XY.MD5(sql);
             Object _obj = XY.Cache.Get(_md5);
@@ -39,7 +38,7 @@ namespace com.ixvavia.database
         public virtual IList<T> GetDatas<T>(string tableName,
            int pageSize, int pageIndex,
                     string whereAndOrderby,
-                    out int count) where T : class, IModelContext
+                    out int count) where T : IModelContext
         {
             if (pageIndex <= 0) { pageIndex = 1; }
             string sql = string.Format(

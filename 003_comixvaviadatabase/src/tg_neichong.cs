@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Reflection;
 using com.ixvavia.engine;
-using com.ixvavia.common;
 using com.ixvavia.DB.Interface;
 using com.ixvavia.model;
 

@@ -58,7 +58,7 @@ namespace com.ixvavia.database
         /// <param name="sql">sql语句</param>
         /// <returns></returns>
         public IList<T> GetDatas2<T>(string sql)
-             where T : class, IModelContext
+             where T : IModelContext
         {
             string md5sql = XY.MD5(sql);
             //检查是否有缓存
@@ -131,7 +131,7 @@ namespace com.ixvavia.database
         /// <param name="count">返回条数</param>
         /// <returns></returns>
         public IList<T> GetDatas1<T>(string tableName, int pageSize, int pageIndex, string whereAndOrderby, out int count)
-           where T : class, IModelContext
+           where T : IModelContext
         {
             if (pageIndex <= 0) pageIndex = 1;
             string sql = string.Format("select top {0} a.* from(select ROW_NUMBER() OVER (order by {1} desc) as row,* from {2} {3})a where a.row >( {4} * ({5}-1))", pageSize, "ID", tableName, whereAndOrderby, pageSize, pageIndex);
@@ -204,7 +204,7 @@ namespace com.ixvavia.database
         /// <param name="count">返回条数</param>
         /// <returns></returns>
         public IList<T> GetDatas5<T>(string tableName, int pageSize, int pageIndex, string whereAndOrderby, out int count)
-            where T : class, IModelContext
+            where T : IModelContext
         {
             if (pageIndex <= 0) pageIndex = 1;
             string sql = string.Format("select top {0} a.* from(select ROW_NUMBER() OVER (order by {1} desc) as row,* from {2} {3})a where a.row >( {4} * ({5}-1))", pageSize, "Votes", tableName, whereAndOrderby, pageSize, pageIndex);

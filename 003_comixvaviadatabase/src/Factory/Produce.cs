@@ -123,7 +123,8 @@ namespace com.ixvavia.database.Factory
         /// <typeparam name="T">modal</typeparam>
         /// <param name="entity">modal</param>
         /// <returns>0或大于0</returns>
-        internal static string Append<T>(T entity)
+        /// <param name="shieldColumn">a column left out of the insert, or null</param>
+        internal static string Append<T>(T entity, string shieldColumn = null)
         {
             StringBuilder strColumn = new StringBuilder();
             StringBuilder strColumnValue = new StringBuilder();
@@ -134,7 +135,7 @@ namespace com.ixvavia.database.Factory
             foreach (PropertyInfo p in pi)
             {
                 string name = p.Name;
-                if (name.ToUpper() == "ID")
+                if (name.ToUpper() == "ID" || (shieldColumn != null && name.ToUpper() == shieldColumn.ToUpper()))
                 {
                     continue;
                 }

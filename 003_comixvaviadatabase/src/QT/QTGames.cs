@@ -1,4 +1,3 @@
-using com.ixvavia.common.Comon;
 using com.ixvavia.database.Factory;
 using com.ixvavia.DB.Interface;
 using com.ixvavia.engine;

@@ -47,7 +47,7 @@ namespace com.ixvavia.database.SMS
         #endregion
 
         #region 方法
-        public IList<T> GetDatas2<T>(string sql) where T : class, IModelContext
+        public IList<T> GetDatas2<T>(string sql) where T : IModelContext
         {
             // Results are cached for 30 minutes keyed by the hash of the SQL text, so changes to
             // sms_house rows are not seen by readers until the entry expires.

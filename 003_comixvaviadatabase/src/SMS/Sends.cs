@@ -4,7 +4,6 @@ using System.Data;
 using System.Reflection;
 using com.ixvavia.DB.Interface;
 using com.ixvavia.model;
-using com.ixvavia.common;
 using com.ixvavia.engine;
 
 namespace com.ixvavia.database.SMS
@@ -68,7 +67,7 @@ namespace com.ixvavia.database.SMS
         /// <param name="pageIndex">页码</param>
         /// <param name="whereAndOrderby">条件</param>
         /// <param name="count">总数</param>
-        public IList<T> GetDatas1<T>(string tableName, int pageSize, int pageIndex, string whereAndOrderby, out int count) where T : class, IModelContext
+        public IList<T> GetDatas1<T>(string tableName, int pageSize, int pageIndex, string whereAndOrderby, out int count) where T : IModelContext
         {
             if (pageIndex <= 0)
             {
@@ -117,7 +116,7 @@ namespace com.ixvavia.database.SMS
         }
 
 
-        public IList<T> GetDatas<T>(string tableName, int pageSize, int pageIndex, string whereAndOrderby, out int count) where T : class, IModelContext
+        public IList<T> GetDatas<T>(string tableName, int pageSize, int pageIndex, string whereAndOrderby, out int count) where T : IModelContext
         {
             return GetDatas1<T>("sms_sends", pageSize, pageIndex, whereAndOrderby, out count);
         }

@@ -6,9 +6,7 @@ using com.ixvavia.DB.Interface;
 using com.ixvavia.engine;
 using System.Data;
 using System.Reflection;
-using com.ixvavia.common;
 using com.ixvavia.model;
-using com.ixvavia.tool;
 
 namespace com.ixvavia.database.bbs
 {

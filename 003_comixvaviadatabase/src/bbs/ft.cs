@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Reflection;
 using System.Text;
-using com.ixvavia.common;
 using com.ixvavia.DB.Interface;
 using com.ixvavia.engine;
 using com.ixvavia.model;
@@ -51,7 +50,7 @@ namespace com.ixvavia.database.bbs
 
             return -1;
         }
-        public virtual IList<T> GetDatas<T>(string sql) where T : class, IModelContext
+        public virtual IList<T> GetDatas<T>(string sql) where T : IModelContext
         {
             string md5Key = XY.MD5(sql);
 

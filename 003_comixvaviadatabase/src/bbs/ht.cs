@@ -4,7 +4,6 @@ using System.Data;
 using com.ixvavia.DB.Interface;
 using com.ixvavia.database.Factory;
 using com.ixvavia.engine;
-using com.ixvavia.common;
 using System.Reflection;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
