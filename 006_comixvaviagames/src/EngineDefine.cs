@@ -24,7 +24,7 @@ namespace com.ixvavia.games
             string binDir = HttpContext.Current.Server.MapPath("/bin/");
             string[] mydll = new string[]{ 
                 "System.dll",
-                "System.web.dll",
+                "System.Web.dll",
                 binDir + "com.ixvavia.model.dll", 
                 binDir + "com.ixvavia.common.dll",
                 binDir + "com.ixvavia.DB.Interface.dll"

@@ -1,11 +1,6 @@
 using com.ixvavia.model;
-using com.ixvavia.common;
 using web.Code;
 using System.Web; 
-using NVelocity.App;
-using Commons.Collections;
-using NVelocity.Context;
-using NVelocity;
 
 namespace web.Code
 {

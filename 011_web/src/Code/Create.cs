@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Web;
+using com.ixvavia;
 using com.ixvavia.games.engine;
 namespace web.Code
 {

@@ -1,6 +1,6 @@
 using System.Web;
 using com.ixvavia.games;
-using com.ixvavia.common;
+using com.ixvavia;
 using web.Code;
 
 namespace web.Code

@@ -3,6 +3,7 @@ using web.Code;
 using com.ixvavia.model;
 using com.ixvavia.games;
 using com.ixvavia.common;
+using com.ixvavia;
 
 namespace web.ixlenex
 {
