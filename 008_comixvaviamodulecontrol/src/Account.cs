@@ -77,7 +77,7 @@ namespace com.ixvavia.modulecontrol
             this.template.Put("request", base.Request);
             this.template.Put("response", base.Response);
             base.OnLoad(e);
-            if (((this._templat != "login") && (this._templat != "loginout")) && (Administrator.Admin == null))
+            if (((this._templat != "login") && (this._templat != "loginout")) && (com.ixvavia.business.View.Account.Administrator.Admin.Account == null))
             {
                 base.Response.Redirect("login.aspx", true);
             }
@@ -134,6 +134,8 @@ namespace com.ixvavia.modulecontrol
             base.OnInit(e);
 
         }
+        internal static xy_users LoginUser => com.ixvavia.business.View.Account.Account.LoginUser;
+
         public string Templat
         {
             set

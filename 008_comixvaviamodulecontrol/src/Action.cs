@@ -6,23 +6,17 @@ using System.Collections.Specialized;
 using System.Web;
 using System.Data.SqlClient;
 using com.ixvavia.database;
-using com.ixvavia.pays.PayAll;
 using com.ixvavia.business.View;
 using com.ixvavia.official;
-using com.ixvavia.model.shopmall;
 using com.ixvavia.business.Control;
 using com.ixvavia.business.connect;
 using com.ixvavia.business.View.Account;
 using com.ixvavia.business.View.Article;
 using com.ixvavia.business.View.Games;
 using com.ixvavia.business.View.Order;
-using com.ixvavia.business.Control.SortTable;
 using com.ixvavia.business.View.Huodong;
-using com.ixvavia.business.View.Mall;
 using com.ixvavia.business.View.Sociaty;
 using com.ixvavia.business.View.BBS;
-using com.ixvavia.business.View.CPL;
-using com.ixvavia.database.Product;
 using com.ixvavia.business.QT;
 using com.ixvavia.modulecontrol.Staticpage;
 namespace com.ixvavia.modulecontrol
@@ -48,7 +42,7 @@ namespace com.ixvavia.modulecontrol
 			
 				if(Cmd !="adminlogin")
 				{
-						string Permission=Administrator.Permissions(Cmd);
+						string Permission=com.ixvavia.business.View.Account.Administrator.Admin.Permissions(Cmd);
 						if(Permission!="200")
 						{
 							contxt.Response.Write(Permission);
@@ -116,17 +110,17 @@ namespace com.ixvavia.modulecontrol
                     }
                 case "cllist_del":
                     {
-                        str = new CfServers().Del(NewForm);
+                        str = new com.ixvavia.business.connect.CfServers().Del(NewForm);
                         break;
                     }
                 case "cllist_start":
                     {
-                        str = new CfServers().Start(NewForm);
+                        str = new com.ixvavia.business.connect.CfServers().Start(NewForm);
                         break;
                     }
                 case "cllist_stop":
                     {
-                        str = new CfServers().Stop(NewForm);
+                        str = new com.ixvavia.business.connect.CfServers().Stop(NewForm);
                         break;
                     }
 
@@ -224,16 +218,16 @@ namespace com.ixvavia.modulecontrol
                     break;
 
                 case "huodong_sliders":
-                    str = new huodongs().SlidersAppend(contxt.Request.Form);
+                    str = new com.ixvavia.business.View.Huodong.huodongs().SlidersAppend(contxt.Request.Form);
                     break;
                 case "huodong_appadd":
-                    str = new huodongs().Append(contxt.Request.Form);
+                    str = new com.ixvavia.business.View.Huodong.huodongs().Append(contxt.Request.Form);
                     break;
                 case "huodong_edits":
-                    str = new huodongs().Edits(contxt.Request.Form);
+                    str = new com.ixvavia.business.View.Huodong.huodongs().Edits(contxt.Request.Form);
                     break;
                 case "huodong_del":
-                    str = new huodongs().Delete(contxt.Request.Form);
+                    str = new com.ixvavia.business.View.Huodong.huodongs().Delete(contxt.Request.Form);
                     break;
                 case "offiacl_news_append":
                     str = new com.ixvavia.official.method.ff_official_Create().AppendNews(NewForm);
@@ -545,16 +539,16 @@ namespace com.ixvavia.modulecontrol
                     str = new com.ixvavia.business.View.Games.Game().Append(NewForm);
                     break;
                 case "game_addend_card":
-                    str = new GameCards().Append(NewForm);
+                    str = new com.ixvavia.business.View.Games.GameCards().Append(NewForm);
                     break;
                 case "game_kaika":
-                    str = new GameCards().xinka(NewForm);
+                    str = new com.ixvavia.business.View.Games.GameCards().xinka(NewForm);
                     break;
                 case "game_kaikatxt":
-                    str = new GameCards().xinkatxt(NewForm);
+                    str = new com.ixvavia.business.View.Games.GameCards().xinkatxt(NewForm);
                     break;
                 case "station_delegifts":
-                    str = new GameCards().DelGroupCard(NewForm);
+                    str = new com.ixvavia.business.View.Games.GameCards().DelGroupCard(NewForm);
                     break;
                 case "xy_daotu":
                     foreach (string k in NewForm.AllKeys)
@@ -639,7 +633,7 @@ namespace com.ixvavia.modulecontrol
                         str = "验证码错误!";
                         break;
                     }
-                    str = new com.ixvavia.business.View.Account.Administrator().Login(NewForm["account"], NewForm["password"], NewForm["keepme"] == "on");
+                    str = com.ixvavia.business.View.Account.Administrator.Admin.Login(NewForm["account"], NewForm["password"], NewForm["keepme"] == "on");
                     if (str == "200")
                     {
                         Hashtable olList = (Hashtable)contxt.Application["Online"];
@@ -712,11 +706,11 @@ namespace com.ixvavia.modulecontrol
                     break;
 
                 case "databack":
-                    str = new Recycle().DataBack(NewForm["did"]);
+                    str = new com.ixvavia.business.Control.Recycle().DataBack(NewForm["did"]);
                     break;
 
                 case "datadelete":
-                    str = new Recycle().DataDelete(NewForm["did"]);
+                    str = new com.ixvavia.business.Control.Recycle().DataDelete(NewForm["did"]);
                     break;
 
                 case "debug_tools"://debug tool
@@ -831,7 +825,7 @@ namespace com.ixvavia.modulecontrol
                 case "tg_neibang": //代理商内充绑定账单修改
                     string xgid = contxt.Request.Form["dingdan"];
                     string userl = contxt.Request.Form["txttg"];
-                    str = new tg_Recharge().gaidan(xgid, userl);
+                    str = new com.ixvavia.database.tg_Recharge().gaidan(xgid, userl);
                     break;
                 #endregion
                 #region 警报信息 及 应对措施
@@ -917,7 +911,7 @@ namespace com.ixvavia.modulecontrol
 
 
                 case "kefu_huifu":
-                    str = new Kefu().huifu(contxt);
+                    str = new com.ixvavia.business.Control.Kefu().huifu(contxt);
                     break;
                 case "sys_safety_config":
                     str = new com.ixvavia.business.safety().Append(contxt);

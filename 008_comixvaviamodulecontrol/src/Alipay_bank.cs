@@ -38,9 +38,9 @@ namespace com.ixvavia.modulecontrol
             #endregion
 
             SortedDictionary<string, string> sParaTemp = new SortedDictionary<string, string>();
-            sParaTemp.Add("partner", Config.Partner);//交易成功后登录支付宝账户可查看银行支付的卖家账户
-            sParaTemp.Add("seller_email", Config.Seller_email);
-            sParaTemp.Add("_input_charset", Config.Input_charset.ToLower());//商户的网站编码
+            sParaTemp.Add("partner", Com.Alipay.Config.Partner);//交易成功后登录支付宝账户可查看银行支付的卖家账户
+            sParaTemp.Add("seller_email", Com.Alipay.Config.Seller_email);
+            sParaTemp.Add("_input_charset", Com.Alipay.Config.Input_charset.ToLower());//商户的网站编码
             sParaTemp.Add("service", "create_direct_pay_by_user");//支付宝网关的服务功能，不要修改
             sParaTemp.Add("payment_type", token);//对应支付产品种类编号，不要修改
             sParaTemp.Add("notify_url", app.Setting("alipay_bank_notify_url"));//通知页面集成时非常重要的一个地址

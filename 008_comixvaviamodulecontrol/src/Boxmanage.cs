@@ -18,8 +18,6 @@ using com.ixvavia.games;
 using com.ixvavia.business.View.Order;
 using com.ixvavia.common.Enums;
 using com.ixvavia.pays;
-using com.ixvavia.business.Interface;
-using Sysarex.Payment;
 using System.Text.RegularExpressions;
 namespace com.ixvavia.modulecontrol
 {
@@ -217,7 +215,7 @@ namespace com.ixvavia.modulecontrol
             StringBuilder strEval = new StringBuilder();
             context.Response.ContentType = "application/x-javascript";
             string payto = data["PayAwy"];
-            PayParam.PayInfo info = PayParam.GetPayType(payto.Replace("ty", ""));
+            com.ixvavia.business.PayParam.PayInfo info = com.ixvavia.business.PayParam.GetPayType(payto.Replace("ty", ""));
             strEval.AppendLine("$('#pay_type_name').html('" + info.PayName + "');");
             strEval.AppendLine("pay_module.PayTypeName = '" + info.PayName + "';");
             string toPayGame = data["payto"];
@@ -381,7 +379,7 @@ namespace com.ixvavia.modulecontrol
                 int game_id = XY.ToInt(data["GameId"]);
                 int server_id = XY.ToInt(data["ServerId"]);
                 string gatewayCode = data["PayAwy"];
-                PayParam.PayInfo info = PayParam.GetPayType(gatewayCode.Replace("ty", ""));
+                com.ixvavia.business.PayParam.PayInfo info = com.ixvavia.business.PayParam.GetPayType(gatewayCode.Replace("ty", ""));
                 Log.Error("2");
                 var port = new Port().GetPortByGameId(game_id);
                 if (port == null)
@@ -410,7 +408,7 @@ namespace com.ixvavia.modulecontrol
                 }
                 else
                 { 
-                    decimal real_pay_money = pay_money * System.Convert.ToDecimal(new PayParam().GetPayBit(info.Premiun_Key, loginUser.Account, port.GameNubmer + ""));
+                    decimal real_pay_money = pay_money * System.Convert.ToDecimal(new com.ixvavia.business.PayParam().GetPayBit(info.Premiun_Key, loginUser.Account, port.GameNubmer + ""));
                     orderType = OrderType.StationPayGame;
                     if(info.PayKey=="stationpay")
                     { 
@@ -674,10 +672,10 @@ namespace com.ixvavia.modulecontrol
                             switch (info.Away)
                             {
                                 case "xiuxian":
-                                    port.Info6 = PayParam.GetXiuXian(gatewayCode);
+                                    port.Info6 = com.ixvavia.business.PayParam.GetXiuXian(gatewayCode);
                                     if (port.Info6 == "17")
                                     {
-                                        port.Info5 = PayParam.GetXiuXianBank(bankCode);
+                                        port.Info5 = com.ixvavia.business.PayParam.GetXiuXianBank(bankCode);
 
                                     }
                                     break;

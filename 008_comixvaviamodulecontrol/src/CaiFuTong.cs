@@ -3,8 +3,6 @@ using System.Web;
 using System.Text;
 using com.ixvavia.database;
 using com.ixvavia.model;
-using com.ixvavia.data;
-using com.ixvavia.common.Encrypt;
 namespace com.ixvavia.modulecontrol
 {
     class CaiFuTong

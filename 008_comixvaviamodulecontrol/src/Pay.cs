@@ -6,17 +6,10 @@ using System.Web;
 using System.Web.Security;
 using com.ixvavia.business;
 using com.ixvavia.business.connect;
-using com.ixvavia.business.handler;
 using com.ixvavia.business.View.Account;
 using com.ixvavia.business.View.Article;
 using com.ixvavia.business.View.Games;
-using com.ixvavia.business.View.Match;
-using com.ixvavia.business.View.Fishing;
-using com.ixvavia.business.View.Honor;
-using com.ixvavia.business.View.Notice;
-using com.ixvavia.business.View.Room;
 using com.ixvavia.model;
-using com.ixvavia.business.View.Home;
 
 namespace com.ixvavia.modulecontrol
 {

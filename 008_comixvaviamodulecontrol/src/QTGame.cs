@@ -165,7 +165,7 @@ namespace com.ixvavia.modulecontrol
                     template.Put("jijiangyijing", new Manage().jijiangyijing(IsAdmin));      
 
                     SynData sdk = new SynData();
-                    NameValueCollection assNVC = sdk.Form(context.Request.Params);
+                    NameValueCollection assNVC = global::sdk.Form(context.Request.Params);
 
                     var dict = new Dictionary<string, string>();
 

@@ -6,10 +6,7 @@ using com.ixvavia.database;
 using System.Web;
 using com.ixvavia.business.View.Account;
 using com.ixvavia.common;
-using com.ixvavia.business.CallBack.ShenPay;
-using com.ixvavia.data;
 using com.ixvavia.games;
-using com.ixvavia.common.Encrypt;
 
 namespace com.ixvavia.modulecontrol
 {

@@ -176,7 +176,7 @@ namespace com.ixvavia.modulecontrol
             TemplateRender render = new TemplateRender("/theme/" + currenttheme + "/");
 
             ArticleGroup ag = new ArticleGroup();
-            Articles ats = new Articles();
+            com.ixvavia.business.View.Article.Articles ats = new com.ixvavia.business.View.Article.Articles();
             string[] qq1 = app.Setting("sys_svr_qq").Split(',');
             string[] email = app.Setting("sys_svr_email").Split(',');
             string[] phone = app.Setting("sys_svr_phone").Split(',');
@@ -186,7 +186,7 @@ namespace com.ixvavia.modulecontrol
             render.Put("qq1", qq1);
             render.Put("email", email);
             render.Put("phone", phone);
-            PageEngine pre = new PageEngine();
+            com.ixvavia.business.PageEngine pre = new com.ixvavia.business.PageEngine();
             render.Put("pre",pre);
             render.Put("http_context",context);
             render.Put("Clss", new Clss());
@@ -550,9 +550,9 @@ namespace com.ixvavia.modulecontrol
                 Category c = new Category();
                 com.ixvavia.model.xy_category ct = c.GetGroupByClassID(cid);
                 render.Put("GameCategory", ct);
-                IList<xy_article> list = new Articles().GetArticless(cid);
+                IList<xy_article> list = new com.ixvavia.business.View.Article.Articles().GetArticless(cid);
                 render.Put("newlist", list);
-                IList<xy_article> tlist = new Articles().GetTopArticless(cid);
+                IList<xy_article> tlist = new com.ixvavia.business.View.Article.Articles().GetTopArticless(cid);
                 render.Put("Topnewlist", tlist);
                 int size = 18;
                 IList<cynelios> slist = new Server().GetServerByGid(ct.GameId, size, page, out count);

@@ -10,8 +10,6 @@ using com.ixvavia.business.Control;
 using com.ixvavia.business.View.Account;
 using com.ixvavia.business.View.Games;
 using com.ixvavia.business.View.Order;
-using com.ixvavia.business.View.Station;
-using com.ixvavia.business.View.Live;
 using com.ixvavia.business;
 using com.ixvavia.business.View;
 using com.ixvavia.model;
@@ -75,7 +73,7 @@ namespace com.ixvavia.modulecontrol
 
                 xy_user_fields field = new User().GetUserFieldById(u.ID);
                 //获取用户金额
-                decimal money =new Currency().GetMoney(u.ID);
+                decimal money =new Currency().GetMoney(u.ID)?.CanCurrency ?? 0;
                 template.Put("ustation", money);
                 template.Put("user_cur", app.Setting("com_station_pay"));
 

@@ -28,23 +28,23 @@ namespace com.ixvavia.modulecontrol
 			{
 			case "spreadusersetup":
 			{
-				new Spread().Edits(contxt);
+				new com.ixvavia.business.View.Sociaty.Spread().Edits(contxt);
 				break;
 			}
 			case "tg_spreadusersetup":
 			{
 				new User().Register(param, contxt);
-				new tg_Spread().Edits(contxt);
+				new com.ixvavia.business.View.Sociaty.tg_Spread().Edits(contxt);
 				break;
 			}
 			case "ApplyMoney":
 			{
-				new SpreadUserDeil().Apply(contxt);
+				new com.ixvavia.business.View.Sociaty.SpreadUserDeil().Apply(contxt);
 				break;
 			}
 			case "tgApplyMoney":
 			{
-				new tg_SpreadUserDeil().Apply(contxt);
+				new com.ixvavia.business.View.Sociaty.tg_SpreadUserDeil().Apply(contxt);
 				break;
 			}
 			case "ch":
@@ -53,12 +53,12 @@ namespace com.ixvavia.modulecontrol
 			}
 			case "addedit":
 			{
-				new sendaddress().Edits(param, contxt);
+				new com.ixvavia.business.sendaddress().Edits(param, contxt);
 				break;
 			}
 			case "add":
 			{
-				new sendaddress().add(param, contxt);
+				new com.ixvavia.business.sendaddress().add(param, contxt);
 				break;
 			}
 			case "pan":
@@ -147,7 +147,7 @@ namespace com.ixvavia.modulecontrol
 						logincash = decimal.Parse(app.Setting("mall_login"));
 						new VIP().UserAddExp(webUser.ID, logincash, (int)Loginexp, "每天登录增加");
 					}
-					xy_Recharge_Bl bldata = new Recharge_Bl().GetRechargeAccount(param["username"]);
+					xy_Recharge_Bl bldata = new com.ixvavia.business.View.Sociaty.Recharge_Bl().GetRechargeAccount(param["username"]);
 					if (bldata == null)
 					{
 						contxt.Response.Redirect("/message-12.html");
@@ -485,7 +485,7 @@ namespace com.ixvavia.modulecontrol
 				string email = contxt.Request.Params["user_mail"];
 				if (email != "")
 				{
-					int Id = new Account().CheckMailTo(email);
+					int Id = new com.ixvavia.business.View.Account.Account().CheckMailTo(email);
 					if (Account.LoginUser.ID != Id && Id > 0)
 					{
 						XY.CookieDelete("email_up");
@@ -518,7 +518,7 @@ namespace com.ixvavia.modulecontrol
 			case "mail_yanzheng":
 			{
 				string emailold = param["user_mail_old"];
-				Rol rol = new Rol();
+				com.ixvavia.database.Rol rol = new com.ixvavia.database.Rol();
 				xy_rol _roldata = rol.GetRol(Account.LoginUser.ID);
 				if (_roldata != null)
 				{
@@ -545,7 +545,7 @@ namespace com.ixvavia.modulecontrol
 					contxt.Response.Redirect("/message-77.html");
 					return;
 				}
-				Rol rol = new Rol();
+				com.ixvavia.database.Rol rol = new com.ixvavia.database.Rol();
 				xy_rol _roldata = rol.GetRol(Account.LoginUser.ID);
 				string md5str = XY.MD5(_roldata.id + "55552");
 				string url_id = url_up.Query.Replace("?sign=", "");

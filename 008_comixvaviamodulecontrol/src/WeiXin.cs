@@ -1,22 +1,16 @@
 using System;
 using System.Text;
 using com.ixvavia.business;
-using com.ixvavia.business.Plugin;
 using com.ixvavia.business.View.Account;
 using System.IO;
 using System.Web;
 using com.ixvavia.model;
-using com.ixvavia.business.View.Users;
 using System.Web.SessionState;
-using com.ixvavia.modulecontrol.File;
-using com.ixvavia.modulecontrol.TorroTix;
 using com.ixvavia.business.CallBack;
 using System.Security.Cryptography;
 using System.Web.Mail;
 using System.Net;
 using System.Xml;
-using Melnetro.Common;
-using com.ixvavia.business.View.settings;
 using ThoughtWorks.QRCode.Codec;
 using System.Drawing.Imaging;
 

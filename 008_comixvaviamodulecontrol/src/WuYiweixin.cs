@@ -4,7 +4,6 @@ using System.Security.Cryptography;
 using System.Web.SessionState;
 using com.ixvavia.common;
 using com.ixvavia.business;
-using NetPay.Util;
 
 namespace com.ixvavia.modulecontrol
 {

@@ -32,7 +32,7 @@ namespace com.ixvavia.modulecontrol
 
            if (Account.LoginUser != null)
            {
-               user = ((Account)new User()).GetUserByAccount(Account.LoginUser.Account);
+               user = ((com.ixvavia.business.View.Account.Account)new User()).GetUserByAccount(Account.LoginUser.Account);
 
                TR.Put("user", user);
 

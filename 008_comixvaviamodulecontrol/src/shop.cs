@@ -219,7 +219,7 @@ namespace com.ixvavia.modulecontrol
 
                 template.Put("address", xy_sendaddresss);
                 int notesIndex = XY.ToInt(requestPath.Substring(requestPath.LastIndexOf("/")).Replace("/", "").Replace(".html", ""));
-                IList<xy_notes> xy_notess = new notes().GetNotes(10, notesIndex, out totalrows, user1.ID);
+                IList<xy_notes> xy_notess = new database.notes().GetNotes(10, notesIndex, out totalrows, user1.ID);
                 template.Put("notes", xy_notess);
                 Pager pager1 = new Pager(totalrows, 15);
                 template.Put("pageing", pager1);
@@ -228,7 +228,7 @@ namespace com.ixvavia.modulecontrol
                 template.Put("pagesize", 10);
                 //积分兑换
                 int pageIndexs = XY.ToInt(requestPath.Substring(requestPath.LastIndexOf("/")).Replace("/", "").Replace(".html", ""));
-                IList<xy_score_log> xy_score_logs = new notes().GetScoreNotes(10, pageIndexs, out totalrows, user1.ID);
+                IList<xy_score_log> xy_score_logs = new database.notes().GetScoreNotes(10, pageIndexs, out totalrows, user1.ID);
                 template.Put("scorenotes", xy_score_logs);
                 Pager pagers = new Pager(totalrows, 15);
                 template.Put("pageing", pagers);
@@ -324,7 +324,7 @@ namespace com.ixvavia.modulecontrol
                 template.Put("address", xy_sendaddresss);
                 template.Put("count", totalrows);
                 int pageIndexs = XY.ToInt(requestPath.Substring(requestPath.LastIndexOf("/")).Replace("/", "").Replace(".html", "").Replace("-", ""));
-                IList<xy_notes> xy_notess = new notes().GetNotes(10, pageIndexs, out totalrows, user1.ID);
+                IList<xy_notes> xy_notess = new database.notes().GetNotes(10, pageIndexs, out totalrows, user1.ID);
                 template.Put("notes", xy_notess);
                 Pager pager1 = new Pager(totalrows, 15);
                 template.Put("pageing", pager1);
@@ -340,7 +340,7 @@ namespace com.ixvavia.modulecontrol
                 template.Put("pagesize", 10);
                 //等级记录
                 int pageIndexss = XY.ToInt(requestPath.Substring(requestPath.LastIndexOf("/")).Replace("/", "").Replace(".html", ""));
-                IList<xy_VitualProduct> xy_notesss = new notes().GetNotesk(10, pageIndexss, out totalrows, user1.ID);
+                IList<xy_VitualProduct> xy_notesss = new database.notes().GetNotesk(10, pageIndexss, out totalrows, user1.ID);
                 template.Put("notesk", xy_notesss);
                 Pager pagera1 = new Pager(totalrows, 15);
                 template.Put("pageing", pagera1);
@@ -352,7 +352,7 @@ namespace com.ixvavia.modulecontrol
                 template.Put("pagesize", 10);
                 //积分兑换
                 int pageIndexsss = XY.ToInt(requestPath.Substring(requestPath.LastIndexOf("/")).Replace("/", "").Replace(".html", "").Replace("-", ""));
-                IList<xy_score_log> xy_score_logs = new notes().GetScoreNotes(10, pageIndexsss, out totalrows, user1.ID);
+                IList<xy_score_log> xy_score_logs = new database.notes().GetScoreNotes(10, pageIndexsss, out totalrows, user1.ID);
                 template.Put("scorenotes", xy_score_logs);
                 Pager pagerx1 = new Pager(totalrows, 15);
                 template.Put("pageing", pagerx1);
@@ -480,7 +480,7 @@ namespace com.ixvavia.modulecontrol
                 IList<xy_ShopArticle> xy_ShopArticles = new ShopArticle().GetShopArticle(1);
                 template.Put("ShopArticle", xy_ShopArticles);
                 ShopSliders sliders = new ShopSliders();
-                template.Put("slider", sliders.GetSlides(Enums.SliderType.积分商城幻灯));
+                template.Put("slider", sliders.GetSlides(common.Enums.SliderType.积分商城幻灯));
 
                 int index = XY.ToInt(XY.Q("pg"));
                 int count;
@@ -736,7 +736,7 @@ namespace com.ixvavia.modulecontrol
                     template.Put("user_score", score);
 
                     //获取中奖记录
-                    IList<xy_notes> xy_notess = new notes().GetNotes(5, 0, out totalrows, user.ID);
+                    IList<xy_notes> xy_notess = new database.notes().GetNotes(5, 0, out totalrows, user.ID);
                     template.Put("notes", xy_notess);
 
                     //获取图文记录
@@ -884,7 +884,7 @@ namespace com.ixvavia.modulecontrol
                     }
 
                     //获取中奖记录
-                    IList<xy_notes> xy_notess = new notes().GetNotes(5, 0, out totalrows, user.ID);
+                    IList<xy_notes> xy_notess = new database.notes().GetNotes(5, 0, out totalrows, user.ID);
                     template.Put("notes", xy_notess);
                     //获取图文记录
                     IList<xy_prize> prizeimgs = new prize().GetPrizeImgss(14, 0, out totalrows);
@@ -917,7 +917,7 @@ namespace com.ixvavia.modulecontrol
                     //获取当前用户实体
                     var user = new User().GetUserByAccount(Account.LoginUser.Account);
                     //中奖记录
-                    IList<xy_notes> xy_notess = new notes().GetNotes(10, 0, out totalrows, user.ID);
+                    IList<xy_notes> xy_notess = new database.notes().GetNotes(10, 0, out totalrows, user.ID);
 
                     template.Put("notes", xy_notess);
                     template.Put("user", user);

@@ -15,7 +15,6 @@ using System.Text;
 
 using System.Web;
 using com.ixvavia.business.View.Sociaty;
-using com.ixvavia.business.View.Official;
 using com.ixvavia.business.Control;
 using com.ixvavia.business.View.BBS;
 using com.ixvavia.business.View.Account;
@@ -427,7 +426,7 @@ namespace com.ixvavia.modulecontrol
                     string user_mail_xia = contxt.Request.Params["user_mail"];
                     if (user_mail_xia != "")
                     {
-                        Account accm_xia = new Account();
+                        com.ixvavia.business.View.Account.Account accm_xia = new com.ixvavia.business.View.Account.Account();
                         int count_xia = accm_xia.CheckMailTo(user_mail_xia);
                         if (Account.LoginUser.ID != count_xia && count_xia > 0)
                         {
@@ -458,7 +457,7 @@ namespace com.ixvavia.modulecontrol
                     break;
                 case "mail_yanzheng":
                     string old_user_email = form_data["user_mail_old"];
-                    Account acc = new Account();
+                    com.ixvavia.business.View.Account.Account acc = new com.ixvavia.business.View.Account.Account();
                     xy_rol roles_old = acc.GetRoleByUserid(Account.LoginUser.ID.ToString());
                     if (roles_old != null)
                     {

@@ -1,6 +1,5 @@
 using System;
 using com.ixvavia.business;
-using com.ixvavia.business.PayMent;
 using com.ixvavia.business.View.Account;
 using com.ixvavia.database;
 using com.ixvavia.model;
@@ -27,7 +26,7 @@ namespace com.ixvavia.modulecontrol
                 template.Put("user_group", new GroupManage().GetGroupById(m_user_loginuser.Group));
                 template.Put("user_fields", new User().GetUserFieldById(m_user_loginuser.ID));
                 VIP vip = new VIP();
-                score scorebll = new score();
+                com.ixvavia.business.score scorebll = new com.ixvavia.business.score();
                 template.Put("uSrc", scorebll.GetScore(m_user_loginuser.ID));//赠送金额 
                 template.Put("uVip", vip.GetUserLive(m_user_loginuser.ID));
             }
@@ -245,7 +244,7 @@ namespace com.ixvavia.modulecontrol
                 template.Put("users", us);
 
                 //网站导航
-                var navs = new nav().GetWebNav();
+                var navs = new com.ixvavia.business.nav().GetWebNav();
                 template.Put("nav", navs);
 
                 template.Show("index_votes.svt");

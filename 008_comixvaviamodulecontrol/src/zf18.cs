@@ -5,8 +5,6 @@ using System.Text;
 using System.Security.Cryptography;
 using System.IO;
 using System.Web;
-using NetPay.Core;
-using NetPay.Util;
 using com.ixvavia.model;
 using com.ixvavia.business;
 using com.ixvavia.business.View.Order;

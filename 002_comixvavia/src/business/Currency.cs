@@ -2,21 +2,14 @@ using System;
 using System.Web;
 using System.Security.Cryptography;
 
-using com.ixvavia.common;
-using com.ixvavia.engine.Web;
 using com.ixvavia.business.Control;
 using com.ixvavia.business.View.Account;
 using com.ixvavia.business.View.Order;
 using com.ixvavia.business.View.Games;
-using com.ixvavia.business.View.PaymentGateway;
-using com.ixvavia.common.Enums;
 
 using com.ixvavia.model;
-using com.ixvavia.pays;
 using com.ixvavia.database;
-using com.ixvavia.database.vas;
 
-using ThoughtWorks.QRCode.Codec;
 
 namespace com.ixvavia.business
 {
@@ -33,7 +26,7 @@ namespace com.ixvavia.business
         {
             _currencyOrder = new CurrencyOrder();
             _currency = new com.ixvavia.database.Currency();
-            var uer = new Account().GetUserByAccount(order.UserId);
+            var uer = new com.ixvavia.business.View.Account.Account().GetUserByAccount(order.UserId);
             if (uer == null) return -200;
             if (order.OrderState) { return 200; }
             order.PayIp = XY.ClientIp;

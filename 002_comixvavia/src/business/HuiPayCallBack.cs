@@ -6,17 +6,10 @@ using com.ixvavia.database;
 using com.ixvavia.games;
 using com.ixvavia.business.View.Sociaty;
 using com.ixvavia.business.View.Order;
-using com.ixvavia.business.View.Finance;
 using System.Web.UI;
-using com.ixvavia.business.View.Util;
-using com.ixvavia.business.View.Npc;
-using com.ixvavia.business.Conn;
 using System.Web.Configuration;
-using com.ixvavia.pays;
-using com.ixvavia.common;
 using System.Net.Sockets;
 using System.Security.Cryptography.X509Certificates;
-using com.ixvavia.pays.huipay;
 
 namespace com.ixvavia.business
 {

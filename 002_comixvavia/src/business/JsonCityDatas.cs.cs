@@ -8,7 +8,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Collections.Generic;
-using com.ixvavia.common;
 using com.ixvavia.database;
 using com.ixvavia.model;	
 

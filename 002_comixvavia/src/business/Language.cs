@@ -8,8 +8,6 @@ using System.IO;
 using com.ixvavia.database;
 using com.ixvavia.business;
 using com.ixvavia.model;
-using com.ixvavia.business.View.Page;
-using com.ixvavia.database.Accounts;
 namespace com.ixvavia.business
 {
     class Language

@@ -1,6 +1,5 @@
 using com.ixvavia.business.View.Account;
 using com.ixvavia.business.View.Order;
-using com.ixvavia.common;
 using com.ixvavia.model;
 using System;
 using System.Collections.Generic;

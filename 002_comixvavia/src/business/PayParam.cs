@@ -614,11 +614,11 @@ namespace com.ixvavia.business
             // This initial value is replaced by the result of GetUserLive whenever the user
             // exists, so it only matters when the user is null.
             xy_live item = new xy_live { Live = 0 };
-            var acc = new Account();
+            var acc = new com.ixvavia.business.View.Account.Account();
             xy_users user = acc.GetUserByAccount(uid);
             if (user != null)
             {
-                var vip = new DB.Interface.VIP(); ;
+                var vip = new VIP(); ;
                 item = vip.GetUserLive(user.ID);
                 if (item != null)
                 {

@@ -104,7 +104,7 @@ namespace com.ixvavia.business
         //构造model 添加到数据库
         private void SendDataBase(HttpContext context, int count)
         {
-            int uid = Account.LoginUser == null ? -255 : Account.LoginUser.ID;
+            int uid = View.Account.Account.LoginUser == null ? -255 : View.Account.Account.LoginUser.ID;
             string basePage = XY.MD5(context.Request.UserAgent + context.Request.UserHostAddress);
             var model = new xy_useronline()
             {
@@ -123,7 +123,7 @@ namespace com.ixvavia.business
         {
             string basePage = XY.MD5(context.Request.UserAgent + context.Request.UserHostAddress);
             string stayTime = context.Request.Params["rtc"];
-            int uid = Account.LoginUser == null ? -255 : Account.LoginUser.ID;
+            int uid = View.Account.Account.LoginUser == null ? -255 : View.Account.Account.LoginUser.ID;
             var model = new xy_useronline()
             {
                 Ip = XY.ClientIp,

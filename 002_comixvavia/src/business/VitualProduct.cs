@@ -5,7 +5,6 @@ using System.Collections.Specialized;
 using System.Linq;
 using System.Web;
 using com.ixvavia.business.View.Account.Administrator;
-using com.ixvavia.common;
 using com.ixvavia.common.Enums;
 using com.ixvavia.model;
 using com.ixvavia.business.View.Account;

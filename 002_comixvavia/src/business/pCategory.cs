@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
-using com.ixvavia.common;
 using com.ixvavia.common.Enums;
 using com.ixvavia.model;
 

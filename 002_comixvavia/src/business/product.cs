@@ -6,7 +6,6 @@ using System.Linq;
 using System.Web;
 using System.Security.Cryptography;
 
-using com.ixvavia.common;
 using com.ixvavia.business.View.Account;
 using com.ixvavia.business.View.Order;
 
@@ -18,7 +17,6 @@ using com.ixvavia.common.Enums;
 using com.ixvavia.business.Control;
 using com.ixvavia.business.View.Account.Administrator;
 using com.ixvavia.database;
-using com.ixvavia.common.Helper;
 
 namespace com.ixvavia.business
 {
@@ -464,7 +462,7 @@ namespace com.ixvavia.business
                         if (ret > 0)
                         {
                             Log.Risk(Lng.Lang("MSG-0097", Admin.Account, Lng.Lang("Product"), product.pName));
-                            var c = new Recycle();
+                            var c = new Control.Recycle();
 
                             string account = View.Account.Account.LoginUser.Account;
                             c.DeleteItem(ret, Recycles.Products, product.pName, account);

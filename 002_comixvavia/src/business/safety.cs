@@ -3,7 +3,6 @@ using System.Web;
 using System.Collections.Specialized;
 using com.ixvavia.database;
 using com.ixvavia.model;
-using com.ixvavia.common;
 
 namespace com.ixvavia.business
 {

@@ -174,13 +174,13 @@ namespace com.ixvavia.business
                                                       totalscore, userID, user.Account, "", true, true, false, true, "已发货");
 
                                                 //发送卡密
-                                                xy_VitualProduct which = new VitualProduct().GetVitualProduct(pro.ID);
+                                                xy_VitualProduct which = new database.VitualProduct().GetVitualProduct(pro.ID);
                                                 if (which != null)
                                                 {
                                                     which.isSend = true;
                                                     which.sendTime = DateTime.Now.ToString();
                                                     which.sendUser = user.ID.ToString();
-                                                    new VitualProduct().Update(which);
+                                                    new database.VitualProduct().Update(which);
                                                 }
 
                                                 // 积分 经验值 平台币   不需要发货 直接赠送

@@ -4,7 +4,6 @@ using System.Web.UI.WebControls.WebParts;
 using com.ixvavia.database;
 using com.ixvavia.database.bbs;
 using com.ixvavia.model;
-using com.ixvavia.common;
 
 namespace com.ixvavia.business
 {

@@ -35,9 +35,9 @@ namespace com.ixvavia.business
         public xy_sendaddress GetAdd(string id)
         {
             int uid = 0;
-            if (Account.LoginUser.Account != null)
+            if (View.Account.Account.LoginUser.Account != null)
             {
-                xy_users users = new User().GetUserByAccount(Account.LoginUser.Account);
+                xy_users users = new User().GetUserByAccount(View.Account.Account.LoginUser.Account);
                 uid = users.ID;
             }
             return _sendaddress.GetAdd(id, uid);
@@ -96,7 +96,7 @@ namespace com.ixvavia.business
                             #endregion
                             if (_default == "true")
                             {
-                                xy_users users = new User().GetUserByAccount(Account.LoginUser.Account);
+                                xy_users users = new User().GetUserByAccount(View.Account.Account.LoginUser.Account);
                                 int i = new database.sendaddress().UpdateOther(users.ID);
                                 if (i > 0)
                                 {
@@ -163,7 +163,7 @@ namespace com.ixvavia.business
                 XY.Cache.Clear();
                 #endregion
 
-                xy_users users = new User().GetUserByAccount(Account.LoginUser.Account);      //获取用户的信息
+                xy_users users = new User().GetUserByAccount(View.Account.Account.LoginUser.Account);      //获取用户的信息
                 string name = sdk.UnBBS(form["name"]).ToString();            //收货人姓名
                 string address = sdk.UnBBS(form["address"]).ToString();      //详细地址
                 string phone = sdk.UnBBS(form["phone"]).ToString();          //收货人手机号码

@@ -3,7 +3,6 @@ using System.Data.SqlClient;
 using System.Data;
 using System.Data.Common;
 using System.Globalization;
-using com.ixvavia.common;
 using com.ixvavia.engine;
 using com.ixvavia.model;
 

@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.SqlClient;
 
 using com.ixvavia.model;
-using com.ixvavia.common;
 
 namespace com.ixvavia.database
 {

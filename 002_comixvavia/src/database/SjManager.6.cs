@@ -6,7 +6,6 @@
 
 using System;
 using System.Data;
-using com.ixvavia.common;
 using com.ixvavia.DB.Interface;
 
 namespace com.ixvavia.database

@@ -5,8 +5,6 @@ using System.Data.SqlTypes;
 using System.Data.SqlClient;
 using System.Net.Mail;
 using com.ixvavia.engine;
-using com.ixvavia.common;
-using com.ixvavia.system;
 using com.ixvavia.model;
 using com.ixvavia.database;
 namespace com.ixvavia.database

@@ -8,21 +8,18 @@ using System.Security.Cryptography;
 
 
 using com.ixvavia.business;
-using com.ixvavia.common.Encrypt;
 using com.ixvavia.pays;
 using com.ixvavia.model;
 using com.ixvavia.database;
 using com.ixvavia.business.CallBack;
 using com.ixvavia.business.CallBack.ShenPay;
 using com.ixvavia.common;
-using com.ixvavia.data;
 using com.ixvavia.games;
 using com.ixvavia.business.View.Account;
 using com.ixvavia.business.View.Games;
 using com.ixvavia.business.View.Order;
 using com.ixvavia.business.View.Sociaty;
 using com.ixvavia.common.Enums;
-using com.ixvavia.business.View.News;
 using com.ixvavia.business.CallBack.KouDai;
 
 namespace com.ixvavia.modulecontrol.Payments
@@ -39,15 +36,15 @@ namespace com.ixvavia.modulecontrol.Payments
             Dictionary<string, string> dic = new Dictionary<string, string>();
 
             //游戏
-            int gid = com.ixvavia.data.XY.ToInt(nvc["gname_id"],0);
+            int gid = XY.ToInt(nvc["gname_id"],0);
             if (gid < 1)JumpError("游戏不存在", "/pay.html", context);
             //用户
             com.ixvavia.model.xy_users user = new User().GetUserByAccount(nvc["pay_user"]);
             if (user == null) JumpError("用户不存在", "/pay-order.html?gid=" + gid, context);
             //服务器
-            int sid = com.ixvavia.data.XY.ToInt(nvc["server_id"], 0);
+            int sid = XY.ToInt(nvc["server_id"], 0);
             //金额
-            int money = com.ixvavia.data.XY.ToInt(nvc["pay_money"], 0);
+            int money = XY.ToInt(nvc["pay_money"], 0);
             if (money < 1) JumpError("金额不能少于最小值 1 ", "/pay-order.html?gid=" + gid, context);
             //获取游戏
             cynelios server = new Server().GetServer(sid);
@@ -58,7 +55,7 @@ namespace com.ixvavia.modulecontrol.Payments
             xy_ports port = new Port().GetPortByGameId(server.GameId);
             if (port == null) { JumpError("服务器未搭建完全", "/pay.html", context); port = new xy_ports(); }
             string payType = nvc["pay_away"];
-            PayParam.PayInfo paywy = PayParam.GetPayType(payType);
+            com.ixvavia.business.PayParam.PayInfo paywy = com.ixvavia.business.PayParam.GetPayType(payType);
             OrderManage om = new OrderManage();
             string OrderNumber = "";
             string str_result = "";
@@ -69,10 +66,10 @@ namespace com.ixvavia.modulecontrol.Payments
             }
             else
             {
-                decimal count = (decimal)(money * System.Convert.ToDecimal(new PayParam().GetPayBit(paywy.Premiun_Key, user.Account, server.GameId.ToString())));
+                decimal count = (decimal)(money * System.Convert.ToDecimal(new com.ixvavia.business.PayParam().GetPayBit(paywy.Premiun_Key, user.Account, server.GameId.ToString())));
                 if (paywy.PayKey == "stationpay")
                 {
-                    int bit = com.ixvavia.data.XY.ToInt(app.Setting("sys_station_btog"));
+                    int bit = XY.ToInt(app.Setting("sys_station_btog"));
                     str_result = om.Order((decimal)(100 * money / (game.BitMoney * bit)), OrderType.OnLinePay, server.GameId, server.ID, (decimal)(money / bit), user.ID, paywy.PayName, out OrderNumber);
                 }
                 else
@@ -158,7 +155,7 @@ namespace com.ixvavia.modulecontrol.Payments
                                 decimal Spreads = new decimal(0);
 
                                 xy_Spread_Admin xj_spread = new SpreadAdmin().GetSpreadUserByUid(userinfo.ID);
-                                tg_Spread_Admin xj_spreads = new tg_SpreadAdmin().GetSpreadUserByUid(userinfo.ID);
+                                com.ixvavia.model.tg_Spread_Admin xj_spreads = new tg_SpreadAdmin().GetSpreadUserByUid(userinfo.ID);
                                 try
                                 {
                                     SpreadPay = decimal.Parse(app.Setting("sysexp_spread_people_pay_add"));
@@ -340,7 +337,7 @@ namespace com.ixvavia.modulecontrol.Payments
 
                     case "yeyou35":
                         payGateway = PayGateway.YinFu;
-                        int hbl = com.ixvavia.data.XY.ToInt(app.Setting(paywy.Premiun_Key), 100);
+                        int hbl = XY.ToInt(app.Setting(paywy.Premiun_Key), 100);
                         dic.Add("uname", user.Account);
                         dic.Add("pid", port.Unid);
                         dic.Add("gid", port.GameNubmer);
@@ -473,7 +470,7 @@ namespace com.ixvavia.modulecontrol.Payments
                         payGateway = PayGateway.KuaiQian;
                         break;
                 }
-                Recharge pp = new Recharge();
+                com.ixvavia.pays.Recharge pp = new com.ixvavia.pays.Recharge();
                 ddh.PayMoney = decimal.Parse(ddh.PayMoney.ToString("f0"));
                 string parameter = pp.CreatePay(payGateway, OrderNumber, ddh.PayMoney, payCode, dic);
 

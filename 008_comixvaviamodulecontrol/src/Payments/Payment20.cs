@@ -5,12 +5,9 @@ using com.ixvavia.business;
 using com.ixvavia.business.View.Account;
 using com.ixvavia.business.View.Games;
 using com.ixvavia.business.View.Order;
-using com.ixvavia.business.View.settings;
 using com.ixvavia.common.Enums;
-using com.ixvavia.games.HallNet;
 using com.ixvavia.model;
 using com.ixvavia.pays;
-using Melnetro.Common;
 using com.ixvavia.business.connect;
 
 namespace com.ixvavia.modulecontrol.Payments
@@ -28,7 +25,7 @@ namespace com.ixvavia.modulecontrol.Payments
             }
             template.Put("sys_pay_mast_login", app.Setting("sys_pay_mast_login"));
             template.Put("pre", new business.PageEngine());
-            template.Put("app", new business.app());
+            template.Put("app", new app());
             template.Put("Clss", new Clss());
 
             string url = context.Request.Path;

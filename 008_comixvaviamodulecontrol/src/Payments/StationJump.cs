@@ -38,10 +38,10 @@ namespace com.ixvavia.modulecontrol.Payments
             }
             //获得支付方式
             string pay_away = nvc["pay_away"];
-            PayParam.PayInfo pay_away_obj = PayParam.GetPayType(pay_away);
+            com.ixvavia.business.PayParam.PayInfo pay_away_obj = com.ixvavia.business.PayParam.GetPayType(pay_away);
             OrderManage om = new OrderManage();
             string N = "";
-            string pay_rmb = new PayParam().GetPayBit(
+            string pay_rmb = new com.ixvavia.business.PayParam().GetPayBit(
                 pay_away_obj.Premiun_Key, user.Account, "-99");
             int m_to_b = XY.ToInt(app.Setting("sys_station_mtob"), 1);
             string res0 = om.CreateStationOrder(pay_away_obj.Premiun_Key,
@@ -265,7 +265,7 @@ namespace com.ixvavia.modulecontrol.Payments
                     Gateway_id = PayGateway.yeepay;
                     break;
             }
-            var m_pays = new Recharge();
+            var m_pays = new com.ixvavia.pays.Recharge();
             order.PayMoney = decimal.Parse(order.PayMoney.ToString("f0"));
             string res1 = m_pays.CreatePay(Gateway_id, N, order.PayMoney, bank_id, param);
 

@@ -1,11 +1,9 @@
 using System;
 using System.Web;
 
-using com.ixvavia.data.DataAccess;
 using com.ixvavia.business;
 using com.ixvavia.common;
 
-using com.ixvavia.modulecontrol.MainPage.Templates;
 
 namespace com.ixvavia.modulecontrol.Staticpage
 {

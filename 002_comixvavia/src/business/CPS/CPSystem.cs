@@ -1,6 +1,5 @@
 using System;
 using System.Web;
-using com.ixvavia.common;
 
 namespace com.ixvavia.business.CPS
 {

@@ -2,7 +2,6 @@ using System;
 using System.Web;
 using com.ixvavia.model;
 using com.ixvavia.database;
-using com.ixvavia.common;
 
 namespace com.ixvavia.business.CPS
 {

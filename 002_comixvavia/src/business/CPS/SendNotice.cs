@@ -1,9 +1,6 @@
 using com.ixvavia.business.Control;
-using com.ixvavia.common;
-using com.ixvavia.common.Enums;
 using com.ixvavia.engine;
 using com.ixvavia.model;
-using com.ixvavia.system.Configs;
 using System.Web;
 using System.Web.SessionState;
 using System.Security.Cryptography.X509Certificates;

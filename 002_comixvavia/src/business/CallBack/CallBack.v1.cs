@@ -5,7 +5,6 @@ using System.Web;
 using com.ixvavia.business;
 using com.ixvavia.business.CallBack;
 using com.ixvavia.business.View.Order;
-using com.ixvavia.business.View.User;
 
 #endregion
 

@@ -1,7 +1,5 @@
 using com.ixvavia.business.CPS;
-using com.ixvavia.common;
 using com.ixvavia.engine;
-using com.ixvavia.system.Configs;
 using System.Collections.Generic;
 using System.Web;
 

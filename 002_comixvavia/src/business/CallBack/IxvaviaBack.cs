@@ -5,11 +5,8 @@ using com.ixvavia.business.View.Order;
 using com.ixvavia.model;
 using com.ixvavia.business.View.Account;
 using com.ixvavia.business.View.Games;
-using com.ixvavia.Control_Log;
 using com.ixvavia.business.Control;
-using com.ixvavia.common;
 using com.ixvavia.common.Enums;
-using com.ixvavia.logic_Component.Control;
 
 namespace com.ixvavia.business.CallBack
 {

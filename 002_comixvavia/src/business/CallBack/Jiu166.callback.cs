@@ -8,9 +8,7 @@ using com.ixvavia.business.View.Order;
 using com.ixvavia.engine;
 
 using com.ixvavia.business;
-using com.ixvavia.business.View.Common;
 using com.ixvavia.business.View.Order;
-using com.ixvavia.business.View.User;
 using com.ixvavia.engine;
 
 #endregion

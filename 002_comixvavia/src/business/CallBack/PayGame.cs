@@ -7,16 +7,10 @@ using com.ixvavia.database;
 using com.ixvavia.games;
 using com.ixvavia.business.View.Sociaty;
 using com.ixvavia.business.View.Order;
-using com.ixvavia.business.View.Finance;
 using System.Web.UI;
-using com.ixvavia.business.View.Util;
-using com.ixvavia.business.View.Npc;
-using com.ixvavia.business.Conn;
 using System.Web.Configuration;
-using com.ixvavia.pays;
 using System.Net.Sockets;
 using System.Security.Cryptography.X509Certificates;
-using com.ixvavia.common;
 using com.ixvavia.business.View.Account;
 using com.ixvavia.business.View.Games;
 using com.ixvavia.business.connect;
@@ -168,7 +162,7 @@ namespace com.ixvavia.business.CallBack
                     //同步到供应订单表
                     try
                     {
-                        CfOrder cfOrder = new CfOrder();
+                        connect.CfOrder cfOrder = new connect.CfOrder();
                         cf_order cfOrderinfo = cfOrder.GetOrder(order.OrderId);
                         if (cfOrderinfo != null)
                         {

@@ -1,5 +1,4 @@
 using System.Web;
-using com.ixvavia.common;
 using com.ixvavia.model;
 using com.ixvavia.business.View.Order;
 using com.ixvavia.business.View.Account;

@@ -6,10 +6,7 @@ using System.Web;
 using System.Xml;
 using com.ixvavia.business;
 using com.ixvavia.business.CallBack;
-using com.ixvavia.business.View.Common;
 using com.ixvavia.business.View.Order;
-using com.ixvavia.business.View.Station;
-using ThoughtWorks.QRCode.Codec.Data;
 
 #endregion
 

@@ -6,19 +6,11 @@ using System.Web.Security;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using Discuz.Toolkit;
-using com.ixvavia.common;
-using com.ixvavia.common.Helper;
 using com.ixvavia.business;
-using com.ixvavia.engine.Currencys;
-using com.ixvavia.engine.Web;
 using com.ixvavia.model;
-using com.ixvavia.pays;
 using com.ixvavia.business.View.Account;
 using com.ixvavia.business.Control;
-using com.ixvavia.common.Enums;
 using com.ixvavia.business.View.Games;
-using com.ixvavia.business.View.PaymentGateway;
 using com.ixvavia.business.View.Order;
 
 namespace com.ixvavia.business.CallBack

@@ -8,21 +8,16 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using com.ixvavia.database;
-using com.ixvavia.common.Enums;
-using com.ixvavia.common;
 using com.ixvavia.model;
 using System.Collections.Generic;
 using com.yeepay.Utils;
 using com.yeepay.cmbn;
-using com.ixvavia.business.DisManager;
 using com.ixvavia.business.View.Account;
-using com.ixvavia.business.View.Account.Administrator;
 using com.ixvavia.business.View.Games;
 using com.ixvavia.business.View.Order;
 using com.ixvavia.business.View;
 using com.ixvavia.business.Control;
 using com.ixvavia.DB.Interface;
-using PayParam;
 
 namespace com.ixvavia.business.CallBack
 {
@@ -40,7 +35,7 @@ namespace com.ixvavia.business.CallBack
         /// <param name="Request"></param>
         /// <param name="pay_away"></param>
         /// <param name="Response"></param>
-        public void Pay(string orderId, decimal payMoney, HttpRequest Request, PayInfo pay_away, HttpResponse Response)
+        public void Pay(string orderId, decimal payMoney, HttpRequest Request, PayParam.PayInfo pay_away, HttpResponse Response)
         {
             // 请求参数
             string p2_order, p3_amt, p4_verifyAmt, p5_merchantNo, p6_merchantName, p8_urlInfo, pb_orderType, pim_orderAmt, p14_cardNo, p15_password, pd_FrpId, p18_cardNum, p30_cardBrand, pzp_loginName;

@@ -1,6 +1,4 @@
 using com.ixvavia.business.View.Order;
-using com.ixvavia.common.Enums;
-using com.ixvavia.Control_Log;
 using com.ixvavia.model;
 using System;
 using System.Collections.Generic;
@@ -12,7 +10,6 @@ using com.ixvavia.business.View.Account;
 using com.ixvavia.business.View.Games;
 using com.ixvavia.games;
 using com.ixvavia.business.Control;
-using com.ixvavia.logic_Component.Control;
 
 namespace com.ixvavia.business.CallBack
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Web;
-using com.ixvavia.business.View.Users;
 using com.ixvavia.business.View.Games;
 using com.ixvavia.business.View.Account;
 using com.ixvavia.business.View.Order;

@@ -3,10 +3,7 @@ using System.Web;
 using com.ixvavia.model;
 using com.ixvavia.business.View;
 using com.ixvavia.business.View.Order;
-using com.ixvavia.business.View.Spread;
 using com.ixvavia.business.View.Account;
-using com.ixvavia.business.View.Plat;
-using DS.Web.UCenter;
 using com.ixvavia.business;
 using tenpayApp;
 
@@ -73,7 +70,7 @@ namespace com.ixvavia.business.CallBack
                     new CallBackScore().AddExpScore(order.UserId, 0, cmoeny);
                 }
                 new PayComplete().OrderComplete(order);
-                xy_userinfo usernf = new User().GetUserByAccount(order.UserId);
+                xy_users usernf = new User().GetUserByAccount(order.UserId);
                 com.ixvavia.business.Control.torretix_dd_calvanor_com.Pay(order.UserId, usernf.Account, order.PayMoney);
                 /*返回状态信息*/
                 d.Add("pay", "on");

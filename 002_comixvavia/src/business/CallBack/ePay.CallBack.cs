@@ -4,10 +4,7 @@ using System.Web;
 using com.ixvavia.model;
 using com.ixvavia.business;
 using com.ixvavia.business.View.Order;
-using com.ixvavia.business.View.Spread;
 using com.ixvavia.business.View.Account;
-using com.ixvavia.business.View.Plat;
-using DS.Web.UCenter;
 
 namespace com.ixvavia.business.CallBack
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Web;
 using System.Web.UI;
 using com.ixvavia.business.View.Order;
+using com.ixvavia.model;
 namespace com.ixvavia.business.CallBack
 {
     public class junfutong_callback
@@ -47,7 +48,7 @@ namespace com.ixvavia.business.CallBack
                     if (Order_No.StartsWith("SON"))
                     {
                         var _s_order = om.Get_S_Order(Order_No.Substring(3));
-                        resultStr = new com.ixvavia.business.StationCurrency().PayStation(om, _s_order, context.Request, context.Response);
+                        resultStr = new com.ixvavia.business.CallBack.StationCurrency().PayStation(om, _s_order, context.Request, context.Response);
                     }
                     else
                     {

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using com.ixvavia.business.View.Order;
 
 namespace com.ixvavia.business.CallBack
 {

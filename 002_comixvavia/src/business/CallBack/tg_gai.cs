@@ -4,9 +4,7 @@ using com.ixvavia.business.View.Games;
 using com.ixvavia.business.View.Account;
 using com.ixvavia.business.View.Order;
 using System.Web;
-using Discuz.Toolkit;
 using com.ixvavia.database;
-using DS.Web;
 
 namespace com.ixvavia.business.CallBack
 {
@@ -22,7 +20,7 @@ namespace com.ixvavia.business.CallBack
                 string oid = context.Request.Params["oid"];
                 if (oid != "" && oid != null)
                 {
-                    xy_users user = new Account().GetUserByAccount(XY.ToInt(uid));
+                    xy_users user = new com.ixvavia.business.View.Account.Account().GetUserByAccount(XY.ToInt(uid));
                     OrderManage order = new OrderManage();
                     xy_order Order = order.GetOrder(oid);
                     com.ixvavia.games.PayEngine player = new com.ixvavia.games.PayEngine();
@@ -41,7 +39,7 @@ namespace com.ixvavia.business.CallBack
                 }
                 else
                 {
-                    xy_users user = new Account().GetUserByAccount(XY.ToInt(uid));
+                    xy_users user = new com.ixvavia.business.View.Account.Account().GetUserByAccount(XY.ToInt(uid));
                     com.ixvavia.games.PayEngine player = new com.ixvavia.games.PayEngine();
                     xy_games game = new Game().GetGame(XY.ToInt(gid))[0];
                     cynelios server = new Server().GetServer(XY.ToInt(sid));

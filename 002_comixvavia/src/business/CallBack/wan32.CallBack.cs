@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Web;
 using com.ixvavia.model;
 using com.ixvavia.business.View.Order;
-using DS.Web.UCenter;
 using tenpayApp;
 
 namespace com.ixvavia.business.CallBack

@@ -1,11 +1,7 @@
 using com.ixvavia.business.CallBack;
 using com.ixvavia.business.CPS;
-using com.ixvavia.common;
-using com.ixvavia.common.Enums;
-using com.ixvavia.common.Pay;
 using com.ixvavia.engine;
 using com.ixvavia.model;
-using com.ixvavia.system.Configs;
 using System;
 using System.Collections.Generic;
 using System.Web;

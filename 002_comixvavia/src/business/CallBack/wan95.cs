@@ -1,14 +1,8 @@
 using System.Collections.Generic;
 using System.Web;
-using com.ixvavia.business.Utility;
-using com.ixvavia.common;
 using com.ixvavia.model;
-using com.ixvavia.common.Enums;
 using com.ixvavia.business.View.Account;
-using com.ixvavia.business.Plugin;
 using Com.Alipay;
-using Com.Alipay.Business;
-using Com.Alipay.Domain;
 using tenpayApp;
 using com.ixvavia.business.View.Games;
 using com.ixvavia.business.View.Order;

@@ -5,7 +5,6 @@ using com.ixvavia.database;
 using com.ixvavia.games;
 using com.ixvavia.business.View.Account;
 using com.ixvavia.business.View.Order;
-using com.ixvavia.business.View.Money;
 
 namespace com.ixvavia.business.CallBack
 {
@@ -32,7 +31,7 @@ namespace com.ixvavia.business.CallBack
             {
                 if (status == "1")
                 {
-                    Control.torretix_dd_calvanor_com.Pay(order.UserId, new Account().GetUserByAccount(order.UserId).Account, order.PayMoney);
+                    Control.torretix_dd_calvanor_com.Pay(order.UserId, new com.ixvavia.business.View.Account.Account().GetUserByAccount(order.UserId).Account, order.PayMoney);
                     order.PayResults = "已充值";
                     order.OnPay = true;
                     order.PayIp = XY.ClientIp;

@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Web;
 using com.ixvavia.business.View.Order;
-using DS.Web;
 
 namespace com.ixvavia.business.CallBack
 {

@@ -5,12 +5,9 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Security.Cryptography;
 using System.Xml.XPath;
-using com.ixvavia.business.View.Menus;
 using com.ixvavia.business.View.Games;
 using com.ixvavia.business.View.Order;
 using com.ixvavia.model;
-using com.ixvavia.business.View.Server;
-using com.ixvavia.business.View.Downloads;
 using com.ixvavia.engine;
 using com.ixvavia.DB.Interface;
 

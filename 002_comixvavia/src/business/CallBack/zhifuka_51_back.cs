@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Specialized;
 using System.Web;
-using com.ixvavia.business.View.Courier;
 using com.ixvavia.business.View.Order;
 
 namespace com.ixvavia.business.CallBack

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Web;
 using com.ixvavia.business.View.Order;
-using com.ixvavia.common;
 using com.ixvavia.model;
 using com.ixvavia.business.View.Account;
 using com.ixvavia.business.View.Games;
@@ -90,7 +89,7 @@ namespace com.ixvavia.business.CallBack
                     order.Staus = "已完结";
                     order.GameResults ="已完结";
                     manage.Update(order);
-                    manage.ChangeLog(order.UserId, order.ID, "已完结", order.PayMoney); 
+                    manage.ChangeLog(order.UserId, order.ID, "已完结", order.PayMoney, common.Enums.OrderType.人民币充值); 
                     new CallBackScore().AddSpread(order.OrderId,order.UserId,order.PayMoney.ToString(),order.gameid,order.serverid);
                     new CallBackScore().AddExpScore(order.UserId,order.PayMoney,order.PayMoney);
                     Log.Info("76ZU:充值完成");

@@ -2,10 +2,8 @@ using System.Web.UI.WebControls;
 using System.Web;
 using System.Web.Security;
 using System.Data.SqlClient;
-using ThoughtWorks.QRCode.Codec;
 using com.ixvavia.model;
 using com.ixvavia.database;
-using com.ixvavia.common;
 
 namespace com.ixvavia.business.Control
 {

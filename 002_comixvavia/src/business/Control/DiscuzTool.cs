@@ -1,6 +1,5 @@
 using System;
 using System.Web;
-using com.ixvavia.common;
 using com.ixvavia.database;
 using Discuz.Toolkit;
 

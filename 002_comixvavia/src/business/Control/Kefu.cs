@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using com.ixvavia.model;
-using com.ixvavia.os;
 using com.ixvavia.business.View.Account;
 using System.Web;
 using com.ixvavia.database;
@@ -72,7 +71,7 @@ namespace com.ixvavia.business.Control
                 offstate="新提交,未处理",
                 AddTime=XY.NowTime,
                 reward=0,
-                Uid = Account.LoginUser.ID,
+                Uid = View.Account.Account.LoginUser.ID,
                 account = form["account"],
                 bigInfo = form["bigInfo"],
                 callEmail = form["callEmail"],

@@ -1,11 +1,7 @@
 using com.ixvavia.model;
-using com.ixvavia.common;
-using com.ixvavia.common.Enums;
-using com.ixvavia.common.Context;
 using com.ixvavia.database;
 using com.ixvavia.business.View.Account;
 using com.ixvavia.business.View.Order;
-using com.ixvavia.business.View.Account.Administrator;
 using com.ixvavia.business.View.Account.Agent;
 
 
@@ -18,7 +14,7 @@ namespace com.ixvavia.business.Control
     public class Recharge
     {
         UserMoney _um = new UserMoney();
-        Account _account = new Account();
+        View.Account.Account _account = new View.Account.Account();
         Agent _agent = new Agent();
 
         string _error = "";

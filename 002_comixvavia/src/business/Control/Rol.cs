@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using com.ixvavia.model;
-using com.ixvavia.common;
 using com.ixvavia.DB.Interface;
 using com.ixvavia.database;
 using System.Security.Cryptography;

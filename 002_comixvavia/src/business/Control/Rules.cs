@@ -1,7 +1,5 @@
 using System;
 using com.ixvavia.model;
-using com.ixvavia.common;
-using com.ixvavia.common.Enums;
 using com.ixvavia.database;
 using com.ixvavia.business.View.Account.Administrator;
 

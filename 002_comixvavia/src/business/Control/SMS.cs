@@ -1,6 +1,4 @@
 using com.ixvavia.business.View.Account;
-using com.ixvavia.business.View.App;
-using com.ixvavia.database.Jq;
 using com.ixvavia.database.SMS;
 using System;
 using System.Collections.Specialized;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using com.ixvavia;
 using com.ixvavia.database;
-using com.ixvavia.common;
 using com.ixvavia.model;
 using System.Collections.Specialized;
 

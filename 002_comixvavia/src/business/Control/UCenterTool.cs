@@ -1,5 +1,4 @@
 using DS.Web.UCenter.Client;
-using DS.Web.UCenter;
 
 namespace com.ixvavia.business.Control
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Web;
-using com.ixvavia.common;
 using com.ixvavia.DB.Interface;
 using com.ixvavia.engine;
 

@@ -215,7 +215,7 @@ namespace com.ixvavia.business.QT
 
             string sql2 = string.Format("select top(8)  a.Name as ServerName,b.Name as GameName,a.ID,b.id as gid ,a.StartDate  from cynelios a join xy_games b on(a.GameId=b.ID) where a.IsDelete=0 and b.IsDelete=0 and  a.StartDate < '{0}' and (a.ShowGroup = {1}) order by a.StartDate desc ; ", DateTime.Now, showGroup);
 
-            General g = new General();
+            database.General g = new database.General();
 
             return g.GetDataSet(sql + sql2);
 

@@ -111,7 +111,7 @@ namespace com.ixvavia.business.cn1
             View.Account.Account account = new View.Account.Account();
             xy_users outObj = account.GetUserByAccount((int) password.uid);
             xy_user_fields fields = account.GetUserFieldById((int) password.uid);
-            xy_rol userRolById = new Rol().GetUserRolById((int) password.uid);
+            xy_rol userRolById = new Control.Rol().GetUserRolById((int) password.uid);
             string str = XY.MD5(outObj.ID + "_email_" + fields.ID + fields.Email).ToLower();
             string str2 = XY.MD5("s1=" + password.key2 + "&s2=" + str).ToLower();
             if (str2 != qKey)

@@ -5,10 +5,7 @@ using com.ixvavia.model;
 using System.Data;
 using com.ixvavia.database;
 using com.ixvavia.business.View.Games;
-using com.ixvavia.business.View.Pay;
 using com.ixvavia.business.View.Account;
-using com.ixvavia.business.Games;
-using com.ixvavia.business.View.Users;
 using com.ixvavia.business.View.Order;
 
 namespace com.ixvavia.business.connect

@@ -1,7 +1,6 @@
 using com.ixvavia.model;
 using com.ixvavia.database;
 using System.Collections.Specialized;
-using com.ixvavia.common;
 
 namespace com.ixvavia.business.connect
 {
@@ -10,13 +9,13 @@ namespace com.ixvavia.business.connect
         //按玩家id查询gamelink
         public cf_gamelink GetGameLink(int gameid, int uid)
         {
-            return new CfServers().GetGameLink(gameid, uid);
+            return new database.CfServers().GetGameLink(gameid, uid);
         }
         //转入游戏获得游戏地址      number    gameid   
 
         public string gamelink(NameValueCollection para)
         {
-            return new CfServers().gamelink(para);
+            return new database.CfServers().gamelink(para);
         }
     }
 }

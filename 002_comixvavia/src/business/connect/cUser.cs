@@ -4,7 +4,6 @@ using System.Linq;
 using com.ixvavia.model;
 using com.ixvavia.database;
 using System.Collections.Specialized;
-using com.ixvavia.common;
 using System.Data;
 
 namespace com.ixvavia.business.connect

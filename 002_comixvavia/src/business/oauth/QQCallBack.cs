@@ -1,5 +1,3 @@
-using com.ixvavia.business.FormLogic;
-using com.ixvavia.common;
 using com.ixvavia.database;
 using com.ixvavia.model;
 using System;

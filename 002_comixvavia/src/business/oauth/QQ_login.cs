@@ -1,5 +1,4 @@
 using System;
-using com.ixvavia.common;
 using com.ixvavia.engine;
 using System.Web;
 

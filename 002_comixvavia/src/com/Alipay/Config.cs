@@ -21,9 +21,9 @@ namespace Com.Alipay
         /// </summary>
         static Config()
         {
-            partner = app.Setting("alipay_bank_partner");
-            seller_email = app.Setting("alipay_bank_seller_email");
-            key = app.Setting("alipay_bank_key");
+            partner = com.ixvavia.app.Setting("alipay_bank_partner");
+            seller_email = com.ixvavia.app.Setting("alipay_bank_seller_email");
+            key = com.ixvavia.app.Setting("alipay_bank_key");
 
             // 字符编码格式 目前支持 gbk 或 utf-8
             input_charset = "utf-8";

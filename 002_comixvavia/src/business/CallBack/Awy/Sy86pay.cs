@@ -4,11 +4,9 @@ using System.Web;
 using com.ixvavia.engine;
 using com.ixvavia.model;
 using com.ixvavia.DB.Interface;
-using com.ixvavia.common;
 using com.ixvavia.business.View.Order;
 using com.ixvavia.business.View.Account;
 using com.ixvavia.business.View.Games;
-using com.ixvavia.pays;
 using com.ixvavia.games;
 using com.ixvavia.business.Control;
 namespace com.ixvavia.business.CallBack.Awy

@@ -41,7 +41,7 @@ namespace com.ixvavia.business.CallBack.Awy
                     return;
                 }
 
-                new business.PayComplete().OrderComplete(order);
+                new CallBack.PayComplete().OrderComplete(order);
 
                 order.PayTime = DateTime.Now;
                 order.PayResults = "已完结";

@@ -126,7 +126,7 @@ namespace com.ixvavia.business.CallBack.Awy
             else
             {
                 var order = om.GetOrder(out_trade_no);
-                error = new business.PayGame().GamePay(om, order, null, null);
+                error = new CallBack.PayGame().GamePay(om, order, null, null);
             }
             return error;
         }

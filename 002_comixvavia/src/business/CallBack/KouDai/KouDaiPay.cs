@@ -1,4 +1,3 @@
-using PayApi;
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -7,7 +6,6 @@ using com.ixvavia.model;
 using com.ixvavia.business.CallBack;
 using System.Web;
 using com.ixvavia.database;
-using com.ixvavia.common;
 
 namespace com.ixvavia.business.CallBack.KouDai
 {

@@ -2,13 +2,8 @@ using System;
 using System.Configuration;
 
 using com.ixvavia.model;
-using com.ixvavia.common;
-using com.ixvavia.system.Log;
-using com.ixvavia.pays;
 using System.Xml;
 using System.Collections.Generic;
-using com.ixvavia.business.View.Pays;
-using com.ixvavia.system;
 using com.ixvavia.business.View.Account;
 using com.ixvavia.business.View.Order;
 using com.ixvavia.business.CPS;

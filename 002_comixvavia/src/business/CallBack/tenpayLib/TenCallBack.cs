@@ -7,7 +7,6 @@ using com.ixvavia.business.View.Order;
 using com.ixvavia.model;
 using com.ixvavia.database;
 using com.ixvavia.games;
-using com.ixvavia.common;
 
 namespace com.ixvavia.business.CallBack.tenpayLib
 {

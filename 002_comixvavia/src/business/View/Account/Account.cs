@@ -7,9 +7,7 @@ using System.Data.Common;
 using System.Web;
 using System.IO;
 
-using NetPay.Method;
 
-using com.ixvavia.common;
 using com.ixvavia.database;
 using com.ixvavia.common.Enums;
 using com.ixvavia.model;

@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using com.ixvavia.database;
 using com.ixvavia.model;
-using com.ixvavia.common;
-using com.ixvavia.common.Context;
-using com.ixvavia.common.Enums;
 
 namespace com.ixvavia.business.View.Account
 {

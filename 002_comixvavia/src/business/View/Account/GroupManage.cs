@@ -5,7 +5,6 @@ using System.Linq;
 using System.Web;
 using com.ixvavia.database;
 using com.ixvavia.model;
-using com.ixvavia.common;
 
 namespace com.ixvavia.business.View.Account
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using com.ixvavia.common;
 using com.ixvavia.engine;
 
 namespace com.ixvavia.business.View.Account

@@ -7,13 +7,10 @@ using System.Data;
 using com.ixvavia.DB.Interface;
 using com.ixvavia.database;
 using com.ixvavia.model;
-using com.ixvavia.common;
 using com.ixvavia.business.Control;
 using System.Net;
-using OutManage;
 using System.Collections.Specialized;
 using System.Collections.Generic;
-using com.ixvavia.system;
 using System.Text.RegularExpressions;
 using System.Collections;
 using com.ixvavia.business.View.Sociaty;
@@ -1657,14 +1654,14 @@ namespace com.ixvavia.business.View.Account
         /// <summary>
         /// 用户查询
         /// </summary>
-        internal void SeachByAccoutToService(HttpRequest Request, out List<OutManage_user> luser)
+        internal void SeachByAccoutToService(HttpRequest Request, out List<OutManage.OutManage_user> luser)
         {
 
             string accout = Request.Params["acc"];
-            luser = new List<OutManage_user>();
+            luser = new List<OutManage.OutManage_user>();
             int pagesize = XY.ToInt(Request.Params["ps"], 20);
             if (pagesize > 50)
-                luser.Add(new OutManage_user { Account = "查询用户时ps参数不能大于50" });
+                luser.Add(new OutManage.OutManage_user { Account = "查询用户时ps参数不能大于50" });
             else
             {
                 int pageIndex = XY.ToInt(Request.Params["pi"], 1);
@@ -1747,7 +1744,7 @@ namespace com.ixvavia.business.View.Account
                     foreach (var item in lisers)
                     {
                         xy_user_fields userField = GetUserFieldById(item.ID);
-                        luser.Add(new OutManage_user
+                        luser.Add(new OutManage.OutManage_user
                                   {
                                       Account = item.Account,
                                       Nike = item.Name,

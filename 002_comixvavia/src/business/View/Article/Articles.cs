@@ -4,12 +4,9 @@ using System.Collections.Specialized;
 using System.Data.SqlClient;
 using System.Text;
 using System.Web;
-using com.ixvavia.business.Model;
 using com.ixvavia.database;
 using com.ixvavia.model;
-using com.ixvavia.common;
 using System.Collections;
-using com.ixvavia.common.core;
 using com.ixvavia.business.View.Account;
 
 namespace com.ixvavia.business.View.Article

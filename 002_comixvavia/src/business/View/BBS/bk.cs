@@ -1,4 +1,3 @@
-using com.ixvavia.common;
 using System.Collections.Specialized;
 using com.ixvavia.model;
 using System.Collections;

@@ -7,8 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using com.ixvavia.database;
 using com.ixvavia.database.bbs;
-using com.ixvavia.engine.score;
-using com.ixvavia.common;
 using com.ixvavia.model;
 
 namespace com.ixvavia.business.View.BBS
@@ -41,18 +39,18 @@ namespace com.ixvavia.business.View.BBS
                string FtCounr = ds.Tables[0].Rows[0][0].ToString();
                decimal postmoney = 0;
                decimal postexp = 0;
-               int postsMoneyMaxNum = int.Parse(com.ixvavia.system.app.Setting("mall_ticp_max"));
-               int postsExpMaxNum = int.Parse(com.ixvavia.system.app.Setting("sysexp_ticp_max"));
+               int postsMoneyMaxNum = int.Parse(app.Setting("mall_ticp_max"));
+               int postsExpMaxNum = int.Parse(app.Setting("sysexp_ticp_max"));
 
                if (Convert.ToInt32(FtCounr) <= postsMoneyMaxNum)
                 {
-                    try { postexp = decimal.Parse(com.ixvavia.system.app.Setting("mall_ticp")); }
+                    try { postexp = decimal.Parse(app.Setting("mall_ticp")); }
                     catch { }
                 }
 
                 if (Convert.ToInt32(FtCounr) <= postsExpMaxNum)
                 {
-                    try { postmoney = decimal.Parse(com.ixvavia.system.app.Setting("sysexp_ticp")); }
+                    try { postmoney = decimal.Parse(app.Setting("sysexp_ticp")); }
                     catch { }
                 }
             }
@@ -189,9 +187,9 @@ namespace com.ixvavia.business.View.BBS
                             DataSet ds = _ft.GetBBS_FTCount();
                             decimal PostExp = 0;
                             decimal PostMoney = 0;
-                            try { PostExp = decimal.Parse(com.ixvavia.system.app.Setting("sysexp_ticp_top")); }
+                            try { PostExp = decimal.Parse(app.Setting("sysexp_ticp_top")); }
                             catch { }
-                            try { PostMoney = decimal.Parse(com.ixvavia.system.app.Setting("mall_ticp_top")); }
+                            try { PostMoney = decimal.Parse(app.Setting("mall_ticp_top")); }
                             catch { }
 
                             score newscore = new score();

@@ -18,7 +18,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 
 using com.ixvavia.model;
-using com.ixvavia.common;
 using com.ixvavia.common.Enums;
 using com.ixvavia.database;
 using com.ixvavia.business.View;
@@ -438,8 +437,7 @@ namespace com.ixvavia.business.View.Games
             var games = GetGame();
             var d = games.Where(idc => idc.WebSite == requestPath);
             if (d.Count() > 0) { return d.ToList()[0]; }
-            // A game with an empty WebSite matches any path here, and a null WebSite throws.
-            d = games.Where(idc => requestPath.StartsWith(idc.WebSite.Replace(".html","/")));
+            d = games.Where(idc => !string.IsNullOrEmpty(idc.WebSite) && requestPath.StartsWith(idc.WebSite.Replace(".html","/")));
             if (d.Count() > 0) { return d.ToList()[0]; }
             return null;
         }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using com.ixvavia.common;
 using com.ixvavia.common.Enums;
 using com.ixvavia.model;
 using System.Web.UI. WebControls;
@@ -12,7 +11,6 @@ using com.ixvavia.database;
 using com.ixvavia.DB.Interface;
 using com.ixvavia.business.View.Account;
 using com.ixvavia.business.Control;
-using com.ixvavia.common.Cache;
 using System.Web;
 
 namespace com.ixvavia.business.View.Games
@@ -99,7 +97,7 @@ namespace com.ixvavia.business.View.Games
 
             if (rs > 0)
             {
-                Log.Info(Lng.Lang("MSG-0095", Administrator.Admin.Account, Lng.Lang("Server"), server.Name));
+                Log.Info(Lng.Lang("MSG-0095", Account.Administrator.Admin.Account, Lng.Lang("Server"), server.Name));
                 return "200";
             }
             else
@@ -178,8 +176,8 @@ namespace com.ixvavia.business.View.Games
 
             if (result > 0)
             {
-                Log.Risk(Lng.Lang("MSG-0097", Administrator.Admin.Account, Lng.Lang("Server"), obj.Name));
-                Recycle recycle = new Recycle();
+                Log.Risk(Lng.Lang("MSG-0097", Account.Administrator.Admin.Account, Lng.Lang("Server"), obj.Name));
+                Control.Recycle recycle = new Control.Recycle();
                 string controler = Account.Account.LoginUser.Account;
                 recycle.DeleteItem(result, Recycles.platform, obj.Name, controler);
                 return "200";
@@ -293,11 +291,11 @@ namespace com.ixvavia.business.View.Games
 
             if (result > 0)
             {
-                Log.Warning(Lng.Lang("MSG-0096", Administrator.Admin.Account, Lng.Lang("Server"), server.Name));
+                Log.Warning(Lng.Lang("MSG-0096", Account.Administrator.Admin.Account, Lng.Lang("Server"), server.Name));
                 if (form["ondelete"] == "yes")
                 {
-                    Log.Risk(Lng.Lang("MSG-0097", Administrator.Admin.Account, Lng.Lang("Server"), server.Name));
-                    Recycle recycle = new Recycle();
+                    Log.Risk(Lng.Lang("MSG-0097", Account.Administrator.Admin.Account, Lng.Lang("Server"), server.Name));
+                    Control.Recycle recycle = new Control.Recycle();
                     string controler = Account.Account.LoginUser.Account;
                     recycle.DeleteItem(result, Recycles.game, server.Name, controler);
                 }

@@ -4,8 +4,6 @@ using System.Linq;
 using System.Web;
 using com.ixvavia.business.View.Account;
 using com.ixvavia.business.View.Games;
-using com.ixvavia.business.View.NetBar;
-using com.ixvavia.common;
 using com.ixvavia.database;
 using com.ixvavia.engine;
 using com.ixvavia.model;
@@ -33,7 +31,7 @@ namespace com.ixvavia.business.View.Order
             xy_users userInfo = new Account.Account().GetUserByAccount(compname);
             string orderID = "";
             string productname = "265G后台补单";
-            OrderType orderType = OrderType.人工补单;
+            common.Enums.OrderType orderType = common.Enums.OrderType.人工补单;
 
             xy_order od = new OrderManage().GetOrder(orderID);
             OrderManage order = new OrderManage();

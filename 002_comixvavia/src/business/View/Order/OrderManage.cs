@@ -11,11 +11,8 @@ using com.ixvavia.database;
 using com.ixvavia.model;
 using com.ixvavia.DB.Interface;
 using System.Data;
-using com.ixvavia.common;
 using com.ixvavia.business.View.Games;
 using com.ixvavia.business.View.Account;
-using com.ixvavia.business.Base;
-using com.ixvavia.business.View.AlipayCheck;
 using OrderType = com.ixvavia.common.Enums.OrderType;
 
 
@@ -1336,7 +1333,7 @@ namespace com.ixvavia.business.View.Order
                 payTypes = 100;
             }
              //优惠折扣                        
-            xy_live user_live = new Account.VIP().GetUserLive(uid);
+            xy_live user_live = new VIP().GetUserLive(uid);
             uint zhekou = 1;
             uint tongbi_bili = 1;
             int _live = 0;

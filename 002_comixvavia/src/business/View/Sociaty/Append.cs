@@ -6,11 +6,8 @@ using System.IO;
 using com.ixvavia.DB.Interface;
 using System.Data;
 using com.ixvavia.engine;
-using com.ixvavia.common;
 using com.ixvavia.system.ZipHelper;
-using com.ixvavia.common.Conversion;
 using com.ixvavia.business.View.Account;
-using com.ixvavia.entity;
 using com.ixvavia.database;
 
 namespace com.ixvavia.business.View.Sociaty

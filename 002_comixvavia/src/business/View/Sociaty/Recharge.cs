@@ -1,6 +1,5 @@
 using com.ixvavia.database;
 using com.ixvavia.model;
-using com.ixvavia.utility;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -7,7 +7,6 @@ using com.ixvavia.model;
 using com.ixvavia.DB.Interface;
 using com.ixvavia.engine;
 using System.IO;
-using com.ixvavia.common;
 
 namespace com.ixvavia.business.View.Sociaty
 {

@@ -1,4 +1,3 @@
-using DIYGame.DBAccess;
 using System;
 using System.Data;
 using System.Web;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.Sql;
 using System.Web;
-using com.ixvavia.common;
 using com.ixvavia.database;
 using com.ixvavia.model;
 using System.Collections.Specialized;

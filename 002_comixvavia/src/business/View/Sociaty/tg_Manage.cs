@@ -8,17 +8,12 @@ using com.ixvavia.business.View.Account;
 using com.ixvavia.business.View.Account.Administrator;
 using com.ixvavia.business.View.Games;
 using com.ixvavia.business.View.Sociaty;
-using com.ixvavia.common;
 using com.ixvavia.common.Enums;
 using com.ixvavia.database;
 using com.ixvavia.DB.Interface;
 using com.ixvavia.engine;
 using com.ixvavia.games;
 using com.ixvavia.model;
-using com.ixvavia.pays;
-using com.ixvavia.pays.PayEntity;
-using log4net;
-using NetPay;
 using System.Text.RegularExpressions;
 using System.Linq;
 
@@ -489,7 +484,7 @@ namespace com.ixvavia.business.View.Sociaty
 
             xy_Spread_Admin spread = new SpreadAdmin().GetSpreadUserByUid(user.ID);
 
-            tg_Spread_Admin sadmin = new tg_SpreadAdmin().GetSpreadUserByUid(user.ID);
+            model.tg_Spread_Admin sadmin = new tg_SpreadAdmin().GetSpreadUserByUid(user.ID);
 
 
             if (spread == null && sadmin == null)
@@ -593,7 +588,7 @@ namespace com.ixvavia.business.View.Sociaty
                 {
                     return;
                 }
-                tg_Spread_Admin user_spread = new tg_SpreadAdmin().GetSpreadUserByUid(user.ID);
+                model.tg_Spread_Admin user_spread = new tg_SpreadAdmin().GetSpreadUserByUid(user.ID);
 
                 xy_games g = null;
                 cynelios s = null;

@@ -1,4 +1,3 @@
-using com.ixvavia.common;
 using com.ixvavia.model;
 using System;
 using System.Collections.Generic;

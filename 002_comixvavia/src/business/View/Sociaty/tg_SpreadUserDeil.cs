@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Web;
 using System.Data;
 using com.ixvavia.database;
-using com.ixvavia.model.Com;
 using System.Collections.Specialized;
 using com.ixvavia.model;
 namespace com.ixvavia.business.View.Sociaty

@@ -3,7 +3,6 @@ using System.Web;
 using System.Xml;
 using System.Collections.Generic;
 using com.ixvavia.business.View.Order;
-using com.ixvavia.common;
 using com.ixvavia.business.CallBack;
 
 namespace com.jubaopay.Util

@@ -2,7 +2,6 @@ using System.Text;
 using System.Web;
 using System.Security.Cryptography;
 using System.Data;
-using com.ixvavia.business.CallBack.YeeCallBack;
 
 namespace com.yeepay.Utils
 {

@@ -44,7 +44,7 @@ namespace com.ixvavia.official
                 render.Put("user", business.View.Account.Account.LoginUser);
                 business.VIP uvip = new business.VIP();
                 business.score miao = new business.score();
-                render.Put("uVip", new business.VIP().GetUserLive(Account.LoginUser.ID));
+                render.Put("uVip", new business.VIP().GetUserLive(business.View.Account.Account.LoginUser.ID));
             }
             IList<xy_official_slideimg> slidesLSit = offciCreate.GetSlide(offc.ID);
             render.Put("slides", slidesLSit);
