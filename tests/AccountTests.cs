@@ -1,0 +1,444 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Web;
+using Xunit;
+
+namespace BackEnd.Tests
+{
+    // A01-A10, A13, F18: registration, login and the user centre over HTTP, as start.sh serves the portal
+    // (base URL from PORTAL_URL if set). Mail goes to the SMTP sink (stubs/Smtp), which writes run/mail/*.eml.
+    public class AccountTests
+    {
+        static readonly string Base = (Environment.GetEnvironmentVariable("PORTAL_URL") ?? "http://127.0.0.1:8080").TrimEnd('/');
+        const string Act = "/api/webaction.ashx", ActYZ = "/api/webactionyz.ashx";
+        const string CookieName = "xyUSERTRACK"; // <sys_cookie_name>USERTRACK, sys_cookie_name = xy in data.sql
+
+        // One browser: its own cookies, no automatic redirects.
+        class Browser
+        {
+            public readonly CookieContainer Jar = new CookieContainer();
+            public string Location, SetCookie;
+            public int Status;
+
+            public string Get(string path) { return Send(path, null); }
+
+            public string Post(string path, params string[] kv)
+            {
+                var sb = new StringBuilder();
+                for (int i = 0; i < kv.Length; i += 2)
+                    sb.Append(i == 0 ? "" : "&").Append(kv[i]).Append('=').Append(HttpUtility.UrlEncode(kv[i + 1]));
+                return Send(path, sb.ToString());
+            }
+
+            string Send(string path, string form)
+            {
+                var request = (HttpWebRequest)WebRequest.Create(Base + path);
+                request.AllowAutoRedirect = false;
+                request.Headers["Cookie"] = Jar.GetCookieHeader(request.RequestUri);
+                request.Timeout = 120000;
+                if (form != null)
+                {
+                    request.Method = "POST";
+                    request.ContentType = "application/x-www-form-urlencoded";
+                    var body = Encoding.UTF8.GetBytes(form);
+                    using (var s = request.GetRequestStream()) s.Write(body, 0, body.Length);
+                }
+                HttpWebResponse response;
+                try { response = (HttpWebResponse)request.GetResponse(); }
+                catch (WebException e) when (e.Response != null) { response = (HttpWebResponse)e.Response; }
+                using (response)
+                using (var reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
+                {
+                    Status = (int)response.StatusCode;
+                    Location = response.Headers["Location"];
+                    SetCookie = response.Headers["Set-Cookie"] ?? "";
+                    // the login cookies carry "domain=" (sys_cookie_domain is empty): browsers ignore an empty
+                    // domain attribute, .NET's CookieContainer refuses the cookie, so it is dropped here
+                    if (SetCookie != "") Jar.SetCookies(request.RequestUri, SetCookie.Replace(" domain=;", ""));
+                    return reader.ReadToEnd().Trim();
+                }
+            }
+
+            public Cookie Get1(string name) { return Jar.GetCookies(new Uri(Base))[name]; }
+            public bool SignedIn { get { var c = Get1(CookieName); return c != null && c.Value != ""; } }
+
+            // Posts to WebAction and returns the redirect target (or the body when there is none).
+            public string Do(params string[] kv)
+            {
+                string body = Post(Act, kv);
+                return Location != null ? new Uri(new Uri(Base), Location).PathAndQuery : body;
+            }
+        }
+
+        static string NewName() { return "t" + Guid.NewGuid().ToString("N").Substring(0, 11); }
+
+        // Registers a new member in a new browser (registration signs the member in).
+        static Browser Member(out string name, out string pwd)
+        {
+            name = NewName();
+            pwd = "pw" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            var b = new Browser();
+            Assert.Equal("200", b.Post(Act, "posttype", "reg", "regtype", "station", "username", name,
+                "password1", pwd, "password2", pwd, "CBAgree", "on"));
+            return b;
+        }
+
+        static Browser Login(string name, string pwd, out string reply, string url = Act, string type = "user_login")
+        {
+            var b = new Browser();
+            reply = b.Post(url, "posttype", type, "username", name, "password", pwd);
+            return b;
+        }
+
+        static string[] Questions(string type, string a)
+        {
+            return new[] { "posttype", type, "find_qus", "pet", "newpwd", "rex" + a, "find_qus1", "town", "newpwd1", "hill" + a,
+                "find_qus2", "color", "newpwd2", "blue" + a };
+        }
+
+        // The body of the newest message the SMTP sink wrote for this recipient (base64/quoted-printable undone).
+        static string MailTo(string address)
+        {
+            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!File.Exists(Path.Combine(dir.FullName, "BackEnd.sln"))) dir = dir.Parent;
+            for (int i = 0; i < 50; i++)
+            {
+                var file = new DirectoryInfo(Path.Combine(dir.FullName, "run", "mail")).GetFiles("*.eml")
+                    .OrderByDescending(f => f.LastWriteTimeUtc).FirstOrDefault(f => File.ReadAllText(f.FullName).Contains(address));
+                if (file != null)
+                {
+                    string text = File.ReadAllText(file.FullName);
+                    int split = text.IndexOf("\r\n\r\n");
+                    string head = text.Substring(0, split), body = text.Substring(split + 4);
+                    if (Regex.IsMatch(head, "Content-Transfer-Encoding: *base64", RegexOptions.IgnoreCase))
+                        return Encoding.UTF8.GetString(Convert.FromBase64String(body.Replace("\r\n", "")));
+                    if (Regex.IsMatch(head, "Content-Transfer-Encoding: *quoted-printable", RegexOptions.IgnoreCase))
+                        return Encoding.UTF8.GetString(Regex.Replace(body.Replace("=\r\n", ""), "=([0-9A-F]{2})",
+                            m => ((char)Convert.ToByte(m.Groups[1].Value, 16)).ToString()).Select(c => (byte)c).ToArray());
+                    return body;
+                }
+                System.Threading.Thread.Sleep(100);
+            }
+            throw new Exception("no mail to " + address);
+        }
+
+        [Fact]
+        public void A01_RegisterSignsTheNewMemberInAndRefusesATakenName()
+        {
+            string name, pwd;
+            var b = Member(out name, out pwd);
+            Assert.True(b.SignedIn);
+            Assert.Contains(name, b.Get("/user.html"));
+            Assert.Equal("用户名已存在", new Browser().Post(Act, "posttype", "reg", "regtype", "station", "username", name,
+                "password1", pwd, "password2", pwd, "CBAgree", "on"));
+        }
+
+        [Fact]
+        public void A01_RegisterChecksAgreementNameRulesAndPasswords()
+        {
+            Func<string, string, string, string, string> reg = (agree, name, p1, p2) => new Browser().Post(Act, "posttype", "reg",
+                "regtype", "station", "username", name, "password1", p1, "password2", p2, "CBAgree", agree);
+            Assert.Equal("请阅读并同意用户注册协议！", reg("", NewName(), "secret1", "secret1"));
+            Assert.Equal("用户名长度过短，最少（4）个字符", reg("on", "ab", "secret1", "secret1"));
+            Assert.Equal("用户名不合法,只能由小写字母和数字组成！", reg("on", "Upper" + NewName(), "secret1", "secret1"));
+            Assert.Equal("该用户名禁止注册", reg("on", "root", "secret1", "secret1"));
+            Assert.Equal("密码长度过短，最少（6）个字符", reg("on", NewName(), "abc", "abc"));
+            Assert.Equal("两次密码不相同", reg("on", NewName(), "secret1", "secret2"));
+            Assert.Equal("密码不能包含特殊字符", reg("on", NewName(), "secret!1", "secret!1"));
+        }
+
+        [Fact]
+        public void A02_NameAndRecommenderChecks()
+        {
+            string name, pwd;
+            Member(out name, out pwd);
+            var b = new Browser();
+            Assert.Equal("用户名检测成功!", b.Post(Act, "posttype", "pan", "username", NewName()));
+            Assert.Equal("用户名已存在", b.Post(Act, "posttype", "pan", "username", name));
+            Assert.Equal("该用户名禁止注册", b.Post(Act, "posttype", "pan", "username", "system"));
+            Assert.Equal("推荐人不存在!", b.Post(Act, "posttype", "recman", "Recommend", NewName()));
+            Assert.Equal("推荐人检测成功!", b.Post(Act, "posttype", "recman", "Recommend", "admin")); // seeded promoter
+            Assert.Equal("200", b.Post(Act, "posttype", "reg", "regtype", "station", "username", NewName(),
+                "password1", "secret1", "password2", "secret1", "CBAgree", "on", "Recommend", "admin"));
+        }
+
+        [Fact]
+        public void A03_LoginSetsTheCookieAndAWrongPasswordDoesNot()
+        {
+            string name, pwd, reply;
+            Member(out name, out pwd);
+            var b = Login(name, pwd, out reply);
+            Assert.Equal("200", reply);
+            Assert.True(b.SignedIn);
+            Assert.Contains("<span id=\"account\">" + name + "</span>", b.Get("/user.html"));
+
+            var wrong = Login(name, pwd + "x", out reply);
+            Assert.Equal("登录失败", reply); // MSG-0140
+            Assert.False(wrong.SignedIn);
+        }
+
+        [Fact]
+        public void A03_LoginVariantsAndWebActionYZ()
+        {
+            string name, pwd, reply;
+            Member(out name, out pwd);
+            Assert.True(Login(name, pwd, out reply, ActYZ).SignedIn);
+            Assert.Equal("200", reply);
+            var b = Login(name, pwd, out reply, Act, "other_login");
+            Assert.Equal("/message-16.html", new Uri(new Uri(Base), b.Location).AbsolutePath);
+            b = Login(name, pwd, out reply, Act, "shop_login");
+            Assert.Equal("/message-14.html", new Uri(new Uri(Base), b.Location).AbsolutePath);
+            b = Login(name, pwd, out reply, Act, "shopIndex_login");
+            Assert.Equal("/shop/index.html", new Uri(new Uri(Base), b.Location).AbsolutePath);
+            Assert.True(b.SignedIn);
+            // promoter logins also need a promoter top-up row, which a plain member lacks
+            b = Login(name, pwd, out reply, Act, "cpx_login");
+            Assert.Equal("/message-12.html", new Uri(new Uri(Base), b.Location).AbsolutePath);
+            Login(name, pwd, out reply, Act, "tg_login");
+            Assert.Equal("登陆帐户已经停用或者已删除！", reply);
+        }
+
+        [Fact]
+        public void A03_AccountLocksAfterTheConfiguredNumberOfWrongPasswords()
+        {
+            string name, pwd, reply;
+            Member(out name, out pwd);
+            for (int i = 0; i < 5; i++) Login(name, "wrong" + i, out reply); // sys-cef-entpwd-error = 5
+            var b = Login(name, pwd, out reply);
+            Assert.Equal("您密码输入次数过多,账户暂被锁定!", reply);
+            Assert.False(b.SignedIn);
+            Login(name, pwd, out reply, ActYZ);
+            Assert.Equal("您密码输入次数过多,账户暂被锁定!", reply);
+        }
+
+        [Fact]
+        public void A03_LoginCookieExpiresAfterTheConfiguredTimeout()
+        {
+            string name, pwd, reply;
+            Member(out name, out pwd);
+            var b = Login(name, pwd, out reply);
+            var expires = b.Get1(CookieName).Expires; // sys_cookie_timeout = 1440 minutes
+            Assert.InRange(expires, DateTime.Now.AddMinutes(1430), DateTime.Now.AddMinutes(1450));
+            Assert.Equal(b.Get1(CookieName).Value, b.Get1("staticlogin").Value);
+        }
+
+        [Fact]
+        public void A04_ChangePasswordThenSignInWithTheNewOne()
+        {
+            string name, pwd, reply;
+            var b = Member(out name, out pwd);
+            Assert.Equal("/message-3.html", b.Do("posttype", "cnpassword", "pwd", pwd + "x", "newp", "newpass1", "newp2", "newpass1"));
+            Assert.Equal("/message-4.html", b.Do("posttype", "cnpassword", "pwd", pwd, "newp", "newpass1", "newp2", "newpass1"));
+            Login(name, "newpass1", out reply);
+            Assert.Equal("200", reply);
+            Login(name, pwd, out reply);
+            Assert.NotEqual("200", reply);
+        }
+
+        [Fact]
+        public void A04_ChangePasswordChecksLengthAndRepeat()
+        {
+            string name, pwd, reply;
+            var b = Member(out name, out pwd);
+            Assert.Equal("/message-2.html", b.Do("posttype", "cnpassword", "pwd", pwd, "newp", "newpass1", "newp2", "newpass2"));
+            Assert.Equal("/message-6.html", b.Do("posttype", "cnpassword", "pwd", pwd, "newp", "abc", "newp2", "abc"));
+            Login(name, pwd, out reply);
+            Assert.Equal("200", reply);
+        }
+
+        [Fact]
+        public void A05_EditProfileShowsOnTheDocumentPage()
+        {
+            string name, pwd;
+            var b = Member(out name, out pwd);
+            string id = NewName();
+            Assert.Equal("/message-1.html", b.Do("posttype", "document", "nikname", "Nick<b>onload" + id, "birthday", "1990-01-02", "u_qq", "123456", "u_job", "tester",
+                "district_user_provinces", "-5", "district_user_city", "3"));
+            string page = b.Get("/user/document.html");
+            Assert.Contains("name=\"nikname\" value=\"nickb" + id + "\"", page); // lower case, markup and event names removed
+            Assert.Contains("name=\"u_qq\" value=\"123456\"", page);
+            Assert.Contains("(0|3|0|0)", page); // a negative district number is stored as 0
+        }
+
+        [Fact]
+        public void A06_RealNameIsCheckedAndShown()
+        {
+            string name, pwd;
+            var b = Member(out name, out pwd);
+            Assert.Equal("/message-18.html", b.Do("posttype", "realname", "u_RealName", "张三", "u_Card", "11010519491231002X"));
+            string page = b.Get("/user/realname.html");
+            Assert.Contains("id=\"realname-done\"", page);
+            Assert.Contains("110105********002X", page);
+        }
+
+        [Fact]
+        public void A06_RealNameRefusesEmptyNonChineseNamesAndBadCards()
+        {
+            string name, pwd;
+            var b = Member(out name, out pwd);
+            Assert.Equal("/message-19.html", b.Do("posttype", "realname", "u_RealName", "", "u_Card", "11010519491231002X"));
+            Assert.Equal("/message-20.html", b.Do("posttype", "realname", "u_RealName", "Zhang", "u_Card", "11010519491231002X"));
+            Assert.Equal("/message-21.html", b.Do("posttype", "realname", "u_RealName", "张三", "u_Card", ""));
+            Assert.Equal("/message-22.html", b.Do("posttype", "realname", "u_RealName", "张三", "u_Card", "110105194912310021"));
+            Assert.DoesNotContain("id=\"realname-done\"", b.Get("/user/realname.html"));
+        }
+
+        [Fact]
+        public void A07_FindPasswordByEmailMailsANewOne()
+        {
+            string name, pwd, reply;
+            var b = Member(out name, out pwd);
+            string mail = name + "@example.com";
+            Assert.Equal("/message-23.html", b.Do("posttype", "checkmail_mail", "new_user_mail", mail));
+
+            var anon = new Browser();
+            Assert.Equal("/message-68.html", anon.Do("posttype", "findpass", "username", NewName(), "findtype", "email"));
+            Assert.Equal("/findpass/findpassemail.html", anon.Do("posttype", "findpass", "username", name, "findtype", "email"));
+            Assert.Equal("/message-69.html", anon.Do("posttype", "find_pwd_email", "Email", "x" + mail));
+            Assert.Equal("/message-58.html", anon.Do("posttype", "find_pwd_email", "Email", mail));
+
+            string newPwd = Regex.Match(MailTo(mail), "new password is (\\w+)").Groups[1].Value;
+            Assert.NotEqual("", newPwd);
+            Login(name, newPwd, out reply);
+            Assert.Equal("200", reply);
+        }
+
+        [Fact]
+        public void A07_FindPasswordBySecurityQuestions()
+        {
+            string name, pwd, reply;
+            var b = Member(out name, out pwd);
+            b.Do(Questions("passwordprotect", "1"));
+            Assert.Equal("/message-30.html", b.Do(Questions("protectpassword_agin", "1")));
+
+            var anon = new Browser();
+            Assert.Equal("/message-39.html", anon.Do("posttype", "find_pwd1", "username", name, "findtype", "question_answer",
+                "find_qus", "pet", "find_answer", "cat"));
+            string form = anon.Do("posttype", "find_pwd1", "username", name, "findtype", "question_answer", "find_qus", "pet", "find_answer", "rex1");
+            string newPwd = Regex.Match(form, "name='pwd' value='(\\w+)'").Groups[1].Value;
+            Assert.Contains("action='/user/findes.html'", form);
+            Login(name, newPwd, out reply);
+            Assert.Equal("200", reply);
+            Assert.Contains("<b id=\"pwd\">" + newPwd + "</b>", anon.Post("/user/findes.html", "pwd", newPwd));
+
+            Assert.Equal("/findpass/findpassqestion.html", anon.Do("posttype", "findpass", "username", name, "findtype", "question"));
+            Assert.Equal("/message-70.html", anon.Do("posttype", "find_pwd_question", "find_qus1", "pet", "find_answer1", "rex1",
+                "find_qus2", "town", "find_answer2", "hill1", "find_qus3", "color", "find_answer3", "red"));
+            form = anon.Do("posttype", "find_pwd_question", "find_qus1", "pet", "find_answer1", "rex1",
+                "find_qus2", "town", "find_answer2", "hill1", "find_qus3", "color", "find_answer3", "blue1");
+            Login(name, Regex.Match(form, "name='pwd' value='(\\w+)'").Groups[1].Value, out reply);
+            Assert.Equal("200", reply);
+        }
+
+        [Fact]
+        public void A08_BindEmailSendsTheCheckMail()
+        {
+            string name, pwd;
+            var b = Member(out name, out pwd);
+            string mail = "bind" + name + "@example.com";
+            Assert.Equal("/user/email_agin.html", b.Do("posttype", "mail_xia", "user_mail", mail));
+            Assert.Equal("/message-74.html", b.Do("posttype", "mail_agin", "new_user_mail", "other" + mail));
+            Assert.Equal("/message-82.html", b.Do("posttype", "mail_agin", "new_user_mail", mail));
+            Assert.Contains("/api/email/ReEmail.aspx?uid=", MailTo(mail));
+            Assert.Contains("<span id=\"bound-email\">" + mail + "</span>", b.Get("/user/email.html"));
+            // changing the bound address starts with a check mail to the old one
+            Assert.Equal("/message-75.html", b.Do("posttype", "mail_yanzheng", "user_mail_old", "other" + mail));
+            Assert.Equal("/message-82.html", b.Do("posttype", "mail_yanzheng", "user_mail_old", mail));
+            Assert.Contains("/api/email/OldEmail.aspx?uid=", MailTo(mail));
+        }
+
+        [Fact]
+        public void A08_ChangeProfileEmailChecksTheAddress()
+        {
+            string name, pwd;
+            var b = Member(out name, out pwd);
+            Assert.Equal("/message-24.html", b.Do("posttype", "checkmail_mail", "new_user_mail", "not-an-address"));
+            Assert.Equal("/message-23.html", b.Do("posttype", "checkmail_mail", "new_user_mail", name + "@example.org"));
+            Assert.Contains("<span id=\"email\">" + name + "@example.org</span>", b.Get("/user/email.html"));
+        }
+
+        [Fact]
+        public void A09_SetSecurityQuestionsTwiceToConfirm()
+        {
+            string name, pwd;
+            var b = Member(out name, out pwd);
+            Assert.Equal("/user/passwordprotect_agin.html", b.Do(Questions("passwordprotect", "9")));
+            Assert.Equal("/message-62.html", b.Do(Questions("protectpassword_agin", "8")));
+            Assert.Equal("/message-30.html", b.Do(Questions("protectpassword_agin", "9")));
+            Assert.Contains("Questions set: True", b.Get("/user/passwordprotect.html"));
+            Assert.Equal("/message-61.html", b.Do(Questions("passwordprotect", "7"))); // already set
+        }
+
+        [Fact]
+        public void A09_ChangingTheQuestionsNeedsTheOldAnswers()
+        {
+            string name, pwd;
+            var b = Member(out name, out pwd);
+            Assert.Equal("/message-64.html", b.Do("posttype", "protectpassword_update", "find_qus_old", "pet", "newpwd_old", "rex"));
+            b.Do(Questions("passwordprotect", "5"));
+            b.Do(Questions("protectpassword_agin", "5"));
+            Func<string, string> update = a => b.Do("posttype", "protectpassword_update", "find_qus_old", "pet", "newpwd_old", "rex" + a,
+                "find_qus_old1", "town", "newpwd_old1", "hill" + a, "find_qus_old2", "color", "newpwd_old2", "blue" + a);
+            Assert.Equal("/message-63.html", update("4"));
+            Assert.StartsWith("/user/passwordprotectup_new.html?sign=", update("5"));
+            Assert.StartsWith("/user/passwordprotectup_agin.html?sign=", b.Do("posttype", "protectpassword_update_new",
+                "find_qus_old", "pet", "newpwd_old", "rex6", "find_qus_old1", "town", "newpwd_old1", "hill6", "find_qus_old2", "color", "newpwd_old2", "blue6"));
+            Assert.Equal("/message-65.html", b.Do(Questions("protectpassword_update_agin", "7")));
+            Assert.Equal("/message-60.html", b.Do(Questions("protectpassword_update_agin", "6")));
+            Assert.Equal("/message-63.html", update("5")); // the old answers no longer pass
+            Assert.StartsWith("/user/passwordprotectup_new.html?sign=", update("6"));
+        }
+
+        [Fact]
+        public void A10_SaveShippingAddress()
+        {
+            string name, pwd;
+            var b = Member(out name, out pwd);
+            string reply = b.Do("posttype", "add", "name", "Li", "address", "Road 1", "phone", "13800138000", "zcode", "100000", "add", "myshop");
+            Assert.Equal("<script>window.location.href='/shop/myshoplogin/6/1.html'</script>", reply);
+            Assert.Contains("手机号不合法", b.Do("posttype", "add", "name", "Li", "address", "Road 1", "phone", "12ab", "zcode", "100000", "add", "myshop"));
+            Assert.Contains("邮政编码不能为中文", b.Do("posttype", "add", "name", "Li", "address", "Road 1", "phone", "13800138000", "zcode", "北京", "add", "myshop"));
+            Assert.Contains("该地址不存在", b.Do("posttype", "addedit", "sid", "999999", "name", "Li", "phone", "13800138000"));
+        }
+
+        [Fact]
+        public void A13_PhoneBindingNeedsTheTextedCode()
+        {
+            string name, pwd;
+            var b = Member(out name, out pwd);
+            Assert.Equal("验证码过期或手机号码与验证号码不一致", b.Do("posttype", "phonevalidation", "uMobile_Card", "13800138000", "uMobile_RealName", "123456"));
+            Assert.Equal("验证码过期或手机号码与验证号码不一致", b.Do("posttype", "phonevalidation_ag2", "uMobile_Card", "13800138000", "uMobile_RealName", "123456"));
+            Assert.Contains("No phone bound.", b.Get("/user/phone.html"));
+        }
+
+        [Fact]
+        public void F18_UserCentrePagesShowTheMember()
+        {
+            string name, pwd;
+            var b = Member(out name, out pwd);
+            foreach (var page in new[] { "/user.html", "/user/document.html", "/user/password.html", "/user/realname.html", "/user/email.html",
+                "/user/passwordprotect.html", "/user/phone.html", "/user/order.html", "/user/order_game.html", "/user/order_station.html",
+                "/user/userlog.html", "/user/scorelog.html", "/user/mycard.html", "/user/mygame.html", "/user/face.html" })
+            {
+                string html = b.Get(page);
+                Assert.True(b.Status == 200, page + ": " + b.Status + " " + html);
+                Assert.Contains("<span id=\"account\">" + name + "</span>", html);
+            }
+        }
+
+        [Fact]
+        public void F18_UserCentreSendsVisitorsToTheLoginPage()
+        {
+            var anon = new Browser();
+            anon.Get("/user/document.html");
+            Assert.Equal("/login.html", new Uri(new Uri(Base), anon.Location).AbsolutePath);
+            Assert.Contains("name=\"posttype\" value=\"user_login\"", anon.Get("/login.html"));
+            Assert.Contains("at least 4 characters", anon.Get("/user/reg.html"));
+            Assert.Contains("name=\"posttype\" value=\"findpass\"", anon.Get("/findpass/fil1.html"));
+        }
+    }
+}

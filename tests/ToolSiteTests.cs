@@ -1,0 +1,117 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Web;
+using com.ixvavia.games.engine;
+using Xunit;
+
+namespace BackEnd.Tests
+{
+    // W01-W03: the tool site (011) over HTTP, as start.sh serves it (base URL from TOOLSITE_URL if set).
+    public class ToolSiteTests
+    {
+        static readonly string Base = (Environment.GetEnvironmentVariable("TOOLSITE_URL") ?? "http://127.0.0.1:8081").TrimEnd('/');
+
+        static HttpWebResponse Send(string path, string form = null)
+        {
+            var request = (HttpWebRequest)WebRequest.Create(Base + path);
+            request.AllowAutoRedirect = false;
+            request.Timeout = 120000;
+            if (form != null)
+            {
+                request.Method = "POST";
+                request.ContentType = "application/x-www-form-urlencoded";
+                var body = Encoding.UTF8.GetBytes(form);
+                using (var s = request.GetRequestStream()) s.Write(body, 0, body.Length);
+            }
+            try { return (HttpWebResponse)request.GetResponse(); }
+            catch (WebException e) when (e.Response != null) { return (HttpWebResponse)e.Response; }
+        }
+
+        static string Text(HttpWebResponse response)
+        {
+            using (response)
+            using (var reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
+                return reader.ReadToEnd();
+        }
+
+        static string Get(string path) { return Text(Send(path)); }
+
+        static string Form(params string[] kv)
+        {
+            var sb = new StringBuilder();
+            for (int i = 0; i < kv.Length; i += 2)
+                sb.Append(i == 0 ? "" : "&").Append(kv[i]).Append('=').Append(HttpUtility.UrlEncode(kv[i + 1]));
+            return sb.ToString();
+        }
+
+        static string Ret(string html)
+        {
+            return Regex.Match(html, "<span id=\"ret\">(.*?)</span>").Groups[1].Value;
+        }
+
+        static string RepoFile(string path)
+        {
+            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!File.Exists(Path.Combine(dir.FullName, "BackEnd.sln"))) dir = dir.Parent;
+            return Path.Combine(dir.FullName, path);
+        }
+
+        [Fact]
+        public void W01_CreateWritesTheEngFileUnderTodaysDownloadFolderAndLinksIt()
+        {
+            string html = Text(Send("/create.html", Form("author", "tester", "name", "W01测试", "ver", "2.0", "key", "k1",
+                "domain", "games.example|www.games.example", "filecode", "public class A : CodeInterface { }")));
+            var link = Regex.Match(html, "<a href='(/download/(\\d{8})/W01测试_2.0.eng)'>");
+            Assert.True(link.Success, html);
+
+            using (var file = Send(Uri.EscapeUriString(link.Groups[1].Value)))
+                Assert.Equal(HttpStatusCode.OK, file.StatusCode);
+            var model = LoadPort.DeSerialize<EngineModel>(RepoFile("011_web/site" + link.Groups[1].Value));
+            Assert.Equal(new[] { "games.example", "www.games.example" }, model.Domain.ToArray());
+            Assert.Equal("tester", model.Author);
+            Assert.Equal("IXVAVIA", model.Company);
+            Assert.NotEqual("", model.Code);
+            Assert.DoesNotContain("CodeInterface", model.Code); // the code is stored encrypted
+        }
+
+        [Fact]
+        public void W01_CreateWithoutAuthorOrWithANameLeavingTheFolderRedirectsToTheForm()
+        {
+            using (var r = Send("/create.html", Form("name", "x", "ver", "1")))
+            {
+                Assert.Equal(HttpStatusCode.Found, r.StatusCode);
+                Assert.Equal("/c.html", r.Headers["Location"]);
+            }
+            using (var r = Send("/create.html", Form("author", "a", "name", "../../config/gameengine/w01", "ver", "1", "filecode", "x")))
+            {
+                Assert.Equal(HttpStatusCode.Found, r.StatusCode);
+                Assert.Equal("/c.html", r.Headers["Location"]);
+            }
+            Assert.False(File.Exists(RepoFile("011_web/site/config/gameengine/w01_1.eng")));
+        }
+
+        [Fact]
+        public void W02_TestPageShowsEachStubResultAndRejectsAnUnknownCommand()
+        {
+            Assert.Equal("", Ret(Get("/test.html?cmd=game")));
+            Assert.Equal("0.0", Ret(Get("/test.html?cmd=pay")));
+            Assert.Equal("-255", Ret(Get("/test.html?cmd=user")));
+            Assert.Equal("-255", Ret(Get("/test.html?cmd=card")));
+            Assert.Equal("error : 未定义cmd命令!", Ret(Get("/test.html?cmd=start")));
+        }
+
+        [Fact]
+        public void W03_OtherPagesRunTheBundledEngineWhichRefusesThisHost()
+        {
+            string html = Get("/index.html");
+            Assert.Contains("接口引擎错误", html);
+            Assert.Contains("域名不在授权范围内,不能适用该接口!", html);
+
+            var model = LoadPort.DeSerialize<EngineModel>(RepoFile("011_web/site/config/gameengine/休闲游戏_1.2.eng"));
+            Assert.Equal(new[] { "games.example" }, model.Domain.ToArray());
+        }
+    }
+}
