@@ -515,6 +515,7 @@ namespace com.ixvavia.business.View.Account
                         }
                         HttpContext.Current.Response.Cookies.Add(uc);
                         HttpContext.Current.Response.Cookies.Add(staticlogin);
+                        HttpContext.Current.Request.Cookies.Set(uc); // as .NET does (Mono does not): LoginUser reads it in this request
 
                         User.Account = oldaccount;
                         model.xy_user_fields userfield = GetUserFieldById(User.ID);
