@@ -398,3 +398,15 @@ INSERT INTO [cf_gamelink] ([uid],[gameid],[pErrorPage],[pPayPage],[pLoginpage],[
 INSERT INTO [cf_gamelink] ([uid],[gameid],[pErrorPage],[pPayPage],[pLoginpage],[pBbsPage],[pServicePage],[pClientDownload],[pGiftPage],[pServerPage],[pAnnounPage],[pCallBackPage],[pCallBackSynPage],[pFavoritesPage],[pFCMPage],[sPayType],[WebSite]) VALUES (1,2,'','','','','http://partner.example/service-2','','','','','','','','','','http://partner.example/game-2');
 INSERT INTO [xy_users] ([isdelete],[Account],[Name],[Password],[Group],[State],[TestAccount],[IsBind]) VALUES (0,'mix_player','mix_player','7FEF6171469E80D32C0559F88B377245',2,0,'',0);
 GO
+-- Issue 10 (F23): a server of game 2 that opens in the future (WILLSTART): members below VIP1 wait, admins enter.
+GO
+INSERT INTO [cynelios] ([Name],[GameId],[ShowGroup],[ServerNumber],[ServerNumber2],[StartDate],[Circuit],[State],[OnPay],[IsDelete],[CreateDate],[Img1],[Img2],[Img3],[Img4],[Img5],[Img6],[Img7],[Img8],[Img9],[Img10]) VALUES ('演示预告区',2,1,'99','99','2099-01-01 10:00:00','电信','WILLSTART',1,0,'2026-01-01 10:00:00','','','','','','','','','','');
+GO
+-- Issue 10 (F23): an administrator of its own (ID 7, pages_admin / admin888) for the play tests, apart from "admin",
+-- which other tests lock out with wrong passwords; with the rows registration makes.
+GO
+INSERT INTO [xy_users] ([isdelete],[Account],[Name],[Password],[Group],[State],[TestAccount],[IsBind]) VALUES (0,'pages_admin','pages_admin','7FEF6171469E80D32C0559F88B377245',1,0,'',0);
+INSERT INTO [xy_user_fields] ([UserId],[AppendTime],[AppendAccount],[Sui],[AppendIp],[LastTime],[LastIp],[IdCard],[RealName],[Email],[Phone],[Mobile],[QQ],[YY],[MSN],[WebSite],[Birthday],[Address],[Job],[Gender],[district]) VALUES (7,'2026-01-01 10:00:00','self','','127.0.0.1','2000-01-01 00:00:00','127.0.0.1','','','pages_admin@localhost','','','','','','','2000-01-01 00:00:00','','','男','0|0|0|0');
+INSERT INTO [xy_score] ([uID],[score],[uVip],[string3],[string4],[string5]) VALUES (7,0,0,'','','');
+INSERT INTO [xy_live] ([UserId],[Live],[Score]) VALUES (7,0,0);
+GO
