@@ -67,7 +67,7 @@ namespace BackEnd.Tests
         {
             name = "p" + Guid.NewGuid().ToString("N").Substring(0, 11);
             var b = new Browser();
-            Assert.Equal("200", b.Post("/api/WebAction.ashx", "posttype", "reg", "regtype", "station", "username", name,
+            Assert.Equal("200", b.Post("/api/webaction.ashx", "posttype", "reg", "regtype", "station", "username", name,
                 "password1", "secret1", "password2", "secret1", "CBAgree", "on").Trim());
             return b;
         }
@@ -288,7 +288,7 @@ namespace BackEnd.Tests
             member.Get("/play/" + id + ".html");
             Assert.StartsWith("/message-8.html?sdt=", member.Location);
             var admin = new Browser();
-            Assert.Equal("200", admin.Post("/api/WebAction.ashx", "posttype", "user_login", "username", "pages_admin", "password", "admin888").Trim());
+            Assert.Equal("200", admin.Post("/api/webaction.ashx", "posttype", "user_login", "username", "pages_admin", "password", "admin888").Trim());
             Assert.Contains("<h1>官网演示游戏 - 演示预告区</h1>", admin.Get("/play/" + id + ".html"));
         }
 
