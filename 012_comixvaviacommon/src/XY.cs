@@ -47,7 +47,7 @@ namespace com.ixvavia
             {
                 var keys = new List<string>();
                 var e = HttpRuntime.Cache.GetEnumerator();
-                while (e.MoveNext()) keys.Add(e.Key.ToString());
+                while (e.MoveNext()) { var k = e.Key; if (k != null) keys.Add(k.ToString()); } // Mono yields emptied entries while others remove
                 foreach (var k in keys) HttpRuntime.Cache.Remove(k);
             }
         }

@@ -380,7 +380,7 @@ namespace SqlServerStub
                 if (col < 0 || col >= n) continue;
                 var e = StripAlias(items[k]);
                 res[col] = Hint(e);
-                if (aliased != null) aliased[col] = e.Count < items[k].Count;
+                if (aliased != null) aliased[col] = e.Count < items[k].Count || e.Count == 1 && e[0].Kind == K.Ident || e.Count == 3 && e[1].Is(".") && e[2].Kind == K.Ident; // a column reference keeps its name
             }
             return res;
         }

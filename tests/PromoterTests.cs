@@ -1,0 +1,297 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Web;
+using Xunit;
+
+namespace BackEnd.Tests
+{
+    // F10-F13, A11, A14: the agent centre /cpx/, the promoter centre /cp/, their promotion links /c/ and /g/, bank
+    // details and withdrawals (WebAction) and the promoter-site handler /api/tg_action.ashx, over HTTP as start.sh
+    // serves the portal (base URL from PORTAL_URL if set). Seeded in data.sql (issue 13): agent cpxagent / agent888
+    // with links cpxlink13, cpxland13 and 50.00 commission; promoter cpagent / promo888 with link cplink13 and 20.00.
+    public class PromoterTests
+    {
+        static readonly string Base = (Environment.GetEnvironmentVariable("PORTAL_URL") ?? "http://127.0.0.1:8080").TrimEnd('/');
+        const string Act = "/api/webaction.ashx", TgAct = "/api/tg_action.ashx";
+
+        // One browser: its own cookies (kept by hand), no automatic redirects; Location is the redirect target's path and query.
+        class Browser
+        {
+            readonly CookieContainer jar = new CookieContainer();
+            public string Location;
+
+            public string Get(string path) { return Send(path, null); }
+
+            public string Post(string path, params string[] kv)
+            {
+                var sb = new StringBuilder();
+                for (int i = 0; i < kv.Length; i += 2)
+                    sb.Append(i == 0 ? "" : "&").Append(kv[i]).Append('=').Append(HttpUtility.UrlEncode(kv[i + 1]));
+                return Send(path, sb.ToString());
+            }
+
+            string Send(string path, string form)
+            {
+                var request = (HttpWebRequest)WebRequest.Create(Base + path);
+                request.AllowAutoRedirect = false;
+                request.Headers["Cookie"] = jar.GetCookieHeader(request.RequestUri);
+                request.Timeout = 120000;
+                if (form != null)
+                {
+                    request.Method = "POST";
+                    request.ContentType = "application/x-www-form-urlencoded";
+                    var body = Encoding.UTF8.GetBytes(form);
+                    using (var s = request.GetRequestStream()) s.Write(body, 0, body.Length);
+                }
+                HttpWebResponse response;
+                try { response = (HttpWebResponse)request.GetResponse(); }
+                catch (WebException e) when (e.Response != null) { response = (HttpWebResponse)e.Response; }
+                using (response)
+                using (var reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
+                {
+                    // the login cookies carry "domain=" (sys_cookie_domain is empty), which CookieContainer refuses
+                    string set = response.Headers["Set-Cookie"];
+                    if (set != null) jar.SetCookies(request.RequestUri, set.Replace(" domain=;", ""));
+                    string location = response.Headers["Location"];
+                    Location = location == null ? null : new Uri(new Uri(Base + path), location).PathAndQuery;
+                    return reader.ReadToEnd().Trim();
+                }
+            }
+
+            // The back-office login (cmd=adminlogin) with the captcha cookie the image handler sets.
+            public void AdminLogin()
+            {
+                Get("/api/checkcode.ashx");
+                string code = jar.GetCookies(new Uri(Base))["checkcode"].Value;
+                Assert.Equal("200", Post("/api/action.ashx", "cmd", "adminlogin", "account", "admin", "password", "admin888", "code", code));
+            }
+        }
+
+        static string NewName() { return "p" + Guid.NewGuid().ToString("N").Substring(0, 11); }
+
+        // Registers a new member (registration signs the member in); extra fields as the landing page of a link sends them.
+        static Browser Register(string name, params string[] extra)
+        {
+            var b = new Browser();
+            var kv = new[] { "posttype", "reg", "regtype", "station", "username", name, "password1", "pw" + name, "password2", "pw" + name, "CBAgree", "on" };
+            var all = new string[kv.Length + extra.Length];
+            kv.CopyTo(all, 0);
+            extra.CopyTo(all, kv.Length);
+            Assert.Equal("200", b.Post(Act, all));
+            return b;
+        }
+
+        static Browser SignIn(string type, string name, string password, string url = Act)
+        {
+            var b = new Browser();
+            Assert.Equal("200", b.Post(url, "posttype", type, "username", name, "password", password));
+            return b;
+        }
+
+        static string Field(string html, string name)
+        {
+            var m = Regex.Match(html, "name=\"" + name + "\" value=\"([^\"]*)\"");
+            Assert.True(m.Success, name + " not in page: " + html);
+            return m.Groups[1].Value;
+        }
+
+        static decimal Span(string html, string cls)
+        {
+            var m = Regex.Match(html, "<span class=\"" + cls + "\">([^<]*)</span>");
+            Assert.True(m.Success, cls + " not in page: " + html);
+            return decimal.Parse(m.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        static Browser Agent() { return SignIn("cpx_login", "cpxagent", "agent888"); }
+
+        static Browser Promoter() { return SignIn("tg_login", "cpagent", "promo888"); }
+
+        [Fact]
+        public void F10_AgentMadeInTheBackOfficeSignsInToTheAgentCentre()
+        {
+            string name = NewName();
+            Register(name);
+            var admin = new Browser();
+            admin.AdminLogin();
+            Assert.Equal("添加成功", admin.Post("/api/action.ashx", "cmd", "RechargeBl_append", "Username", name, "fcbl", "15"));
+
+            var agent = SignIn("cpx_login", name, "pw" + name);
+            Assert.Contains("欢迎, " + name, agent.Get("/cpx/index.html"));
+            string income = agent.Get("/cpx/spreaduser.html");
+            Assert.Equal(0m, Span(income, "fen"));
+            Assert.Contains("分成比例: 15", income);
+        }
+
+        [Fact]
+        public void F10_AgentCentreSendsStrangersToItsLoginAndMembersToTheMessagePage()
+        {
+            var anonymous = new Browser();
+            anonymous.Get("/cpx/index.html");
+            Assert.Equal("/cpx/login.html", anonymous.Location);
+            Assert.Contains("name=\"posttype\" value=\"cpx_login\"", anonymous.Get("/cpx/login.html"));
+
+            var member = Register(NewName());
+            member.Get("/cpx/applymoney.html");
+            Assert.Equal("/message-12.html", member.Location);
+        }
+
+        [Fact]
+        public void F11_AgentLinkRedirectsToItsLandingAndTheUserRegisteredThroughItShowsInTheAgentCentre()
+        {
+            var visitor = new Browser();
+            visitor.Get("/c/cpxlink13.html");
+            var m = Regex.Match(visitor.Location ?? "", @"^/api/cp/u1\.aspx\?u=(\d+)&s=-1&g=2&z=cpxlink13$");
+            Assert.True(m.Success, visitor.Location);
+            string name = NewName();
+            Register(name, "muid", m.Groups[1].Value, "zhi", "cpxlink13");
+
+            var agent = Agent();
+            Assert.Contains("<td>" + name + "</td>", agent.Get("/cpx/lianren.html?sui=cpxlink13"));
+            Assert.Contains("<td>" + name + "</td>", agent.Get("/cpx/spreadadmin.html"));
+
+            visitor.Get("/c/cpxland13.html");
+            Assert.Equal("/misc/cpx/13/index.html?u=" + m.Groups[1].Value + "&s=1&g=1&z=cpxland13", visitor.Location);
+        }
+
+        [Fact]
+        public void F11_UnknownAgentLinkCodeGoesToTheDeletedLinkPage()
+        {
+            var visitor = new Browser();
+            visitor.Get("/c/nosuchcode13.html");
+            Assert.Equal("/help/shanchu.htm", visitor.Location);
+        }
+
+        [Fact]
+        public void F12_PromoterMadeInTheBackOfficeSignsInToThePromoterCentre()
+        {
+            string name = NewName();
+            Register(name);
+            var admin = new Browser();
+            admin.AdminLogin();
+            Assert.Equal("添加成功", admin.Post("/api/action.ashx", "cmd", "tg_RechargeBl_append", "Username", name, "fcbl", "25"));
+
+            var promoter = SignIn("tg_login", name, "pw" + name);
+            Assert.Contains("欢迎, " + name, promoter.Get("/cp/index.html"));
+            Assert.Contains("<span class=\"ji\">1</span>", promoter.Get("/cp/defult.html"));
+            Assert.Equal(0m, Span(promoter.Get("/cp/applymoney.html"), "ye"));
+
+            // the settings page saves the bank details it is posted (tg_SpreadUser)
+            string atid = Field(promoter.Get("/cp/spreadusersetup.html"), "atid");
+            promoter.Post("/cp/spreadusersetup.html", "posttype", "tg_spreadusersetup", "atid", atid, "txtUserName", name,
+                "txtD_Bank", "bank of " + name, "txtD_Account", "6200", "txt_email", "", "txt_qq", "", "txt_idcard", "", "txt_tel", "");
+            Assert.Equal("/message-10.html", promoter.Location);
+            Assert.Contains("value=\"bank of " + name + "\"", promoter.Get("/cp/spreadusersetup.html"));
+        }
+
+        [Fact]
+        public void F12_PromoterCentreSendsStrangersToItsLoginAndMembersToTheMessagePage()
+        {
+            var anonymous = new Browser();
+            anonymous.Get("/cp/index.html");
+            Assert.Equal("/cp/login.html", anonymous.Location);
+
+            var member = Register(NewName());
+            member.Get("/cp/index.html");
+            Assert.Equal("/message-121.html", member.Location);
+        }
+
+        [Fact]
+        public void F13_PromoterLinkRedirectsToItsLandingAndCountsTheUserRegisteredThroughIt()
+        {
+            var visitor = new Browser();
+            visitor.Get("/g/cplink13.html");
+            Assert.Matches(@"^/api/tcp/u1\.aspx\?u=\d+&s=-1&g=2&z=cplink13$", visitor.Location ?? "");
+
+            var promoter = Promoter();
+            Func<int> registered = () =>
+            {
+                var m = Regex.Match(promoter.Get("/cp/lianjie.html"), "id=\"ren-cplink13\">(\\d*)<");
+                Assert.True(m.Success);
+                return m.Groups[1].Value == "" ? 0 : int.Parse(m.Groups[1].Value);
+            };
+            int before = registered();
+            Register(NewName(), "zhi", "cplink13");
+            Assert.Equal(before + 1, registered());
+
+            visitor.Get("/g/nosuchcode13.html");
+            Assert.Equal("/help/shanchu.htm", visitor.Location);
+        }
+
+        [Fact]
+        public void A11_AgentSavesBankDetailsAndAsksForAWithdrawal()
+        {
+            var agent = Agent();
+            string setup = agent.Get("/cpx/spreadusersetup.html");
+            string atid = Field(setup, "atid");
+            string bank = "bank" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            agent.Post(Act, "posttype", "spreadusersetup", "atid", atid, "txtUserName", "cpxagent", "txtD_Bank", bank,
+                "txtD_Account", "6200000000000013", "txt_email", "", "txt_qq", "", "txt_idcard", "", "txt_tel", "");
+            Assert.Equal("/message-10.html", agent.Location);
+            Assert.Contains("value=\"" + bank + "\"", agent.Get("/cpx/spreadusersetup.html"));
+
+            decimal pending = Span(agent.Get("/cpx/applymoney.html"), "ing");
+            agent.Post(Act, "posttype", "ApplyMoney", "atid", atid, "txtApplyMoney", "1");
+            Assert.Equal("/message-11.html", agent.Location);
+            string page = agent.Get("/cpx/applymoney.html");
+            Assert.Equal(pending + 1, Span(page, "ing"));
+            Assert.Contains(bank, page);
+        }
+
+        [Fact]
+        public void A11_AgentCannotWithdrawMoreThanTheCommissionNorSaveBankDetailsWithoutAName()
+        {
+            var agent = Agent();
+            string atid = Field(agent.Get("/cpx/applymoney.html"), "atid");
+            agent.Post(Act, "posttype", "ApplyMoney", "atid", atid, "txtApplyMoney", "100000");
+            Assert.Equal("/message-13.html", agent.Location);
+            agent.Post(Act, "posttype", "ApplyMoney", "atid", atid, "txtApplyMoney", "0");
+            Assert.Equal("/message-13.html", agent.Location);
+            agent.Post(Act, "posttype", "spreadusersetup", "atid", atid, "txtUserName", "", "txtD_Bank", "b",
+                "txtD_Account", "1", "txt_email", "", "txt_qq", "", "txt_idcard", "", "txt_tel", "");
+            Assert.Equal("/message-84.html", agent.Location);
+        }
+
+        [Fact]
+        public void A11_PromoterAsksForAWithdrawalWithinItsCommission()
+        {
+            var promoter = Promoter();
+            string page = promoter.Get("/cp/applymoney.html");
+            string atid = Field(page, "atid");
+            decimal pending = Span(page, "ing");
+            Assert.Equal("账户提现成功！", promoter.Post(Act, "posttype", "tgApplyMoney", "atid", atid, "txtApplyMoney", "1"));
+            Assert.Equal(pending + 1, Span(promoter.Get("/cp/applymoney.html"), "ing"));
+
+            Assert.Equal("提现金额不能大于剩余金额，请重新提现！", promoter.Post(Act, "posttype", "tgApplyMoney", "atid", atid, "txtApplyMoney", "100000"));
+            Assert.Equal(pending + 1, Span(promoter.Get("/cp/applymoney.html"), "ing"));
+        }
+
+        [Fact]
+        public void A14_PromoterSiteHandlerSignsInTakesWithdrawalsAndRefusesInternalTopUpWithoutALicensedEngine()
+        {
+            var agent = SignIn("cpx_login", "cpxagent", "agent888", TgAct);
+            string atid = Field(agent.Get("/cpx/applymoney.html"), "atid");
+            decimal pending = Span(agent.Get("/cpx/applymoney.html"), "ing");
+            agent.Post(TgAct, "posttype", "ApplyMoney", "atid", atid, "txtApplyMoney", "2");
+            Assert.Equal("/message-11.html", agent.Location);
+            Assert.Equal(pending + 2, Span(agent.Get("/cpx/applymoney.html"), "ing"));
+
+            var promoter = SignIn("user_login", "cpagent", "promo888", TgAct);
+            string reply = promoter.Post(TgAct, "posttype", "tg_neifa", "compname", "cpagent", "compgame", "1", "compserver", "1", "compmoney", "1", "type", "");
+            // the role check goes through the game engine, which finds no licensed .eng for the game's port: refused
+            Assert.DoesNotContain("申请成功", reply);
+            Assert.Contains("/config/gameengine/", reply);
+        }
+
+        [Fact]
+        public void A14_InternalTopUpChecksItsForm()
+        {
+            var promoter = SignIn("user_login", "cpagent", "promo888", TgAct);
+            Assert.Equal("充值账号不能为空", promoter.Post(TgAct, "posttype", "tg_neifa", "compname", "", "compgame", "1", "compserver", "1", "compmoney", "1"));
+            Assert.Equal("请选择游戏", promoter.Post(TgAct, "posttype", "tg_neifa", "compname", "cpagent", "compgame", "-1", "compserver", "1", "compmoney", "1"));
+            Assert.Equal("内充金额输入错误", promoter.Post(TgAct, "posttype", "tg_neifa", "compname", "cpagent", "compgame", "1", "compserver", "1", "compmoney", "abc"));
+        }
+    }
+}
