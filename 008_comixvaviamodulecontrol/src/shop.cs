@@ -686,7 +686,7 @@ namespace com.ixvavia.modulecontrol
                             }
                         }
                         
-                        if (getuser.freeNum == 0)
+                        if (getuser != null && getuser.freeNum == 0)
                         {
                             if (getuser != null)
                                 {
@@ -716,7 +716,7 @@ namespace com.ixvavia.modulecontrol
                         }
                         
                     //抽奖次数
-                    int NumFree = getuser.scoreNum;
+                    int NumFree = getuser != null ? getuser.scoreNum : 0;
                     //抽奖记录
                     IList<xy_prize_notes> xy_prize_notesss = new prize().GetPrizeNotes(10, 1, out totalrows, user.ID);
                     template.Put("prizenotes", xy_prize_notesss);

@@ -1,0 +1,362 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace BackEnd.Tests
+{
+    // F04-F09, F27, A12: forum, support tickets, mini-game hall, points mall, addresses and photo voting over HTTP,
+    // as start.sh serves the portal (base URL from PORTAL_URL if set). Seed rows: the issue 12 block of data.sql
+    // (forum12/board12, moderator bbsmod12, gift12/bigprize12 in mall12cat, minigame12, contestant player12).
+    public class CommunityTests
+    {
+        static readonly string Base = (Environment.GetEnvironmentVariable("PORTAL_URL") ?? "http://127.0.0.1:8080").TrimEnd('/');
+        const string Act = "/api/webaction.ashx";
+
+        // One browser: its own cookies, no automatic redirects.
+        class Browser
+        {
+            public readonly CookieContainer Jar = new CookieContainer();
+            public string Location, Referer;
+            public int Status;
+
+            public string Get(string path) { return Send(path, null); }
+
+            public string Post(string path, params string[] kv)
+            {
+                var sb = new StringBuilder();
+                for (int i = 0; i < kv.Length; i += 2)
+                    sb.Append(i == 0 ? "" : "&").Append(kv[i]).Append('=').Append(Uri.EscapeDataString(kv[i + 1]));
+                return Send(path, sb.ToString());
+            }
+
+            string Send(string path, string form)
+            {
+                var request = (HttpWebRequest)WebRequest.Create(Base + path);
+                request.AllowAutoRedirect = false;
+                request.CookieContainer = Jar;
+                request.Timeout = 120000;
+                if (Referer != null) request.Referer = Referer;
+                if (form != null)
+                {
+                    request.Method = "POST";
+                    request.ContentType = "application/x-www-form-urlencoded";
+                    var body = Encoding.UTF8.GetBytes(form);
+                    using (var s = request.GetRequestStream()) s.Write(body, 0, body.Length);
+                }
+                HttpWebResponse response;
+                try { response = (HttpWebResponse)request.GetResponse(); }
+                catch (WebException e) when (e.Response != null) { response = (HttpWebResponse)e.Response; }
+                using (response)
+                using (var reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
+                {
+                    Status = (int)response.StatusCode;
+                    Location = response.Headers["Location"];
+                    // the login cookies carry "domain=" (sys_cookie_domain is empty), which CookieContainer refuses
+                    string set = response.Headers["Set-Cookie"] ?? "";
+                    if (set != "") Jar.SetCookies(request.RequestUri, set.Replace(" domain=;", ""));
+                    return reader.ReadToEnd().Trim();
+                }
+            }
+        }
+
+        static string NewName() { return "t" + Guid.NewGuid().ToString("N").Substring(0, 11); }
+
+        // Registers a new member in a new browser (registration signs the member in).
+        static Browser Member(out string name)
+        {
+            name = NewName();
+            string pwd = "pw" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            var b = new Browser();
+            Assert.Equal("200", b.Post(Act, "posttype", "reg", "regtype", "station", "username", name,
+                "password1", pwd, "password2", pwd, "CBAgree", "on"));
+            return b;
+        }
+
+        // The seeded forum moderator (administrator group).
+        static Browser Moderator()
+        {
+            var b = new Browser();
+            Assert.Equal("200", b.Post(Act, "posttype", "user_login", "username", "bbsmod12", "password", "mod12pass"));
+            return b;
+        }
+
+        static string Match1(string html, string pattern)
+        {
+            var m = Regex.Match(html, pattern);
+            Assert.True(m.Success, "no match for " + pattern + " in:\n" + html);
+            return m.Groups[1].Value;
+        }
+
+        static string Path(string location) { return new Uri(new Uri(Base), location).PathAndQuery; }
+
+        // ---- forum (F04, A12) ----
+
+        // board12 under forum12, found through the forum's own links: the list URL of the sub-board.
+        static string BoardUrl(Browser b)
+        {
+            string top = Match1(b.Get("/bbs/index.html"), "href=\"(/bbs/index_news.html\\?id=\\d+)\">forum12<");
+            return Match1(b.Get(top), "href=\"(/bbs/bbs_news.html\\?id=\\d+&gameid=\\d+)\">board12<").Replace("&amp;", "&");
+        }
+
+        // Posts a new topic as b and returns its page URL (taken from the board list).
+        static string NewTopic(Browser b, string board, string title)
+        {
+            string bk = Match1(board, "id=(\\d+)");
+            Assert.Equal("200", b.Post(Act, "posttype", "bbs_fatie", "bk", bk, "newstitle", title, "news_htmls", "body of " + title));
+            return Match1(b.Get(board), "href=\"(/bbs/bbs_publish.html\\?id=\\d+[^\"]*)\">" + title + "<").Replace("&amp;", "&");
+        }
+
+        [Fact]
+        public void A12_member_posts_topic_and_reply_and_they_show_on_the_board()
+        {
+            var b = Member(out _);
+            string board = BoardUrl(b);
+            string title = "topic" + NewName();
+            string topic = NewTopic(b, board, title);
+            string reply = "reply" + NewName();
+            string ftid = Match1(topic, "id=(\\d+)");
+            Assert.Equal("200", b.Post(Act, "posttype", "bbs_huitie", "ftid", ftid, "html_html", reply));
+            string page = b.Get(topic);
+            Assert.Contains("<h1>" + title + "</h1>", page);
+            Assert.Contains(reply, page);
+        }
+
+        [Fact]
+        public void A12_empty_reply_is_refused()
+        {
+            var b = Member(out _);
+            string topic = NewTopic(b, BoardUrl(b), "empty" + NewName());
+            Assert.Equal("-1", b.Post(Act, "posttype", "bbs_huitie", "ftid", Match1(topic, "id=(\\d+)"), "html_html", ""));
+            Assert.DoesNotContain("class=\"reply\"", b.Get(topic));
+        }
+
+        [Fact]
+        public void A12_moderator_pins_a_topic_member_cannot_delete_it()
+        {
+            var member = Member(out _);
+            string board = BoardUrl(member);
+            string title = "pin" + NewName();
+            string id = Match1(NewTopic(member, board, title), "id=(\\d+)");
+            string Row() { return Match1(member.Get(board), "(<tr class=\"post\"><td><a href=\"[^\"]*\">" + title + "</a>.*?</tr>)"); }
+
+            member.Post(Act, "posttype", "bbs_delAll", "pid", id + ",");   // not a moderator: nothing happens
+            Assert.Contains("<td>0</td><td>0</td></tr>", Row());
+            Assert.Equal("200", Moderator().Post(Act, "posttype", "bbs_zdAll", "pid", id + ","));
+            Assert.Contains("<td>1</td><td>0</td></tr>", Row());
+        }
+
+        [Fact]
+        public void F04_moderator_deletes_a_reply_member_cannot()
+        {
+            var member = Member(out _);
+            string topic = NewTopic(member, BoardUrl(member), "del" + NewName());
+            string reply = "gone" + NewName();
+            Assert.Equal("200", member.Post(Act, "posttype", "bbs_huitie", "ftid", Match1(topic, "id=(\\d+)"), "html_html", reply));
+            string del = Match1(member.Get(topic), reply + "</div>\\s*(?:<a [^>]*>[^<]*</a>\\s*)?<a href=\"(/bbs/del/\\d+.html)\">");
+
+            member.Referer = Base + topic;
+            member.Get(del);
+            Assert.Equal("/message-112.html", Path(member.Location));
+            Assert.Contains(reply, member.Get(topic));
+
+            var mod = Moderator();
+            mod.Referer = Base + topic;
+            mod.Get(del);
+            Assert.Equal(topic, Path(mod.Location));
+            Assert.DoesNotContain(reply, member.Get(topic));
+        }
+
+        // ---- support tickets (F05) ----
+
+        [Fact]
+        public void F05_ticket_submitted_listed_and_rated()
+        {
+            var b = Member(out string name);
+            Assert.Contains("解决游戏问题、BUG提交等", b.Get("/kefu/form1.html"));
+            string info = "cannot enter game " + NewName();
+            b.Post("/kefu/do.html", "cmd", "form1", "ptype", "bug", "account", name, "gameid", "1", "serverName", "一区",
+                "uname", "hero", "bigInfo", info, "callName", "me", "callPhone", "13800000000", "callEmail", "me@localhost");
+            Assert.Equal("/kefu/answer.html", Path(b.Location));
+            string list = b.Get("/kefu/answer.html");
+            string id = Match1(list, "<td>(\\d+)</td><td>bug</td><td>" + info + "<");
+            Assert.Contains("新提交,未处理", list);
+
+            Assert.Equal("200", b.Get("/kefu/do.html?cmd=pingjia&did=" + id + "&myd=5"));
+            Assert.Contains("已评价 5", b.Get("/kefu/answer.html"));
+            string details = b.Post("/kefu/details.html", "qaid", id);
+            Assert.Contains(info, details);
+        }
+
+        [Fact]
+        public void F05_ticket_pages_need_a_login()
+        {
+            var b = new Browser();
+            Assert.Contains("/kefu/form1.html", b.Get("/kefu.html"));
+            b.Get("/kefu/answer.html");
+            Assert.Equal("/login.html?turn=/kefu.html", Path(b.Location));
+        }
+
+        // ---- mini-game hall (F06) ----
+
+        [Fact]
+        public void F06_hall_lists_games_and_play_page_shows_flash_client()
+        {
+            var b = Member(out string name);
+            string hall = b.Get("/xxyx.html");
+            Assert.Contains("minigame12", hall);
+            Assert.Contains("hallslide12", hall);
+            Assert.Contains(name, hall);
+            string play = b.Get("/xxyx/play.html?game=g12&room=r7");
+            string url = WebUtility.HtmlDecode(Match1(play, "class=\"client\" href=\"([^\"]*)\""));
+            Assert.StartsWith("http://resource.gamehall.example/hall/hall_game.swf?game=g12&desk=r7&player=", url);
+            Assert.Contains("&hall=1001&port=8000&", url);
+        }
+
+        [Fact]
+        public void F06_play_page_needs_a_login()
+        {
+            var b = new Browser();
+            b.Get("/xxyx/play.html?game=g12&room=r7");
+            Assert.Equal("/login.html", Path(b.Location));
+        }
+
+        // ---- points mall (F07, F08, F09) ----
+
+        static string ProductId(Browser b, string pname)
+        {
+            return Match1(b.Get("/shop/index.html"), "href=\"/shop/change/(\\d+).html\">" + pname + "<");
+        }
+
+        static int Score(string page) { return int.Parse(Match1(page, "<span class=\"score\">(-?\\d+)</span>")); }
+
+        [Fact]
+        public void F07_mall_pages_show_the_products()
+        {
+            var b = new Browser();
+            string index = b.Get("/shop/index.html");
+            Assert.Contains("gift12", index);
+            Assert.Contains("mallnotice12", index);
+            string cat = Match1(index, "href=\"(/shop/category/\\d+/1-pricedesc.html)\">mall12cat<");
+            string catPage = b.Get(cat);
+            Assert.Contains(">gift12<", catPage);
+            Assert.Contains(">bigprize12<", catPage);
+            string id = ProductId(b, "gift12");
+            string detail = b.Get("/shop/change/" + id + ".html");
+            Assert.Contains("<h1 class=\"pname\">gift12</h1>", detail);
+            Assert.Contains("/login.html?turn=/shop/change/" + id + ".html", detail);
+        }
+
+        [Fact]
+        public void F08_redeeming_moves_points_stock_and_writes_order_and_note()
+        {
+            var b = Member(out _);
+            string id = ProductId(b, "gift12");
+            string before = b.Get("/shop/change/" + id + ".html");
+            int score = Score(before);
+            int stock = int.Parse(Match1(before, "class=\"pnumber\">(\\d+)<"));
+            int sold = int.Parse(Match1(before, "class=\"psell\">(\\d+)<"));
+            Assert.True(score >= 5, "a new member has " + score + " points");
+
+            Assert.Contains("<p class=\"msg\">200</p>", b.Get("/shop/ch/" + id + "/succ.html"));
+
+            string after = b.Get("/shop/change/" + id + ".html");
+            Assert.Equal(score - 5, Score(after));
+            Assert.Equal(stock - 1, int.Parse(Match1(after, "class=\"pnumber\">(\\d+)<")));
+            Assert.Equal(sold + 1, int.Parse(Match1(after, "class=\"psell\">(\\d+)<")));
+            string mine = b.Get("/shop/myshoplogin/3/1.html");
+            Assert.Matches("<tr class=\"note\"><td>gift12</td><td>1</td><td>[^<]*</td><td>5</td><td>" + (score - 5) + "</td></tr>", mine);
+            Assert.Matches("<tr class=\"order\"><td>\\d+</td><td>gift12</td><td>1</td><td>5</td>.*已发货", mine);
+        }
+
+        [Fact]
+        public void F08_not_enough_points_changes_nothing()
+        {
+            var b = Member(out _);
+            string id = ProductId(b, "bigprize12");
+            int score = Score(b.Get("/shop/change/" + id + ".html"));
+            Assert.Contains("抱歉，您账户积分剩余量不足", b.Get("/shop/ch/" + id + "/succ.html"));
+            string after = b.Get("/shop/change/" + id + ".html");
+            Assert.Equal(score, Score(after));
+            Assert.Contains("class=\"pnumber\">10<", after);
+            Assert.DoesNotContain("class=\"note\"", b.Get("/shop/myshoplogin/3/1.html"));
+        }
+
+        [Fact]
+        public void F08_redeeming_needs_a_login()
+        {
+            var b = new Browser();
+            Assert.Contains("<p class=\"msg\">UnLogin</p>", b.Get("/shop/ch/" + ProductId(b, "gift12") + "/succ.html"));
+        }
+
+        [Fact]
+        public void F09_address_added_listed_and_deleted()
+        {
+            var b = Member(out _);
+            Assert.Contains("name=\"add\" value=\"myshop\"", b.Get("/shop/add/myshop.html"));
+            string street = "street" + NewName();
+            Assert.Contains("/shop/myshoplogin/6/1.html", b.Post(Act, "posttype", "add", "add", "myshop", "name", "receiver",
+                "address", street, "phone", "13800000000", "zcode", "100000", "default", "true"));
+            string id = ProductId(b, "gift12");
+            string list = b.Get("/shop/selectadd/" + id + ".html");
+            string addr = Match1(list, "<td>" + street + "</td>.*?href=\"/shop/del/(\\d+)/" + id + ".html\"");
+
+            string afterDel = b.Get("/shop/del/" + addr + "/" + id + ".html");
+            Assert.Contains("选择收货地址", afterDel);
+            Assert.DoesNotContain(street, afterDel);
+            Assert.DoesNotContain(street, b.Get("/shop/myshoplogin/6/1.html"));
+        }
+
+        [Fact]
+        public void F09_bad_phone_number_is_refused()
+        {
+            var b = Member(out _);
+            string street = "street" + NewName();
+            Assert.Contains("手机号不合法！", b.Post(Act, "posttype", "add", "add", "myshop", "name", "receiver",
+                "address", street, "phone", "12ab", "zcode", "100000"));
+            Assert.DoesNotContain(street, b.Get("/shop/myshoplogin/6/1.html"));
+        }
+
+        // ---- photo voting (F27) ----
+
+        static int Votes(string page, out string id)
+        {
+            var m = Regex.Match(page, "<tr class=\"player\"><td>(\\d+)</td><td><a [^>]*><img [^>]*>player12</a></td><td>player12</td><td class=\"votes\">(\\d+)</td>");
+            Assert.True(m.Success, page);
+            id = m.Groups[1].Value;
+            return int.Parse(m.Groups[2].Value);
+        }
+
+        [Fact]
+        public void F27_member_votes_once_a_day()
+        {
+            var b = Member(out _);
+            string page = b.Get("/votes/index_votes.html");
+            Assert.Contains("今天还可投 <span class=\"num\">1</span> 票", page);
+            int votes = Votes(page, out string id);
+
+            page = b.Get("/votes/index_votes.html?id=" + id);
+            Assert.Contains("恭喜您，投票成功！", page);
+            Assert.Equal(votes + 1, Votes(page, out _));
+
+            page = b.Get("/votes/index_votes.html?id=" + id);   // second vote on the same day
+            Assert.Contains("您今天已经没有投票次数了", page);
+            Assert.Equal(votes + 1, Votes(page, out _));
+            Assert.Contains("今天还可投 <span class=\"num\">0</span> 票", b.Get("/votes/index_votes.html"));
+        }
+
+        [Fact]
+        public void F27_voting_needs_a_login_and_photos_show()
+        {
+            var b = new Browser();
+            string page = b.Get("/votes/index_votes.html");
+            Assert.Contains("voteslide12", page);
+            Votes(page, out string id);
+            b.Get("/votes/index_votes.html?id=" + id);
+            Assert.Equal("/login.html", Path(b.Location));
+            Assert.Contains("<img src=\"/misc/logo.png\" alt=\"player12\">", b.Get("/votes/big_img.html?name=player12&account=player12"));
+        }
+    }
+}
