@@ -415,6 +415,25 @@ namespace BackEnd.Tests
             Assert.Contains("No phone bound.", b.Get("/user/phone.html"));
         }
 
+        // The phone page's own flow (User.SendCode / BindPhone, sms_phonelog -> sms_bindPhone): the code goes to the
+        // SMS gateway (sms_sp2_posturl, the sink on 9400), which logs the form it got.
+        [Fact]
+        public void A13_BindPhoneWithTheTextedCode()
+        {
+            string name, pwd;
+            var b = Member(out name, out pwd);
+            string phone = "139" + new Random().Next(10000000, 99999999);
+            Assert.Equal("200", b.Post("/api/sendcode.ashx", "phone", phone));
+            string log;
+            using (var client = new WebClient()) log = client.DownloadString((Environment.GetEnvironmentVariable("SMS_URL") ?? "http://127.0.0.1:9400").TrimEnd('/') + "/log");
+            string code = Regex.Match(log, "ntext=(\\d+)&numbers=" + phone + "&.*&acc=" + name).Groups[1].Value;
+            Assert.NotEqual("", code);
+            Assert.Equal("验证码错误或已过期，请重新获取！", b.Post("/api/bindphone.ashx", "coder", code == "123456" ? "123457" : "123456"));
+            Assert.Equal("200", b.Post("/api/bindphone.ashx", "coder", code));
+            Assert.Contains("Bound phone: " + phone, b.Get("/user/phone.html"));
+            Assert.Equal("您已经绑定了手机，请先解绑手机！", b.Post("/api/sendcode.ashx", "phone", phone));
+        }
+
         [Fact]
         public void F18_UserCentrePagesShowTheMember()
         {

@@ -410,3 +410,12 @@ INSERT INTO [xy_user_fields] ([UserId],[AppendTime],[AppendAccount],[Sui],[Appen
 INSERT INTO [xy_score] ([uID],[score],[uVip],[string3],[string4],[string5]) VALUES (7,0,0,'','','');
 INSERT INTO [xy_live] ([UserId],[Live],[Score]) VALUES (7,0,0);
 GO
+-- Issue 11 (A13): the SMS gateway settings that 002 Control/SMS.cs reads (SendVCode posts codes to sms_sp2_posturl,
+-- SendMessage to sms_sp_posturl), pointed at the SMS sink (stubs/Sms, 127.0.0.1:9400).
+GO
+INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('sms_sp_number','sp0001',0);
+INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('sms_sp_password1','k1',0);
+INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('sms_sp_password2','k2',0);
+INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('sms_sp_posturl','http://127.0.0.1:9400/sms',0);
+INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('sms_sp2_posturl','http://127.0.0.1:9400/vcode',0);
+GO
