@@ -1,6 +1,6 @@
 #!/bin/bash
 # Starts the portal on this machine: the SQL Server stand-in (127.0.0.1:1433), the Hall stand-in
-# (127.0.0.1:9100), the SMTP and SMS sinks (2525, 9400), fastcgi-mono-server4 for the portal (9000) and the tool site (9001), and nginx
+# (127.0.0.1:9100), the SMTP and SMS sinks (2525, 9400), the billing stand-in (9401), fastcgi-mono-server4 for the portal (9000) and the tool site (9001), and nginx
 # (portal http://127.0.0.1:8080/, tool site http://127.0.0.1:8081/). Pids and logs go to run/.
 #   bash start.sh        build if needed, (re)start everything, wait until the portal answers
 #   bash start.sh stop   stop what the recorded pids name
@@ -15,7 +15,7 @@ mkdir -p "$RUN/logs"
 stop_all() {
     local f pid
     # the reverse of the start order, then anything else recorded
-    for f in "$RUN"/nginx.pid "$RUN"/fastcgi-*.pid "$RUN"/sms.pid "$RUN"/smtp.pid "$RUN"/hall.pid "$RUN"/sqlserver.pid "$RUN"/*.pid; do
+    for f in "$RUN"/nginx.pid "$RUN"/fastcgi-*.pid "$RUN"/billing.pid "$RUN"/sms.pid "$RUN"/smtp.pid "$RUN"/hall.pid "$RUN"/sqlserver.pid "$RUN"/*.pid; do
         [ -f "$f" ] || continue
         pid=$(cat "$f")
         # only a process that is still ours (its command line names this checkout)
@@ -115,6 +115,15 @@ if [ -f "$sms" ]; then
     wait_ready sms "$RUN/sms.log" 60 || echo "note: going on without it"
 else
     echo "note: SMS sink not built (stubs/Sms): skipped"
+fi
+
+# Billing stand-in (127.0.0.1:9401): the providers' payment verification, which confirms no payment.
+billing=$ROOT/stubs/Billing/bin/Debug/Billing.dll
+if [ -f "$billing" ]; then
+    start billing "$RUN/billing.log" dotnet "$billing" --port 9401
+    wait_ready billing "$RUN/billing.log" 60 || echo "note: going on without it"
+else
+    echo "note: billing stand-in not built (stubs/Billing): skipped"
 fi
 
 # 4. fastcgi-mono-server4 for each site.

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
-using System.Web;
 using Xunit;
 
 namespace BackEnd.Tests
@@ -13,84 +12,18 @@ namespace BackEnd.Tests
     // (base URL from PORTAL_URL if set). Mail goes to the SMTP sink (stubs/Smtp), which writes run/mail/*.eml.
     public class AccountTests
     {
-        static readonly string Base = (Environment.GetEnvironmentVariable("PORTAL_URL") ?? "http://127.0.0.1:8080").TrimEnd('/');
-        const string Act = "/api/webaction.ashx", ActYZ = "/api/webactionyz.ashx";
-        const string CookieName = "xyUSERTRACK"; // <sys_cookie_name>USERTRACK, sys_cookie_name = xy in data.sql
-
-        // One browser: its own cookies, no automatic redirects.
-        class Browser
-        {
-            public readonly CookieContainer Jar = new CookieContainer();
-            public string Location, SetCookie;
-            public int Status;
-
-            public string Get(string path) { return Send(path, null); }
-
-            public string Post(string path, params string[] kv)
-            {
-                var sb = new StringBuilder();
-                for (int i = 0; i < kv.Length; i += 2)
-                    sb.Append(i == 0 ? "" : "&").Append(kv[i]).Append('=').Append(HttpUtility.UrlEncode(kv[i + 1]));
-                return Send(path, sb.ToString());
-            }
-
-            string Send(string path, string form)
-            {
-                var request = (HttpWebRequest)WebRequest.Create(Base + path);
-                request.AllowAutoRedirect = false;
-                request.Headers["Cookie"] = Jar.GetCookieHeader(request.RequestUri);
-                request.Timeout = 120000;
-                if (form != null)
-                {
-                    request.Method = "POST";
-                    request.ContentType = "application/x-www-form-urlencoded";
-                    var body = Encoding.UTF8.GetBytes(form);
-                    using (var s = request.GetRequestStream()) s.Write(body, 0, body.Length);
-                }
-                HttpWebResponse response;
-                try { response = (HttpWebResponse)request.GetResponse(); }
-                catch (WebException e) when (e.Response != null) { response = (HttpWebResponse)e.Response; }
-                using (response)
-                using (var reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
-                {
-                    Status = (int)response.StatusCode;
-                    Location = response.Headers["Location"];
-                    SetCookie = response.Headers["Set-Cookie"] ?? "";
-                    // the login cookies carry "domain=" (sys_cookie_domain is empty): browsers ignore an empty
-                    // domain attribute, .NET's CookieContainer refuses the cookie, so it is dropped here
-                    if (SetCookie != "") Jar.SetCookies(request.RequestUri, SetCookie.Replace(" domain=;", ""));
-                    return reader.ReadToEnd().Trim();
-                }
-            }
-
-            public Cookie Get1(string name) { return Jar.GetCookies(new Uri(Base))[name]; }
-            public bool SignedIn { get { var c = Get1(CookieName); return c != null && c.Value != ""; } }
-
-            // Posts to WebAction and returns the redirect target (or the body when there is none).
-            public string Do(params string[] kv)
-            {
-                string body = Post(Act, kv);
-                return Location != null ? new Uri(new Uri(Base), Location).PathAndQuery : body;
-            }
-        }
+        static readonly string Base = SiteBrowser.Portal;
+        const string Act = SiteBrowser.WebAction, ActYZ = "/api/webactionyz.ashx", CookieName = SiteBrowser.CookieName;
 
         static string NewName() { return "t" + Guid.NewGuid().ToString("N").Substring(0, 11); }
 
         // Registers a new member in a new browser (registration signs the member in).
-        static Browser Member(out string name, out string pwd)
-        {
-            name = NewName();
-            pwd = "pw" + Guid.NewGuid().ToString("N").Substring(0, 6);
-            var b = new Browser();
-            Assert.Equal("200", b.Post(Act, "posttype", "reg", "regtype", "station", "username", name,
-                "password1", pwd, "password2", pwd, "CBAgree", "on"));
-            return b;
-        }
+        static SiteBrowser Member(out string name, out string pwd) { return SiteBrowser.Member("t", out name, out pwd); }
 
-        static Browser Login(string name, string pwd, out string reply, string url = Act, string type = "user_login")
+        static SiteBrowser Login(string name, string pwd, out string reply, string url = Act, string type = "user_login")
         {
-            var b = new Browser();
-            reply = b.Post(url, "posttype", type, "username", name, "password", pwd);
+            var b = new SiteBrowser();
+            reply = b.SignIn(name, pwd, type, url);
             return b;
         }
 
@@ -133,14 +66,14 @@ namespace BackEnd.Tests
             var b = Member(out name, out pwd);
             Assert.True(b.SignedIn);
             Assert.Contains(name, b.Get("/user.html"));
-            Assert.Equal("用户名已存在", new Browser().Post(Act, "posttype", "reg", "regtype", "station", "username", name,
+            Assert.Equal("用户名已存在", new SiteBrowser().Post(Act, "posttype", "reg", "regtype", "station", "username", name,
                 "password1", pwd, "password2", pwd, "CBAgree", "on"));
         }
 
         [Fact]
         public void A01_RegisterChecksAgreementNameRulesAndPasswords()
         {
-            Func<string, string, string, string, string> reg = (agree, name, p1, p2) => new Browser().Post(Act, "posttype", "reg",
+            Func<string, string, string, string, string> reg = (agree, name, p1, p2) => new SiteBrowser().Post(Act, "posttype", "reg",
                 "regtype", "station", "username", name, "password1", p1, "password2", p2, "CBAgree", agree);
             Assert.Equal("请阅读并同意用户注册协议！", reg("", NewName(), "secret1", "secret1"));
             Assert.Equal("用户名长度过短，最少（4）个字符", reg("on", "ab", "secret1", "secret1"));
@@ -156,7 +89,7 @@ namespace BackEnd.Tests
         {
             string name, pwd;
             Member(out name, out pwd);
-            var b = new Browser();
+            var b = new SiteBrowser();
             Assert.Equal("用户名检测成功!", b.Post(Act, "posttype", "pan", "username", NewName()));
             Assert.Equal("用户名已存在", b.Post(Act, "posttype", "pan", "username", name));
             Assert.Equal("该用户名禁止注册", b.Post(Act, "posttype", "pan", "username", "system"));
@@ -221,9 +154,9 @@ namespace BackEnd.Tests
             string name, pwd, reply;
             Member(out name, out pwd);
             var b = Login(name, pwd, out reply);
-            var expires = b.Get1(CookieName).Expires; // sys_cookie_timeout = 1440 minutes
+            var expires = b.GetCookie(CookieName).Expires; // sys_cookie_timeout = 1440 minutes
             Assert.InRange(expires, DateTime.Now.AddMinutes(1430), DateTime.Now.AddMinutes(1450));
-            Assert.Equal(b.Get1(CookieName).Value, b.Get1("staticlogin").Value);
+            Assert.Equal(b.GetCookie(CookieName).Value, b.GetCookie("staticlogin").Value);
         }
 
         [Fact]
@@ -295,7 +228,7 @@ namespace BackEnd.Tests
             string mail = name + "@example.com";
             Assert.Equal("/message-23.html", b.Do("posttype", "checkmail_mail", "new_user_mail", mail));
 
-            var anon = new Browser();
+            var anon = new SiteBrowser();
             Assert.Equal("/message-68.html", anon.Do("posttype", "findpass", "username", NewName(), "findtype", "email"));
             Assert.Equal("/findpass/findpassemail.html", anon.Do("posttype", "findpass", "username", name, "findtype", "email"));
             Assert.Equal("/message-69.html", anon.Do("posttype", "find_pwd_email", "Email", "x" + mail));
@@ -315,7 +248,7 @@ namespace BackEnd.Tests
             b.Do(Questions("passwordprotect", "1"));
             Assert.Equal("/message-30.html", b.Do(Questions("protectpassword_agin", "1")));
 
-            var anon = new Browser();
+            var anon = new SiteBrowser();
             Assert.Equal("/message-39.html", anon.Do("posttype", "find_pwd1", "username", name, "findtype", "question_answer",
                 "find_qus", "pet", "find_answer", "cat"));
             string form = anon.Do("posttype", "find_pwd1", "username", name, "findtype", "question_answer", "find_qus", "pet", "find_answer", "rex1");
@@ -452,7 +385,7 @@ namespace BackEnd.Tests
         [Fact]
         public void F18_UserCentreSendsVisitorsToTheLoginPage()
         {
-            var anon = new Browser();
+            var anon = new SiteBrowser();
             anon.Get("/user/document.html");
             Assert.Equal("/login.html", new Uri(new Uri(Base), anon.Location).AbsolutePath);
             Assert.Contains("name=\"posttype\" value=\"user_login\"", anon.Get("/login.html"));

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Net;
-using System.Text;
 using System.Web;
 using Xunit;
 
@@ -11,80 +10,10 @@ namespace BackEnd.Tests
     // master.aspx?view=<view> (templates site/theme/_account/) and the admin action handler /api/action.ashx.
     public class BackOfficeTests
     {
-        static readonly string Base = (Environment.GetEnvironmentVariable("PORTAL_URL") ?? "http://127.0.0.1:8080").TrimEnd('/');
-        const string Handler = "/api/action.ashx";
-
-        // One browser: keeps the cookies the site sets and sends them back. The login cookies come with an empty
-        // "domain=" attribute, which browsers ignore (host-only cookie) but CookieContainer refuses, so the jar is kept here.
-        class Browser
+        static SiteBrowser Admin()
         {
-            readonly System.Collections.Generic.Dictionary<string, string> jar = new System.Collections.Generic.Dictionary<string, string>();
-
-            public HttpWebResponse Send(string path, string form = null)
-            {
-                var request = (HttpWebRequest)WebRequest.Create(Base + path);
-                request.AllowAutoRedirect = false;
-                request.Timeout = 120000;
-                if (jar.Count > 0)
-                    request.Headers[HttpRequestHeader.Cookie] = string.Join("; ", System.Linq.Enumerable.Select(jar, c => c.Key + "=" + c.Value));
-                if (form != null)
-                {
-                    request.Method = "POST";
-                    request.ContentType = "application/x-www-form-urlencoded";
-                    var body = Encoding.UTF8.GetBytes(form);
-                    using (var s = request.GetRequestStream()) s.Write(body, 0, body.Length);
-                }
-                HttpWebResponse response;
-                try { response = (HttpWebResponse)request.GetResponse(); }
-                catch (WebException e) when (e.Response != null) { response = (HttpWebResponse)e.Response; }
-                foreach (string set in response.Headers.GetValues("Set-Cookie") ?? new string[0])
-                {
-                    string pair = set.Split(';')[0];
-                    int eq = pair.IndexOf('=');
-                    if (eq < 1) continue; // the tail of an "expires=Day, dd-Mon-yyyy" split at its comma
-                    string name = pair.Substring(0, eq).Trim(), value = pair.Substring(eq + 1).Trim();
-                    if (value.Length == 0) jar.Remove(name); else jar[name] = value;
-                }
-                return response;
-            }
-
-            public string Text(string path, string form = null)
-            {
-                using (var response = Send(path, form))
-                using (var reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
-                    return reader.ReadToEnd();
-            }
-
-            public string View(string view) { return Text("/master.aspx?view=" + view); }
-
-            public string Cmd(params string[] kv) { return Text(Handler, Form(kv)); }
-
-            // Fetches the captcha image as the login page's <img> does and reads back the code cookie it set.
-            public string Captcha()
-            {
-                using (var image = Send("/api/checkcode.ashx"))
-                    Assert.Equal("image/png", image.ContentType);
-                return jar["checkcode"];
-            }
-
-            public string Login(string account, string password)
-            {
-                return Cmd("cmd", "adminlogin", "account", account, "password", password, "code", Captcha());
-            }
-        }
-
-        static string Form(params string[] kv)
-        {
-            var sb = new StringBuilder();
-            for (int i = 0; i < kv.Length; i += 2)
-                sb.Append(i == 0 ? "" : "&").Append(kv[i]).Append('=').Append(HttpUtility.UrlEncode(kv[i + 1]));
-            return sb.ToString();
-        }
-
-        static Browser Admin()
-        {
-            var b = new Browser();
-            Assert.Equal("200", b.Login("admin", "admin888"));
+            var b = new SiteBrowser();
+            Assert.Equal("200", b.AdminLogin("admin", "admin888"));
             return b;
         }
 
@@ -121,17 +50,15 @@ namespace BackEnd.Tests
         [Fact]
         public void B00_LoginPageOffersTheFormAndTheShellShowsTheStartPageOnceLoggedIn()
         {
-            var b = new Browser();
-            string login = b.Text("/login.aspx");
+            var b = new SiteBrowser();
+            string login = b.Get("/login.aspx");
             Assert.Contains("value=\"adminlogin\"", login);
             Assert.Contains("/api/checkcode.ashx", login);
-            using (var r = b.Send("/master.aspx?view=startpage_index"))
-            {
-                Assert.Equal(HttpStatusCode.Found, r.StatusCode);
-                Assert.Contains("login.aspx", r.Headers["Location"]);
-            }
+            b.Get("/master.aspx?view=startpage_index");
+            Assert.Equal(HttpStatusCode.Found, (HttpStatusCode)b.Status);
+            Assert.Contains("login.aspx", b.Location);
 
-            Assert.Equal("200", b.Login("admin", "admin888"));
+            Assert.Equal("200", b.AdminLogin("admin", "admin888"));
             string start = b.View("startpage_index");
             Assert.Contains("<b id=\"account\">admin</b>", start);
             Assert.Contains("3.3.3.4610", start);
@@ -141,8 +68,8 @@ namespace BackEnd.Tests
         public void B00_MessagePageShowsTheDecodedMessageAndItsCallback()
         {
             var b = Admin();
-            string page = b.Text("/master.aspx?view=message", Form("msg", HttpUtility.UrlEncode("操作 完成!"),
-                "callback", "master.aspx?view=startpage_index", "icon", "alert", "auto", "false"));
+            string page = b.Post("/master.aspx?view=message", "msg", HttpUtility.UrlEncode("操作 完成!"),
+                "callback", "master.aspx?view=startpage_index", "icon", "alert", "auto", "false");
             Assert.Contains("<p id=\"msg\" class=\"alert\">操作 完成!</p>", page);
             Assert.Contains("href=\"master.aspx?view=startpage_index\"", page);
         }
@@ -162,29 +89,29 @@ namespace BackEnd.Tests
         [Fact]
         public void B01_AdminLoginChecksTheCaptchaCodeThenTheAccount()
         {
-            var b = new Browser();
+            var b = new SiteBrowser();
             b.Captcha();
             Assert.Equal("验证码错误!", b.Cmd("cmd", "adminlogin", "account", "admin", "password", "admin888", "code", "x"));
-            Assert.NotEqual("200", b.Login("admin", "wrong-password"));
-            Assert.NotEqual("200", b.Login("no_such_admin", "admin888"));
-            Assert.Equal("200", b.Login("admin", "admin888"));
+            Assert.NotEqual("200", b.AdminLogin("admin", "wrong-password"));
+            Assert.NotEqual("200", b.AdminLogin("no_such_admin", "admin888"));
+            Assert.Equal("200", b.AdminLogin("admin", "admin888"));
             Assert.Contains("<b id=\"account\">admin</b>", b.View("startpage_index"));
         }
 
         [Fact]
         public void B01_NonAdminIsRefusedCommandsAndViews()
         {
-            var anonymous = new Browser();
+            var anonymous = new SiteBrowser();
             string answer = anonymous.Cmd("cmd", "sys_config_setting", "site_page_bottom", "anonymous");
             Assert.Equal("请先登录后台", answer);
-            using (var r = anonymous.Send("/master.aspx?view=system_config"))
-                Assert.Equal(HttpStatusCode.Found, r.StatusCode);
+            anonymous.Get("/master.aspx?view=system_config");
+            Assert.Equal(HttpStatusCode.Found, (HttpStatusCode)anonymous.Status);
 
             // bo_member (data.sql, issue 15 block) is a member of the guest group: the back office login refuses it, and
             // signed in at the front site it may neither run commands nor open admin views.
-            var member = new Browser();
-            Assert.Equal("您所在的组没有后台管理权限", member.Login("bo_member", "member888"));
-            Assert.Equal("200", member.Text("/api/webaction.ashx", Form("posttype", "user_login", "username", "bo_member", "password", "member888")));
+            var member = new SiteBrowser();
+            Assert.Equal("您所在的组没有后台管理权限", member.AdminLogin("bo_member", "member888"));
+            Assert.Equal("200", member.SignIn("bo_member", "member888"));
             Assert.Equal("您所在的组,没有当前管理权限!", member.Cmd("cmd", "sys_config_setting", "site_page_bottom", "member"));
             Assert.Equal("您所在的组,没有当前管理权限!", member.View("system_config"));
             Assert.DoesNotContain("value=\"member\"", Admin().View("system_config"));
@@ -226,7 +153,7 @@ namespace BackEnd.Tests
             Assert.Equal("200", b.Cmd("cmd", "clearchche"));
         }
 
-        static string Mode(Browser b)
+        static string Mode(SiteBrowser b)
         {
             string page = b.View("startpage_index");
             int i = page.IndexOf("<span id=\"mode\">") + "<span id=\"mode\">".Length;
@@ -249,7 +176,7 @@ namespace BackEnd.Tests
         {
             var b = Admin();
             Assert.Equal("200", b.Cmd("cmd", "staticpage", "type", "produce", "page", "service"));
-            string copy = new Browser().Text("/html/service.aspx");
+            string copy = new SiteBrowser().Get("/html/service.aspx");
             Assert.Contains("</html>", copy);
             Assert.Contains("<SendTo>/html/service.aspx</SendTo>", File.ReadAllText(SiteFile("config/Rewriter.config")));
             Assert.Equal("200", b.Cmd("cmd", "staticpage", "type", "unproduce", "page", "service"));
@@ -276,7 +203,7 @@ namespace BackEnd.Tests
                 "new_author", "admin", "new_source", "B05", "new_show", "show")));
             string link = Unique("link");
             Assert.Equal("200", b.Cmd(Fields("station_href", "href_href", "http://" + link + ".example/", "href_name", link, "href_window", "_blank")));
-            string home = new Browser().Text("/index.html");
+            string home = new SiteBrowser().Get("/index.html");
             Assert.Contains(">" + title + "</a>", home);
             Assert.Contains("<a href=\"http://" + link + ".example/\">" + link + "</a>", home);
         }
@@ -290,10 +217,10 @@ namespace BackEnd.Tests
             Assert.Equal("200", b.Cmd(Fields("appendgame", "gamename", name, "currency", "金币", "bitlv", "10", "website", "http://example.com/",
                 "addtime", "2026-01-01 10:00:00", "gamedisplay", "all", "canrecharge", "yes", "gametype", "RPG")));
             // The games list of the service form (for a signed-in user) names each game with its ID.
-            var option = System.Text.RegularExpressions.Regex.Match(b.Text("/kefu/form1.html"), "<option value=\"(\\d+)\">" + name + "</option>");
+            var option = System.Text.RegularExpressions.Regex.Match(b.Get("/kefu/form1.html"), "<option value=\"(\\d+)\">" + name + "</option>");
             Assert.True(option.Success);
             Assert.Equal("200", b.Cmd("cmd", "deletegame", "gid", option.Groups[1].Value));
-            Assert.DoesNotContain(name, b.Text("/kefu/form1.html"));
+            Assert.DoesNotContain(name, b.Get("/kefu/form1.html"));
         }
 
         [Fact]
@@ -329,7 +256,7 @@ namespace BackEnd.Tests
                 "game_biaotu", "/misc/a.png", "game_jiantu", "/misc/b.png", "game_biaoti", title));
             Assert.Equal("200", b.Cmd("cmd", "huodong_appadd", "game_xingzhi", "1", "game_biaotu", "/misc/a.png", "game_jiantu", "/misc/b.png",
                 "game_biaoti", title, "html_html", "B09", "game_jianjie", "B09", "game_tui", "0"));
-            Assert.Contains(title, new Browser().Text("/huodong.html"));
+            Assert.Contains(title, new SiteBrowser().Get("/huodong.html"));
         }
 
         [Fact]
@@ -346,7 +273,7 @@ namespace BackEnd.Tests
             var b = Admin();
             string account = Unique("acc"), img = "/upload/" + Unique("img") + ".jpg";
             Assert.Equal("200", b.Cmd(Fields("photo_add", "account", account, "name", "B10", "imgurl", img)));
-            Assert.Contains("<img src=\"" + img + "\"", new Browser().Text("/votes/big_img.html?name=B10&account=" + account));
+            Assert.Contains("<img src=\"" + img + "\"", new SiteBrowser().Get("/votes/big_img.html?name=B10&account=" + account));
         }
 
         [Fact]
@@ -383,10 +310,10 @@ namespace BackEnd.Tests
             var b = Admin();
             string name = Unique("board");
             Assert.Equal("200", b.Cmd(Fields("bbs_bkappend", "fileimg", "/misc/logo.png", "compgame", "1", "txtBKName", name, "txtjibie", "1")));
-            var board = System.Text.RegularExpressions.Regex.Match(new Browser().Text("/bbs/index.html"), "index_news.html\\?id=(\\d+)\">" + name + "<");
+            var board = System.Text.RegularExpressions.Regex.Match(new SiteBrowser().Get("/bbs/index.html"), "index_news.html\\?id=(\\d+)\">" + name + "<");
             Assert.True(board.Success);
             Assert.Equal("200", b.Cmd("cmd", "bkdel", "evid", board.Groups[1].Value));
-            Assert.DoesNotContain(name, new Browser().Text("/bbs/index.html"));
+            Assert.DoesNotContain(name, new SiteBrowser().Get("/bbs/index.html"));
         }
 
         [Fact]
@@ -395,7 +322,7 @@ namespace BackEnd.Tests
             var b = Admin();
             string title = Unique("qt");
             Assert.Equal("200", b.Cmd(Fields("qt_append_game", "game_title", title, "game_bitlv", "10", "game_money", "金豆", "game_GameId", "0")));
-            Assert.Contains(title + " (金豆, 兑换比例 10)", new Browser().Text("/xxyx.html"));
+            Assert.Contains(title + " (金豆, 兑换比例 10)", new SiteBrowser().Get("/xxyx.html"));
         }
 
         [Fact]
@@ -420,12 +347,12 @@ namespace BackEnd.Tests
         {
             var b = Admin(); // the admin account is also a site member and may open a ticket
             string question = Unique("ask"), reply = Unique("reply");
-            using (b.Send("/kefu/do.html", Form("cmd", "form1", "account", "admin", "ptype", "1", "bigInfo", question))) { }
-            var row = System.Text.RegularExpressions.Regex.Match(b.Text("/kefu/answer.html"), "<td>(\\d+)</td><td>1</td><td>" + question + "</td>");
+            b.Post("/kefu/do.html", "cmd", "form1", "account", "admin", "ptype", "1", "bigInfo", question);
+            var row = System.Text.RegularExpressions.Regex.Match(b.Get("/kefu/answer.html"), "<td>(\\d+)</td><td>1</td><td>" + question + "</td>");
             Assert.True(row.Success);
             Assert.Equal("操作成功", b.Cmd("cmd", "kefu_huifu", "atid", row.Groups[1].Value, "txtInfo", reply));
-            Assert.Contains("<td>" + question + "</td><td>", b.Text("/kefu/answer.html"));
-            Assert.Contains("<td>已处理</td><td>" + reply + "</td>", b.Text("/kefu/answer.html"));
+            Assert.Contains("<td>" + question + "</td><td>", b.Get("/kefu/answer.html"));
+            Assert.Contains("<td>已处理</td><td>" + reply + "</td>", b.Get("/kefu/answer.html"));
         }
 
         [Fact]

@@ -1,7 +1,5 @@
 using System;
-using System.IO;
 using System.Net;
-using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -12,74 +10,19 @@ namespace BackEnd.Tests
     // (forum12/board12, moderator bbsmod12, gift12/bigprize12 in mall12cat, minigame12, contestant player12).
     public class CommunityTests
     {
-        static readonly string Base = (Environment.GetEnvironmentVariable("PORTAL_URL") ?? "http://127.0.0.1:8080").TrimEnd('/');
-        const string Act = "/api/webaction.ashx";
-
-        // One browser: its own cookies, no automatic redirects.
-        class Browser
-        {
-            public readonly CookieContainer Jar = new CookieContainer();
-            public string Location, Referer;
-            public int Status;
-
-            public string Get(string path) { return Send(path, null); }
-
-            public string Post(string path, params string[] kv)
-            {
-                var sb = new StringBuilder();
-                for (int i = 0; i < kv.Length; i += 2)
-                    sb.Append(i == 0 ? "" : "&").Append(kv[i]).Append('=').Append(Uri.EscapeDataString(kv[i + 1]));
-                return Send(path, sb.ToString());
-            }
-
-            string Send(string path, string form)
-            {
-                var request = (HttpWebRequest)WebRequest.Create(Base + path);
-                request.AllowAutoRedirect = false;
-                request.CookieContainer = Jar;
-                request.Timeout = 120000;
-                if (Referer != null) request.Referer = Referer;
-                if (form != null)
-                {
-                    request.Method = "POST";
-                    request.ContentType = "application/x-www-form-urlencoded";
-                    var body = Encoding.UTF8.GetBytes(form);
-                    using (var s = request.GetRequestStream()) s.Write(body, 0, body.Length);
-                }
-                HttpWebResponse response;
-                try { response = (HttpWebResponse)request.GetResponse(); }
-                catch (WebException e) when (e.Response != null) { response = (HttpWebResponse)e.Response; }
-                using (response)
-                using (var reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
-                {
-                    Status = (int)response.StatusCode;
-                    Location = response.Headers["Location"];
-                    // the login cookies carry "domain=" (sys_cookie_domain is empty), which CookieContainer refuses
-                    string set = response.Headers["Set-Cookie"] ?? "";
-                    if (set != "") Jar.SetCookies(request.RequestUri, set.Replace(" domain=;", ""));
-                    return reader.ReadToEnd().Trim();
-                }
-            }
-        }
+        static readonly string Base = SiteBrowser.Portal;
+        const string Act = SiteBrowser.WebAction;
 
         static string NewName() { return "t" + Guid.NewGuid().ToString("N").Substring(0, 11); }
 
         // Registers a new member in a new browser (registration signs the member in).
-        static Browser Member(out string name)
-        {
-            name = NewName();
-            string pwd = "pw" + Guid.NewGuid().ToString("N").Substring(0, 6);
-            var b = new Browser();
-            Assert.Equal("200", b.Post(Act, "posttype", "reg", "regtype", "station", "username", name,
-                "password1", pwd, "password2", pwd, "CBAgree", "on"));
-            return b;
-        }
+        static SiteBrowser Member(out string name) { return SiteBrowser.Member("t", out name, out _); }
 
         // The seeded forum moderator (administrator group).
-        static Browser Moderator()
+        static SiteBrowser Moderator()
         {
-            var b = new Browser();
-            Assert.Equal("200", b.Post(Act, "posttype", "user_login", "username", "bbsmod12", "password", "mod12pass"));
+            var b = new SiteBrowser();
+            Assert.Equal("200", b.SignIn("bbsmod12", "mod12pass"));
             return b;
         }
 
@@ -90,19 +33,17 @@ namespace BackEnd.Tests
             return m.Groups[1].Value;
         }
 
-        static string Path(string location) { return new Uri(new Uri(Base), location).PathAndQuery; }
-
         // ---- forum (F04, A12) ----
 
         // board12 under forum12, found through the forum's own links: the list URL of the sub-board.
-        static string BoardUrl(Browser b)
+        static string BoardUrl(SiteBrowser b)
         {
             string top = Match1(b.Get("/bbs/index.html"), "href=\"(/bbs/index_news.html\\?id=\\d+)\">forum12<");
             return Match1(b.Get(top), "href=\"(/bbs/bbs_news.html\\?id=\\d+&gameid=\\d+)\">board12<").Replace("&amp;", "&");
         }
 
         // Posts a new topic as b and returns its page URL (taken from the board list).
-        static string NewTopic(Browser b, string board, string title)
+        static string NewTopic(SiteBrowser b, string board, string title)
         {
             string bk = Match1(board, "id=(\\d+)");
             Assert.Equal("200", b.Post(Act, "posttype", "bbs_fatie", "bk", bk, "newstitle", title, "news_htmls", "body of " + title));
@@ -159,13 +100,13 @@ namespace BackEnd.Tests
 
             member.Referer = Base + topic;
             member.Get(del);
-            Assert.Equal("/message-112.html", Path(member.Location));
+            Assert.Equal("/message-112.html", member.Location);
             Assert.Contains(reply, member.Get(topic));
 
             var mod = Moderator();
             mod.Referer = Base + topic;
             mod.Get(del);
-            Assert.Equal(topic, Path(mod.Location));
+            Assert.Equal(topic, mod.Location);
             Assert.DoesNotContain(reply, member.Get(topic));
         }
 
@@ -179,7 +120,7 @@ namespace BackEnd.Tests
             string info = "cannot enter game " + NewName();
             b.Post("/kefu/do.html", "cmd", "form1", "ptype", "bug", "account", name, "gameid", "1", "serverName", "一区",
                 "uname", "hero", "bigInfo", info, "callName", "me", "callPhone", "13800000000", "callEmail", "me@localhost");
-            Assert.Equal("/kefu/answer.html", Path(b.Location));
+            Assert.Equal("/kefu/answer.html", b.Location);
             string list = b.Get("/kefu/answer.html");
             string id = Match1(list, "<td>(\\d+)</td><td>bug</td><td>" + info + "<");
             Assert.Contains("新提交,未处理", list);
@@ -193,10 +134,10 @@ namespace BackEnd.Tests
         [Fact]
         public void F05_ticket_pages_need_a_login()
         {
-            var b = new Browser();
+            var b = new SiteBrowser();
             Assert.Contains("/kefu/form1.html", b.Get("/kefu.html"));
             b.Get("/kefu/answer.html");
-            Assert.Equal("/login.html?turn=/kefu.html", Path(b.Location));
+            Assert.Equal("/login.html?turn=/kefu.html", b.Location);
         }
 
         // ---- mini-game hall (F06) ----
@@ -218,14 +159,14 @@ namespace BackEnd.Tests
         [Fact]
         public void F06_play_page_needs_a_login()
         {
-            var b = new Browser();
+            var b = new SiteBrowser();
             b.Get("/xxyx/play.html?game=g12&room=r7");
-            Assert.Equal("/login.html", Path(b.Location));
+            Assert.Equal("/login.html", b.Location);
         }
 
         // ---- points mall (F07, F08, F09) ----
 
-        static string ProductId(Browser b, string pname)
+        static string ProductId(SiteBrowser b, string pname)
         {
             return Match1(b.Get("/shop/index.html"), "href=\"/shop/change/(\\d+).html\">" + pname + "<");
         }
@@ -235,7 +176,7 @@ namespace BackEnd.Tests
         [Fact]
         public void F07_mall_pages_show_the_products()
         {
-            var b = new Browser();
+            var b = new SiteBrowser();
             string index = b.Get("/shop/index.html");
             Assert.Contains("gift12", index);
             Assert.Contains("mallnotice12", index);
@@ -287,7 +228,7 @@ namespace BackEnd.Tests
         [Fact]
         public void F08_redeeming_needs_a_login()
         {
-            var b = new Browser();
+            var b = new SiteBrowser();
             Assert.Contains("<p class=\"msg\">UnLogin</p>", b.Get("/shop/ch/" + ProductId(b, "gift12") + "/succ.html"));
         }
 
@@ -350,12 +291,12 @@ namespace BackEnd.Tests
         [Fact]
         public void F27_voting_needs_a_login_and_photos_show()
         {
-            var b = new Browser();
+            var b = new SiteBrowser();
             string page = b.Get("/votes/index_votes.html");
             Assert.Contains("voteslide12", page);
             Votes(page, out string id);
             b.Get("/votes/index_votes.html?id=" + id);
-            Assert.Equal("/login.html", Path(b.Location));
+            Assert.Equal("/login.html", b.Location);
             Assert.Contains("<img src=\"/misc/logo.png\" alt=\"player12\">", b.Get("/votes/big_img.html?name=player12&account=player12"));
         }
     }

@@ -1,9 +1,5 @@
 using System;
-using System.IO;
-using System.Net;
-using System.Text;
 using System.Text.RegularExpressions;
-using System.Web;
 using Xunit;
 
 namespace BackEnd.Tests
@@ -13,70 +9,14 @@ namespace BackEnd.Tests
     // site /demo.html, 21 servers and 12 official news; category kfnotice with 12 articles; three events).
     public class PortalPagesTests
     {
-        static readonly string Base = (Environment.GetEnvironmentVariable("PORTAL_URL") ?? "http://127.0.0.1:8080").TrimEnd('/');
-
-        class Browser
-        {
-            readonly CookieContainer jar = new CookieContainer();
-            public int Status;
-            public string Location, Target;
-
-            public string Get(string path) { return Send(path, null); }
-
-            public string Post(string path, params string[] kv)
-            {
-                var sb = new StringBuilder();
-                for (int i = 0; i < kv.Length; i += 2)
-                    sb.Append(i == 0 ? "" : "&").Append(kv[i]).Append('=').Append(HttpUtility.UrlEncode(kv[i + 1]));
-                return Send(path, sb.ToString());
-            }
-
-            string Send(string path, string form)
-            {
-                var request = (HttpWebRequest)WebRequest.Create(Base + path);
-                request.AllowAutoRedirect = false;
-                request.CookieContainer = jar;
-                request.Timeout = 120000;
-                if (form != null)
-                {
-                    request.Method = "POST";
-                    request.ContentType = "application/x-www-form-urlencoded";
-                    var body = Encoding.UTF8.GetBytes(form);
-                    using (var s = request.GetRequestStream()) s.Write(body, 0, body.Length);
-                }
-                HttpWebResponse response;
-                try { response = (HttpWebResponse)request.GetResponse(); }
-                catch (WebException e) when (e.Response != null) { response = (HttpWebResponse)e.Response; }
-                using (response)
-                using (var reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
-                {
-                    Status = (int)response.StatusCode;
-                    // the login cookies carry "domain=" (empty sys_cookie_domain), which CookieContainer refuses
-                    string set = response.Headers["Set-Cookie"];
-                    if (set != null) jar.SetCookies(request.RequestUri, set.Replace(" domain=;", ""));
-                    string loc = response.Headers["Location"];
-                    Target = loc == null ? null : new Uri(new Uri(Base), loc).AbsoluteUri;
-                    Location = loc == null ? null : new Uri(Target).PathAndQuery;
-                    return reader.ReadToEnd();
-                }
-            }
-        }
-
         // A new member, registered (and so signed in) through the site's own form handler.
-        static Browser Member(out string name)
-        {
-            name = "p" + Guid.NewGuid().ToString("N").Substring(0, 11);
-            var b = new Browser();
-            Assert.Equal("200", b.Post("/api/webaction.ashx", "posttype", "reg", "regtype", "station", "username", name,
-                "password1", "secret1", "password2", "secret1", "CBAgree", "on").Trim());
-            return b;
-        }
+        static SiteBrowser Member(out string name) { return SiteBrowser.Member("p", out name, out _); }
 
         static int Count(string html, string pattern) { return Regex.Matches(html, pattern).Count; }
 
         static string Page(string path)
         {
-            var b = new Browser();
+            var b = new SiteBrowser();
             string html = b.Get(path);
             Assert.True(b.Status == 200, path + " answered " + b.Status + ": " + html);
             return html;
@@ -109,7 +49,7 @@ namespace BackEnd.Tests
             Assert.Equal(0, Count(Page("/demo/gonglue.html"), "<li><a href=\"/demo/news-"));
             Assert.Equal(12, Count(Page("/demo/list.html?pagesize=20"), "<li><a href=\"/demo/news-"));
             Assert.Contains("页面: other", Page("/demo/about.html"));
-            var b = new Browser();
+            var b = new SiteBrowser();
             b.Get("/demo/news-999999.html");
             Assert.Equal(500, b.Status);
         }
@@ -117,7 +57,7 @@ namespace BackEnd.Tests
         [Fact]
         public void F01_MixedServerPlayersGoToTheirPartnersSite()
         {
-            var b = new Browser();
+            var b = new SiteBrowser();
             b.Get("/demo.html?uid=mix_player&gid=2");
             Assert.Equal("http://partner.example/game-2", b.Target);
             Assert.Contains("官网演示游戏 官网", b.Get("/demo.html?uid=admin&gid=2"));
@@ -143,7 +83,7 @@ namespace BackEnd.Tests
         [Fact]
         public void F02_GameBoxUserCentreNeedsLogin()
         {
-            var anon = new Browser();
+            var anon = new SiteBrowser();
             anon.Get("/xygamebox/user.html");
             Assert.Equal("/xygamebox/login.html", anon.Location);
             string name;
@@ -202,7 +142,7 @@ namespace BackEnd.Tests
             string html = Page("/card-2.html");
             Assert.Contains("<h1>官网演示游戏 新手卡</h1>", html);
             Assert.Equal(22, Count(html, "进入游戏"));
-            var b = new Browser();
+            var b = new SiteBrowser();
             b.Get("/card-999999.html");
             Assert.Equal(500, b.Status);
         }
@@ -254,7 +194,7 @@ namespace BackEnd.Tests
         {
             Assert.Contains("<h1>未找到新闻或分类</h1>", Page("/news/999999.html"));
             string id = Regex.Match(Page("/news/kfnotice.html"), "/news/(\\d+)\\.html\">外链公告").Groups[1].Value;
-            var b = new Browser();
+            var b = new SiteBrowser();
             b.Get("/news/" + id + ".html");
             Assert.Equal("/vip.html", b.Location);
         }
@@ -262,7 +202,7 @@ namespace BackEnd.Tests
         [Fact]
         public void F23_PlayNeedsAKnownServerAndASignedInMember()
         {
-            var anon = new Browser();
+            var anon = new SiteBrowser();
             anon.Get("/play/1.html");
             Assert.Equal("/message-9.html?ser=1", anon.Location);
             anon.Get("/play/999999.html");
@@ -287,8 +227,8 @@ namespace BackEnd.Tests
             var member = Member(out name);
             member.Get("/play/" + id + ".html");
             Assert.StartsWith("/message-8.html?sdt=", member.Location);
-            var admin = new Browser();
-            Assert.Equal("200", admin.Post("/api/webaction.ashx", "posttype", "user_login", "username", "pages_admin", "password", "admin888").Trim());
+            var admin = new SiteBrowser();
+            Assert.Equal("200", admin.SignIn("pages_admin", "admin888"));
             Assert.Contains("<h1>官网演示游戏 - 演示预告区</h1>", admin.Get("/play/" + id + ".html"));
         }
 
@@ -328,7 +268,7 @@ namespace BackEnd.Tests
             Assert.Contains("10001", Page("/service.html"));
             Assert.Contains("10001", Page("/services.html"));
             Assert.Contains("<h1>客服服务-2</h1>", Page("/services-2.html"));
-            var b = new Browser();
+            var b = new SiteBrowser();
             b.Get("/service.html?uid=mix_player&gid=1");
             Assert.Equal("http://partner.example/service-1", b.Target);
             Assert.Contains("10001", b.Get("/service.html?uid=admin&gid=1"));
@@ -370,7 +310,7 @@ namespace BackEnd.Tests
             string html = Page("/gamecard.html");
             Assert.Contains("<h1>新手卡</h1>", html);
             Assert.Contains("官网演示游戏 <a href=\"/card-2.html\">", html);
-            var b = new Browser();
+            var b = new SiteBrowser();
             b.Get("/no-such-page-" + Guid.NewGuid().ToString("N").Substring(0, 6) + ".html");
             Assert.NotEqual(200, b.Status);
         }

@@ -1,9 +1,5 @@
 using System;
-using System.IO;
-using System.Net;
-using System.Text;
 using System.Text.RegularExpressions;
-using System.Web;
 using Xunit;
 
 namespace BackEnd.Tests
@@ -14,80 +10,17 @@ namespace BackEnd.Tests
     // with links cpxlink13, cpxland13 and 50.00 commission; promoter cpagent / promo888 with link cplink13 and 20.00.
     public class PromoterTests
     {
-        static readonly string Base = (Environment.GetEnvironmentVariable("PORTAL_URL") ?? "http://127.0.0.1:8080").TrimEnd('/');
-        const string Act = "/api/webaction.ashx", TgAct = "/api/tg_action.ashx";
-
-        // One browser: its own cookies (kept by hand), no automatic redirects; Location is the redirect target's path and query.
-        class Browser
-        {
-            readonly CookieContainer jar = new CookieContainer();
-            public string Location;
-
-            public string Get(string path) { return Send(path, null); }
-
-            public string Post(string path, params string[] kv)
-            {
-                var sb = new StringBuilder();
-                for (int i = 0; i < kv.Length; i += 2)
-                    sb.Append(i == 0 ? "" : "&").Append(kv[i]).Append('=').Append(HttpUtility.UrlEncode(kv[i + 1]));
-                return Send(path, sb.ToString());
-            }
-
-            string Send(string path, string form)
-            {
-                var request = (HttpWebRequest)WebRequest.Create(Base + path);
-                request.AllowAutoRedirect = false;
-                request.Headers["Cookie"] = jar.GetCookieHeader(request.RequestUri);
-                request.Timeout = 120000;
-                if (form != null)
-                {
-                    request.Method = "POST";
-                    request.ContentType = "application/x-www-form-urlencoded";
-                    var body = Encoding.UTF8.GetBytes(form);
-                    using (var s = request.GetRequestStream()) s.Write(body, 0, body.Length);
-                }
-                HttpWebResponse response;
-                try { response = (HttpWebResponse)request.GetResponse(); }
-                catch (WebException e) when (e.Response != null) { response = (HttpWebResponse)e.Response; }
-                using (response)
-                using (var reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
-                {
-                    // the login cookies carry "domain=" (sys_cookie_domain is empty), which CookieContainer refuses
-                    string set = response.Headers["Set-Cookie"];
-                    if (set != null) jar.SetCookies(request.RequestUri, set.Replace(" domain=;", ""));
-                    string location = response.Headers["Location"];
-                    Location = location == null ? null : new Uri(new Uri(Base + path), location).PathAndQuery;
-                    return reader.ReadToEnd().Trim();
-                }
-            }
-
-            // The back-office login (cmd=adminlogin) with the captcha cookie the image handler sets.
-            public void AdminLogin()
-            {
-                Get("/api/checkcode.ashx");
-                string code = jar.GetCookies(new Uri(Base))["checkcode"].Value;
-                Assert.Equal("200", Post("/api/action.ashx", "cmd", "adminlogin", "account", "admin", "password", "admin888", "code", code));
-            }
-        }
+        const string Act = SiteBrowser.WebAction, TgAct = "/api/tg_action.ashx";
 
         static string NewName() { return "p" + Guid.NewGuid().ToString("N").Substring(0, 11); }
 
         // Registers a new member (registration signs the member in); extra fields as the landing page of a link sends them.
-        static Browser Register(string name, params string[] extra)
-        {
-            var b = new Browser();
-            var kv = new[] { "posttype", "reg", "regtype", "station", "username", name, "password1", "pw" + name, "password2", "pw" + name, "CBAgree", "on" };
-            var all = new string[kv.Length + extra.Length];
-            kv.CopyTo(all, 0);
-            extra.CopyTo(all, kv.Length);
-            Assert.Equal("200", b.Post(Act, all));
-            return b;
-        }
+        static SiteBrowser Register(string name, params string[] extra) { return SiteBrowser.Register(name, "pw" + name, extra); }
 
-        static Browser SignIn(string type, string name, string password, string url = Act)
+        static SiteBrowser SignIn(string type, string name, string password, string url = Act)
         {
-            var b = new Browser();
-            Assert.Equal("200", b.Post(url, "posttype", type, "username", name, "password", password));
+            var b = new SiteBrowser();
+            Assert.Equal("200", b.SignIn(name, password, type, url));
             return b;
         }
 
@@ -105,18 +38,18 @@ namespace BackEnd.Tests
             return decimal.Parse(m.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture);
         }
 
-        static Browser Agent() { return SignIn("cpx_login", "cpxagent", "agent888"); }
+        static SiteBrowser Agent() { return SignIn("cpx_login", "cpxagent", "agent888"); }
 
-        static Browser Promoter() { return SignIn("tg_login", "cpagent", "promo888"); }
+        static SiteBrowser Promoter() { return SignIn("tg_login", "cpagent", "promo888"); }
 
         [Fact]
         public void F10_AgentMadeInTheBackOfficeSignsInToTheAgentCentre()
         {
             string name = NewName();
             Register(name);
-            var admin = new Browser();
-            admin.AdminLogin();
-            Assert.Equal("添加成功", admin.Post("/api/action.ashx", "cmd", "RechargeBl_append", "Username", name, "fcbl", "15"));
+            var admin = new SiteBrowser();
+            Assert.Equal("200", admin.AdminLogin());
+            Assert.Equal("添加成功", admin.Cmd("cmd", "RechargeBl_append", "Username", name, "fcbl", "15"));
 
             var agent = SignIn("cpx_login", name, "pw" + name);
             Assert.Contains("欢迎, " + name, agent.Get("/cpx/index.html"));
@@ -128,7 +61,7 @@ namespace BackEnd.Tests
         [Fact]
         public void F10_AgentCentreSendsStrangersToItsLoginAndMembersToTheMessagePage()
         {
-            var anonymous = new Browser();
+            var anonymous = new SiteBrowser();
             anonymous.Get("/cpx/index.html");
             Assert.Equal("/cpx/login.html", anonymous.Location);
             Assert.Contains("name=\"posttype\" value=\"cpx_login\"", anonymous.Get("/cpx/login.html"));
@@ -141,7 +74,7 @@ namespace BackEnd.Tests
         [Fact]
         public void F11_AgentLinkRedirectsToItsLandingAndTheUserRegisteredThroughItShowsInTheAgentCentre()
         {
-            var visitor = new Browser();
+            var visitor = new SiteBrowser();
             visitor.Get("/c/cpxlink13.html");
             var m = Regex.Match(visitor.Location ?? "", @"^/api/cp/u1\.aspx\?u=(\d+)&s=-1&g=2&z=cpxlink13$");
             Assert.True(m.Success, visitor.Location);
@@ -159,7 +92,7 @@ namespace BackEnd.Tests
         [Fact]
         public void F11_UnknownAgentLinkCodeGoesToTheDeletedLinkPage()
         {
-            var visitor = new Browser();
+            var visitor = new SiteBrowser();
             visitor.Get("/c/nosuchcode13.html");
             Assert.Equal("/help/shanchu.htm", visitor.Location);
         }
@@ -169,9 +102,9 @@ namespace BackEnd.Tests
         {
             string name = NewName();
             Register(name);
-            var admin = new Browser();
-            admin.AdminLogin();
-            Assert.Equal("添加成功", admin.Post("/api/action.ashx", "cmd", "tg_RechargeBl_append", "Username", name, "fcbl", "25"));
+            var admin = new SiteBrowser();
+            Assert.Equal("200", admin.AdminLogin());
+            Assert.Equal("添加成功", admin.Cmd("cmd", "tg_RechargeBl_append", "Username", name, "fcbl", "25"));
 
             var promoter = SignIn("tg_login", name, "pw" + name);
             Assert.Contains("欢迎, " + name, promoter.Get("/cp/index.html"));
@@ -189,7 +122,7 @@ namespace BackEnd.Tests
         [Fact]
         public void F12_PromoterCentreSendsStrangersToItsLoginAndMembersToTheMessagePage()
         {
-            var anonymous = new Browser();
+            var anonymous = new SiteBrowser();
             anonymous.Get("/cp/index.html");
             Assert.Equal("/cp/login.html", anonymous.Location);
 
@@ -201,7 +134,7 @@ namespace BackEnd.Tests
         [Fact]
         public void F13_PromoterLinkRedirectsToItsLandingAndCountsTheUserRegisteredThroughIt()
         {
-            var visitor = new Browser();
+            var visitor = new SiteBrowser();
             visitor.Get("/g/cplink13.html");
             Assert.Matches(@"^/api/tcp/u1\.aspx\?u=\d+&s=-1&g=2&z=cplink13$", visitor.Location ?? "");
 

@@ -1,9 +1,7 @@
 using System;
 using System.IO;
 using System.Net;
-using System.Text;
 using System.Text.RegularExpressions;
-using System.Web;
 using com.ixvavia.games.engine;
 using Xunit;
 
@@ -14,38 +12,7 @@ namespace BackEnd.Tests
     {
         static readonly string Base = (Environment.GetEnvironmentVariable("TOOLSITE_URL") ?? "http://127.0.0.1:8081").TrimEnd('/');
 
-        static HttpWebResponse Send(string path, string form = null)
-        {
-            var request = (HttpWebRequest)WebRequest.Create(Base + path);
-            request.AllowAutoRedirect = false;
-            request.Timeout = 120000;
-            if (form != null)
-            {
-                request.Method = "POST";
-                request.ContentType = "application/x-www-form-urlencoded";
-                var body = Encoding.UTF8.GetBytes(form);
-                using (var s = request.GetRequestStream()) s.Write(body, 0, body.Length);
-            }
-            try { return (HttpWebResponse)request.GetResponse(); }
-            catch (WebException e) when (e.Response != null) { return (HttpWebResponse)e.Response; }
-        }
-
-        static string Text(HttpWebResponse response)
-        {
-            using (response)
-            using (var reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
-                return reader.ReadToEnd();
-        }
-
-        static string Get(string path) { return Text(Send(path)); }
-
-        static string Form(params string[] kv)
-        {
-            var sb = new StringBuilder();
-            for (int i = 0; i < kv.Length; i += 2)
-                sb.Append(i == 0 ? "" : "&").Append(kv[i]).Append('=').Append(HttpUtility.UrlEncode(kv[i + 1]));
-            return sb.ToString();
-        }
+        static string Get(string path) { return new SiteBrowser(Base).Get(path); }
 
         static string Ret(string html)
         {
@@ -62,13 +29,14 @@ namespace BackEnd.Tests
         [Fact]
         public void W01_CreateWritesTheEngFileUnderTodaysDownloadFolderAndLinksIt()
         {
-            string html = Text(Send("/create.html", Form("author", "tester", "name", "W01测试", "ver", "2.0", "key", "k1",
-                "domain", "games.example|www.games.example", "filecode", "public class A : CodeInterface { }")));
+            var b = new SiteBrowser(Base);
+            string html = b.Post("/create.html", "author", "tester", "name", "W01测试", "ver", "2.0", "key", "k1",
+                "domain", "games.example|www.games.example", "filecode", "public class A : CodeInterface { }");
             var link = Regex.Match(html, "<a href='(/download/(\\d{8})/W01测试_2.0.eng)'>");
             Assert.True(link.Success, html);
 
-            using (var file = Send(Uri.EscapeUriString(link.Groups[1].Value)))
-                Assert.Equal(HttpStatusCode.OK, file.StatusCode);
+            b.Get(Uri.EscapeUriString(link.Groups[1].Value));
+            Assert.Equal(HttpStatusCode.OK, (HttpStatusCode)b.Status);
             var model = LoadPort.DeSerialize<EngineModel>(RepoFile("011_web/site" + link.Groups[1].Value));
             Assert.Equal(new[] { "games.example", "www.games.example" }, model.Domain.ToArray());
             Assert.Equal("tester", model.Author);
@@ -80,16 +48,13 @@ namespace BackEnd.Tests
         [Fact]
         public void W01_CreateWithoutAuthorOrWithANameLeavingTheFolderRedirectsToTheForm()
         {
-            using (var r = Send("/create.html", Form("name", "x", "ver", "1")))
-            {
-                Assert.Equal(HttpStatusCode.Found, r.StatusCode);
-                Assert.Equal("/c.html", r.Headers["Location"]);
-            }
-            using (var r = Send("/create.html", Form("author", "a", "name", "../../config/gameengine/w01", "ver", "1", "filecode", "x")))
-            {
-                Assert.Equal(HttpStatusCode.Found, r.StatusCode);
-                Assert.Equal("/c.html", r.Headers["Location"]);
-            }
+            var b = new SiteBrowser(Base);
+            b.Post("/create.html", "name", "x", "ver", "1");
+            Assert.Equal(HttpStatusCode.Found, (HttpStatusCode)b.Status);
+            Assert.Equal("/c.html", b.Location);
+            b.Post("/create.html", "author", "a", "name", "../../config/gameengine/w01", "ver", "1", "filecode", "x");
+            Assert.Equal(HttpStatusCode.Found, (HttpStatusCode)b.Status);
+            Assert.Equal("/c.html", b.Location);
             Assert.False(File.Exists(RepoFile("011_web/site/config/gameengine/w01_1.eng")));
         }
 

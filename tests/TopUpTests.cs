@@ -17,52 +17,6 @@ namespace BackEnd.Tests
     // the issue-14 block in site/config/data.sql; the game "TopUpGame" there has the per-game provider keys.
     public class TopUpTests
     {
-        static readonly string Base = (Environment.GetEnvironmentVariable("PORTAL_URL") ?? "http://127.0.0.1:8080").TrimEnd('/');
-        const string Act = "/api/webaction.ashx";
-
-        class Browser
-        {
-            public readonly CookieContainer Jar = new CookieContainer();
-            public string Location;
-
-            public string Get(string path) { return Send(path, null); }
-
-            public string Post(string path, params string[] kv)
-            {
-                var sb = new StringBuilder();
-                for (int i = 0; i < kv.Length; i += 2)
-                    sb.Append(i == 0 ? "" : "&").Append(kv[i]).Append('=').Append(HttpUtility.UrlEncode(kv[i + 1]));
-                return Send(path, sb.ToString());
-            }
-
-            string Send(string path, string form)
-            {
-                var request = (HttpWebRequest)WebRequest.Create(Base + path);
-                request.AllowAutoRedirect = false;
-                request.CookieContainer = Jar;
-                request.Timeout = 120000;
-                if (form != null)
-                {
-                    request.Method = "POST";
-                    request.ContentType = "application/x-www-form-urlencoded";
-                    var body = Encoding.UTF8.GetBytes(form);
-                    using (var s = request.GetRequestStream()) s.Write(body, 0, body.Length);
-                }
-                HttpWebResponse response;
-                try { response = (HttpWebResponse)request.GetResponse(); }
-                catch (WebException e) when (e.Response != null) { response = (HttpWebResponse)e.Response; }
-                using (response)
-                using (var reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
-                {
-                    Location = response.Headers["Location"];
-                    // the login cookies carry "domain=" (sys_cookie_domain is empty), which CookieContainer refuses
-                    string set = response.Headers["Set-Cookie"] ?? "";
-                    if (set != "") Jar.SetCookies(request.RequestUri, set.Replace(" domain=;", ""));
-                    return reader.ReadToEnd();
-                }
-            }
-        }
-
         static string Md5(string s)
         {
             using (var md5 = MD5.Create())
@@ -70,20 +24,18 @@ namespace BackEnd.Tests
         }
 
         // Registers a member and signs in through WebAction (posttype=reg, then posttype=user_login).
-        static Browser Member(out string name)
+        static SiteBrowser Member(out string name)
         {
-            name = "tu" + Guid.NewGuid().ToString("N").Substring(0, 10);
-            string pwd = "pw" + Guid.NewGuid().ToString("N").Substring(0, 6);
-            Assert.Equal("200", new Browser().Post(Act, "posttype", "reg", "regtype", "station", "username", name,
-                "password1", pwd, "password2", pwd, "CBAgree", "on").Trim());
-            var b = new Browser();
-            b.Post(Act, "posttype", "user_login", "username", name, "password", pwd);
+            string pwd;
+            SiteBrowser.Member("tu", out name, out pwd);
+            var b = new SiteBrowser();
+            b.SignIn(name, pwd);
             Assert.Contains(name, b.Get("/pay-station.html"));
             return b;
         }
 
         // The test game and its server as the top-up pages show them (/pay.html, /pay-order.html?gid=).
-        static void TopUpGame(Browser b, out string gid, out string sid)
+        static void TopUpGame(SiteBrowser b, out string gid, out string sid)
         {
             gid = Regex.Match(b.Get("/pay.html"), "gid=(\\d+)\" data-gid=\"\\d+\">TopUpGame<").Groups[1].Value;
             Assert.NotEqual("", gid);
@@ -106,7 +58,7 @@ namespace BackEnd.Tests
         }
 
         // An order as /pay-results.html shows it (cells with ids), game orders or (station) platform-currency orders.
-        static Dictionary<string, string> Row(Browser b, string orderId, bool station = false)
+        static Dictionary<string, string> Row(SiteBrowser b, string orderId, bool station = false)
         {
             string html = b.Get("/pay-results.html?orderid=" + orderId + (station ? "&isgame=order" : ""));
             var d = new Dictionary<string, string>();
@@ -116,7 +68,7 @@ namespace BackEnd.Tests
         }
 
         // P01: a game order for the member through the 18zf bank channel (zf_bank); returns the auto-post form fields.
-        static Dictionary<string, string> GameOrder(Browser b, string name, out string orderId)
+        static Dictionary<string, string> GameOrder(SiteBrowser b, string name, out string orderId)
         {
             string gid, sid;
             TopUpGame(b, out gid, out sid);
@@ -168,7 +120,7 @@ namespace BackEnd.Tests
         }
 
         // P02: a platform-currency order through Junfutong's bank gateway; the order id is "SON" + the stored id.
-        static Dictionary<string, string> StationOrder(Browser b, string name, out string son)
+        static Dictionary<string, string> StationOrder(SiteBrowser b, string name, out string son)
         {
             string html = b.Post("/api/stationjump.ashx", "pay_user", name, "pay_money", "10", "pay_away", "junfutongbank", "pay_bank", "ICBC");
             Assert.Contains("action='https://junfutong.example/bank'", html);
@@ -220,7 +172,7 @@ namespace BackEnd.Tests
         [Fact]
         public void P04_PricePreviewNamesThePayChannel()
         {
-            string js = new Browser().Get("/api/ajaxpay.ashx?GameId=1&PayAwy=tyzf_bank&payto=game");
+            string js = new SiteBrowser().Get("/api/ajaxpay.ashx?GameId=1&PayAwy=tyzf_bank&payto=game");
             Assert.Contains("$('#pay_type_name').html('网银(易发)');", js);
             Assert.Contains("$('#pay_to_game').addClass('cur');", js);
         }
@@ -310,7 +262,7 @@ namespace BackEnd.Tests
             var b = Member(out name);
             string orderId;
             GameOrder(b, name, out orderId);
-            var request = (HttpWebRequest)WebRequest.Create(Base + "/api/qw_callback.ashx?gtw=wft");
+            var request = (HttpWebRequest)WebRequest.Create(SiteBrowser.Portal + "/api/qw_callback.ashx?gtw=wft");
             request.Method = "POST";
             request.ContentType = "text/xml";
             var body = Encoding.UTF8.GetBytes("<xml><out_trade_no>" + orderId + "</out_trade_no><status>0</status><result_code>0</result_code><pay_result>0</pay_result><sign>00</sign></xml>");
@@ -327,7 +279,7 @@ namespace BackEnd.Tests
             string orderId;
             GameOrder(b, name, out orderId);
             var kv = form.Split('&').SelectMany(p => { int i = p.IndexOf('='); return new[] { p.Substring(0, i), p.Substring(i + 1).Replace("{o}", orderId) }; }).ToArray();
-            string reply = new Browser().Post(url.Replace("{o}", orderId), kv);
+            string reply = new SiteBrowser().Post(url.Replace("{o}", orderId), kv);
             Assert.DoesNotContain("name='pay' value='on'", reply);
             Assert.True(Unpaid(Row(b, orderId)), url + " changed the order: " + reply);
         }
@@ -346,7 +298,7 @@ namespace BackEnd.Tests
             string sign = Md5("20001&" + son + "&10.00&1&test-junfutong-key").ToLower();
             for (int i = 0; i < 2; i++)
             {
-                Assert.Equal("success", new Browser().Post("/api/junfutong_callback.ashx", "p1_usercode", "20001", "p2_order", son,
+                Assert.Equal("success", new SiteBrowser().Post("/api/junfutong_callback.ashx", "p1_usercode", "20001", "p2_order", son,
                     "p3_money", "10.00", "p4_status", "1", "p5_sign", sign).Trim());
                 Assert.Equal("10", balance());
                 var row = Row(b, son.Substring(3), true);

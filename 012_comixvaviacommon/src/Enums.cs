@@ -52,7 +52,7 @@ namespace com.ixvavia.common.Enums
         Product, Products = Product,
         PCategory, pCategory = PCategory,
         POrder, PriceList, VitualSale,
-        game, platform, VitualProductss
+        game = Servers, platform = Servers, VitualProductss = VitualSale
     }
 
     /// <summary>

@@ -289,7 +289,7 @@ INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('tenpay_return
 INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('tenpay_notify','http://127.0.0.1:8080/api/tenpay_callback.ashx?cb=syn',0);
 INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('tenpay_seller_body','TopUp',0);
 INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('paypal_post_url','https://paypal.example/cgi-bin/webscr',0);
-INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('paypal_webscr_url','http://127.0.0.1:8080/api/billing.ashx',0);
+INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('paypal_webscr_url','http://127.0.0.1:9401/',0);
 INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('paypal_business','seller@localhost',0);
 INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('paypal_auth_token','test-paypal-token',0);
 INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('paypal_notify_url','http://127.0.0.1:8080/api/paypal_callback.ashx?cb=syn',0);
