@@ -231,6 +231,7 @@ namespace BackEnd.Tests
             var anon = new SiteBrowser();
             Assert.Equal("/message-68.html", anon.Do("posttype", "findpass", "username", NewName(), "findtype", "email"));
             Assert.Equal("/findpass/findpassemail.html", anon.Do("posttype", "findpass", "username", name, "findtype", "email"));
+            Assert.Contains("value=\"find_pwd_email\"", anon.Get("/findpass/findpassemail.html"));
             Assert.Equal("/message-69.html", anon.Do("posttype", "find_pwd_email", "Email", "x" + mail));
             Assert.Equal("/message-58.html", anon.Do("posttype", "find_pwd_email", "Email", mail));
 
@@ -259,6 +260,7 @@ namespace BackEnd.Tests
             Assert.Contains("<b id=\"pwd\">" + newPwd + "</b>", anon.Post("/user/findes.html", "pwd", newPwd));
 
             Assert.Equal("/findpass/findpassqestion.html", anon.Do("posttype", "findpass", "username", name, "findtype", "question"));
+            Assert.Contains("value=\"find_pwd_question\"", anon.Get("/findpass/findpassqestion.html"));
             Assert.Equal("/message-70.html", anon.Do("posttype", "find_pwd_question", "find_qus1", "pet", "find_answer1", "rex1",
                 "find_qus2", "town", "find_answer2", "hill1", "find_qus3", "color", "find_answer3", "red"));
             form = anon.Do("posttype", "find_pwd_question", "find_qus1", "pet", "find_answer1", "rex1",
