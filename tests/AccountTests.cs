@@ -278,12 +278,18 @@ namespace BackEnd.Tests
             Assert.Equal("/user/email_agin.html", b.Do("posttype", "mail_xia", "user_mail", mail));
             Assert.Equal("/message-74.html", b.Do("posttype", "mail_agin", "new_user_mail", "other" + mail));
             Assert.Equal("/message-82.html", b.Do("posttype", "mail_agin", "new_user_mail", mail));
-            Assert.Contains("/api/email/ReEmail.aspx?uid=", MailTo(mail));
-            Assert.Contains("<span id=\"bound-email\">" + mail + "</span>", b.Get("/user/email.html"));
+            string link = Regex.Match(MailTo(mail), "/api/email/ReEmail\\.aspx\\?[^\\s<\"]+").Value;
+            Assert.Contains("checked: False", b.Get("/user/email.html"));
+            b.Get(link);
+            Assert.Equal("/message-79.html", b.Location);
+            Assert.Contains("<span id=\"bound-email\">" + mail + "</span>, checked: True", b.Get("/user/email.html"));
+            b.Get(link);
+            Assert.Equal("/message-80.html", b.Location); // a link works once
             // changing the bound address starts with a check mail to the old one
             Assert.Equal("/message-75.html", b.Do("posttype", "mail_yanzheng", "user_mail_old", "other" + mail));
             Assert.Equal("/message-82.html", b.Do("posttype", "mail_yanzheng", "user_mail_old", mail));
-            Assert.Contains("/api/email/OldEmail.aspx?uid=", MailTo(mail));
+            b.Get(Regex.Match(MailTo(mail), "/api/email/OldEmail\\.aspx\\?[^\\s<\"]+").Value);
+            Assert.StartsWith("/user/emailup_new.html?sign=", b.Location);
         }
 
         [Fact]
