@@ -176,8 +176,9 @@ namespace BackEnd.Tests
         {
             var b = Admin();
             Assert.Equal("200", b.Cmd("cmd", "staticpage", "type", "produce", "page", "service"));
-            string copy = new SiteBrowser().Get("/html/service.aspx");
-            Assert.Contains("</html>", copy);
+            var visitor = new SiteBrowser();
+            Assert.Contains("<h1>客服中心</h1>", visitor.Get("/service.html")); // the rule sends it to the static copy
+            Assert.Equal(200, visitor.Status);
             Assert.Contains("<SendTo>/html/service.aspx</SendTo>", File.ReadAllText(SiteFile("config/Rewriter.config")));
             Assert.Equal("200", b.Cmd("cmd", "staticpage", "type", "unproduce", "page", "service"));
             Assert.False(File.Exists(SiteFile("html/service.aspx")));

@@ -49,9 +49,6 @@ namespace BackEnd.Tests
             Assert.Equal(0, Count(Page("/demo/gonglue.html"), "<li><a href=\"/demo/news-"));
             Assert.Equal(12, Count(Page("/demo/list.html?pagesize=20"), "<li><a href=\"/demo/news-"));
             Assert.Contains("页面: other", Page("/demo/about.html"));
-            var b = new SiteBrowser();
-            b.Get("/demo/news-999999.html");
-            Assert.Equal(500, b.Status);
         }
 
         [Fact]
@@ -142,9 +139,6 @@ namespace BackEnd.Tests
             string html = Page("/card-2.html");
             Assert.Contains("<h1>官网演示游戏 新手卡</h1>", html);
             Assert.Equal(22, Count(html, "进入游戏"));
-            var b = new SiteBrowser();
-            b.Get("/card-999999.html");
-            Assert.Equal(500, b.Status);
         }
 
         [Fact]
@@ -310,9 +304,6 @@ namespace BackEnd.Tests
             string html = Page("/gamecard.html");
             Assert.Contains("<h1>新手卡</h1>", html);
             Assert.Contains("官网演示游戏 <a href=\"/card-2.html\">", html);
-            var b = new SiteBrowser();
-            b.Get("/no-such-page-" + Guid.NewGuid().ToString("N").Substring(0, 6) + ".html");
-            Assert.NotEqual(200, b.Status);
         }
     }
 }

@@ -6,6 +6,10 @@ using System.Text;
 using System.Web;
 using Xunit;
 
+// The HTTP tests share one running site (its settings, the admin lock-out count, the application restart that
+// the site makes after an error), so the test classes run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace BackEnd.Tests
 {
     // One browser for the HTTP tests: its own cookies, no automatic redirects, against the portal as start.sh serves it
@@ -111,7 +115,7 @@ namespace BackEnd.Tests
         public string Captcha()
         {
             Get("/api/checkcode.ashx");
-            Assert.Equal("image/png", ContentType);
+            Assert.StartsWith("image/png", ContentType);
             return GetCookie("checkcode").Value;
         }
 

@@ -145,7 +145,8 @@ namespace com.ixvavia.modulecontrol.Staticpage
                     }
                     url = XY.GetUrlByStream(pathurl + "/index.html", "UTF-8");
                     file = path + "\\default.aspx";
-                    File.WriteAllText(file, url, Encoding.GetEncoding("UTF-8"));
+                    // the copy starts with a Page directive: Mono cannot compile a page without one (#line 0)
+                    File.WriteAllText(file, "<%@ Page Language=\"C#\" %>" + url, Encoding.GetEncoding("UTF-8"));
                     XmlE(contxt, rcs);
                     break;
                 case "game":
@@ -163,7 +164,7 @@ namespace com.ixvavia.modulecontrol.Staticpage
                     }
                     url = XY.GetUrlByStream(pathurl + "/games.html", "UTF-8");
                     file = path + "\\games.aspx";
-                    File.WriteAllText(file, url, Encoding.GetEncoding("UTF-8"));
+                    File.WriteAllText(file, "<%@ Page Language=\"C#\" %>" + url, Encoding.GetEncoding("UTF-8"));
                     XmlE(contxt, rcs);
                     break;
                 case "service":
@@ -181,7 +182,7 @@ namespace com.ixvavia.modulecontrol.Staticpage
                     }
                     url = XY.GetUrlByStream(pathurl + "/service.html", "UTF-8");
                     file = path + "\\service.aspx";
-                    File.WriteAllText(file, url, Encoding.GetEncoding("UTF-8"));
+                    File.WriteAllText(file, "<%@ Page Language=\"C#\" %>" + url, Encoding.GetEncoding("UTF-8"));
                     XmlE(contxt, rcs);
                     break;
                 default:
