@@ -59,6 +59,12 @@ namespace BackEnd.Tests
             throw new Exception("no mail to " + address);
         }
 
+        // The lines the SMS sink (stubs/Sms) recorded.
+        static string SmsLog()
+        {
+            using (var client = new WebClient()) return client.DownloadString((Environment.GetEnvironmentVariable("SMS_URL") ?? "http://127.0.0.1:9400").TrimEnd('/') + "/log");
+        }
+
         [Fact]
         public void A01_RegisterSignsTheNewMemberInAndRefusesATakenName()
         {
@@ -346,14 +352,20 @@ namespace BackEnd.Tests
             Assert.Contains("该地址不存在", b.Do("posttype", "addedit", "sid", "999999", "name", "Li", "phone", "13800138000"));
         }
 
+        // The phonevalidation posttypes check the code SMS.SendValidationCode texts (site/api/sendvalidationcode.ashx, sms_sp_posturl).
         [Fact]
-        public void A13_PhoneBindingNeedsTheTextedCode()
+        public void A13_PhoneValidationWithTheTextedCode()
         {
             string name, pwd;
             var b = Member(out name, out pwd);
-            Assert.Equal("验证码过期或手机号码与验证号码不一致", b.Do("posttype", "phonevalidation", "uMobile_Card", "13800138000", "uMobile_RealName", "123456"));
-            Assert.Equal("验证码过期或手机号码与验证号码不一致", b.Do("posttype", "phonevalidation_ag2", "uMobile_Card", "13800138000", "uMobile_RealName", "123456"));
-            Assert.Contains("No phone bound.", b.Get("/user/phone.html"));
+            string phone = "137" + new Random().Next(10000000, 99999999);
+            Assert.Equal("200", b.Post("/api/sendvalidationcode.ashx", "phone", phone, "type", "phonevalidation"));
+            string code = Regex.Match(SmsLog(), "ntext=Code to bind your phone: (\\d+)&numbers=" + phone + "&").Groups[1].Value;
+            Assert.NotEqual("", code);
+            Assert.Equal("验证码不正确", b.Do("posttype", "phonevalidation", "uMobile_Card", phone, "uMobile_RealName", code == "234685" ? "234686" : "234685"));
+            Assert.Equal("200", b.Do("posttype", "phonevalidation", "uMobile_Card", phone, "uMobile_RealName", code));
+            Assert.Contains("name=\"u_mobile\" value=\"" + phone + "\"", b.Get("/user/document.html"));
+            Assert.Equal("您已经绑定了手机!", b.Post("/api/sendvalidationcode.ashx", "phone", phone, "type", "phonevalidation"));
         }
 
         // The phone page's own flow (User.SendCode / BindPhone, sms_phonelog -> sms_bindPhone): the code goes to the
@@ -365,9 +377,7 @@ namespace BackEnd.Tests
             var b = Member(out name, out pwd);
             string phone = "139" + new Random().Next(10000000, 99999999);
             Assert.Equal("200", b.Post("/api/sendcode.ashx", "phone", phone));
-            string log;
-            using (var client = new WebClient()) log = client.DownloadString((Environment.GetEnvironmentVariable("SMS_URL") ?? "http://127.0.0.1:9400").TrimEnd('/') + "/log");
-            string code = Regex.Match(log, "ntext=(\\d+)&numbers=" + phone + "&.*&acc=" + name).Groups[1].Value;
+            string code = Regex.Match(SmsLog(), "ntext=(\\d+)&numbers=" + phone + "&.*&acc=" + name).Groups[1].Value;
             Assert.NotEqual("", code);
             Assert.Equal("验证码错误或已过期，请重新获取！", b.Post("/api/bindphone.ashx", "coder", code == "123456" ? "123457" : "123456"));
             Assert.Equal("200", b.Post("/api/bindphone.ashx", "coder", code));

@@ -419,3 +419,14 @@ INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('sms_sp_passwo
 INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('sms_sp_posturl','http://127.0.0.1:9400/sms',0);
 INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('sms_sp2_posturl','http://127.0.0.1:9400/vcode',0);
 GO
+-- Issue 11 (A13, phone validation): what SMS.SendValidationCode (site/api/sendvalidationcode.ashx) reads: codes a member may
+-- ask for a day (sms_sp_max_count for type phonevalidation, ...2 for phonevalidation_ag, ...3 for phonevalidation_ag2)
+-- and the texts sent, where $code stands for the code.
+GO
+INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('sms_sp_max_count','5',0);
+INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('sms_sp_max_count2','5',0);
+INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('sms_sp_max_count3','5',0);
+INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('sms_vcode_count_1','Code to bind your phone: $code',0);
+INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('sms_vcode_count_2','Code to check your bound phone: $code',0);
+INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('sms_vcode_count_3','Code to bind your new phone: $code',0);
+GO
