@@ -322,7 +322,7 @@ namespace BackEnd.Tests
         {
             var b = Admin();
             string title = Unique("qt");
-            Assert.Equal("200", b.Cmd(Fields("qt_append_game", "game_title", title, "game_bitlv", "10", "game_money", "金豆", "game_GameId", "0")));
+            Assert.Equal("200", b.Cmd(Fields("qt_append_game", "game_title", title, "game_bitlv", "10", "game_money", "金豆", "game_GameId", "")));
             Assert.Contains(title + " (金豆, 兑换比例 10)", new SiteBrowser().Get("/xxyx.html"));
         }
 
