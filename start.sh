@@ -92,39 +92,28 @@ else
     echo "note: SQL Server stand-in not built (stubs/SqlServer): skipped"
 fi
 
-# 2. Hall stand-in (game hall remoting server).
+# stand_in NAME FILE CMD...: starts a built stand-in (FILE) and waits for it; the portal goes on without it.
+stand_in() {
+    local name=$1 file=$2; shift 2
+    if [ -f "$file" ]; then
+        start "$name" "$RUN/$name.log" "$@"
+        wait_ready "$name" "$RUN/$name.log" 60 || echo "note: going on without it"
+    else
+        echo "note: $name stand-in not built ($file): skipped"
+    fi
+}
+
+# 2. Hall stand-in (game hall remoting server), 127.0.0.1:9100.
 hall=$ROOT/stubs/Hall/Server/bin/Debug/HallServer.exe
-if [ -f "$hall" ]; then
-    start hall "$RUN/hall.log" mono "$hall" 9100
-    wait_ready hall "$RUN/hall.log" 60 || echo "note: going on without it"
-else
-    echo "note: Hall stand-in not built (stubs/Hall/Server): skipped"
-fi
-
-# 3. SMTP sink (127.0.0.1:2525, mail to run/mail) and SMS gateway sink (127.0.0.1:9400, run/sms).
+stand_in hall "$hall" mono "$hall" 9100
+# 3. SMTP sink (127.0.0.1:2525, mail to run/mail), SMS gateway sink (127.0.0.1:9400, run/sms) and the
+# billing stand-in (127.0.0.1:9401: the providers' payment verification, which confirms no payment).
 smtp=$ROOT/stubs/Smtp/bin/Debug/Smtp.dll
-if [ -f "$smtp" ]; then
-    start smtp "$RUN/smtp.log" dotnet "$smtp" --port 2525 --dir "$RUN/mail"
-    wait_ready smtp "$RUN/smtp.log" 60 || echo "note: going on without it"
-else
-    echo "note: SMTP sink not built (stubs/Smtp): skipped"
-fi
+stand_in smtp "$smtp" dotnet "$smtp" --port 2525 --dir "$RUN/mail"
 sms=$ROOT/stubs/Sms/bin/Debug/Sms.dll
-if [ -f "$sms" ]; then
-    start sms "$RUN/sms.log" dotnet "$sms" --port 9400 --dir "$RUN/sms"
-    wait_ready sms "$RUN/sms.log" 60 || echo "note: going on without it"
-else
-    echo "note: SMS sink not built (stubs/Sms): skipped"
-fi
-
-# Billing stand-in (127.0.0.1:9401): the providers' payment verification, which confirms no payment.
+stand_in sms "$sms" dotnet "$sms" --port 9400 --dir "$RUN/sms"
 billing=$ROOT/stubs/Billing/bin/Debug/Billing.dll
-if [ -f "$billing" ]; then
-    start billing "$RUN/billing.log" dotnet "$billing" --port 9401
-    wait_ready billing "$RUN/billing.log" 60 || echo "note: going on without it"
-else
-    echo "note: billing stand-in not built (stubs/Billing): skipped"
-fi
+stand_in billing "$billing" dotnet "$billing" --port 9401
 
 # 4. fastcgi-mono-server4 for each site.
 start fastcgi-portal "$RUN/fastcgi-portal.log" fastcgi-mono-server4 "/applications=/:$PORTAL" \

@@ -66,13 +66,19 @@ namespace com.ixvavia.pays
                 data.Append("key=").Append(key);
                 fields.Add(new KeyValuePair<string, string>("sign", XY.MD5(data.ToString()).ToUpper()));
             }
+            return AutoPostForm("paysubmit", url, fields);
+        }
+
+        /// <summary>A form of hidden fields that posts itself to the gateway's address.</summary>
+        internal static string AutoPostForm(string name, string url, IEnumerable<KeyValuePair<string, string>> fields)
+        {
             var html = new StringBuilder();
-            html.Append("<form id='paysubmit' name='paysubmit' action='" + HttpUtility.HtmlAttributeEncode(url) + "' method='post'>");
+            html.Append("<form id='" + name + "' name='" + name + "' action='" + HttpUtility.HtmlAttributeEncode(url) + "' method='post'>");
             foreach (var f in fields)
             {
                 html.Append("<input type='hidden' name='" + HttpUtility.HtmlAttributeEncode(f.Key) + "' value='" + HttpUtility.HtmlAttributeEncode(f.Value) + "'/>");
             }
-            html.Append("</form><script>document.forms['paysubmit'].submit();</script>");
+            html.Append("</form><script>document.forms['" + name + "'].submit();</script>");
             return html.ToString();
         }
     }

@@ -35,15 +35,8 @@ namespace com.ixvavia.business.CallBack.ShenPay
             foreach (var f in fields) data.Append(f.Value);
             fields.Add(new KeyValuePair<string, string>("SignMsg", XY.MD5(data + app.Setting("pay_shenpay_key")).ToUpper()));
 
-            var html = new StringBuilder();
-            html.Append("<form id='shenpay' name='shenpay' action='" + HttpUtility.HtmlAttributeEncode(app.Setting("pay_shenpay_url")) + "' method='post'>");
-            foreach (var f in fields)
-            {
-                html.Append("<input type='hidden' name='" + f.Key + "' value='" + HttpUtility.HtmlAttributeEncode(f.Value) + "'/>");
-            }
-            html.Append("</form><script>document.forms['shenpay'].submit();</script>");
             context.Response.Clear();
-            context.Response.Write(html.ToString());
+            context.Response.Write(com.ixvavia.pays.Recharge.AutoPostForm("shenpay", app.Setting("pay_shenpay_url"), fields));
             context.Response.End();
         }
     }
