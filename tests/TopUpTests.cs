@@ -67,13 +67,19 @@ namespace BackEnd.Tests
             return d;
         }
 
-        // P01: a game order for the member through the 18zf bank channel (zf_bank); returns the auto-post form fields.
-        static Dictionary<string, string> GameOrder(SiteBrowser b, string name, out string orderId)
+        // P01: the member's game order of 10 through the channel (pay_away); returns the answer of /api/payjump.ashx.
+        static string PayJump(SiteBrowser b, string name, string away)
         {
             string gid, sid;
             TopUpGame(b, out gid, out sid);
-            string html = b.Post("/api/payjump.ashx", "gname_id", gid, "pay_user", name, "server_id", sid,
-                "pay_money", "10", "pay_away", "zf_bank", "pay_bank", "ICBC");
+            return b.Post("/api/payjump.ashx", "gname_id", gid, "pay_user", name, "server_id", sid,
+                "pay_money", "10", "pay_away", away, "pay_bank", "ICBC");
+        }
+
+        // P01: a game order for the member through the 18zf bank channel (zf_bank); returns the auto-post form fields.
+        static Dictionary<string, string> GameOrder(SiteBrowser b, string name, out string orderId)
+        {
+            string html = PayJump(b, name, "zf_bank");
             Assert.Contains("action='https://www.18zf.com/pay/gateway.aspx'", html);
             var f = Fields(html);
             orderId = f["orderNumber"];
@@ -104,6 +110,24 @@ namespace BackEnd.Tests
             Assert.True(Unpaid(row));
             Assert.Equal(10m, decimal.Parse(row["PayMoney"]));
             Assert.Equal("网银(易发)", row["PayType"]);
+        }
+
+        // P01 through pays.Recharge.CreatePay (zu76 here; boopay, epay, g265, ... hand their own names): the form goes to
+        // the address the caller hands in, signed with the key it hands in; key, address and debug entries are not posted
+        // and the empty sign entry is the one filled.
+        [Fact]
+        public void P01_Zu76FormGoesToTheHandedInAddressSignedWithTheHandedInKey()
+        {
+            string name;
+            var b = Member(out name);
+            string html = PayJump(b, name, "zu76alipay");
+            Assert.Contains("action='https://zu76.example/pay'", html);
+            Assert.Single(Regex.Matches(html, "name='sign'").Cast<Match>());
+            var f = Fields(html);
+            Assert.Equal(new[] { "bank", "money", "note", "notify_url", "orderid", "payment", "pid", "sign" }, f.Keys.OrderBy(k => k, StringComparer.Ordinal));
+            string data = string.Concat(f.Where(p => p.Key != "sign").OrderBy(p => p.Key, StringComparer.Ordinal).Select(p => p.Key + "=" + p.Value + "&"));
+            Assert.Equal(Md5(data + "key=test-zu76-key"), f["sign"]);
+            Assert.True(Unpaid(Row(b, f["orderid"])));
         }
 
         [Fact]

@@ -8,27 +8,36 @@ namespace com.ixvavia.pays
 {
     /// <summary>
     /// 支付请求: builds the request that sends the player to a payment gateway, as an
-    /// auto-submitting form. Each gateway has the settings pay_&lt;gateway&gt;_url (where the form
-    /// goes), pay_&lt;gateway&gt;_merid, pay_&lt;gateway&gt;_key and pay_&lt;gateway&gt;_notify (the
-    /// gateway name in lower case, e.g. pay_yeepay_key).
+    /// auto-submitting form. The callers hand in the provider's own address (post_url, posturl or
+    /// payUrl) and key (key, paykey, pay_key, payKey, PayKey or boof_key) with the request's
+    /// parameters; a channel that hands in no address uses the settings pay_&lt;gateway&gt;_url,
+    /// pay_&lt;gateway&gt;_merid, pay_&lt;gateway&gt;_key and pay_&lt;gateway&gt;_notify (the gateway
+    /// name in lower case, e.g. pay_yeepay_key).
     /// </summary>
     public class Recharge
     {
+        static readonly string[] UrlNames = { "post_url", "posturl", "payUrl" };
+        static readonly string[] KeyNames = { "key", "paykey", "pay_key", "payKey", "PayKey", "boof_key" };
+
         /// <summary>
-        /// The Yeepay gateways get Yeepay's "Buy" request signed with its HMAC-MD5; every other
-        /// gateway gets merchant, order, amount, bank, notify address and the extra parameters,
-        /// signed MD5("k=v&amp;..." in name order + "&amp;key=" + key), upper-case.
+        /// Handed-in address: the parameters handed in, without the address, key and debug entries,
+        /// signed MD5("k=v&amp;..." in name order + "key=" + key), upper-case, in "sign". Otherwise the
+        /// Yeepay gateways get Yeepay's "Buy" request signed with its HMAC-MD5, and every other gateway
+        /// merchant, order, amount, bank, notify address and the parameters, signed as above.
         /// </summary>
         public string CreatePay(PayGateway gateway, string orderId, decimal money, string bankCode, Dictionary<string, string> param)
         {
             string name = gateway.ToString().ToLower();
-            string url = app.Setting("pay_" + name + "_url");
-            string merId = app.Setting("pay_" + name + "_merid");
-            string key = app.Setting("pay_" + name + "_key");
-            string notify = app.Setting("pay_" + name + "_notify");
+            param = param ?? new Dictionary<string, string>();
+            string url = Named(param, UrlNames);
+            string key = Named(param, KeyNames);
             var fields = new List<KeyValuePair<string, string>>();
-            if (name == "yeepay" || name == "yeepay_re" || name == "yeepost")
+            if (url == null && (name == "yeepay" || name == "yeepay_re" || name == "yeepost"))
             {
+                url = app.Setting("pay_" + name + "_url");
+                key = app.Setting("pay_" + name + "_key");
+                string merId = app.Setting("pay_" + name + "_merid");
+                string notify = app.Setting("pay_" + name + "_notify");
                 fields.Add(new KeyValuePair<string, string>("p0_Cmd", "Buy"));
                 fields.Add(new KeyValuePair<string, string>("p1_MerId", merId));
                 fields.Add(new KeyValuePair<string, string>("p2_Order", orderId));
@@ -48,14 +57,21 @@ namespace com.ixvavia.pays
             }
             else
             {
-                var sorted = new SortedDictionary<string, string>(System.StringComparer.Ordinal)
+                var sorted = new SortedDictionary<string, string>(System.StringComparer.Ordinal);
+                if (url == null)
                 {
-                    { "merid", merId }, { "orderid", orderId }, { "amount", money.ToString("0.00") },
-                    { "bankcode", bankCode ?? "" }, { "notify_url", notify }
-                };
-                if (param != null)
+                    url = app.Setting("pay_" + name + "_url");
+                    key = app.Setting("pay_" + name + "_key");
+                    sorted["merid"] = app.Setting("pay_" + name + "_merid");
+                    sorted["orderid"] = orderId;
+                    sorted["amount"] = money.ToString("0.00");
+                    sorted["bankcode"] = bankCode ?? "";
+                    sorted["notify_url"] = app.Setting("pay_" + name + "_notify");
+                }
+                foreach (var p in param)
                 {
-                    foreach (var p in param) sorted[p.Key] = p.Value ?? "";
+                    if (p.Key != "debug" && p.Key != "sign" && System.Array.IndexOf(UrlNames, p.Key) < 0 && System.Array.IndexOf(KeyNames, p.Key) < 0)
+                        sorted[p.Key] = p.Value ?? "";
                 }
                 var data = new StringBuilder();
                 foreach (var p in sorted)
@@ -67,6 +83,17 @@ namespace com.ixvavia.pays
                 fields.Add(new KeyValuePair<string, string>("sign", XY.MD5(data.ToString()).ToUpper()));
             }
             return AutoPostForm("paysubmit", url, fields);
+        }
+
+        /// <summary>The entry of the first of the names handed in ("" for null), or null.</summary>
+        static string Named(Dictionary<string, string> param, string[] names)
+        {
+            foreach (string n in names)
+            {
+                string v;
+                if (param.TryGetValue(n, out v)) return v ?? "";
+            }
+            return null;
         }
 
         /// <summary>A form of hidden fields that posts itself to the gateway's address.</summary>
