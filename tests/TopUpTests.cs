@@ -130,6 +130,20 @@ namespace BackEnd.Tests
             Assert.True(Unpaid(Row(b, f["orderid"])));
         }
 
+        // P01 JuBao: the form is encrypted and signed with the test pair of site/config/X509/jubao/jubaopay.ini, and the
+        // notification decrypts such a message and checks its signature: a wrong one is refused.
+        [Fact]
+        public void P01_JuBaoFormIsBuiltAndABadlySignedNotificationIsRefused()
+        {
+            string name;
+            var b = Member(out name);
+            string html = PayJump(b, name, "jbALL");
+            Assert.Contains("action='https://jubao.example/apiv2/pay'", html);
+            var f = Fields(html);
+            Assert.Equal("error", new SiteBrowser().Post("/api/jubao_callback.ashx?cb=syn", "message", f["message"], "signature",
+                (f["signature"][0] == 'A' ? "B" : "A") + f["signature"].Substring(1)));
+        }
+
         [Fact]
         public void P01_UnknownPayUserOrServerCreatesNoOrder()
         {
