@@ -144,6 +144,20 @@ namespace BackEnd.Tests
                 (f["signature"][0] == 'A' ? "B" : "A") + f["signature"].Substring(1)));
         }
 
+        // P01 weixinpay: the unified order goes to the billing stand-in (weixin_seller_posturl); the answer names the QR
+        // image of the code_url it returned.
+        [Fact]
+        public void P01_WeixinPayAnswersWithTheQrImageOfTheOrder()
+        {
+            string name;
+            var b = Member(out name);
+            string path = PayJump(b, name, "weixinpay");
+            Assert.Matches("^/upload/tamp/wx/\\d{8}/[0-9A-F]{32}\\.jpg$", path);
+            b.Get(path);
+            Assert.Equal(200, b.Status);
+            Assert.Equal("image/jpeg", b.ContentType);
+        }
+
         [Fact]
         public void P01_UnknownPayUserOrServerCreatesNoOrder()
         {

@@ -81,7 +81,7 @@ namespace com.ixvavia.modulecontrol
                     {
                         Directory.CreateDirectory(dir);
                     }
-                    img.Save(dir + "\\" + QrCode, ImageFormat.Jpeg);
+                    img.Save(Path.Combine(dir, QrCode), ImageFormat.Jpeg);
 
                 context.Response.Write("/upload/tamp/wx/" + XY.NowTime.ToString("yyyyMMdd") + "/" + QrCode);
             }

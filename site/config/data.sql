@@ -305,7 +305,7 @@ INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('weixin_seller
 INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('weixin_seller_key','test-weixin-key',0);
 INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('weixin_seller_body','TopUp',0);
 INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('weixin_seller_notify_url','http://127.0.0.1:8080/api/weixin_callback.ashx',0);
-INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('weixin_seller_posturl','https://weixin.example/pay/unifiedorder',0);
+INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('weixin_seller_posturl','http://127.0.0.1:9401/pay/unifiedorder',0);
 INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('chinapay_MerId','808080000000001',0);
 INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('chinapay_post','https://chinapay.example/pay',0);
 INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('chinapay_BgRetUrl','http://127.0.0.1:8080/api/yinlian_callback.ashx?cb=syn',0);
