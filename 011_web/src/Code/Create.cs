@@ -11,7 +11,7 @@ namespace web.Code
     /// </summary>
     public class Create
     {
-        string KEY = "YOUR_3DES_KEY_HERE";
+        string KEY = "YOUR_ENGINE_3DES_KEY";
 
         internal void OnCreate(HttpApplication content) { 
             var data=content.Request.Params;
