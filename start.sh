@@ -135,10 +135,11 @@ fastcgi_param PATH_INFO "";
 fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
 EOF
 # "/" is the home page (Mono's System.Web has no default documents); static files straight from disk;
-# .html pages are routed by the HTTP module, so they go to fastcgi
+# .html pages are routed by the HTTP module, so they go to fastcgi (the tool site's .htm pages too;
+# the portal's .htm pages under misc/, help/, oauth/ are static)
 cat >"$RUN/nginx-site.inc" <<EOF
 location = / { rewrite ^ /index.html last; }
-location ~* \.(htm|css|js|jpg|jpeg|png|gif|ico|swf|woff|woff2|ttf|svg)\$ { }
+location ~* \.(css|js|jpg|jpeg|png|gif|ico|swf|woff|woff2|ttf|svg)\$ { }
 EOF
 cat >"$RUN/nginx.conf" <<EOF
 daemon off;
@@ -159,6 +160,7 @@ http {
         listen 127.0.0.1:8080;
         root $PORTAL;
         include $RUN/nginx-site.inc;
+        location ~* \.htm\$ { }
         location / { fastcgi_pass 127.0.0.1:9000; include $RUN/nginx-fcgi.inc; }
     }
     $tool_server
