@@ -19,7 +19,7 @@ namespace BackEnd.Tests
 
         // The whole form of a command as its admin page posts it: every input of the page's form for that command
         // (the given value, else the input's own value), then any further given values.
-        static string[] Fields(string cmd, params string[] given)
+        internal static string[] Fields(string cmd, params string[] given)
         {
             string page = null;
             foreach (var f in Directory.GetFiles(SiteFile("theme/_account"), "*.svt"))
@@ -232,9 +232,9 @@ namespace BackEnd.Tests
             Assert.Equal("补单金额输入错误", b.Cmd("cmd", "compensation", "compname", "admin", "compgame", "1", "compserver", "1", "compmoney", "x"));
             string nobody = Unique("nobody");
             Assert.Contains(nobody + ":未找到对应的账号", b.Cmd("cmd", "compensation", "compname", nobody, "compgame", "1", "compserver", "1", "compmoney", "1"));
-            // The game credit goes through the game's interface engine (.eng), which this site has no licensed copy of.
+            // The game credit goes through the game's interface engine (.eng), licensed for another domain: its refusal.
             string credit = b.Cmd("cmd", "compensation", "compname", "bo_member", "compgame", "1", "compserver", "1", "compmoney", "1");
-            Assert.NotEqual("200", credit);
+            Assert.Contains("当前接口返回：接口引擎错误\r\n域名不在授权范围内,不能适用该接口!", credit);
             Assert.DoesNotContain("补单成功", credit);
         }
 

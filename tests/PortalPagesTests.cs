@@ -206,9 +206,8 @@ namespace BackEnd.Tests
             string html = b.Get("/play/1.html");
             Assert.Equal(200, b.Status);
             Assert.Contains("<h1>示例游戏 - 一区</h1>", html);
-            string playurl = Regex.Match(html, "<p class=\"playurl\">(.*?)</p>").Groups[1].Value;
-            Assert.False(playurl.StartsWith("http"), "the engine must refuse without a licensed .eng: " + playurl);
-            Assert.True(playurl == "接口未找到" || playurl.StartsWith("/misc/playerror.htm"), playurl);
+            // the game's .eng engine is licensed for another domain: its refusal
+            Assert.Contains("<p class=\"playurl\">接口引擎错误\r\n域名不在授权范围内,不能适用该接口!\r\n</p>", html);
             Assert.Contains("<h1>示例游戏 - ", b.Get("/plays/1.html"));
         }
 

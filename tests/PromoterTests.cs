@@ -213,9 +213,8 @@ namespace BackEnd.Tests
 
             var promoter = SignIn("user_login", "cpagent", "promo888", TgAct);
             string reply = promoter.Post(TgAct, "posttype", "tg_neifa", "compname", "cpagent", "compgame", "1", "compserver", "1", "compmoney", "1", "type", "");
-            // the role check goes through the game engine, which finds no licensed .eng for the game's port: refused
-            Assert.DoesNotContain("申请成功", reply);
-            Assert.Contains("/config/gameengine/", reply);
+            // the role check goes through the game's .eng engine, licensed for another domain: refused
+            Assert.Equal("该服务器下无游戏角色，请重新选择服务器", reply);
         }
 
         [Fact]

@@ -24,6 +24,7 @@ namespace BackEnd.Tests
         public readonly CookieContainer Jar = new CookieContainer();
         public int Status;
         public string ContentType, Referer;
+        public string Host; // the Host header, when the site is asked for another name than 127.0.0.1
         public string Location, Target; // the redirect target: its path and query, and the whole URL
 
         public SiteBrowser(string baseUrl = null) { Base = baseUrl ?? Portal; }
@@ -45,6 +46,7 @@ namespace BackEnd.Tests
             request.Headers["Cookie"] = Jar.GetCookieHeader(request.RequestUri);
             request.Timeout = 120000;
             if (Referer != null) request.Referer = Referer;
+            if (Host != null) request.Host = Host;
             if (form != null)
             {
                 request.Method = "POST";

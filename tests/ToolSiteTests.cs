@@ -56,6 +56,40 @@ namespace BackEnd.Tests
             Assert.Equal(HttpStatusCode.Found, (HttpStatusCode)b.Status);
             Assert.Equal("/c.html", b.Location);
             Assert.False(File.Exists(RepoFile("011_web/site/config/gameengine/w01_1.eng")));
+            b.Post("/create.htm", "name", "x", "ver", "1"); // .htm pages reach the tool site as .html pages do
+            Assert.Equal("/c.html", b.Location);
+        }
+
+        // The file the tool writes for x.example, named by a new game's port (back office), runs through the portal's
+        // engine (the delivery handler tg_gai.ashx asks its User member) for Host x.example; another host is refused.
+        [Fact]
+        public void W01_EngFileForADomainRunsItsCodeOnThatHostOnly()
+        {
+            string name = "W01rt" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string html = new SiteBrowser(Base).Post("/create.html", "author", "tester", "name", name, "ver", "1", "domain", "x.example", "filecode",
+                "public class RoundTrip : CodeInterface { public string OnPlay(xy_users u, xy_games g, cynelios s, xy_ports p) { return \"\"; }"
+                + " public string OnPay(xy_users u, xy_games g, cynelios s, xy_ports p, xy_order o) { return \"\"; }"
+                + " public string User(xy_users u, xy_games g, cynelios s, xy_ports p) { return \"user \" + (6 * 7) + \" \" + g.Name; }"
+                + " public string Card(xy_users u, xy_games g, cynelios s, xy_ports p) { return \"\"; } }");
+            var link = Regex.Match(html, "<a href='(/download/\\d{8}/" + name + "_1.eng)'>");
+            Assert.True(link.Success, html);
+            string engine = RepoFile("site/config/gameengine/" + name + "_1.eng");
+            File.Copy(RepoFile("011_web/site" + link.Groups[1].Value), engine);
+            try
+            {
+                var admin = new SiteBrowser();
+                Assert.Equal("200", admin.AdminLogin());
+                Assert.Equal("200", admin.Cmd(BackOfficeTests.Fields("appendgame", "gamename", name, "currency", "金币", "bitlv", "10",
+                    "website", "http://example.com/", "addtime", "2026-01-01 10:00:00", "gamedisplay", "all", "canrecharge", "yes", "gametype", "RPG")));
+                string gid = Regex.Match(new SiteBrowser().Get("/pay.html"), "gid=(\\d+)\" data-gid=\"\\d+\">" + name + "<").Groups[1].Value;
+                Assert.Equal("200", admin.Cmd(BackOfficeTests.Fields("appendports", "gamename", gid, "enginename", name + "_1")));
+                Assert.Equal("200", admin.Cmd("cmd", "clearchche")); // the port lookup before it was added is cached
+                string url = "/api/tg_gai.ashx?gid=" + gid + "&sid=1&uid=1";
+                Assert.Equal("user 42 " + name, new SiteBrowser { Host = "x.example" }.Get(url));
+                Assert.Equal("接口引擎错误\r\n域名不在授权范围内,不能适用该接口!", new SiteBrowser().Get(url));
+                Assert.Equal("200", admin.Cmd("cmd", "deletegame", "gid", gid));
+            }
+            finally { File.Delete(engine); }
         }
 
         [Fact]

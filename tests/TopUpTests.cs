@@ -284,6 +284,21 @@ namespace BackEnd.Tests
             Assert.True(Unpaid(Row(b, orderId)), url + " changed the order: " + reply);
         }
 
+        // C02: a signed Junfutong notification for a game order credits it; the delivery to the game server goes through the
+        // game's .eng engine, licensed for another domain, whose refusal leaves the order paid and the game result failed.
+        [Fact]
+        public void C02_SignedGameOrderNotificationCreditsTheOrderAndTheEngineRefusesTheDelivery()
+        {
+            string name, orderId;
+            var b = Member(out name);
+            GameOrder(b, name, out orderId);
+            Assert.Equal("success", new SiteBrowser().Post("/api/junfutong_callback.ashx", "p1_usercode", "20001", "p2_order", orderId,
+                "p3_money", "10.00", "p4_status", "1", "p5_sign", Md5("20001&" + orderId + "&10.00&1&test-junfutong-key").ToLower()));
+            var row = Row(b, orderId);
+            Assert.Equal("已充值", row["Staus"]);
+            Assert.Equal("游戏：订单充值失败", row["GameResults"]);
+        }
+
         // C02: a notification the test signs with the configured Junfutong key credits the platform-currency order
         // once (StationCurrency -> Currency.PayCurrency); the repeat is answered but credits nothing.
         [Fact]
