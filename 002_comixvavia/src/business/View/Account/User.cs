@@ -813,6 +813,15 @@ namespace com.ixvavia.business.View.Account
 
                         }
                     }
+                    //推广员链接注册绑定: zhi names a tg_youxilian link, whose promoter (name) gets the sign-up
+                    if (!string.IsNullOrEmpty(zhi))
+                    {
+                        string tgGame, tgServer, tgUid;
+                        tg_SpreadAdmin tgSpread = new tg_SpreadAdmin();
+                        tgSpread.url(zhi, out tgGame, out tgServer, out tgUid);
+                        if (tgGame != "kong")
+                            tgSpread.Add(spUser.Account, 0, "", XY.ClientIp, 0, "", XY.ToInt(tgUid, 0), spUser.ID, spUser.Name);
+                    }
                 }
                 catch { }
 

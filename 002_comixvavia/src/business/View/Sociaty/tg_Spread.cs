@@ -41,7 +41,8 @@ namespace com.ixvavia.business.View.Sociaty
                     SQ_Cash_Money = 0,
                     Sur_Money = 0,
                     U_Card = "",
-                    datetime = XY.NowTime
+                    datetime = XY.NowTime,
+                    yiji_id = "1"
                 });
                 context.Response.Redirect("/message-10.html");
             }
