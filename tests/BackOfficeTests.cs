@@ -306,6 +306,16 @@ namespace BackEnd.Tests
         }
 
         [Fact]
+        public void B13_PromoterPromotionPageIsMadeFromTheTemplateAndServed()
+        {
+            string name = Unique("tgpage");
+            Assert.Equal("200", Admin().Cmd(Fields("tg_append", "txtName", name, "compserver", "1")));
+            string page = new SiteBrowser().Get("/zdy/" + name + "/cpx.htm");
+            Assert.Contains("<title>" + name + "</title>", page);
+            Assert.Contains("name=\"posttype\" value=\"reg\"", page);
+        }
+
+        [Fact]
         public void B14_ForumBoardIsListedUntilDeleted()
         {
             var b = Admin();

@@ -4,10 +4,11 @@ using Xunit;
 
 namespace BackEnd.Tests
 {
-    // F10-F13, A11, A14: the agent centre /cpx/, the promoter centre /cp/, their promotion links /c/ and /g/, bank
-    // details and withdrawals (WebAction) and the promoter-site handler /api/tg_action.ashx, over HTTP as start.sh
-    // serves the portal (base URL from PORTAL_URL if set). Seeded in data.sql (issue 13): agent cpxagent / agent888
-    // with links cpxlink13, cpxland13 and 50.00 commission; promoter cpagent / promo888 with link cplink13 and 20.00.
+    // F10-F13, A01 (tg_spreadusersetup), A11, A14: the agent centre /cpx/, the promoter centre /cp/, their promotion
+    // links /c/ and /g/ with their landing pages, bank details and withdrawals (WebAction) and the promoter-site
+    // handler /api/tg_action.ashx, over HTTP as start.sh serves the portal (base URL from PORTAL_URL if set). Seeded in
+    // data.sql (issue 13): agent cpxagent / agent888 with links cpxlink13, cpxland13 and 50.00 commission; promoter
+    // cpagent / promo888 with link cplink13 and 20.00.
     public class PromoterTests
     {
         const string Act = SiteBrowser.WebAction, TgAct = "/api/tg_action.ashx";
@@ -78,15 +79,17 @@ namespace BackEnd.Tests
             visitor.Get("/c/cpxlink13.html");
             var m = Regex.Match(visitor.Location ?? "", @"^/api/cp/u1\.aspx\?u=(\d+)&s=-1&g=2&z=cpxlink13$");
             Assert.True(m.Success, visitor.Location);
+            string landing = visitor.Get(visitor.Location);
             string name = NewName();
-            Register(name, "muid", m.Groups[1].Value, "zhi", "cpxlink13");
+            Register(name, "muid", Field(landing, "muid"), "zhi", Field(landing, "zhi"));
 
             var agent = Agent();
             Assert.Contains("<td>" + name + "</td>", agent.Get("/cpx/lianren.html?sui=cpxlink13"));
             Assert.Contains("<td>" + name + "</td>", agent.Get("/cpx/spreadadmin.html"));
 
             visitor.Get("/c/cpxland13.html");
-            Assert.Equal("/misc/cpx/13/index.html?u=" + m.Groups[1].Value + "&s=1&g=1&z=cpxland13", visitor.Location);
+            Assert.Equal("/misc/cpx/cpx.htm?u=" + m.Groups[1].Value + "&s=1&g=1&z=cpxland13", visitor.Location);
+            Assert.Contains("name=\"zhi\"", visitor.Get(visitor.Location));
         }
 
         [Fact]
@@ -137,6 +140,7 @@ namespace BackEnd.Tests
             var visitor = new SiteBrowser();
             visitor.Get("/g/cplink13.html");
             Assert.Matches(@"^/api/tcp/u1\.aspx\?u=\d+&s=-1&g=2&z=cplink13$", visitor.Location ?? "");
+            string landing = visitor.Get(visitor.Location);
 
             var promoter = Promoter();
             Func<int> registered = () =>
@@ -146,11 +150,24 @@ namespace BackEnd.Tests
                 return m.Groups[1].Value == "" ? 0 : int.Parse(m.Groups[1].Value);
             };
             int before = registered();
-            Register(NewName(), "zhi", "cplink13");
+            string name = NewName();
+            Register(name, "zhi", Field(landing, "zhi"));
             Assert.Equal(before + 1, registered());
+            Assert.Contains("<td>" + name + "</td>", promoter.Get("/cp/spreadadmin.html"));
 
             visitor.Get("/g/nosuchcode13.html");
             Assert.Equal("/help/shanchu.htm", visitor.Location);
+        }
+
+        [Fact]
+        public void A01_PromoterSignUpRegistersTheMemberAndOpensItsBankRecord()
+        {
+            string name = NewName();
+            var b = new SiteBrowser();
+            b.Post(Act, "posttype", "tg_spreadusersetup", "regtype", "station", "username", name, "password1", "pw" + name, "password2", "pw" + name,
+                "CBAgree", "on", "atid", "-1", "txtUserName", name, "txtD_Bank", "bank", "txtD_Account", "6200");
+            Assert.Equal("/message-10.html", b.Location);
+            Assert.Equal("200", new SiteBrowser().SignIn(name, "pw" + name));
         }
 
         [Fact]
