@@ -338,6 +338,8 @@ namespace BackEnd.Tests
             Assert.Equal("/message-60.html", b.Do(Questions("protectpassword_update_agin", "6")));
             Assert.Equal("/message-63.html", update("5")); // the old answers no longer pass
             Assert.StartsWith("/user/passwordprotectup_new.html?sign=", update("6"));
+            Assert.Equal("/message-31.html", b.Do("posttype", "protectpassword", "find_qus_old", "food", "newpwd_old", "rex0", "find_qus", "pet", "newpwd", "rex7"));
+            Assert.Equal("/message-30.html", b.Do("posttype", "protectpassword", "find_qus_old", "pet", "newpwd_old", "rex6", "find_qus", "pet", "newpwd", "rex7"));
         }
 
         [Fact]

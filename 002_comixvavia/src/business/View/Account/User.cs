@@ -348,7 +348,7 @@ namespace com.ixvavia.business.View.Account
                 string sy_Value_old = param["newpwd_old"];
                 string skey = rolI.GetItemk(urol.uid, sy_Key_old);
                 string svalue = rolI.GetItemv(urol.uid, sy_Value_old);
-                if (svalue == null && skey == null)
+                if (svalue != null && skey != null)
                 {
                     string sy_Key = param["find_qus"];
                     string sy_Value = param["newpwd"];
