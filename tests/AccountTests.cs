@@ -362,12 +362,14 @@ namespace BackEnd.Tests
             var b = Member(out name, out pwd);
             string phone = "137" + new Random().Next(10000000, 99999999);
             Assert.Equal("200", b.Post("/api/sendvalidationcode.ashx", "phone", phone, "type", "phonevalidation"));
-            string code = Regex.Match(SmsLog(), "ntext=Code to bind your phone: (\\d+)&numbers=" + phone + "&").Groups[1].Value;
+            Assert.Equal("200", b.Post("/api/sendvalidationcode.ashx", "phone", phone, "type", "phonevalidation")); // a second code the same day
+            string code = Regex.Match(SmsLog(), "(?s).*ntext=Code to bind your phone: (\\d+)&numbers=" + phone + "&").Groups[1].Value;
             Assert.NotEqual("", code);
             Assert.Equal("验证码不正确", b.Do("posttype", "phonevalidation", "uMobile_Card", phone, "uMobile_RealName", code == "234685" ? "234686" : "234685"));
             Assert.Equal("200", b.Do("posttype", "phonevalidation", "uMobile_Card", phone, "uMobile_RealName", code));
             Assert.Contains("name=\"u_mobile\" value=\"" + phone + "\"", b.Get("/user/document.html"));
             Assert.Equal("您已经绑定了手机!", b.Post("/api/sendvalidationcode.ashx", "phone", phone, "type", "phonevalidation"));
+            Assert.Equal("200", b.Post("/api/sendvalidationcode.ashx", "phone", phone, "type", "phonevalidation_ag"));
         }
 
         // The phone page's own flow (User.SendCode / BindPhone, sms_phonelog -> sms_bindPhone): the code goes to the

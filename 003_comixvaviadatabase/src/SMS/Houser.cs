@@ -145,7 +145,7 @@ namespace com.ixvavia.database.SMS
                 // The counter column holds one day's sends only when its date is today; a date
                 // later than today counts as no sends left (999), and an older date is moved to
                 // now and reported as zero sends.
-                if (dt <= new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day))
+                if (dt.Date <= new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day))
                 {
                     if (dt.Year == DateTime.Now.Year && dt.Month == DateTime.Now.Month && dt.Day == DateTime.Now.Day)
                     {
@@ -183,7 +183,7 @@ namespace com.ixvavia.database.SMS
             if (d.Rows.Count > 0)
             {
                 DateTime dt = Convert.ToDateTime(d.Rows[0][0]);
-                if (dt <= new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day))
+                if (dt.Date <= new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day))
                 {
                     if (dt.Year == DateTime.Now.Year && dt.Month == DateTime.Now.Month && dt.Day == DateTime.Now.Day)
                     {
