@@ -299,6 +299,21 @@ namespace BackEnd.Tests
         }
 
         [Fact]
+        public void A08_ChangeOfTheBoundAddressGetsToTheNewAddressStep()
+        {
+            string name, pwd;
+            var b = Member(out name, out pwd);
+            string mail = "up" + name + "@example.com";
+            b.Do("posttype", "mail_xia", "user_mail", mail);
+            b.Do("posttype", "mail_agin", "new_user_mail", mail);
+            b.Get(Regex.Match(MailTo(mail), "/api/email/ReEmail\\.aspx\\?[^\\s<\"]+").Value);
+            Assert.Equal("/message-82.html", b.Do("posttype", "mail_yanzheng", "user_mail_old", mail));
+            b.Get(Regex.Match(MailTo(mail), "/api/email/OldEmail\\.aspx\\?[^\\s<\"]+").Value);
+            b.Referer = b.Target; // the new-address form posts from the page the link leads to
+            Assert.StartsWith("/user/emailup_agin.html?sign=", b.Do("posttype", "mail_up_new", "user_mail", "new" + mail));
+        }
+
+        [Fact]
         public void A08_ChangeProfileEmailChecksTheAddress()
         {
             string name, pwd;
