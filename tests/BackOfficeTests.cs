@@ -196,6 +196,18 @@ namespace BackEnd.Tests
         }
 
         [Fact]
+        public void B04_MemberPasswordIsSetFromTheUsersPage()
+        {
+            string name, pwd;
+            var member = SiteBrowser.Member("b", out name, out pwd);
+            string id = System.Text.RegularExpressions.Regex.Match(member.Get("/user/face.html"), "user_face(\\d+)\\.jpg").Groups[1].Value;
+            var b = Admin();
+            b.View("user_manage");
+            Assert.Equal("200", b.Cmd("cmd", "b_users_passwords", "userid", id, "newp", "new" + pwd, "newp2", "new" + pwd));
+            Assert.Equal("200", new SiteBrowser().SignIn(name, "new" + pwd));
+        }
+
+        [Fact]
         public void B05_NewsItemAndFriendLinkAreAddedAndShownOnTheHomePage()
         {
             var b = Admin();
