@@ -299,6 +299,16 @@ namespace BackEnd.Tests
         }
 
         [Fact]
+        public void B11_RedeemedOrderIsSent()
+        {
+            var member = SiteBrowser.Member("b", out _, out _);
+            string pid = System.Text.RegularExpressions.Regex.Match(member.Get("/shop/index.html"), "href=\"/shop/change/(\\d+).html\">gift12<").Groups[1].Value;
+            Assert.Contains("<p class=\"msg\">200</p>", member.Get("/shop/ch/" + pid + "/succ.html"));
+            string order = System.Text.RegularExpressions.Regex.Match(member.Get("/shop/myshoplogin/3/1.html"), "<tr class=\"order\"><td>(\\d+)<").Groups[1].Value;
+            Assert.Equal("200", Admin().Cmd("cmd", "send", "id", order));
+        }
+
+        [Fact]
         public void B12_MerchantAccountIsOpenedOnceThenReportedAsExisting()
         {
             var b = Admin();

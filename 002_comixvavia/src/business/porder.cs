@@ -46,7 +46,7 @@ namespace com.ixvavia.business
         public string SendOrder(NameValueCollection form)
         {
             string ids = prize.Ids(form["id"]);
-            return ids != "" && _porder.SendOrder(ids) > 0 ? "200" : Lng.Lang("MSG-0085");
+            return ids != "" && _porder.SendOrder(ids + ",") > 0 ? "200" : Lng.Lang("MSG-0085");
         }
     }
 }
