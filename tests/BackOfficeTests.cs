@@ -337,6 +337,9 @@ namespace BackEnd.Tests
             Assert.True(board.Success);
             Assert.Equal("200", b.Cmd("cmd", "bkdel", "evid", board.Groups[1].Value));
             Assert.DoesNotContain(name, new SiteBrowser().Get("/bbs/index.html"));
+            string member;
+            SiteBrowser.Member("b", out member, out _);
+            Assert.Equal("200", b.Cmd(Fields("bbs_userappand", "Account", member)));
         }
 
         [Fact]

@@ -407,7 +407,7 @@ namespace com.ixvavia.database.bbs
         public virtual long GetJYAdd(string users)
         {
             users = SqlEscape(users);
-            var result = _engine.Append("if not exists (select * from bbs_jy where name='" + users + "')  insert into bbs_jy (name)values('" + users + "'); SELECT max(id) FROM bbs_qx");
+            var result = _engine.Append("if not exists (select * from bbs_jy where name='" + users + "')  insert into bbs_jy (name)values('" + users + "'); SELECT max(id) FROM bbs_jy");
             return result;
         }
 
