@@ -131,6 +131,9 @@ namespace BackEnd.Tests
             string mine = b.Get("/gift.html");
             Assert.Contains(name, mine);
             Assert.Contains("新手礼包", mine);
+            // the 领取 form reaches the claim (the seeded card is not handed out: CanRepeat 0)
+            Assert.Equal("该服礼包暂不开启发放", b.Post(SiteBrowser.AdminAction, "cmd", "xinka_lingqu", "compgame", "1", "compserver", "1",
+                "cardid", Regex.Match(mine, "name=\"cardid\" value=\"(\\d+)\"").Groups[1].Value));
         }
 
         [Fact]

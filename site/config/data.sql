@@ -94,7 +94,7 @@ INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('order_max_com
 GO
 -- Groups: ID 1 administrator (the group name that JudgePermissions lets do everything), ID 2 guest (new members)
 INSERT INTO [xy_group] ([Name],[Multiple],[IsAdmin],[Describe],[Permissions]) VALUES ('administrator',1,1,'Administrators','');
-INSERT INTO [xy_group] ([Name],[Multiple],[IsAdmin],[Describe],[Permissions]) VALUES ('guest',1,0,'Members','');
+INSERT INTO [xy_group] ([Name],[Multiple],[IsAdmin],[Describe],[Permissions]) VALUES ('guest',1,0,'Members','xinka_lingqu');
 GO
 -- Administrator account admin / admin888 (Password = XY.MD5 of the password), with the rows registration makes and a zero platform-currency balance
 INSERT INTO [xy_users] ([isdelete],[Account],[Name],[Password],[Group],[State],[TestAccount],[IsBind]) VALUES (0,'admin','admin','7FEF6171469E80D32C0559F88B377245',1,0,'',0);
