@@ -86,6 +86,7 @@ namespace BackEnd.Tests
             string name;
             var b = Member(out name);
             Assert.Contains("账号: " + name, b.Get("/xygamebox/user.html"));
+            Assert.Matches("<li>积分: \\d+</li>", b.Get("/xygamebox/user.html"));
         }
 
         [Fact]
