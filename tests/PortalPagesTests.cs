@@ -156,6 +156,7 @@ namespace BackEnd.Tests
             string id = Regex.Match(all, "/huodong/(\\d+)\\.html\">长期签到活动").Groups[1].Value;
             Assert.Contains("长期签到活动的内容", Page("/huodong/" + id + ".html"));
             Assert.Contains("<h1>活动不存在</h1>", Page("/huodong/999999.html"));
+            Assert.Contains("<title>活动不存在</title>", Page("/huodong/999999.html"));
         }
 
         [Fact]

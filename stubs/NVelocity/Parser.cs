@@ -205,9 +205,9 @@ namespace NVelocity
             bool formal = At(q) == '{';
             if (formal) q++;
             int s = q;
-            while (char.IsLetter(At(q))) q++;
+            while (At(q) < 128 && (char.IsLetterOrDigit(At(q)) || At(q) == '_')) q++;
             var kw = src.Substring(s, q - s);
-            if (!Directives.Contains(kw) || IdChar(At(q))) return null;
+            if (!Directives.Contains(kw)) return null;
             if (formal) { if (At(q) != '}') return null; q++; }
             len = q - p;
             return kw;
