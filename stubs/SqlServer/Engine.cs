@@ -87,6 +87,7 @@ namespace SqlServerStub
             _path = path;
             _db = new SqliteConnection("Data Source=" + path);
             _db.Open();
+            raw.sqlite3_busy_timeout(_db.Handle, 30000);
             Functions();
             Schema = new Schema(_db);
         }
