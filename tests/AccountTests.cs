@@ -299,6 +299,21 @@ namespace BackEnd.Tests
         }
 
         [Fact]
+        public void A08_ChangeOfTheBoundAddressGetsToTheNewAddressStep()
+        {
+            string name, pwd;
+            var b = Member(out name, out pwd);
+            string mail = "up" + name + "@example.com";
+            b.Do("posttype", "mail_xia", "user_mail", mail);
+            b.Do("posttype", "mail_agin", "new_user_mail", mail);
+            b.Get(Regex.Match(MailTo(mail), "/api/email/ReEmail\\.aspx\\?[^\\s<\"]+").Value);
+            Assert.Equal("/message-82.html", b.Do("posttype", "mail_yanzheng", "user_mail_old", mail));
+            b.Get(Regex.Match(MailTo(mail), "/api/email/OldEmail\\.aspx\\?[^\\s<\"]+").Value);
+            b.Referer = b.Target; // the new-address form posts from the page the link leads to
+            Assert.StartsWith("/user/emailup_agin.html?sign=", b.Do("posttype", "mail_up_new", "user_mail", "new" + mail));
+        }
+
+        [Fact]
         public void A08_ChangeProfileEmailChecksTheAddress()
         {
             string name, pwd;
@@ -338,6 +353,8 @@ namespace BackEnd.Tests
             Assert.Equal("/message-60.html", b.Do(Questions("protectpassword_update_agin", "6")));
             Assert.Equal("/message-63.html", update("5")); // the old answers no longer pass
             Assert.StartsWith("/user/passwordprotectup_new.html?sign=", update("6"));
+            Assert.Equal("/message-31.html", b.Do("posttype", "protectpassword", "find_qus_old", "food", "newpwd_old", "rex0", "find_qus", "pet", "newpwd", "rex7"));
+            Assert.Equal("/message-30.html", b.Do("posttype", "protectpassword", "find_qus_old", "pet", "newpwd_old", "rex6", "find_qus", "pet", "newpwd", "rex7"));
         }
 
         [Fact]
@@ -360,12 +377,14 @@ namespace BackEnd.Tests
             var b = Member(out name, out pwd);
             string phone = "137" + new Random().Next(10000000, 99999999);
             Assert.Equal("200", b.Post("/api/sendvalidationcode.ashx", "phone", phone, "type", "phonevalidation"));
-            string code = Regex.Match(SmsLog(), "ntext=Code to bind your phone: (\\d+)&numbers=" + phone + "&").Groups[1].Value;
+            Assert.Equal("200", b.Post("/api/sendvalidationcode.ashx", "phone", phone, "type", "phonevalidation")); // a second code the same day
+            string code = Regex.Match(SmsLog(), "(?s).*ntext=Code to bind your phone: (\\d+)&numbers=" + phone + "&").Groups[1].Value;
             Assert.NotEqual("", code);
             Assert.Equal("验证码不正确", b.Do("posttype", "phonevalidation", "uMobile_Card", phone, "uMobile_RealName", code == "234685" ? "234686" : "234685"));
             Assert.Equal("200", b.Do("posttype", "phonevalidation", "uMobile_Card", phone, "uMobile_RealName", code));
             Assert.Contains("name=\"u_mobile\" value=\"" + phone + "\"", b.Get("/user/document.html"));
             Assert.Equal("您已经绑定了手机!", b.Post("/api/sendvalidationcode.ashx", "phone", phone, "type", "phonevalidation"));
+            Assert.Equal("200", b.Post("/api/sendvalidationcode.ashx", "phone", phone, "type", "phonevalidation_ag"));
         }
 
         // The phone page's own flow (User.SendCode / BindPhone, sms_phonelog -> sms_bindPhone): the code goes to the

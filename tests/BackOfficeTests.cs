@@ -196,6 +196,18 @@ namespace BackEnd.Tests
         }
 
         [Fact]
+        public void B04_MemberPasswordIsSetFromTheUsersPage()
+        {
+            string name, pwd;
+            var member = SiteBrowser.Member("b", out name, out pwd);
+            string id = System.Text.RegularExpressions.Regex.Match(member.Get("/user/face.html"), "user_face(\\d+)\\.jpg").Groups[1].Value;
+            var b = Admin();
+            b.View("user_manage");
+            Assert.Equal("200", b.Cmd("cmd", "b_users_passwords", "userid", id, "newp", "new" + pwd, "newp2", "new" + pwd));
+            Assert.Equal("200", new SiteBrowser().SignIn(name, "new" + pwd));
+        }
+
+        [Fact]
         public void B05_NewsItemAndFriendLinkAreAddedAndShownOnTheHomePage()
         {
             var b = Admin();
@@ -287,6 +299,16 @@ namespace BackEnd.Tests
         }
 
         [Fact]
+        public void B11_RedeemedOrderIsSent()
+        {
+            var member = SiteBrowser.Member("b", out _, out _);
+            string pid = System.Text.RegularExpressions.Regex.Match(member.Get("/shop/index.html"), "href=\"/shop/change/(\\d+).html\">gift12<").Groups[1].Value;
+            Assert.Contains("<p class=\"msg\">200</p>", member.Get("/shop/ch/" + pid + "/succ.html"));
+            string order = System.Text.RegularExpressions.Regex.Match(member.Get("/shop/myshoplogin/3/1.html"), "<tr class=\"order\"><td>(\\d+)<").Groups[1].Value;
+            Assert.Equal("200", Admin().Cmd("cmd", "send", "id", order));
+        }
+
+        [Fact]
         public void B12_MerchantAccountIsOpenedOnceThenReportedAsExisting()
         {
             var b = Admin();
@@ -325,6 +347,9 @@ namespace BackEnd.Tests
             Assert.True(board.Success);
             Assert.Equal("200", b.Cmd("cmd", "bkdel", "evid", board.Groups[1].Value));
             Assert.DoesNotContain(name, new SiteBrowser().Get("/bbs/index.html"));
+            string member;
+            SiteBrowser.Member("b", out member, out _);
+            Assert.Equal("200", b.Cmd(Fields("bbs_userappand", "Account", member)));
         }
 
         [Fact]

@@ -86,6 +86,7 @@ namespace BackEnd.Tests
             string name;
             var b = Member(out name);
             Assert.Contains("账号: " + name, b.Get("/xygamebox/user.html"));
+            Assert.Matches("<li>积分: \\d+</li>", b.Get("/xygamebox/user.html"));
         }
 
         [Fact]
@@ -131,6 +132,9 @@ namespace BackEnd.Tests
             string mine = b.Get("/gift.html");
             Assert.Contains(name, mine);
             Assert.Contains("新手礼包", mine);
+            // the 领取 form reaches the claim (the seeded card is not handed out: CanRepeat 0)
+            Assert.Equal("该服礼包暂不开启发放", b.Post(SiteBrowser.AdminAction, "cmd", "xinka_lingqu", "compgame", "1", "compserver", "1",
+                "cardid", Regex.Match(mine, "name=\"cardid\" value=\"(\\d+)\"").Groups[1].Value));
         }
 
         [Fact]
@@ -152,6 +156,7 @@ namespace BackEnd.Tests
             string id = Regex.Match(all, "/huodong/(\\d+)\\.html\">长期签到活动").Groups[1].Value;
             Assert.Contains("长期签到活动的内容", Page("/huodong/" + id + ".html"));
             Assert.Contains("<h1>活动不存在</h1>", Page("/huodong/999999.html"));
+            Assert.Contains("<title>活动不存在</title>", Page("/huodong/999999.html"));
         }
 
         [Fact]
