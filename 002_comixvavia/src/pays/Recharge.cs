@@ -31,13 +31,17 @@ namespace com.ixvavia.pays
             param = param ?? new Dictionary<string, string>();
             string url = Named(param, UrlNames);
             string key = Named(param, KeyNames);
-            var fields = new List<KeyValuePair<string, string>>();
-            if (url == null && (name == "yeepay" || name == "yeepay_re" || name == "yeepost"))
+            bool settings = url == null;
+            if (settings)
             {
                 url = app.Setting("pay_" + name + "_url");
                 key = app.Setting("pay_" + name + "_key");
-                string merId = app.Setting("pay_" + name + "_merid");
-                string notify = app.Setting("pay_" + name + "_notify");
+            }
+            string merId = settings ? app.Setting("pay_" + name + "_merid") : null;
+            string notify = settings ? app.Setting("pay_" + name + "_notify") : null;
+            var fields = new List<KeyValuePair<string, string>>();
+            if (settings && (name == "yeepay" || name == "yeepay_re" || name == "yeepost"))
+            {
                 fields.Add(new KeyValuePair<string, string>("p0_Cmd", "Buy"));
                 fields.Add(new KeyValuePair<string, string>("p1_MerId", merId));
                 fields.Add(new KeyValuePair<string, string>("p2_Order", orderId));
@@ -58,15 +62,13 @@ namespace com.ixvavia.pays
             else
             {
                 var sorted = new SortedDictionary<string, string>(System.StringComparer.Ordinal);
-                if (url == null)
+                if (settings)
                 {
-                    url = app.Setting("pay_" + name + "_url");
-                    key = app.Setting("pay_" + name + "_key");
-                    sorted["merid"] = app.Setting("pay_" + name + "_merid");
+                    sorted["merid"] = merId;
                     sorted["orderid"] = orderId;
                     sorted["amount"] = money.ToString("0.00");
                     sorted["bankcode"] = bankCode ?? "";
-                    sorted["notify_url"] = app.Setting("pay_" + name + "_notify");
+                    sorted["notify_url"] = notify;
                 }
                 foreach (var p in param)
                 {
