@@ -311,11 +311,12 @@ namespace com.ixvavia.business.CallBack
 
                     myReq.Timeout = timeout;
 
-                    HttpWebResponse HttpWResp = (HttpWebResponse)myReq.GetResponse();
+                    using (HttpWebResponse HttpWResp = (HttpWebResponse)myReq.GetResponse())
 
-                    Stream myStream = HttpWResp.GetResponseStream();
+                    using (Stream myStream = HttpWResp.GetResponseStream())
 
-                    StreamReader sr = new StreamReader(myStream, Encoding.Default);
+                    using (StreamReader sr = new StreamReader(myStream, Encoding.Default))
+                    {
 
                     StringBuilder strBuilder = new StringBuilder();
 
@@ -326,6 +327,7 @@ namespace com.ixvavia.business.CallBack
                     }
 
                     strResult = strBuilder.ToString();
+                    }
                 }
                 catch (Exception exp)
                 {
