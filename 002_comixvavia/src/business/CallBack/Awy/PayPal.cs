@@ -5,6 +5,7 @@ using System.Web;
 using com.ixvavia.business.View.Order;
 using System.Net;
 using System.IO;
+using System.Globalization;
 
 namespace com.ixvavia.business.CallBack.Awy
 {
@@ -37,7 +38,7 @@ namespace com.ixvavia.business.CallBack.Awy
 
                         s_order.VMoney = MoneyBit(s_order.VMoney, s_order.CurrCode);
 
-                        success = new StationCurrency().PayStation(order, s_order, context.Request, context.Response);
+                        success = Paid(context.Request.Params["payment_status"], context.Request.Params["mc_gross"], s_order.PayMoney) ? new StationCurrency().PayStation(order, s_order, context.Request, context.Response) : "FAIL";
 
                         Log.Info("alipay:平台币充值到系统:" + success);
                     }
@@ -51,7 +52,11 @@ namespace com.ixvavia.business.CallBack.Awy
                         _order.PayGameMoney = MoneyBit(_order.PayGameMoney, _order.CurrCode);
 
 
-                        if (!_order.OnPay)
+                        if (!Paid(context.Request.Params["payment_status"], context.Request.Params["mc_gross"], _order.PayMoney))
+                        {
+                            success = "FAIL";
+                        }
+                        else if (!_order.OnPay)
                         {
                             success = new PayGame().GamePay(order, _order, context.Request, context.Response);
                             var curr_code_val = XY.ToInt(app.Setting("curr_na_" + _order.CurrCode.ToString()));
@@ -231,18 +236,34 @@ namespace com.ixvavia.business.CallBack.Awy
                 if (strResponse.StartsWith("SUCCESS"))
                 {
                     var itemnumber = context.Request.Params["item_number"];
+                    var values = new Dictionary<string, string>();
 
                     foreach (var line in strResponse.Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
                     {
                         var pair = line.Trim().Split(new char[] { '=' }, 2);
 
-                        if (pair.Length == 2 && pair[0] == "item_number")
+                        if (pair.Length == 2)
                         {
-                            return HttpUtility.UrlDecode(pair[1]) == itemnumber;
+                            values[pair[0]] = HttpUtility.UrlDecode(pair[1]);
                         }
                     }
 
-                    return false;
+                    string item, status, gross;
+                    if (!values.TryGetValue("item_number", out item) || item != itemnumber)
+                    {
+                        return false;
+                    }
+
+                    if (!itemnumber.StartsWith("SON"))
+                    {
+                        return true;
+                    }
+
+                    values.TryGetValue("payment_status", out status);
+                    values.TryGetValue("mc_gross", out gross);
+                    var s_order = new OrderManage().Get_S_Order(itemnumber.Substring(3));
+
+                    return Paid(status, gross, MoneyBit(s_order.PayMoney, s_order.CurrCode));
                 }
 
                 return false;
@@ -254,6 +275,14 @@ namespace com.ixvavia.business.CallBack.Awy
             }
         }
 
+
+        private bool Paid(string status, string gross, decimal total)
+        {
+            decimal amount;
+            return status == "Completed"
+                && decimal.TryParse(gross, NumberStyles.Number, CultureInfo.InvariantCulture, out amount)
+                && amount >= decimal.Round(total, 2);
+        }
 
         private decimal MoneyBit(decimal money, string code)
         {
