@@ -49,6 +49,11 @@ namespace com.ixvavia.business.CallBack.Awy
                 ShowMessage("签名错误", type, oid, context.Response);
                 return;
             }
+            if (status != "1")
+            {
+                ShowMessage("支付失败", type, oid, context.Response);
+                return;
+            }
             var ip = XY.ClientIp;
             od.OnPay = true;
             od.PayIp = ip;
