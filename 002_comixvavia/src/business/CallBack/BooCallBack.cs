@@ -40,7 +40,7 @@ namespace com.ixvavia.business.CallBack
                 dic.Add("isgame", "");
 
                 CallBackHelp.ShowResults(Response, dic);
-                  
+                return;
             }
 
             string sNewSign = "MemberID=" + MemberID + sKey
