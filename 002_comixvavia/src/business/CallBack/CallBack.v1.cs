@@ -35,7 +35,16 @@ namespace com.ixvavia.business.CallBack
             var order = om.GetOrder(orderId);
             if (order != null)
             {
-                if (code == "1")
+                if (code == "1" && order.OnPay == true)
+                {
+                    Log.Debug("v1:订单已完结，不再重复处理" + orderId + "当前充值ID：" + V1_SsoUID + "," + user + ".");
+                    dic.Add("pay", "on");
+                    dic.Add("orderid", orderId);
+                    dic.Add("msg", "充值成功");
+                    dic.Add("isgame", "game");
+                    CallBackHelp.ShowResults(context.Response, dic);
+                }
+                else if (code == "1")
                 {
                     new PayComplete().OrderComplete(order);
 
