@@ -24,7 +24,7 @@ namespace com.ixvavia.business.CallBack
             str.AppendLine("<form id='results' name='results' action='/pay-results.html' method='post'>");
             foreach (var item in param)
             {
-                str.AppendLine("<input type='hidden' name='" + item.Key + "' value='" + item.Value + "'/>");
+                str.AppendLine("<input type='hidden' name='" + HttpUtility.HtmlEncode(item.Key) + "' value='" + HttpUtility.HtmlEncode(item.Value) + "'/>");
             }
             str.AppendLine(" </form>");
             str.Append("<script>document.forms['results'].submit();</script>");
