@@ -12,6 +12,8 @@ namespace com.ixvavia.business.CallBack
 {
     public class IxvaviaBack
     {
+        private static readonly object CallBackLock = new object();
+
         /// <summary>
         /// Checks every character even after a mismatch, so the time taken does not depend on where
         /// the first difference is. A length difference returns at once.
@@ -32,7 +34,7 @@ namespace com.ixvavia.business.CallBack
         public void CallBack(HttpContext context)
         {
 
-            lock (context)
+            lock (CallBackLock)
             {
                 Log.Info("ixvavia:" + context.Request.QueryString);
                 System.Collections.Specialized.NameValueCollection pram = context.Request.Params;
