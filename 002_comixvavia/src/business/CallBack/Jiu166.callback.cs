@@ -39,7 +39,16 @@ namespace com.ixvavia.business.CallBack
             var order = om.GetOrder(MerchantId);
             if (order != null)
             {
-                if (status == "1")
+                if (status == "1" && order.OnPay == true)
+                {
+                    Log.Debug("9166:订单已完结，重复通知" + MerchantId + "银行订单号为：" + bankId);
+                    dic.Add("pay", "on");
+                    dic.Add("orderid", MerchantId);
+                    dic.Add("msg", "充值成功");
+                    dic.Add("isgame", "game");
+                    CallBackHelp.ShowResults(context.Response, dic);
+                }
+                else if (status == "1")
                 {
                     new PayComplete().OrderComplete(order);
 
