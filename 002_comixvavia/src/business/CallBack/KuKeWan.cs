@@ -89,6 +89,7 @@ namespace com.ixvavia.business.CallBack
             }
             catch(Exception ee)
             {
+                Log.Error("KK:充值失败:" + ee.Message);
                 int type = 1;
                 if (isSyn == "syn") type = 2;
                 OutPut("充值失败", type, Response, "");
@@ -101,7 +102,7 @@ namespace com.ixvavia.business.CallBack
         {
             if (type == 2)
             {
-                Response.Write("success");
+                Response.Write(msg == "200" ? "success" : "fail");
             }
             else
             {
