@@ -139,7 +139,7 @@ namespace com.ixvavia.business.CallBack
                                 string keyUserAddExp3 = XY.MD5("UserAddExp3_" + order.OrderId);
                                 if (app.Setting(keyUserAddExp3) != order.OrderId)
                                 {
-                                    _vip.UserAddExp(_admin.SpreadID, 0, sysexp_spread_people_pay,
+                                    _vip.UserAddExp(_admin.SpreadID, 0, (int)(sysexp_spread_people_pay * order.PayMoney),
                                         "推广玩家充值增加");
                                     app.Setting(keyUserAddExp3, order.OrderId);
                                 }
@@ -186,6 +186,7 @@ namespace com.ixvavia.business.CallBack
                 {
                     Results = Results.Replace("{", "").Replace("}", "");
                     Log.Info(string.Format("游戏PAY_ERROR: " + Results));
+                    order.PayMoney = truePayMoney;
                     order.GameResults = Results;
                     _order.Update(order);
                     return "订单充值失败";
