@@ -127,6 +127,8 @@ namespace com.ixvavia.business.CallBack
                 }
                 else
                 {
+                    money.CanCurrency += payMoney * ((int)num2);
+                    currency.Update(money);
                     xy_currency_log log2 = new xy_currency_log {
                         Userid = userInfo.ID,
                         Approach = "充值游戏消耗",
