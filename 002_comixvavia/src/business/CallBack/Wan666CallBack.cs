@@ -54,6 +54,8 @@ namespace com.ixvavia.business.CallBack
                 {
                     Log.Info("666wan:签名正确");
 
+                    if (_order.OnPay != true)
+                    {
                     new PayComplete().OrderComplete(_order);
                     _order.OnPay = true;
                     _order.PayIp = XY.ClientIp;
@@ -62,6 +64,7 @@ namespace com.ixvavia.business.CallBack
                     _order.Staus = "已完结";
                     P_Order.Update(_order);
                     torretix_dd_calvanor_com.Pay(_order.UserId, new User().GetUserByAccount(_order.UserId).Account, _order.PayMoney);
+                    }
                     
                     if (p == 1)
                     {
