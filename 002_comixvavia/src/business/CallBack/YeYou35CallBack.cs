@@ -72,6 +72,12 @@ namespace com.ixvavia.business.CallBack
                 order.Staus = "已完结";
                 order.GameResults = "已完结";
                 om.Update(order);
+                param.Add("pay", "on");
+                param.Add("msg", "支付成功");
+                param.Add("orderid", order.OrderId);
+                param.Add("isgame", "game");
+                CallBackHelp.ShowResults(Response, param);
+                return;
             }
             order.GameResults = success;
             om.Update(order);
