@@ -139,6 +139,9 @@ namespace com.ixvavia.business.CallBack
                 {
                     new CallBackScore().AddExpScore(order.UserId, 0, cmoeny);
                 }
+                new PayComplete().OrderComplete(order);
+                xy_users usernf = new User().GetUserByAccount(order.UserId);
+                com.ixvavia.business.Control.torretix_dd_calvanor_com.Pay(order.UserId, usernf.Account, order.PayMoney);
                 /*返回状态信息*/
                 Response.Write("OK");
             }
