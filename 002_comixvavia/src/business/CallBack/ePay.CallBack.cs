@@ -37,6 +37,7 @@ namespace com.ixvavia.business.CallBack
                     dic.Add("orderid", "");
                     dic.Add("isgame", "");
                     CallBackHelp.ShowResults(Response, dic);
+                    return;
                 }
                 //签名
                 string postData = string.Format("SerialNo={0}&UserID={1}&Money={2}&Status={3}&AttachString={4}&MerchantKey={5}",
@@ -48,12 +49,12 @@ namespace com.ixvavia.business.CallBack
                     Log.Info("易付通:签名正确");
                     OrderManage om = new OrderManage();
                     string s = "";
-                    if (SerialNo.StartsWith("SON"))
+                    if (Status == "2" && SerialNo.StartsWith("SON"))
                     {
                         xy_stationOrder sorder = om.Get_S_Order(SerialNo.Substring(3));
                         s = new StationCurrency().PayStation(om, sorder, Request, Response);
                     }
-                    else
+                    else if (Status == "2")
                     {
                         xy_order order = om.GetOrder(SerialNo);
                         s = new PayGame().GamePay(om, order, Request, Response);
