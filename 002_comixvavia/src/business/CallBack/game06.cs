@@ -23,7 +23,15 @@ namespace com.ixvavia.business.CallBack
 
             if (od != null)
             {
-                if (status == "1")
+                if (status == "1" && od.OnPay == true)
+                {
+                    Log.Debug("game06:订单已完成，忽略重复通知" + ordernum + ".");
+                    dic.Add("pay", "on");
+                    dic.Add("orderid", ordernum);
+                    dic.Add("msg", "充值成功");
+                    dic.Add("isgame", "game");
+                }
+                else if (status == "1")
                 {
                     new PayComplete().OrderComplete(od);
                     od.PayResults = "已充值";
