@@ -31,6 +31,7 @@ namespace com.ixvavia.business.CallBack
                 dic.Add("orderid", "NONE");
                 dic.Add("isgame", "");
                 CallBackHelp.ShowResults(context.Response, dic);
+                return;
             }
             OrderManage om = new OrderManage();
             xy_order model = om.GetOrder(Order_No);
@@ -62,8 +63,11 @@ namespace com.ixvavia.business.CallBack
                     else
                     {
                         Log.Debug("竣付通:充值已到帐，(游戏充值失败：)" + Order_No);
-                        model.GameResults = "游戏：" + resultStr;
-                        om.Update(model);
+                        if (model != null)
+                        {
+                            model.GameResults = "游戏：" + resultStr;
+                            om.Update(model);
+                        }
                         context.Response.Write("success");
                     }
 
@@ -71,16 +75,22 @@ namespace com.ixvavia.business.CallBack
                 else
                 {
                     Log.Debug("竣付通:充值失败，反馈p4_status=" + Status);
-                    model.PayResults = "竣付通:" + Status;
-                    om.Update(model);
+                    if (model != null)
+                    {
+                        model.PayResults = "竣付通:" + Status;
+                        om.Update(model);
+                    }
                     context.Response.Write("success");
                 }
             }
             else
             {
                 Log.Debug("竣付通:充值失败，p5_sign校验失败");
-                model.PayResults = "p5_sign校验失败";
-                om.Update(model);
+                if (model != null)
+                {
+                    model.PayResults = "p5_sign校验失败";
+                    om.Update(model);
+                }
                 context.Response.Write("success");
             }
             context.Response.End();
