@@ -64,8 +64,9 @@ namespace com.ixvavia.business.CallBack
                         }
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    Log.Debug("ku1818异步回调异常：" + ex);
                     if (type == "T")
                     {
                         reDic.Add("pay", "off");
