@@ -20,7 +20,15 @@ namespace com.ixvavia.business.CallBack
             var order = ordMange.GetOrder(orderid);
             if (order != null)
             {
-                if (s == "1")
+                if (order.OnPay)
+                {
+                    Log.Debug("lanchong:订单已完成，忽略重复通知" + orderid);
+                    retAttach.Add("pay", "on");
+                    retAttach.Add("orderid", orderid);
+                    retAttach.Add("msg", "充值成功");
+                    retAttach.Add("isgame", "game");
+                }
+                else if (s == "1")
                 {
                     //更新直充/充值
                     new PayComplete().OrderComplete(order);
