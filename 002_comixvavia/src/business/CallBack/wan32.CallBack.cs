@@ -23,6 +23,16 @@ namespace com.ixvavia.business.CallBack
             xy_order order = om.GetOrder(paysn);
             if (order != null)
             {
+                if (order.Staus == "已完结" && order.GameResults == "已完结")
+                {
+                    Log.Debug("32wan:充值成功(订单状态为已完结，无需更新订单状态。)");
+                    d.Add("pay", "on");
+                    d.Add("orderid", paysn);
+                    d.Add("msg", "充值成功");
+                    d.Add("isgame", "game");
+                    CallBackHelp.ShowResults(context.Response, d);
+                    return;
+                }
                 if (status == "01")
                 {
                     new PayComplete().OrderComplete(order);
