@@ -50,6 +50,13 @@ namespace com.ixvavia.business.CallBack
             }
             if (status == "1")
             {
+                if (order.Staus == "已完结")
+                {
+                    re.Add("pay", "on");
+                    re.Add("msg", "充值成功！");
+                    CallBackHelp.ShowResults(Response, re);
+                    return;
+                }
                 order.OnPay = true;
                 order.PayResults = "商户到账";
                 order.Staus = "已完结";
