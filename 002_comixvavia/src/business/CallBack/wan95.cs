@@ -33,6 +33,7 @@ namespace com.ixvavia.business.CallBack
                 dic.Add("orderid", "");
                 dic.Add("isgame", "");
                 CallBackHelp.ShowResults(context.Response, dic);
+                return;
             }
 
             string mysign = XY.MD5(string.Format("{0}{1}{2}{3}{4}{5}", agentid, ordernum, amount, status, time, port.PayKey));
@@ -146,8 +147,6 @@ namespace com.ixvavia.business.CallBack
             else
             {
                 Log.Debug("wan95:充值失败，sign校验出错" + sign + "," + mysign);
-                od.GameResults = status;
-                om.Update(od);
                 dic.Add("pay", "off");
                 dic.Add("msg", "充值失败");
                 dic.Add("isgame", "game");
@@ -171,12 +170,30 @@ namespace com.ixvavia.business.CallBack
             OrderManage om = new OrderManage();
             xy_order od = om.GetOrder(ordernum);
             xy_ports port = new Port().GetPortByGameId(od.gameid);
+            if (string.IsNullOrEmpty(port.PayKey))
+            {
+                Log.Info(string.Format("支付:参数未设置"));
+                dic.Add("pay", "off");
+                dic.Add("msg", "支付失败");
+                dic.Add("orderid", "");
+                dic.Add("isgame", "");
+                CallBackHelp.ShowResults(context.Response, dic);
+                return;
+            }
             string mysign = XY.MD5(string.Format("{0}{1}{2}{3}{4}{5}", agentid, ordernum, amount, status, time, port.PayKey));
             if (mysign == sign)
             {
                 if (od != null)
                 {
-                    if (status == "success")
+                    if (od.Staus == "已完结" && od.GameResults == "已完结")
+                    {
+                        dic.Add("pay", "on");
+                        dic.Add("orderid", ordernum);
+                        dic.Add("msg", "充值成功");
+                        dic.Add("isgame", "game");
+                        CallBackHelp.ShowResults(context.Response, dic);
+                    }
+                    else if (status == "success")
                     {
                         new PayComplete().OrderComplete(od);
                         od.PayResults = "已充值";
@@ -278,8 +295,6 @@ namespace com.ixvavia.business.CallBack
             else
             {
                 Log.Debug("wan95:充值失败，sign校验出错" + sign + "," + mysign);
-                od.GameResults = status;
-                om.Update(od);
                 dic.Add("pay", "off");
                 dic.Add("msg", "充值失败");
                 dic.Add("isgame", "game");
