@@ -44,6 +44,7 @@ namespace com.ixvavia.business.CallBack
                             reDic.Add("orderid", "");
                             reDic.Add("isgame", "");
                             CallBackHelp.ShowResults(context.Response, reDic);
+                            return;
                         }
                         string localsign = XY.MD5("customerid=" + customerid + "&sd51no=" + sd51no + "&sdcustomno=" + sdcustomno + "&mark=" + mark + "&key=" + key);
                         string localresign = XY.MD5("sign=" + sign + "&customerid=" + customerid + "&ordermoney=" + money + "&sd51no=" + sd51no + "&state=" + state + "&key=" + key);
