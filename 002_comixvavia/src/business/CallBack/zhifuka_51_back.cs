@@ -41,7 +41,7 @@ namespace com.ixvavia.business.CallBack
                 Log.Info("51wx:异步md5:" + my_md5.Replace(key, "***"));
                 string my_sign = XY.MD5(my_md5);
                 Log.Info("51wx:异步my_sign:" + my_sign);
-                string my_resign = my_sign.ToUpper() + string.Format("&customerid={0}&ordermoney={1}&sd51no={2}&state={3}&key={4}", MERCHANT_CODE, ordermoney, sd51no, state, key);
+                string my_resign = XY.MD5("sign=" + my_sign.ToUpper() + string.Format("&customerid={0}&ordermoney={1}&sd51no={2}&state={3}&key={4}", MERCHANT_CODE, ordermoney, sd51no, state, key));
                 Log.Info("51wx:异步my_resign:" + my_resign.Replace(key, "***"));
 
                 if (my_resign.ToUpper() == resign.ToUpper())
