@@ -64,6 +64,16 @@ namespace com.ixvavia.business.CallBack
             var md5 = XY.MD5(value);
             Log.Info("76ZU:MD5" + orderid + payment + money + time + pid);
             Log.Info("76ZU:MD5 加密值比较 我方:" + md5 + " 76UZ:" + sign);
+            decimal paidMoney;
+            if (!decimal.TryParse(money, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out paidMoney) || paidMoney != Convert.ToDecimal(order.PayMoney))
+            {
+                Log.Info("76ZU:支付金额不符:" + money);
+                result.Add("pay", "off");
+                result.Add("msg", "支付金额错误");
+                result.Add("orderid", Request.QueryString["orderid"]);
+                CallBackHelp.ShowResults(Response, result);
+                return;
+            }
             //这里对 我方生成的sign 和支付返回的 sign 进行比对
             
             if (md5.ToLower() == sign.ToLower())
