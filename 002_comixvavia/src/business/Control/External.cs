@@ -71,6 +71,7 @@ namespace com.ixvavia.business.Control
                     foreach (var link in post_parms)
                     {
                         html_post_forms.AppendLine("<input type='hidden' name='" + link.Key + "' value='" + link.Value + "'/>");
+                        html_post_urls.Append(link.Key + "=" + link.Value + "&");
                     }
                     html_post_forms.AppendLine("<input type='submit' value='提交订单' style='display:block;'></form>");
                     html_post_forms.Append("<script>document.forms['singame'].submit();</script>");
