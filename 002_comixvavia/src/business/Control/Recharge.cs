@@ -94,16 +94,17 @@ namespace com.ixvavia.business.Control
                 return -1;
             }
 
-            // The total is recomputed after the current amount is already zero, so the total does
-            // not change.
+            // The current amount is cleared and the given amount is returned to the total.
             xy_u.xy_Gamemonry = 0;
-            xy_u.xy_Moneyall = xy_u.xy_Moneyall + xy_u.xy_Gamemonry;
+            xy_u.xy_Moneyall = xy_u.xy_Moneyall + gamemoney;
             var reuslt = _um.Update(xy_u);
             if (reuslt < 1)
             {
                 _error = "update use error";
+                Log.Error("NoGameCurrency  取消游戏币" + _error);
+                return -1;
             }
-            // Returns 1 even when the update fails; the failure is only recorded in GetError.
+            // Returns 1 when the update succeeds; a failure is recorded in GetError.
             return 1;
         }
 
