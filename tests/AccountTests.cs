@@ -378,7 +378,7 @@ namespace BackEnd.Tests
             string phone = "137" + new Random().Next(10000000, 99999999);
             Assert.Equal("200", b.Post("/api/sendvalidationcode.ashx", "phone", phone, "type", "phonevalidation"));
             Assert.Equal("200", b.Post("/api/sendvalidationcode.ashx", "phone", phone, "type", "phonevalidation")); // a second code the same day
-            string code = Regex.Match(SmsLog(), "(?s).*ntext=Code to bind your phone: (\\d+)&numbers=" + phone + "&").Groups[1].Value;
+            string code = Regex.Match(SmsLog(), "(?s).*ntext=Code%20to%20bind%20your%20phone%3A%20(\\d+)&numbers=" + phone + "&").Groups[1].Value;
             Assert.NotEqual("", code);
             Assert.Equal("验证码不正确", b.Do("posttype", "phonevalidation", "uMobile_Card", phone, "uMobile_RealName", code == "234685" ? "234686" : "234685"));
             Assert.Equal("200", b.Do("posttype", "phonevalidation", "uMobile_Card", phone, "uMobile_RealName", code));

@@ -31,7 +31,7 @@ namespace com.ixvavia.business.Control
             }
             string sign = XY.MD5(XY.MD5(XY.MD5(spnumber) + stamp + password1) + password2);
             string callback = Guid.NewGuid().ToString().Replace("-", "");
-            string param = string.Format("sign={5}&ver=1&pid={4}&type=send&ntext={0}&numbers={1}&totimer={2}&time={3}&call={6}", msg, phone, "", stamp, spnumber, sign, callback);
+            string param = string.Format("sign={5}&ver=1&pid={4}&type=send&ntext={0}&numbers={1}&totimer={2}&time={3}&call={6}", Uri.EscapeDataString(msg ?? ""), Uri.EscapeDataString(phone ?? ""), "", stamp, spnumber, sign, callback);
             string r = XY.GetUrlByWebClient(app.Setting("sms_sp_posturl"), param, "utf-8");
             if (r == callback + "(200)")
             {
@@ -70,7 +70,7 @@ namespace com.ixvavia.business.Control
                 }
 
 
-                string param = string.Format("sign={5}&ver=vts&pid={4}&type=send&ntext={0}&numbers={1}&totimer={2}&time={3}&call={6}&acc={7}", msg, phone, totimer2, stamp, spnumber, sign, callback, acc);
+                string param = string.Format("sign={5}&ver=vts&pid={4}&type=send&ntext={0}&numbers={1}&totimer={2}&time={3}&call={6}&acc={7}", Uri.EscapeDataString(msg ?? ""), Uri.EscapeDataString(phone ?? ""), totimer2, stamp, spnumber, sign, callback, acc);
                 string r = XY.GetUrlByWebClient(app.Setting("sms_sp2_posturl"), param, "utf-8");
                 if (r == callback + "(200)")
                 {
