@@ -5,6 +5,22 @@ namespace com.ixvavia.business.Control
 {
 	public class SMS_Manage
 	{
+		// A wrong code counts against the code sent to the phone; the fifth wrong try voids it.
+		private static string WrongCode(string p)
+		{
+			string key = XY.MD5(p) + "_tries";
+			int tries = XY.ToInt(XY.Cache.Get(key), 0) + 1;
+			if (tries >= 5)
+			{
+				XY.Cache.Delete(XY.MD5(p));
+				XY.Cache.Delete(key);
+			}
+			else
+			{
+				XY.Cache.Add(key, tries, new System.TimeSpan(0, 20, 0));
+			}
+			return "验证码不正确";
+		}
 		public string PostValtate(string p, string p_2)
 		{
 			object obj = XY.Cache.Get(XY.MD5(p));
@@ -18,7 +34,7 @@ namespace com.ixvavia.business.Control
 			}
 			if ((p_2 ?? "") != obj.ToString())
 			{
-				return "验证码不正确";
+				return WrongCode(p);
 			}
 			Houser houser = new Houser();
 			bool flag = houser.Band(Account.LoginUser.ID, p);
@@ -42,7 +58,7 @@ namespace com.ixvavia.business.Control
 			}
 			if ((code ?? "") != obj.ToString())
 			{
-				return "验证码不正确";
+				return WrongCode(p);
 			}
 			XY.Cache.Delete(XY.MD5(p));
 			return "200";
@@ -60,7 +76,7 @@ namespace com.ixvavia.business.Control
 			}
 			if ((p_2 ?? "") != obj.ToString())
 			{
-				return "验证码不正确";
+				return WrongCode(p);
 			}
 			Houser houser = new Houser();
 			bool flag = houser.Band(Account.LoginUser.ID, p);
