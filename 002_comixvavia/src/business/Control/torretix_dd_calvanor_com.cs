@@ -66,11 +66,11 @@ namespace com.ixvavia.business.Control
                 }
                 var ak = "";
                 var sign = XY.MD5(uid + 20992 + Key1 + Key2 + uid);
-                var post = string.Format("uid={0}&ns={1}&tid={2}&tns={3}&sfz={4}&ps={5}&pps={6}&tel={7}&ak={8}&sign={9}", uid, ns, tid, tns, sfz, ps, pps, tel, ak, sign);
+                var post = string.Format("uid={0}&ns={1}&tid={2}&tns={3}&sfz={4}&ps={5}&pps={6}&tel={7}&ak={8}&sign={9}", HttpUtility.UrlEncode(uid), HttpUtility.UrlEncode(ns), HttpUtility.UrlEncode(tid), HttpUtility.UrlEncode(tns), HttpUtility.UrlEncode(sfz), HttpUtility.UrlEncode(ps), HttpUtility.UrlEncode(pps), HttpUtility.UrlEncode(tel), ak, sign);
                 var res = XY.GetUrlByWebClient(url, post, "UTF-8");
                 if (res != "1")
                 {
-                    Error(string.Format("注册错误:{0}", res), post);
+                    Error(string.Format("注册错误:{0}", res), string.Format("{0}?uid={1}&ns={2}", url, uid, ns));
                 }
             }
         }
@@ -84,7 +84,7 @@ namespace com.ixvavia.business.Control
                 var time = DateTime.Now.ToString();
                 var ak = "";
                 var sign = XY.MD5((uid + 20992).ToString() + Key1 + Key2 + uid);
-                var post = string.Format("uid={0}&ns={1}&tm={2}&snm={3}&ak={4}&sign={5}", uid, ns, time, snm, ak, sign);
+                var post = string.Format("uid={0}&ns={1}&tm={2}&snm={3}&ak={4}&sign={5}", uid, HttpUtility.UrlEncode(ns), time, snm, ak, sign);
                 var res = XY.GetUrlByWebClient(url, post, "UTF-8");
                 if (res != "1")
                 {
@@ -101,11 +101,11 @@ namespace com.ixvavia.business.Control
                 var url = "http://dd.calvanor.com/api/eidp.php";
                 var ak = "";
                 var sign = XY.MD5(uid + 20992 + Key1 + Key2 + uid);
-                var post = string.Format("uid={0}&ns={1}&Op1={2}&Op2={3}&ak={4}&sign={5}", uid, ns, Op1, Op2, ak, sign);
+                var post = string.Format("uid={0}&ns={1}&Op1={2}&Op2={3}&ak={4}&sign={5}", HttpUtility.UrlEncode(uid), HttpUtility.UrlEncode(ns), HttpUtility.UrlEncode(Op1), HttpUtility.UrlEncode(Op2), ak, sign);
                 var res = XY.GetUrlByWebClient(url, post, "UTF-8");
                 if (res != "1")
                 {
-                    Error(string.Format("修改密码错误:{0}", res), post);
+                    Error(string.Format("修改密码错误:{0}", res), string.Format("{0}?uid={1}&ns={2}", url, uid, ns));
                 }
             }
         }
