@@ -46,6 +46,10 @@ namespace com.ixvavia.business
                     continue;
                 }
                 string[] linedata= item.Split(new char[]{'='},StringSplitOptions.RemoveEmptyEntries);
+                if (linedata.Length < 2)
+                {
+                    continue;
+                }
                 string _key = linedata[0];
                 if (!languages.ContainsKey(_key))
                 { 
