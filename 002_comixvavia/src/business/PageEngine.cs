@@ -1,14 +1,20 @@
 using com.ixvavia.database;
 using System.Data;
+using System.Text.RegularExpressions;
 
 namespace com.ixvavia.business
 {
     public class PageEngine
     {
+        private static bool IsModifying(string sql)
+        {
+            return Regex.IsMatch(sql, @"\b(?:delete|update|insert|drop|alter|truncate|create|merge|grant|revoke|deny|into|exec\w*|sp_\w+|xp_\w+)\b");
+        }
+
         public DataTable gt(string selfSql)
         {
             selfSql = selfSql.ToLower();
-            if (selfSql.Contains(" delete ") || selfSql.Contains(" update ") || selfSql.Contains(" insert "))
+            if (IsModifying(selfSql))
             {
                 return new DataTable();
             }
@@ -19,7 +25,7 @@ namespace com.ixvavia.business
         public DataSet gs(string selfSql)
         {
             selfSql = selfSql.ToLower();
-            if (selfSql.Contains(" delete ") || selfSql.Contains(" update ") || selfSql.Contains(" insert "))
+            if (IsModifying(selfSql))
             {
                 return new DataSet();
             }
