@@ -411,7 +411,7 @@ namespace com.ixvavia.business.QT
             string two = app.Setting("qt_money_tojinbi"); //平台币兑换
             string sfour = app.Setting("qt_money_toptb");  //平台币兑换
             string stationname = app.Setting("sys_station_moneyname");
-            decimal station = decimal.Parse(_station);
+            decimal station = 0;
             Currency currency = new Currency();
             Log.Error(string.Format("兑换开始:A"));
             com.ixvavia.model.xy_currency cur = currency.GetMoney(uid);
@@ -440,6 +440,11 @@ namespace com.ixvavia.business.QT
                 
                 try
                 {
+                    station = decimal.Parse(_station);
+                    if (station <= 0)
+                    {
+                        return stationname + "输入错误,不能兑换";
+                    }
                     if (station > jibi)
                     {
                         return stationname + "不足,不能兑换";
@@ -566,6 +571,11 @@ namespace com.ixvavia.business.QT
                         return XY.JToJson(new Rest { error = _returnCode });
                     ra++;
                     RegUser(uid);
+                    r = XY.GetUrlByStream(url, "utf-8");
+                    doc = new XmlDocument();
+                    doc.XmlResolver = null;
+                    doc.LoadXml(r.Trim());
+                    _returnCode = doc.SelectSingleNode("/root/returnCode").InnerText;
                     continue;
                 }
                 break;
