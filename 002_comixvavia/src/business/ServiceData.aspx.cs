@@ -47,7 +47,7 @@ namespace com.ixvavia.business
 
                 //验证权限
                 string ak = Request.Params["ak"];
-                string sk = "REPLACE_WITH_DEFAULT_SK";
+                string sk = null;
                 string pic = Request.Params["pic"];
                 foreach (XmlNode node in docm.DocumentElement.ChildNodes)
                 {
@@ -58,7 +58,7 @@ namespace com.ixvavia.business
                     }
                 }
                 string sign = XY.MD5(pic + 20992 + ak + sk + pic);
-                if (!string.Equals(sign, Request.Params["sign"], StringComparison.OrdinalIgnoreCase))
+                if (sk == null || !string.Equals(sign, Request.Params["sign"], StringComparison.OrdinalIgnoreCase))
                 {
                     Response1.Write(XY.JToJson(new OutJson
                     {
