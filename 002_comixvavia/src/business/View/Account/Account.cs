@@ -553,6 +553,10 @@ namespace com.ixvavia.business.View.Account
                                         break;
                                     }
                                 }
+                                if (key == "")
+                                {
+                                    table[XY.MD5(account)] = HttpContext.Current.Session.SessionID;
+                                }
                             }
                             else
                             {
