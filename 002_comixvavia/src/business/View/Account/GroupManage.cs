@@ -147,7 +147,7 @@ namespace com.ixvavia.business.View.Account
             {
                 return "200";
             }
-            if (group.Permissions.ToUpper().Contains(view.ToUpper()))
+            if (group.Permissions.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Any(p => string.Equals(p, view, StringComparison.OrdinalIgnoreCase)))
             {
                 return "200";
             }
