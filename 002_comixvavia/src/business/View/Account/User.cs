@@ -177,6 +177,11 @@ namespace com.ixvavia.business.View.Account
             xy_rol mod = new xy_rol();
             xy_users user = GetUserByAccount(LoginUser.ID);
             xy_rol urol = rol.GetUserRolById(user.ID);
+            if (urol == null)
+            {
+                urol = new xy_rol { sy_Key = "", sy_Value = "", sy_Key1 = "", sy_Value1 = "", sy_Key2 = "", sy_Value2 = "", Email = "", uid = user.ID, logintime = DateTime.Now, SignInDate = DateTime.Now, CheckMail = false };
+                urol.id = (int)new com.ixvavia.database.Rol().Add(urol);
+            }
              if (urol.sy_Key == "" && urol.sy_Key1 == "" && urol.sy_Key2 == "" && urol.sy_Value == "" && urol.sy_Value1 == "" && urol.sy_Value2 == "")
             {
                 string sy_Key = param["find_qus"];
@@ -398,13 +403,6 @@ namespace com.ixvavia.business.View.Account
                 email = LoginUser.Account + "@163.com";
             }
 
-            string resole = UC_reg.Updata(LoginUser.Account, param["pwd"], param["newp"], email);
-
-            if (resole != "200")
-            {
-                context.Response.Write(resole);
-                return;
-            }
             if (param["newp"].Length < XY.ToInt(app.Setting("sys_user_password_length"), 4))
             {
                 context.Response.Redirect("/message-6.html");
@@ -422,6 +420,13 @@ namespace com.ixvavia.business.View.Account
             }
             else
             {
+                string resole = UC_reg.Updata(LoginUser.Account, param["pwd"], param["newp"], email);
+
+                if (resole != "200")
+                {
+                    context.Response.Write(resole);
+                    return;
+                }
 
                 #region 改chess密码
                 com.ixvavia.business.Control.torretix_dd_calvanor_com.ModPwd(user.ID + "", user.Account, param["newp"], param["newp"]);
@@ -566,7 +571,7 @@ namespace com.ixvavia.business.View.Account
                 bool b = string.Equals(pras["yanzhengma"], XY.Cookie("checkcode"));
                 string yzm = XY.Cookie("checkcode");
 
-                if (!string.Equals(pras["yanzhengma"], XY.Cookie("checkcode"), StringComparison.OrdinalIgnoreCase) && !string.IsNullOrEmpty(XY.Cookie("checkcode")))
+                if (!string.Equals(pras["yanzhengma"], XY.Cookie("checkcode"), StringComparison.OrdinalIgnoreCase) || string.IsNullOrEmpty(XY.Cookie("checkcode")))
                 {
                     context.Response.Write("验证码错误，请确认！");
                     return;
@@ -1026,7 +1031,7 @@ namespace com.ixvavia.business.View.Account
         public string GetCreateLink_new(HttpContext context)
         {
             xy_rol rol_Db = rol.GetRol(LoginUser.ID);
-            string docMail = rol_Db.Email;
+            string docMail = rol_Db == null ? "" : rol_Db.Email;
 
             NameValueCollection param = sdk.Form(context.Request.Params);
             string m_Email = "";
@@ -1208,7 +1213,7 @@ namespace com.ixvavia.business.View.Account
 
             NameValueCollection param = sdk.Form(context.Request.Params);
             string m_Email = "";
-            if (!rol_Db.CheckMail)
+            if (rol_Db == null || !rol_Db.CheckMail)
             {
                 m_Email = param["user_mail"];
             }
@@ -1260,14 +1265,14 @@ namespace com.ixvavia.business.View.Account
 
 
                     rol_Db.Email = m_Email;
-                    rol_Db.CheckMail = true;
+                    rol_Db.CheckMail = false;
                     long num = rol.Update<xy_rol>(rol_Db);
                     XY.Cache.Clear();
                 }
                 else
                 {
                     rol_Db.Email = m_Email;
-                    rol_Db.CheckMail = true;
+                    rol_Db.CheckMail = false;
                     long num = rol.Update<xy_rol>(rol_Db);
 
                 }
@@ -1561,7 +1566,7 @@ namespace com.ixvavia.business.View.Account
 
             if (Convert.ToDateTime(datestr).AddHours(1) > DateTime.Now)
             {
-                xy_users user = GetUserByAccount(username);
+                xy_users user = GetUserByAccount(XY.ToInt(uid, -1));
 
 
                 xy_user_fields user_fields = GetUserFieldById(user.ID);
