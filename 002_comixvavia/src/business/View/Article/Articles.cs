@@ -86,17 +86,17 @@ namespace com.ixvavia.business.View.Article
             int count;
             IList<xy_article> list = _article.GetDatas<xy_article>("", 30, 1,"", out count);
             StringBuilder sb = new StringBuilder();
-            sb.AppendLine("<title>" + station + "</title>");
+            sb.AppendLine("<title>" + System.Security.SecurityElement.Escape(station) + "</title>");
             sb.AppendLine("<link>" + host + "</link>");
             sb.AppendLine("<description>Latest 30 threads</description>");
-            sb.AppendLine("<copyright>Copyright (c) " + station + "</copyright>");
+            sb.AppendLine("<copyright>Copyright (c) " + System.Security.SecurityElement.Escape(station) + "</copyright>");
             sb.AppendLine("<generator>XGSS D7</generator>");
             sb.AppendLine("<pubDate>" + XY.NowTime.ToString("R") + "</pubDate>");
             sb.AppendLine("<ttl>60</ttl>");
             foreach (xy_article a in list)
             {
                 sb.AppendLine("<item>");
-                sb.AppendLine("<title>" + a.Title + "</title>");
+                sb.AppendLine("<title>" + System.Security.SecurityElement.Escape(a.Title) + "</title>");
                 sb.AppendLine("<description><![CDATA[" + a.Html+ "]]></description>");
                 sb.AppendLine("<link>" + host + "/news/" +a.ID + ".html</link>");
                 sb.AppendLine("<pubDate>" + a.AddTime.ToString("R") + "</pubDate>");
