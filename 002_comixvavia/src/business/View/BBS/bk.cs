@@ -53,6 +53,7 @@ namespace com.ixvavia.business.View.BBS
                 string fileName = "";
                 string fileEx = "";
              
+                fileName1 = System.IO.Path.GetFileName(fileName1);
                 var file = System.Web.HttpContext.Current.Request.Files["fileimg"];
                 if (fileName1 != string.Empty)
                 {
@@ -94,7 +95,7 @@ namespace com.ixvavia.business.View.BBS
             string UrlPath1 = "";
 
             string fileSavePath = HttpContext.Current.Server.MapPath("/upload/bbs/");
-            if (context.Request.Files["fileimg1"] != null)
+            if (context.Request.Files["fileimg1"] != null && context.Request.Files["fileimg1"].FileName != string.Empty)
             {
                 string FileName = context.Request.Files["fileimg1"].FileName;
                 string kzm = System.IO.Path.GetExtension(FileName);
@@ -121,6 +122,7 @@ namespace com.ixvavia.business.View.BBS
                 string fileName = "";
                 string fileEx = "";
 
+                fileName1 = System.IO.Path.GetFileName(fileName1);
                 var file = System.Web.HttpContext.Current.Request.Files["fileimg1"];
                 if (fileName1 != string.Empty)
                 {
@@ -137,7 +139,7 @@ namespace com.ixvavia.business.View.BBS
 
             com.ixvavia.DB.Interface.IDataBase _dataBase = com.ixvavia.engine.EngineFactory.CreateEngine();
             string sql = "";
-            if (context.Request.Files["fileimg1"] != null)
+            if (context.Request.Files["fileimg1"] != null && context.Request.Files["fileimg1"].FileName != string.Empty)
             {
                 sql = "update bbs_bk set img='" + SqlText(UrlPath1) + "',bkname='" + SqlText(form["txtBKName1"].Trim()) + "' where id='" + SqlText(form["ida"].Trim()) + "'";
             }
