@@ -59,6 +59,10 @@ namespace com.ixvavia.business.View.Order
                 {
                     return "金额超过设置最大值：" + maxComp;
                 }
+                if (userInfo == null)
+                {
+                    return "充值账号不存在";
+                }
                 rxCode = order.Order(Convert.ToDecimal(compmoney), orderType, Convert.ToInt32(compgame), Convert.ToInt32(compserver), Convert.ToDecimal(compmoney), userInfo.ID, productname, out orderID);
                 if (rxCode == "200")
                 {
