@@ -418,8 +418,9 @@ namespace com.ixvavia.business.View.Order
 
                         new com.ixvavia.database.Currency().Append(user.ID, v_money * compM, "后台补单获得", new InvalidTimeZoneException());
 
-                        // On success the message is set outright rather than appended to.
-                        backmsg = "补单成功！";
+                        // On success nothing is added to the message; the check after the loop
+                        // reports success when no account left any text.
+                        Log.Debug("后台线下补单成功！当前账户为：" + user.Account);
 
                     }
                     catch (Exception e)
