@@ -171,7 +171,7 @@ namespace com.ixvavia.business.View.Sociaty
             string text = stream.ReadToEnd();
             stream.Close();
             string sys_site = app.Setting("sys_site");
-            text = text.Replace("<flash>", flash).Replace("<titlepage>", title).Replace("<domain>", (sys_site == "" ? "/" : sys_site) + "/");
+            text = text.Replace("<flash>", flash).Replace("<titlepage>", HttpUtility.HtmlEncode(title)).Replace("<domain>", (sys_site == "" ? "/" : sys_site) + "/");
             StreamWriter sw = new StreamWriter(fileinfo.FullName, false, System.Text.Encoding.GetEncoding("utf-8"));
             sw.Write(text);
             sw.Close();
@@ -189,7 +189,7 @@ namespace com.ixvavia.business.View.Sociaty
             string text = stream.ReadToEnd();
             stream.Close();
             string sys_site = app.Setting("sys_site");
-            text = text.Replace("<flash>", flash).Replace("<titlepage>", title).Replace("<gid>", gameid).Replace("<sid>", serverid).Replace("<uid>", uid).Replace("<domain>", (sys_site == "" ? "/" : sys_site) + "/");
+            text = text.Replace("<flash>", flash).Replace("<titlepage>", HttpUtility.HtmlEncode(title)).Replace("<gid>", HttpUtility.HtmlEncode(gameid)).Replace("<sid>", HttpUtility.HtmlEncode(serverid)).Replace("<uid>", HttpUtility.HtmlEncode(uid)).Replace("<domain>", (sys_site == "" ? "/" : sys_site) + "/");
             StreamWriter sw = new StreamWriter(fileinfo.FullName, false, System.Text.Encoding.GetEncoding("utf-8"));
             sw.Write(text);
             sw.Close();
@@ -387,7 +387,7 @@ namespace com.ixvavia.business.View.Sociaty
             }
             if (serverid != "-1" && serverid != null)
             {
-                sql = " and youxitankuang.fu ='" + Esc(serverid) + "'";
+                sql += " and youxitankuang.fu ='" + Esc(serverid) + "'";
             }
             if (gameid == "-1" || gameid == null || gameid == "0")
             {
@@ -401,10 +401,10 @@ namespace com.ixvavia.business.View.Sociaty
                 DataSet ds = DB.QueryDataSet("select  top " + shu + " * from (" + "select youxiurl.name,youxiurl.dizhi,youxiurl.url,youxitankuang.fu,youxitankuang.game,case when xy_games.name is NULL then '所有游戏' else xy_games.name end as gamemane,youxitankuang.xian,youxitankuang.id,case when cynelios.Name is NULL then '最新服' else cynelios.Name end as funame from youxitankuang left JOIN youxiurl on youxitankuang.chuangid=youxiurl.id left JOIN xy_games ON youxitankuang.game = xy_games.id  left JOIN cynelios on youxitankuang.fu=cynelios.id where 1=1" +
 
                 " " +
-                  "union select name,dizhi,url,fu,game,'' as gamename,xian,id,'' as funame from youxiurl" +
+                  "union select name,dizhi,url,fu,game,'' as gamename,xian,id,'' as funame from youxiurl where id not in (select chuangid from youxitankuang group by chuangid)" +
                   " " +
                   ") a where a.id not in (" +
-                " select top (" + shu + "*(" + ye + "-1)) b.id from (select youxitankuang.id from youxitankuang union select id from youxiurl " +
+                " select top (" + shu + "*(" + ye + "-1)) b.id from (select youxitankuang.id from youxitankuang union select id from youxiurl where id not in (select chuangid from youxitankuang group by chuangid) " +
 
                 " " +
                   ") b order by b.id desc) order by a.id desc");
@@ -439,7 +439,7 @@ namespace com.ixvavia.business.View.Sociaty
             }
             if (serverid != "-1" && serverid != null)
             {
-                sql = " and youxixiazai.fu ='" + Esc(serverid) + "'";
+                sql += " and youxixiazai.fu ='" + Esc(serverid) + "'";
             }
             count = Convert.ToInt32(DB.QueryDataSet("select count(*) from youxixiazai left JOIN xy_games ON youxixiazai.game = xy_games.id  left JOIN cynelios on youxixiazai.fu=cynelios.id where 1=1 " + sql + "").Tables[0].Rows[0][0].ToString());
             DataSet ds = DB.QueryDataSet("select top " + shu + " youxixiazai.name,youxixiazai.dizhi,youxixiazai.url,xy_games.Name as game,cynelios.Name as fu,youxixiazai.id from youxixiazai left JOIN xy_games ON youxixiazai.game = xy_games.id  left JOIN cynelios on youxixiazai.fu=cynelios.id where 1=1 " + sql + " and youxixiazai.id not in (" +
@@ -507,7 +507,7 @@ namespace com.ixvavia.business.View.Sociaty
                 {
                     string path = HttpContext.Current.Server.MapPath("/zdy");
                     path = path + "//" + selgame;
-                    if (Directory.Exists(path))
+                    if (IsPlainName(selgame) && Directory.Exists(path))
                     {
                         string[] games = Directory.GetDirectories(path);
                         string[] servers = Directory.GetDirectories(path);
@@ -540,7 +540,7 @@ namespace com.ixvavia.business.View.Sociaty
                 {
                     string path = HttpContext.Current.Server.MapPath("/zdy");
                     path = path + "\\" + selgame + "\\" + selserver;
-                    if (Directory.Exists(path))
+                    if (IsPlainName(selgame) && Directory.Exists(path))
                     {
                         string[] games = Directory.GetDirectories(path);
                         string[] filename = Directory.GetDirectories(path);
@@ -597,6 +597,7 @@ namespace com.ixvavia.business.View.Sociaty
         public string getzip(NameValueCollection form)
         {
             string zuid = form["ids"];
+            if (!IsPlainName(zuid)) return "生成失败.";
             string url = HttpContext.Current.Server.MapPath("/zdy/" + zuid);
             if (System.IO.File.Exists(url + ".zip") == false)
             {
@@ -963,6 +964,16 @@ namespace com.ixvavia.business.View.Sociaty
                 if (part.Length == 0 || part == "." || part == ".." || part.IndexOfAny(invalid) >= 0) return false;
             }
             return true;
+        }
+
+        /// <summary>
+        /// 目录名须为普通名称
+        /// </summary>
+        /// <param name="name"></param>
+        /// <returns></returns>
+        private static bool IsPlainName(string name)
+        {
+            return name == null || (name != "." && name != ".." && name.IndexOfAny(Path.GetInvalidFileNameChars()) < 0);
         }
 
         /// <summary>
