@@ -31,6 +31,7 @@ namespace com.ixvavia.business.View.Sociaty
                 if (Directory.Exists(gamedir))
                 {
                     string[] zdydir = Directory.GetDirectories(gamedir);
+                    if (zdydir.Length == 0) return pics;
                     System.Random x = new Random();
                     int number = x.Next(0, zdydir.Length);
                     gamedir = zdydir[number];
