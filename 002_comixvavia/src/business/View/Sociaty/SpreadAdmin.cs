@@ -66,7 +66,7 @@ namespace com.ixvavia.business.View.Sociaty
             {
                 where += " and youxilian.name='" + SqlText(id) + "'";
             }
-            string Count = "select count(*) from youxilian left join xy_games on youxilian.youxi=xy_games.id left join cynelios on youxilian.fu=cynelios.ID where 1=1 and youxilian.name='" + SqlText(id)+"'"+ where;
+            string Count = "select count(*) from youxilian left join xy_games on youxilian.youxi=xy_games.id left join cynelios on youxilian.fu=cynelios.ID where 1=1 " + where;
             string sql = "select top " + shu + " youxilian.id,xy_games.Name as youxi,case when youxilian.fu='-1' then '最新服' else cynelios.Name end fu,youxilian.dizhi,ren,youxilian.sui from youxilian left join (select COUNT(youxilian.sui) as ren,youxilian.sui from youxilian left join xy_user_fields on xy_user_fields.sui=youxilian.sui where xy_user_fields.sui is not null group by youxilian.sui) as cc on cc.sui=youxilian.sui left join xy_games on xy_games.ID=youxilian.youxi left join cynelios on cynelios.ID=youxilian.fu where 1=1 " + where + " and youxilian.id not in (select top (" + shu + "*( " + ye + "-1)) id from youxilian where 1=1 " + where + " order by youxilian.id desc) order by youxilian.id desc";
             DataSet ds = db.QueryDataSet(sql);
             ds.Tables[0].Columns.Add("qian");
