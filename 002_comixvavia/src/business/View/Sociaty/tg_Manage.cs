@@ -284,7 +284,7 @@ namespace com.ixvavia.business.View.Sociaty
                     }
                     else
                     {
-                        info += "前台消耗分成内充订单" + orderId + "申请成功。\n";
+                        info += "前台消耗分成内充订单" + orderId + "添加失败。\n";
                     }
 
                 }
