@@ -75,12 +75,15 @@ namespace com.ixvavia.business.View.Sociaty
                    if (sper != null)
                    {
 
-                       // If spader was not found, the next assignment throws before the null check
-                       // further down is reached.
+                       // If spader was not found, its update is skipped here and the row is
+                       // inserted further down.
                        sper.fcbl = Convert.ToDecimal(form["fcbl"]);
                        _recharge.Update(sper);
-                       spader.SPro = Convert.ToDecimal(form["fcbl"]);
-                       var z = _recharge.Update(spader);
+                       if (spader != null)
+                       {
+                           spader.SPro = Convert.ToDecimal(form["fcbl"]);
+                           var z = _recharge.Update(spader);
+                       }
 
                        var cp = EngineFactory.CreateEngine();
 
