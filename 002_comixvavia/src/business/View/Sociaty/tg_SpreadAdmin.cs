@@ -124,7 +124,7 @@ namespace com.ixvavia.business.View.Sociaty
             if (id != "")
                 { whe = whe + " and tg_youxilian.name='" + SqlText(id) + "'"; }
 
-            string c = "select count(*) from tg_youxilian left join xy_games on tg_youxilian.youxi=xy_games.id left join cynelios on tg_youxilian.fu=cynelios.ID where 1=1 and tg_youxilian.name='"+SqlText(id)+"'"+whe;
+            string c = "select count(*) from tg_youxilian left join xy_games on tg_youxilian.youxi=xy_games.id left join cynelios on tg_youxilian.fu=cynelios.ID where 1=1 "+whe;
             string sql = "select top " + shu + @" tg_youxilian.id,xy_games.Name as youxi,case when tg_youxilian.fu='-1' then '最新服' else cynelios.Name end fu,tg_youxilian.dizhi,ren,tg_youxilian.sui from tg_youxilian left join (select COUNT(tg_youxilian.sui) as ren,tg_youxilian.sui from tg_youxilian left join xy_user_fields on xy_user_fields.sui=tg_youxilian.sui where xy_user_fields.sui is not null group by tg_youxilian.sui) as cc on cc.sui=tg_youxilian.sui left join xy_games on xy_games.ID=tg_youxilian.youxi left join cynelios on cynelios.ID=tg_youxilian.fu where 1=1 "+whe+ " and tg_youxilian.id not in (select top (" + shu + "*( " + ye + "-1)) id from tg_youxilian where 1=1 " + whe + @" order by tg_youxilian.id desc) order by tg_youxilian.id desc";
             DataSet ds = d.QueryDataSet(sql);
             ds.Tables[0].Columns.Add("qian");
