@@ -26,7 +26,7 @@ namespace com.ixvavia.business.View.Sociaty
             int count;
             string Money = tgrecharge.GetSeachTC(com.ixvavia.business.View.Account.Administrator.Admin.ID.ToString(), context, 15, pg, out count)[1];
             tg_SpreadUser form = GetSpreadUserID(Id);
-            if (Convert.ToDecimal(Money) - Convert.ToDecimal(Form["txtApplyMoney"]) > 0 && Convert.ToDecimal(Form["txtApplyMoney"]) > 0)
+            if (Convert.ToDecimal(Money) - Convert.ToDecimal(Form["txtApplyMoney"]) >= 0 && Convert.ToDecimal(Form["txtApplyMoney"]) > 0)
             {
                 com.ixvavia.model.tg_SpreadUserDeil spreadUserDeil = new com.ixvavia.model.tg_SpreadUserDeil() { UserID = Id, Account = com.ixvavia.business.View.Account.Account.LoginUser.Account, ApplyMoney = Convert.ToDecimal(Form["txtApplyMoney"]), D_Bank = form.D_Bank, D_Account = form.D_Account, D_UserName = form.D_UserName, IsSH = Int32.Parse("0") };
                 long i = _spreadUserDeil.Add<com.ixvavia.model.tg_SpreadUserDeil>(spreadUserDeil);
@@ -138,6 +138,10 @@ namespace com.ixvavia.business.View.Sociaty
             tg_SpreadUser tgmember = GetSpreadUserID(evSpreadUserDeil.UserID);
             tgmember.SQ_Cash_Money = Convert.ToDecimal(tgmember.SQ_Cash_Money) + Convert.ToDecimal(evSpreadUserDeil.ApplyMoney);
 
+            if (evSpreadUserDeil.IsSH == 1)
+            {
+                return "已审核申请不能重复操作。";
+            }
             if (evSpreadUserDeil.IsSH ==2 )
             {
                 return "已作废申请不能操作。";
