@@ -87,7 +87,7 @@ namespace com.ixvavia.business.View.Sociaty
 				"') and datediff(day,DateTime,GETDATE())=0) chongzhishu"
 			});
 			DataTable dataTable2 = dataBase.Query(sql2);
-			if (dataTable.Rows.Count > 0)
+			if (dataTable2.Rows.Count > 0)
 			{
 				array[5] = this.huan(dataTable2.Rows[0]["renshu"].ToString());
 				array[6] = this.huan(dataTable2.Rows[0]["chongzhishu"].ToString());
