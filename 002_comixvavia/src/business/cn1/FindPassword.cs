@@ -30,7 +30,7 @@ namespace com.ixvavia.business.cn1
                     {
                         return "303";
                     }
-                    manage.EngineSql("update xy_mailpassword set navthis = 0 where ID!=" + num);
+                    manage.EngineSql("update xy_mailpassword set navthis = 0 where ID!=" + num + " and uid=" + user.ID);
                     string str = app.Setting("sys_site").ToString();
                     List<string> toUser = new List<string> {
                         userfile.Email
