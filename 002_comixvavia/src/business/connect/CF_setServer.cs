@@ -171,7 +171,7 @@ namespace com.ixvavia.business.connect
             }
             cf_merchants user = new cUser().GetUser(lid);
 
-            string sqlstr = @" select tg_Recharge.dingdan,tg_Recharge.DateTime,tg_Recharge.R_Account,tg_Recharge.GameName,tg_Recharge.ServerName, CONVERT(decimal(12,2),xy_order.PayMoney) as PayMoney,tg_Recharge.SPro,tg_Recharge.SProEr,
+            string sqlstr = @" select * from ( select tg_Recharge.dingdan,tg_Recharge.DateTime,tg_Recharge.R_Account,tg_Recharge.GameName,tg_Recharge.ServerName, CONVERT(decimal(12,2),xy_order.PayMoney) as PayMoney,tg_Recharge.SPro,tg_Recharge.SProEr,
  ( CONVERT(decimal(12,2), xy_order.PayMoney*tg_Recharge.SPro/100)) as D_Money,tg_Recharge.D_MoneyEr
 ,tg_Recharge.Spread_ID ,tg_Recharge.ID,tg_Recharge.Userid,tg_Recharge.GameID,tg_Recharge.ServerID
 from (select * from tg_Recharge t1 where id=
