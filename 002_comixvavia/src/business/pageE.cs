@@ -241,11 +241,13 @@ namespace com.ixvavia.business {
                 if (p[5] != 0 && p[5] < this.PageTotal - 1) {
                     this.writeSpan(writer, "...");
                     this.writeLinkButton(writer, this.PageTotal);
-                    this.writeLinkButton(writer, (this.CurPage + 1).ToString(), this.NextText);
                 }
                 if (p[5] != 0 && p[5] == this.PageTotal - 1) {
                     this.writeLinkButton(writer, this.PageTotal);
 
+                }
+                if (this.CurPage < this.PageTotal) {
+                    this.writeLinkButton(writer, (this.CurPage + 1).ToString(), this.NextText);
                 }
             }
         }
