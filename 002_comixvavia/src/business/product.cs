@@ -152,8 +152,8 @@ namespace com.ixvavia.business
                 string othercont = form["othercont"];//其它值
                 string[] cards = card.Split(new string[] { "\r\n", "\n", "\r" }, StringSplitOptions.RemoveEmptyEntries);//主数据从textarea1           
                 string[] cardpasss = cardpass.Split(new string[] { "\r\n", "\n", "\r" }, StringSplitOptions.RemoveEmptyEntries);//主数据从textarea2                
-                string[] others = card.Split(new string[] { "\r\n", "\n", "\r" }, StringSplitOptions.RemoveEmptyEntries);//副数据从textarea1   
-                string[] otherconts = cardpass.Split(new string[] { "\r\n", "\n", "\r" }, StringSplitOptions.RemoveEmptyEntries);//副数据从textarea2            
+                string[] others = (other ?? "").Split(new string[] { "\r\n", "\n", "\r" }, StringSplitOptions.RemoveEmptyEntries);//副数据从textarea1   
+                string[] otherconts = (othercont ?? "").Split(new string[] { "\r\n", "\n", "\r" }, StringSplitOptions.RemoveEmptyEntries);//副数据从textarea2            
                 int count = cards.Count();//获取数据行数                
                 var user = com.ixvavia.business.View.Account.Account.LoginUser;//当时登录用户                
                 xy_users us = new View.Account.User().GetUserByAccount(user.Account);
@@ -161,7 +161,7 @@ namespace com.ixvavia.business
                 string sendtime = "--";
                 bool issend = false;
                 bool isdeletes = false;
-                long ids = _product.Add(new xy_product() { pName = Name, pWorth = pWorth, pSellNumber = pSellNumber, pNumber = pNumber, pVipNeed = pVipNeed, pIsRecommend = pIsRecommend, pIsVirtual = pIsAutomatically, pIsAutomatically = pIsAutomatic, pIsDiscount = pIsDiscount, pDiscount = Discount, pUpTime = XY.ToDateTime(pUpTime), pUnderTime = XY.ToDateTime(pUnderTime), pIntroduce = pIntroduce, pClass = pClass, isdelete = isdelete, imgurl1 = imgurl1, imgurl2 = imgurl2, imgurl3 = imgurl3, imgurl4 = imgurl4, imgurl5 = imgurl5, imgurl6 = imgurl6, imgurl7 = imgurl7, imgurl8 = imgurl8, imgurl9 = imgurl9, imgurl10 = imgurl10, disprice = disp, index = index, what = form["isVirtual"] });
+                long ids = _product.Add(new xy_product() { pName = Name, pWorth = pWorth, pSellNumber = pSellNumber, pNumber = pNumber, pVipNeed = pVipNeed, pIsRecommend = pIsRecommend, pIsVirtual = pIsAutomatically, pIsAutomatically = pIsAutomatic, pIsDiscount = pIsDiscount, pDiscount = Denominator, pUpTime = XY.ToDateTime(pUpTime), pUnderTime = XY.ToDateTime(pUnderTime), pIntroduce = pIntroduce, pClass = pClass, isdelete = isdelete, imgurl1 = imgurl1, imgurl2 = imgurl2, imgurl3 = imgurl3, imgurl4 = imgurl4, imgurl5 = imgurl5, imgurl6 = imgurl6, imgurl7 = imgurl7, imgurl8 = imgurl8, imgurl9 = imgurl9, imgurl10 = imgurl10, disprice = disp, index = index, what = form["isVirtual"] });
                 if (ids > 0)//絮认存入成功
                 {
 
@@ -169,7 +169,7 @@ namespace com.ixvavia.business
                     {
                         if (others != null)//填充附属数据
                         {
-                            for (int i = 0; i < count; i++)
+                            for (int i = 0; i < others.Length; i++)
                             {
                                 if (others[i].Trim() == "")
                                 {
@@ -204,7 +204,7 @@ namespace com.ixvavia.business
                     {
                         if (others != null && otherconts != null)//填充附属数据
                         {
-                            for (int i = 0; i < count; i++)
+                            for (int i = 0; i < others.Length; i++)
                             {
                                 if (others[i].Trim() == "")
                                 {
@@ -216,7 +216,7 @@ namespace com.ixvavia.business
                                      {
                                          pID = XY.ToInt(ids),
                                          Key = others[i],
-                                         Values = otherconts[i]
+                                         Values = i < otherconts.Length ? otherconts[i] : ""
                                      }
                                      );
                                 }
@@ -230,7 +230,7 @@ namespace com.ixvavia.business
                             }
                             else
                             {
-                                long o = new com.ixvavia.database.product().Add(new xy_VitualProduct() { pId = XY.ToInt(ids), Name = Name, Uid = us.ID, cardId = cards[i], pswd = cardpasss[i], addTime = addtime, sendTime = sendtime, isSend = issend, sendUser = "", isdelete = isdeletes });
+                                long o = new com.ixvavia.database.product().Add(new xy_VitualProduct() { pId = XY.ToInt(ids), Name = Name, Uid = us.ID, cardId = cards[i], pswd = i < cardpasss.Length ? cardpasss[i] : "", addTime = addtime, sendTime = sendtime, isSend = issend, sendUser = "", isdelete = isdeletes });
                             }
                         }
                     }
@@ -258,7 +258,7 @@ namespace com.ixvavia.business
             int count = 0;
             IList<xy_product> list = _product.GetList(10, 1, out count);//查询全部数据绑定表单
             xy_product pt = new xy_product() { ID = pid };//获取选中ID
-            int atid = XY.ToInt(pt);
+            int atid = XY.ToInt(pt.ID);
             int i = new com.ixvavia.database.product().DeleteProduce(atid);
             if (i > 0)
             {
