@@ -52,6 +52,7 @@ namespace com.yeepay.Utils
 
                         //新的url地址,重新构造HttpWebRequest 
                         //(New url address,reconstruct a new HttpWebRequest)
+                        httpWebResponse.Close();
                         httpWebRequest = (HttpWebRequest)WebRequest.Create(url + para);
                         httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse();
                     }
@@ -59,6 +60,8 @@ namespace com.yeepay.Utils
                     //发送http请求，返回结果 (Send request-->return response)
                     StreamReader sr = new StreamReader(httpWebResponse.GetResponseStream(), Encoding.GetEncoding(encodingName));
                     retVal = sr.ReadToEnd();
+                    sr.Close();
+                    httpWebResponse.Close();
                 }
                 catch (Exception ex)
                 {
@@ -123,15 +126,19 @@ namespace com.yeepay.Utils
                     WebResponse webResponse = request.GetResponse();
                     Stream sr = webResponse.GetResponseStream();
                     byte[] bBuffer = new byte[512];
+                    Decoder decoder = System.Text.Encoding.GetEncoding(encodingName).GetDecoder();
                     int iLength = sr.Read(bBuffer, 0, 512);
                     while (iLength > 0)
                     {
                         //转换编码
                         //(Convert Encoding)
-                        Encoding encode = System.Text.Encoding.GetEncoding(encodingName);
-                        retVal = retVal + encode.GetString(bBuffer, 0, iLength);
+                        char[] cBuffer = new char[decoder.GetCharCount(bBuffer, 0, iLength)];
+                        decoder.GetChars(bBuffer, 0, iLength, cBuffer, 0);
+                        retVal = retVal + new string(cBuffer);
                         iLength = sr.Read(bBuffer, 0, 512);
                     }
+                    sr.Close();
+                    webResponse.Close();
                     return retVal;
                 }
                 catch (Exception ex)
