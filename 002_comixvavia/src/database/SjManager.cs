@@ -69,7 +69,7 @@ namespace com.ixvavia.database
                 + "(select COUNT(*) from dbo.xy_user_fields where datediff(week,AppendTime,GETDATE())=0) bzxzcyh,(select COUNT(*) from xy_order t1 where id=(select min(ID) from xy_order t2 where t1.UserId=t2.UserId) and datediff(week,PayTime,GETDATE())=0 and PayResults<>'补单成功' and PayResults<>'补单失败' and PayResults<>'后台补单' and PayResults<>'未充值') jtxzcyh,"
                 + "( select isnull(SUM(PayMoney),0) from dbo.xy_order where  OnPay=1 and datediff(week,PayTime,GETDATE())=0) bzczrc,"
                 + "( select COUNT(*) from dbo.xy_user_fields where datediff(MONTH,AppendTime,GETDATE())=0) byxzcyh,(select COUNT(*) from xy_order t1 where id=(select min(ID) from xy_order t2 where t1.UserId=t2.UserId) and datediff(MONTH,PayTime,GETDATE())=0 and PayResults<>'补单成功' and PayResults<>'补单失败' and PayResults<>'后台补单' and PayResults<>'未充值') jtxzcyh,"
-                + "(select isnull(SUM(PayMoney),0) from dbo.xy_order where datediff(MONTH,PayTime,GETDATE())=0)byczje,"
+                + "(select isnull(SUM(PayMoney),0) from dbo.xy_order where  OnPay=1 and datediff(MONTH,PayTime,GETDATE())=0)byczje,"
                 + "(select COUNT(*) from dbo.xy_user_fields) ljzcyh,(select COUNT(*) from xy_order o1 where id=(select min(ID) from xy_order o2 where o1.UserId=o2.UserId) and PayResults='已充值') ljczrc,"
                 + "( select isnull(SUM(PayMoney),0) from dbo.xy_order where PayResults='已充值') ljczje,"
                 + "( select isnull(SUM(PayMoney),0) from dbo.xy_order where  PayResults='已充值' and datediff(DD,PayTime,GETDATE())=0)dtczsum,"
