@@ -6,6 +6,7 @@ using System.Text;
 using System.Web;
 
 using System.Security.Cryptography;
+using System.Text.RegularExpressions;
 
 /// <summary>
 /// 全局公用函数。
@@ -54,7 +55,9 @@ public class sdk
     public static byte[] StreamToBytes(System.IO.Stream stream)
     {
         byte[] bytes = new byte[stream.Length];
-        stream.Read(bytes, 0, bytes.Length);
+        stream.Seek(0, System.IO.SeekOrigin.Begin);
+        int read = 0, n;
+        while (read < bytes.Length && (n = stream.Read(bytes, read, bytes.Length - read)) > 0) read += n;
         // 设置当前流的位置为流的开始 
         stream.Seek(0, System.IO.SeekOrigin.Begin);
         return bytes;
@@ -162,10 +165,9 @@ public class sdk
     public static string UnBBS(string code)
     {
         if (string.IsNullOrEmpty(code)) return code;
-        code = code.ToLower();
         foreach (var s in cos)
         {
-            code = code.Replace(s, " " +Guid.NewGuid().ToString().Replace("-","")+" ");
+            code = Regex.Replace(code, Regex.Escape(s), " " +Guid.NewGuid().ToString().Replace("-","")+" ", RegexOptions.IgnoreCase);
         } 
 
         code = sdk.Form(code);
@@ -179,11 +181,16 @@ public class sdk
     {
         if (string.IsNullOrEmpty(code)) return code;
         code = code.ToLower();
-        foreach (var s in cos)
+        string prev;
+        do
         {
-            code = code.Replace(s, "");
-        }
-        code = code.Replace("<", "").Replace(">", "").Replace("&lt;", "").Replace("&gt;", "").Replace("'", "").Replace("&#39;", "");
+            prev = code;
+            foreach (var s in cos)
+            {
+                code = code.Replace(s, "");
+            }
+            code = code.Replace("<", "").Replace(">", "").Replace("&lt;", "").Replace("&gt;", "").Replace("'", "").Replace("&#39;", "").Replace("\"", "").Replace("&quot;", "");
+        } while (code != prev);
         return code;
     }
 
