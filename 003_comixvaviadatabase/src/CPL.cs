@@ -230,7 +230,7 @@ namespace com.ixvavia.database
                 }
                 if (AppendSpr(info.PropertyType))
                 {
-                    builder2.Append("'" + obj2.ToString().Replace("'", "''") + "',");
+                    builder2.Append(obj2 == null ? "NULL," : "'" + obj2.ToString().Replace("'", "''") + "',");
                 }
                 else
                 {
