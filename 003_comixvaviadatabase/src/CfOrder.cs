@@ -124,6 +124,12 @@ namespace com.ixvavia.database
 
                 sb.Append("[" + name + "],");
 
+                if (value == null)
+                {
+                    sbValues.Append("NULL,");
+                    continue;
+                }
+
                 #region 获取值
                 if (propertyInfo.PropertyType.Name == "Boolean")
                 {
@@ -156,7 +162,7 @@ namespace com.ixvavia.database
             str = str.Substring(0, str.Length - 1);
             sql += str + ")";
 
-            return sql + " ; SELECT max(id) FROM " + typeStr;
+            return sql + " ; SELECT SCOPE_IDENTITY()";
         }
 
         /// <summary>
@@ -457,8 +463,9 @@ namespace com.ixvavia.database
 
         public IList<cf_order> GetSendOrder(int count, int maxSend)
         {
-            string strSql = string.Format("select top {0} * from cf_order where EndOff=0 and SendCount<{1} and PayResult='{2}' and PayGameResult='{3}'","10000","10000","是","是");
-            return GetDatas<cf_order>(strSql); 
+            string strSql = string.Format("select top {0} * from cf_order where EndOff=0 and SendCount<{1} and PayResult='{2}' and PayGameResult='{3}'",count,maxSend,"是","是");
+            IDataBase db = engine.EngineFactory.CreateEngine();
+            return DataTableToList<cf_order>(db.Query(strSql)); 
         }
     }
 }
