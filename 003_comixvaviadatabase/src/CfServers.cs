@@ -317,7 +317,7 @@ namespace com.ixvavia.database
             {
                 where += " and m.ServerId =" + serverid;
             }
-            string sql = "select top " + pageSize + "*  from (select ROW_NUMBER() over (order by ID desc)row,* from  cf_servers)m inner join dbo.xy_games g on g.ID=m.GameID   inner join cynelios s on m.ServerID=s.ID where m.isdelete=0 " + where + " and m.row>(" + pageSize + "*(" + pageIndex + "-1)) order by m.ID desc";
+            string sql = "select top " + pageSize + "*  from (select ROW_NUMBER() over (order by ID desc)row,* from  cf_servers m where m.isdelete=0 " + where + ")m inner join dbo.xy_games g on g.ID=m.GameID   inner join cynelios s on m.ServerID=s.ID where m.row>(" + pageSize + "*(" + pageIndex + "-1)) order by m.ID desc";
             XY.Cache.Delete(XY.MD5(sql));
             string sqlcount = "select count(*) from (select ROW_NUMBER() over (order by ID desc)row,* from cf_servers)m inner join dbo.xy_games g on g.ID=m.GameID inner join dbo.cynelios s on m.ServerID=s.ID where m.isdelete=0";
             if (gameid != 0 && gameid != -1)
@@ -365,7 +365,7 @@ namespace com.ixvavia.database
             IDataBase engine = EngineFactory.CreateEngine();
             if (pageIndex <= 0)
                 pageIndex = 1;
-            string sql = string.Format("select top {0} * from(select ROW_NUMBER() OVER (order by {1} desc) as row,* from {2} {3})a where a.row >( {4} * ({5}-1))", pageSize, "cf_servers.ID", tableName, whereAndOrderby, pageSize, pageIndex);
+            string sql = string.Format("select top {0} * from(select ROW_NUMBER() OVER (order by {1} desc) as row,cf_servers.* from {2} {3})a where a.row >( {4} * ({5}-1))", pageSize, "cf_servers.ID", tableName, whereAndOrderby, pageSize, pageIndex);
 
             string countsql = string.Format("select count(*) from {0} {1}", tableName, whereAndOrderby);
 
@@ -388,7 +388,9 @@ namespace com.ixvavia.database
         #region 一键链接处理
         public cf_gamelink GetGameLink(int gameid,int uid)
         {
-            IList<cf_gamelink> list = GetDatas<cf_gamelink>("select * from cf_gamelink where [uid] = '" + uid + "' and [gameid]='" + gameid + "'");
+            string sql = "select * from cf_gamelink where [uid] = '" + uid + "' and [gameid]='" + gameid + "'";
+            XY.Cache.Delete(XY.MD5(sql));
+            IList<cf_gamelink> list = GetDatas<cf_gamelink>(sql);
             if (list.Count > 0)
             {
                 return list[0];
