@@ -44,7 +44,7 @@ namespace BackEnd.Tests
             var ts = new DateTime(2024, 5, 6, 7, 8, 9);
             Assert.Equal(1, new General().Add(Account(ts)));
             Assert.Equal("insert into xy_useraccount ([Account],[RealName],[Ts],[Enable],[UsePeople],[Users])VALUES('6222''01','张三','"
-                + ts + "',1,'ICBC',7) ; SELECT max(id) FROM xy_useraccount", Assert.Single(engine.Sql));
+                + ts + "',1,'ICBC',7) ; SELECT SCOPE_IDENTITY()", Assert.Single(engine.Sql));
         }
 
         [Fact]

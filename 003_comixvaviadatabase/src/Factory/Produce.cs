@@ -172,7 +172,7 @@ namespace com.ixvavia.database.Factory
             sqlA = strColumnValue.ToString();
             sqlA = sqlA.Substring(0, sqlA.Length - 1);
             sql = sql + sqlA + ")";
-            return sql + " ; SELECT max(id) FROM " + tableName;
+            return sql + " ; SELECT SCOPE_IDENTITY()";
         }
         #endregion 增加一条数据
 
