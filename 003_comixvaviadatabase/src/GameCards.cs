@@ -322,10 +322,10 @@ sqlx + "   group by CName";
                 listA.Tables[0].Rows[i]["SY_SL"] = entitySY.Tables[0].Rows[0]["SY_SL"].ToString();
 
             }
-            DataSet listB= GetDataSet("select isnull(count (*),0) count from xy_gamecard");
+            DataSet listB= GetDataSet("select isnull(count (distinct CName),0) count from xy_gamecard");
             if (gameid != "-1" && gameid != "" && gameid != null || serverid != "-1" && serverid != "" && serverid != null)
             {
-                listB = GetDataSet("select isnull(count (*),0) count from xy_gamecard "+sqlc);
+                listB = GetDataSet("select isnull(count (distinct CName),0) count from xy_gamecard "+sqlc);
             }
             count = int.Parse(listB.Tables[0].Rows[0]["count"].ToString());
             return listA;
@@ -466,7 +466,9 @@ sqlx + "   group by CName";
                     return "该服礼包暂不开启发放";
                 }
 
-                IList<xy_cards> listA = GetDatas2<xy_cards>("select top 1 * from xy_cards where [IsReceive]=0 and [CardId]=" + card.ID + "");
+                string sqlA = "select top 1 * from xy_cards where [IsReceive]=0 and [CardId]=" + card.ID + "";
+                XY.Cache.Delete(XY.MD5(sqlA));
+                IList<xy_cards> listA = GetDatas2<xy_cards>(sqlA);
                 if (listA.Count > 0)
                 {
                     xy_cards entityy = listA[0];
@@ -474,10 +476,12 @@ sqlx + "   group by CName";
                     xy_mycard entityA = new xy_mycard() { Card = entityy.CardInfo, GameId = gid, ServerId = sid, Time = XY.NowTime, UserID = uid,CardType=(int)card.ID,CardName=card.CName };
 
                     entityy.IsReceive = true;
-                    Update<xy_cards>(entityy);
-                    Add<xy_mycard>(entityA);
+                    if (_engine.Update("update xy_cards set [IsReceive]=1 where [IsReceive]=0 and [ID]=" + entityy.ID) > 0)
+                    {
+                        Add<xy_mycard>(entityA);
 
-                    return entityA.Card;
+                        return entityA.Card;
+                    }
                 }
             }
             return "-error-";
