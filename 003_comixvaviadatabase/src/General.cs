@@ -23,13 +23,23 @@ namespace com.ixvavia.database
             {
                 pageIndex = 1;
             }
-            string SQL = string.Format(@"select top {0} a.* from(select ROW_NUMBER() OVER (order by {1} desc) as row,* from {2} {3})a where a.row >( {4} * ({5}-1))", pageSize, "ID", tableName, whereAndOrderby, pageSize, pageIndex);
+            string whereSql = whereAndOrderby ?? "";
+            string orderbySql = "ID desc";
+            int orderIndex = whereSql.LastIndexOf("order by", StringComparison.OrdinalIgnoreCase);
+            if (orderIndex >= 0)
+            {
+                orderbySql = whereSql.Substring(orderIndex + 8);
+                whereSql = whereSql.Substring(0, orderIndex);
+            }
+            string SQL = string.Format(@"select top {0} a.* from(select ROW_NUMBER() OVER (order by {1}) as row,* from {2} {3})a where a.row >( {4} * ({5}-1))", pageSize, orderbySql, tableName, whereSql, pageSize, pageIndex);
+            SQL = SecuritySql.Security(SQL, "General.GetDatas<T> paged");
             string key = XY.MD5(SQL);
             string keyCount = key + "_count";
             object data = XY.Cache.Get(key);
             if (data == null)
             {
-                string CountSql = string.Format(@"select count(*) from {0} {1}", tableName, whereAndOrderby);
+                string CountSql = string.Format(@"select count(*) from {0} {1}", tableName, whereSql);
+                CountSql = SecuritySql.Security(CountSql, "General.GetDatas<T> paged count");
                 DataTable table = _engine.Query(SQL);
                 DataTable countTable = _engine.Query(CountSql);
                 try
