@@ -239,7 +239,11 @@ namespace com.ixvavia.database
                         val = 0;
                     }
                 }
-                if (AppendSpr(pro.PropertyType))
+                if (val == null)
+                {
+                    valuesStringBuilder.Append("NULL,");
+                }
+                else if (AppendSpr(pro.PropertyType))
                 {
                     valuesStringBuilder.Append("'" + val.ToString().Replace("'", "''") + "',");
                 }
@@ -256,7 +260,7 @@ namespace com.ixvavia.database
             string strsql1 = valuesStringBuilder.ToString();
             strsql1 = strsql1.Substring(0, strsql1.Length - 1);
             sqlstr += strsql1 + ")";
-            sqlstr += " ; SELECT max(id) FROM " + TableName;
+            sqlstr += " ; SELECT SCOPE_IDENTITY()";
 
             return sqlstr;
         }
@@ -771,23 +775,23 @@ namespace com.ixvavia.database
             }
             if (start != null)
             {
-                sqlszf += " and g.PayTime >= '" + start.Value + "' ";
+                sqlszf += " and o.PayTime >= '" + start.Value + "' ";
             }
             if (end != null)
             {
-                sqlszf += " and g.PayTime <= '" + end.Value + "' ";
+                sqlszf += " and o.PayTime <= '" + end.Value + "' ";
             }
             if (IsPay == "1" && IsPay != null)
             {
-                sqlszf += " and g.OnPay ='true' ";
+                sqlszf += " and o.OnPay ='true' ";
             }
             else if (IsPay == "2" && IsPay != null)
             {
-                sqlszf += " and g.OnPay ='false'";
+                sqlszf += " and o.OnPay ='false'";
             }
             if (paymoney_end != 0)
             {
-                sqlszf += " and g.PayMoney>=" + paymoney_start + " and g.PayMoney<=" + paymoney_end;
+                sqlszf += " and o.PayMoney>=" + paymoney_start + " and o.PayMoney<=" + paymoney_end;
             }
             DataSet ds = GetDataSet(sql + sqlszf);
             DataSet sum = GetDataSet(" select * from xy_gameorder g inner join dbo.xy_order o on  g.OrderId=o.ID where 1=1 " + sqlszf + "");
@@ -942,7 +946,7 @@ namespace com.ixvavia.database
                 end = " and  DATEDIFF(DAY,'" + addend.Value + "',Date)<=0 ";
             }
             string sql = "select top " + pageSize + "  ID,OrderId,PayMoney,VMoney,Date,UserId, PayResults  from xy_stationOrder where ID not in" +
-" ( select top (" + pageSize + "*(" + pageIndex + "-1)) ID from xy_stationOrder where 1=1 and UserId=" + SqlNumber(userid) + str + end + " order by Date desc)";
+" ( select top (" + pageSize + "*(" + pageIndex + "-1)) ID from xy_stationOrder where 1=1" + (userid != "" ? " and UserId=" + SqlNumber(userid) : "") + str + end + " order by Date desc)";
 
             if (userid != "")
             {
@@ -964,31 +968,32 @@ namespace com.ixvavia.database
 
         public DataSet GetGamePay(string userid, DateTime? addstart, DateTime? addend, string compgame, string compserver, int pageSize, int pageIndex)
         {
-            string sql = "select  top " + pageSize + " d.OrderId,o.id,o.PayMoney,o.PayTime,o.userid,o.GameResults, " +
-"o.gameid,o.serverid,(g.Name)gamename,(s.Name)servername from " +
- "(select ROW_NUMBER() over (order by PayTime desc)row,* from dbo.xy_gameorder )o inner join dbo.xy_games g on o.gameid=g.ID " +
- "inner join dbo.cynelios s on o.serverid=s.ID inner join dbo.xy_order d on o.OrderId=d.ID where 1=1 and o.row>(" + pageSize + "*(" + pageIndex + "-1))";
+            string sqlw = "";
 
             if (userid != "")
             {
-                sql += " and o.UserID=" + SqlNumber(userid);
+                sqlw += " and o.UserID=" + SqlNumber(userid);
             }
             if (addstart != null)
             {
-                sql += " and o.PayTime >= '" + addstart.Value + "' ";
+                sqlw += " and o.PayTime >= '" + addstart.Value + "' ";
             }
             if (addend != null)
             {
-                sql += " and o.PayTime <= '" + addend.Value + "' ";
+                sqlw += " and o.PayTime <= '" + addend.Value + "' ";
             }
             if (compgame != "" && compgame != "-1" && compgame != null)
             {
-                sql += " and o.gameid=" + SqlNumber(compgame);
+                sqlw += " and o.gameid=" + SqlNumber(compgame);
             }
             if (compserver != "" && compserver != "-1" && compserver != null)
             {
-                sql += " and o.serverid=" + SqlNumber(compserver);
+                sqlw += " and o.serverid=" + SqlNumber(compserver);
             }
+            string sql = "select  top " + pageSize + " d.OrderId,o.id,o.PayMoney,o.PayTime,o.userid,o.GameResults, " +
+"o.gameid,o.serverid,(g.Name)gamename,(s.Name)servername from " +
+ "(select ROW_NUMBER() over (order by PayTime desc)row,* from dbo.xy_gameorder o where 1=1 " + sqlw + " )o inner join dbo.xy_games g on o.gameid=g.ID " +
+ "inner join dbo.cynelios s on o.serverid=s.ID inner join dbo.xy_order d on o.OrderId=d.ID where 1=1 and o.row>(" + pageSize + "*(" + pageIndex + "-1))";
             sql += " order by o.PayTime desc";
             DataSet ds = GetDataSet(sql);
             return ds;
