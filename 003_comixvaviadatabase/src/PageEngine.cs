@@ -53,7 +53,7 @@ namespace com.ixvavia.database
                 pageIndex = 1;
             }
 
-            string sqlSource = string.Format("select top {0} a.* from(select ROW_NUMBER() OVER (order by {1} desc) as row,* from {2} {3})a where a.row >( {4} * ({5}-1))", pageSize, "ID", tableName, whereAndOrderby, pageSize, pageIndex);
+            string sqlSource = string.Format("select top {0} a.* from(select ROW_NUMBER() OVER (order by {1} desc) as row,* from {2} {3})a where a.row >( {4} * ({5}-1)) order by a.row", pageSize, "ID", tableName, whereAndOrderby, pageSize, pageIndex);
             string path = XY.MD5(sqlSource);//MD5
             string counts = path + "_count";
             object list = XY.Cache.Get(path);
@@ -243,7 +243,11 @@ namespace com.ixvavia.database
                         obj = 0;
                     }
                 }
-                if (AppendSpr(prop.PropertyType))
+                if (obj == null)
+                {
+                    sbValue.Append("NULL,");
+                }
+                else if (AppendSpr(prop.PropertyType))
                 {
                     sbValue.Append("'" + obj.ToString().Replace("'", "''") + "',");
                 }
@@ -261,7 +265,7 @@ namespace com.ixvavia.database
             col = col.Substring(0, col.Length - 1);
             insertSql += col + ")";
 
-            return insertSql + " ; SELECT max(id) FROM " + tableName;
+            return insertSql + " ; SELECT SCOPE_IDENTITY()";
         }    
 
         #endregion
