@@ -210,7 +210,11 @@ namespace com.ixvavia.database
 
                 }
 
-                if (AppendSpr(field.PropertyType))
+                if (value == null)
+                {
+                    ins_value.Append("NULL,");
+                }
+                else if (AppendSpr(field.PropertyType))
                 {
                     ins_value.Append("'" + value.ToString().Replace("'", "''") + "',");
                 }
@@ -230,7 +234,7 @@ namespace com.ixvavia.database
             string insvalue = ins_value.ToString();
             insvalue = insvalue.Substring(0, insvalue.Length - 1);
             insertSql = insertSql + insvalue + ")";
-            insertSql += " ; SELECT max(id) FROM " + TableName;
+            insertSql += " ; SELECT SCOPE_IDENTITY()";
 
             #endregion
 
