@@ -169,13 +169,17 @@ namespace com.ixvavia.database.QT
         public int Edit(xy_QT_Game game)
         {
             string ssql = Produce.Update<xy_QT_Game>(game);
-            return _engine.Update(ssql);
+            int result = _engine.Update(ssql);
+            XY.Cache.Clear();
+            return result;
         }
 
         public int Edit(xy_QT_room room)
         {
             string ssql = Produce.Update<xy_QT_room>(room);
-            return _engine.Update(ssql);
+            int result = _engine.Update(ssql);
+            XY.Cache.Clear();
+            return result;
         }
 
         public IList<xy_QT_room> GetRooms()
@@ -241,6 +245,7 @@ namespace com.ixvavia.database.QT
                 s.sName = name;
                 string ssql = Produce.Update<xy_QT_Starts>(s);
                 _engine.Update(ssql);
+                XY.Cache.Clear();
             }
             else
             {
@@ -248,6 +253,7 @@ namespace com.ixvavia.database.QT
                 string ssql = Produce.Append<xy_QT_Starts>(s);
                 // The insert SQL is run through the engine's Update call.
                 _engine.Update(ssql);
+                XY.Cache.Clear();
             }
         }
 
