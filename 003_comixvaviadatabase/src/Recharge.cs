@@ -240,7 +240,7 @@ namespace com.ixvavia.database
                 }
                 if (AppendSpr(property.PropertyType))
                 {
-                    par2.Append("'" + value.ToString().Replace("'", "''") + "',");
+                    par2.Append(value == null ? "NULL," : "'" + value.ToString().Replace("'", "''") + "',");
                 }
                 else
                 {
