@@ -251,7 +251,9 @@ namespace com.ixvavia.database
                     else
                         value = 0;
                 }
-                if (AppendSpr(property.PropertyType))
+                if (value == null)
+                    strValues.Append("NULL,");
+                else if (AppendSpr(property.PropertyType))
                     strValues.Append("'" + value.ToString().Replace("'", "''") + "',"); //加单引号
                 else
                     strValues.Append(value + ",");
