@@ -233,7 +233,7 @@ namespace com.ixvavia.database
                 if (AppendSpr(info.PropertyType))
                 {
 
-                    values2.Append("'" + value.ToString().Replace("'", "''") + "',");
+                    values2.Append(value == null ? "NULL," : "'" + value.ToString().Replace("'", "''") + "',");
                 }
                 else
                 {
@@ -251,7 +251,7 @@ namespace com.ixvavia.database
             tempVal = tempVal.Substring(0, tempVal.Length - 1);
             insertText = insertText + tempVal + ")";
 
-            return insertText + " ; SELECT max(id) FROM " + tableName;// 返回的是先添加再去检索id
+            return insertText + " ; SELECT id FROM " + tableName + " WHERE id = SCOPE_IDENTITY()";// 返回的是先添加再去检索id
             #endregion
         }
 
