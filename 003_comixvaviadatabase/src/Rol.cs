@@ -118,6 +118,7 @@ namespace com.ixvavia.database
                 foreach (PropertyInfo pi in pis)
                 {
                     string tempName = pi.Name;
+                    if (!table.Columns.Contains(tempName)) continue;
                     // Only "0" or "false" give false; DBNull and every other value give true.
                     if (pi.PropertyType.Name == "Boolean")
                     {
@@ -132,7 +133,7 @@ namespace com.ixvavia.database
                     }
                     else
                     {
-                        // Each property of T needs a matching column, or this indexer throws.
+                        // Properties without a matching column were skipped above.
                         if (dr.IsNull(tempName))
                         {
                             pi.SetValue(t, null, null);
@@ -274,9 +275,9 @@ namespace com.ixvavia.database
 
             sql = sql + feild + ")";
 
-            // The trailing SELECT returns the highest ID in the table, which is taken as the new
-            // row's ID.
-            return sql + " ; SELECT max(id) FROM " + tableName;
+            // The trailing SELECT returns the identity value created by this insert, which is
+            // taken as the new row's ID.
+            return sql + " ; SELECT SCOPE_IDENTITY()";
         }
 
         internal static long FindItemId<T>(T item)
@@ -424,14 +425,14 @@ namespace com.ixvavia.database
         /// <returns></returns>
         public long AddEdit(xy_rol source)
         {
-            return Add<xy_rol>(source);
+            return Add(source);
         }
 
         public long Add(xy_rol source)
         {
             // Looks up the existing row by uid only. If one exists, the stored row keeps its own
             // ID and uid and gets the other fields copied from source.
-            var list = GetDatas<xy_rol>("select * from xy_rol where uid = " + source.uid);
+            var list = DataTableToList<xy_rol>(_engine.Query("select * from xy_rol where uid = " + source.uid));
             if (list.Count > 0)
             {
                 var model = list[0];
@@ -497,8 +498,7 @@ namespace com.ixvavia.database
             // Rejects column lists that contain anything other than xy_rol property names or "*".
             if (!IsRolColumnList(userqa))
                 throw new ArgumentException("userqa");
-            // Properties not in the selected columns make DataTableToList throw, since every
-            // property needs its column.
+            // Properties not in the selected columns are left at their defaults by DataTableToList.
             var list = GetDatas<xy_rol>("select " + userqa + " from xy_rol where uid="+id+"");
             if (list != null)
             {
