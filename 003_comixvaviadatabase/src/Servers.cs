@@ -297,7 +297,7 @@ namespace com.ixvavia.database
 
                 if (AppendSpr(item.PropertyType))
                 {
-                    valueAppend.Append("'" + propValue.ToString().Replace("'","''") + "',");
+                    valueAppend.Append(propValue == null ? "NULL," : "'" + propValue.ToString().Replace("'","''") + "',");
                 }
                 else
                 {
@@ -314,7 +314,7 @@ namespace com.ixvavia.database
             aksql = aksql + value + ")";
 
             //加入一条判断的语句,返回本次 insert 获取数据的 id地址
-            return aksql += " ; SELECT max(id) FROM " + tname;
+            return aksql += " ; SELECT SCOPE_IDENTITY()";
         }
         /// <summary>
         /// 找到指定 实体 对象中 属性 name = Id 的实例， 获取 Id 的值
