@@ -195,14 +195,14 @@ namespace com.ixvavia.database
         public bool SetConfig(string _key, string _value)
         {
             // Quotes are doubled so the key stays inside its SQL string literal.
-            IList<xy_configuration> strs = GetDatas2<xy_configuration>("select top 1 * from xy_configuration where [Key]='" + _key.Trim().Replace("'", "''") + "'");
+            IList<xy_configuration> strs = DataTableToList<xy_configuration>(_engine.Query("select top 1 * from xy_configuration where [Key]='" + _key.Trim().Replace("'", "''") + "'"));
             if (strs.Count > 0)
             {
                 xy_configuration item = strs[0];
                 item.Value = _value;
 
-                // This reads through the thirty-minute cache, so a row that was just added may not
-                // be seen yet and a second row can be inserted.
+                // The lookup above bypasses the thirty-minute cache, so a row that was just added
+                // is seen here and updated.
                 long upcount = Update<xy_configuration>(item);
                 if (upcount > 0)
                 {
