@@ -228,7 +228,11 @@ namespace com.ixvavia.database
                         itemValue =0;
                     }
                 }
-                if (AppendSpr(item.PropertyType))
+                if (itemValue == null)
+                {
+                    sqlValues.Append("NULL,");
+                }
+                else if (AppendSpr(item.PropertyType))
                 {
                     sqlValues.Append("'" + itemValue.ToString().Replace("'","''") + "',");
                 }
@@ -250,7 +254,7 @@ namespace com.ixvavia.database
             #endregion
 
             #region Sql Select select last items
-            return insertSql + @" ; " + @"SELECT max(id) FROM " + tableName;
+            return insertSql + @" ; " + @"SELECT SCOPE_IDENTITY()";
             #endregion
         }
 
