@@ -225,7 +225,11 @@ namespace com.ixvavia.database
                     }
                 }
 
-                if (AppendSpr(proinfo.PropertyType))
+                if (value == null)
+                {
+                    Values.Append("NULL,");
+                }
+                else if (AppendSpr(proinfo.PropertyType))
                 {
                     Values.Append("'" + value.ToString().Replace("'", "''") + "'" + ",");
                 }
@@ -245,7 +249,7 @@ namespace com.ixvavia.database
             string vs = Values.ToString();
             vs = vs.Substring(0, vs.Length - 1);
             append += vs + ")";
-            return append + " ; SELECT max(id) FROM " + tableName;
+            return append + " ; SELECT SCOPE_IDENTITY()";
         }
         internal static long FindItemId<T>(T item)
         {
