@@ -291,7 +291,11 @@ namespace com.ixvavia.database
                     }
                 }
 
-                if (AppendSpr(p.PropertyType))
+                if (value == null)
+                {
+                    builder.Append("NULL,");
+                }
+                else if (AppendSpr(p.PropertyType))
                 {
                     builder.Append("'" + value.ToString().Replace("'", "''") + "',");
                 }
@@ -311,7 +315,7 @@ namespace com.ixvavia.database
 
             sql += "VALUES(" + str + ")";
 
-            return sql + " ; SELECT max(id) FROM " + tableName;
+            return sql + " ; SELECT SCOPE_IDENTITY()";
         }
 
         /// <summary>
