@@ -223,7 +223,7 @@ namespace com.ixvavia.database
                 if (AppendSpr(pi.PropertyType))
                 {
 
-                    sr2.Append("'" + ((value).ToString()).Replace("'", "''") + "',");
+                    sr2.Append(value == null ? "NULL," : "'" + ((value).ToString()).Replace("'", "''") + "',");
                 }
                 else
                 {
@@ -239,7 +239,7 @@ namespace com.ixvavia.database
             str = str.Substring(0, str.Length - 1);
             s += str + ")";
 
-            return s + " ; SELECT max(id) FROM " + tableName; ;
+            return s + " ; SELECT CAST(SCOPE_IDENTITY() AS bigint)"; ;
         }
         internal static long FindItemId<T>(T item)
         {
