@@ -128,10 +128,13 @@ namespace com.ixvavia.database
                     }
                 }
 
-                if (AppendSpr(item.PropertyType))
+                if (propValue == null)
                 {
-                    // Embedded quotes are doubled. A null value on a quoted property throws on
-                    // ToString.
+                    valueAppend.Append("NULL,");
+                }
+                else if (AppendSpr(item.PropertyType))
+                {
+                    // Embedded quotes are doubled.
                     valueAppend.Append("'" + propValue.ToString().Replace("'", "''") + "',");
                 }
                 else
@@ -153,7 +156,7 @@ namespace com.ixvavia.database
             aksql = aksql + value + ")";
 
             //加入一条判断的语句,返回本次 insert 获取数据的 id地址
-            return aksql += " ; SELECT max(id) FROM " + tname;
+            return aksql += " ; SELECT CAST(SCOPE_IDENTITY() AS bigint)";
         }
         /// <summary>
         /// 找到指定 实体 对象中 属性 name = Id 的实例， 获取 Id 的值
