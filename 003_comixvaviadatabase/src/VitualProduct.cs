@@ -156,10 +156,10 @@ namespace com.ixvavia.database
         //获取SKd
         public xy_VitualProduct GetVitualProduct(int id)
         {
-            // The card code with the lowest ID that is not yet sent is returned. Because this goes
-            // through the thirty-minute cache, repeated calls can return the same code even after
-            // it has been marked as sent.
-            IList<xy_VitualProduct> list = GetDatas2<xy_VitualProduct>("select top 1* from xy_VitualProduct where pId=" + id + " and isSend=0 order by ID asc");
+            // The card code with the lowest ID that is not yet sent is returned. This reads the
+            // database directly, without the thirty-minute cache, so a code marked as sent is not returned again.
+            DataTable dt = _engine.Query("select top 1* from xy_VitualProduct where pId=" + id + " and isSend=0 order by ID asc");
+            IList<xy_VitualProduct> list = DataTableToList<xy_VitualProduct>(dt);
             if (list.Count > 0)
             {
                 return list[0];
