@@ -206,7 +206,11 @@ namespace com.ixvavia.database.bbs
                         value = 0;
                     }
                 }
-                if (AppendSpr(pi.PropertyType))
+                if (value == null)
+                {
+                    sb.Append("NULL,");
+                }
+                else if (AppendSpr(pi.PropertyType))
                 {
                     sb.Append("'" + value.ToString().Replace("'", "''") + "',");
                 }
@@ -222,7 +226,7 @@ namespace com.ixvavia.database.bbs
             str = sb.ToString();
             str = str.Substring(0, str.Length - 1);
             strsql += str + ")";
-            return strsql + " ; SELECT max(id) FROM " + tname;
+            return strsql + " ; SELECT CAST(SCOPE_IDENTITY() AS bigint)";
         }
         #endregion
         #region 帖子更新
@@ -314,7 +318,9 @@ namespace com.ixvavia.database.bbs
         /// <param name="Id">ID</param>
         public bbs_ft GetBBS_FT_model(int Id)
         {
-            IList<bbs_ft> list = GetDatas<bbs_ft>("select * from bbs_ft where id= " + Id + "");
+            string sql = "select * from bbs_ft where id= " + Id + "";
+            XY.Cache.Delete(XY.MD5(sql));
+            IList<bbs_ft> list = GetDatas<bbs_ft>(sql);
             if (list.Count > 0)
             {
                 return list[0];
