@@ -171,8 +171,7 @@ namespace com.ixvavia.database.bbs
                 columns.Append("[" + name + "],");
                 if (item.PropertyType.Name == "Boolean")
                 {
-                    // A null property value throws here on ToString, in Append as well as for
-                    // Booleans.
+                    // A null property value throws here on ToString for Booleans.
                     if (o.ToString().ToUpper() == "TRUE")
                         o = 1;
                     else
@@ -180,7 +179,7 @@ namespace com.ixvavia.database.bbs
                 }
                 if (AppendSpr(item.PropertyType))
                 {
-                    values.Append("'" + o.ToString().Replace("'", "''") + "',");
+                    values.Append(o == null ? "null," : "'" + o.ToString().Replace("'", "''") + "',");
                 }
                 else
                 {
@@ -196,9 +195,9 @@ namespace com.ixvavia.database.bbs
             str = values.ToString();
             str = str.Substring(0, str.Length - 1);
             sql = sql + str + ")";
-            // The new key is read back as max(id) in the same batch. This assumes no other insert
-            // into the table lands between the two statements.
-            return sql + " ; SELECT max(id) FROM " + TableName;
+            // The new key is read back with SCOPE_IDENTITY() in the same batch, so it belongs to
+            // this insert.
+            return sql + " ; SELECT SCOPE_IDENTITY()";
         }
         //获取实体的ID
         internal static long FindItemId<T>(T item)
@@ -369,8 +368,8 @@ namespace com.ixvavia.database.bbs
         /// <returns></returns>
         public DataSet GetBBS_HTCount()
         {
-            // Replies are counted whose datetime equals XY.NowTime exactly, as text.
-            string sql = "select count(*) count from bbs_ht where datetime= '" + XY.NowTime + "'";
+            // Replies are counted whose datetime falls on the current day.
+            string sql = "select count(*) count from bbs_ht where datediff(day,[datetime],getdate())=0";
             // The cached entry for this exact SQL is removed first, so the count is read fresh
             // each time.
             XY.Cache.Delete(XY.MD5(sql));
