@@ -91,14 +91,22 @@ namespace com.ixvavia.database
             {
                 pageIndex = 1;
             }
-            string sql = string.Format("select top {0} a.* from(select ROW_NUMBER() OVER (order by {1} desc) as row,* from {2} {3})a where a.row >( {4} * ({5}-1))", pageSize, "ID", tableName, whereAndOrderby, pageSize, pageIndex);
+            string where = whereAndOrderby ?? "";
+            string orderby = "ID desc";
+            int obIndex = where.ToLowerInvariant().IndexOf("order by");
+            if (obIndex >= 0)
+            {
+                orderby = where.Substring(obIndex + 8);
+                where = where.Substring(0, obIndex);
+            }
+            string sql = string.Format("select top {0} a.* from(select ROW_NUMBER() OVER (order by {1}) as row,* from {2} {3})a where a.row >( {4} * ({5}-1)) order by a.row", pageSize, orderby, tableName, where, pageSize, pageIndex);
             string key = XY.MD5(sql);
             string countKey = key + "_count";
 
             object obj = XY.Cache.Get(key);
             if(obj==null)
             {
-                string sqlc = String.Format("select count(*) from {0} {1}", tableName,whereAndOrderby); //如果只查询指定列
+                string sqlc = String.Format("select count(*) from {0} {1}", tableName,where); //如果只查询指定列
                 DataTable dt = engine.Query(sql);
                 DataTable dc = engine.Query(sqlc);
                 try
@@ -307,7 +315,11 @@ namespace com.ixvavia.database
                     }
                 }
 
-                if (AppendSpr(p.PropertyType))
+                if (val == null)
+                {
+                    cval.Append("NULL,");
+                }
+                else if (AppendSpr(p.PropertyType))
                 {
                     cval.Append("'" + val.ToString().Replace("'", "''") + "',");
                 }
@@ -324,7 +336,7 @@ namespace com.ixvavia.database
             string cva = cval.ToString();
             cva = cva.Substring(0, cva.Length - 1);
             sql = sql + cva + ")";
-            return sql+" ; SELECT max(id) FROM "+name;
+            return sql+" ; SELECT SCOPE_IDENTITY()";
         }
 
         /// <summary>
@@ -469,7 +481,7 @@ namespace com.ixvavia.database
         /// <returns></returns>
         public DataTable GetMerchantsByUser(int pageSize, int pageIndex, string mac)
         {
-            string sql = "select top " + pageSize + "*  from (select ROW_NUMBER() over (order by ID desc)row,* from  dbo.cf_merchants)m inner join dbo.cf_postuser p on m.mNumber=p.mac   where m.IsDelete=0 and m.mNumber='" + EscapeSql(mac) + "' and m.row>(" + pageSize + "*(" + pageIndex + "-1))";
+            string sql = "select top " + pageSize + "*  from (select ROW_NUMBER() over (order by ID desc)row,* from  dbo.cf_merchants where IsDelete=0 and mNumber='" + EscapeSql(mac) + "')m inner join dbo.cf_postuser p on m.mNumber=p.mac   where m.row>(" + pageSize + "*(" + pageIndex + "-1))";
             DataTable dtt = GetDataTable(sql);
             return dtt;
         }
@@ -596,7 +608,9 @@ namespace com.ixvavia.database
         /// <returns></returns>
         public String GetNumber()
         {
-            object ob = GetObject("select count(*) from cf_merchants");
+            IDataBase engine = EngineFactory.CreateEngine();
+            DataTable dt = engine.Query("select count(*) from cf_merchants");
+            object ob = dt.Rows.Count > 0 ? dt.Rows[0][0] : null;
             int odc = XY.ToInt(ob, 1);
             return (odc + 10001).ToString();
         }
@@ -609,7 +623,8 @@ namespace com.ixvavia.database
         /// <returns>cf_merchants</returns>
         public cf_merchants Login(string username, string userpassword)
         {
-            IList<cf_merchants> listA = GetDatas<cf_merchants>("select top 1 * from cf_merchants where [mAccount]='" + EscapeSql(username) + "' and [mPassword]='" + EscapeSql(userpassword) + "' ");
+            IDataBase engine = EngineFactory.CreateEngine();
+            IList<cf_merchants> listA = DataTableToList<cf_merchants>(engine.Query("select top 1 * from cf_merchants where [mAccount]='" + EscapeSql(username) + "' and [mPassword]='" + EscapeSql(userpassword) + "' "));
             if (listA.Count > 0)
             {
                 return listA[0];
