@@ -102,7 +102,7 @@ namespace com.ixvavia.database
             object cached = XY.Cache.Get(num);
             if (cached == null)
             {
-                string str4 = string.Format("select count(*) from {0} {1}", tableName, "");
+                string str4 = string.Format("select count(*) from {0} {1}", tableName, whereAndOrderby);
                 DataTable table = _engine.Query(sql);
                 DataTable table2 = _engine.Query(str4);
                 try
