@@ -190,6 +190,7 @@ namespace com.ixvavia.database
                     continue;
                 }
                 object itemValue = item.GetValue(entity, null);
+                if (itemValue == null) continue;
                 sqlStatement.Append("[" + itemName+ "],");
                 if (item.PropertyType.Name == "Boolean")
                 {
@@ -223,7 +224,7 @@ namespace com.ixvavia.database
             #endregion
 
             #region Sql Select select last items
-            return insertSql + @" ; " + @"SELECT max(id) FROM " + tableName;
+            return insertSql + @" ; " + @"SELECT SCOPE_IDENTITY()";
             #endregion
         }
 
@@ -391,7 +392,9 @@ namespace com.ixvavia.database
         /// <returns></returns>
         public xy_qdday GetQddayByDate(DateTime date,int userid)
         {
-            var qddayList = GetDatas<xy_qdday>("select * from xy_qdday where datetime= '" + date + "' and userid=" + userid);
+            var sqlstr = "select * from xy_qdday where datetime= '" + date + "' and userid=" + userid;
+            XY.Cache.Delete(XY.MD5(sqlstr));
+            var qddayList = GetDatas<xy_qdday>(sqlstr);
             if (qddayList.Count > 0)
             {
                 return qddayList[0];
