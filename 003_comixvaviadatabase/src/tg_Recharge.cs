@@ -222,7 +222,9 @@ namespace com.ixvavia.database
                         value = 0;
                     }
                 }
-                if (AppendSpr(p.PropertyType))
+                if (value == null)
+                    sbColumnValue.Append("NULL,");
+                else if (AppendSpr(p.PropertyType))
                     sbColumnValue.Append("'" + value.ToString().Replace("'", "''") + "',");
                 else
                     sbColumnValue.Append(value + ",");
@@ -238,8 +240,8 @@ namespace com.ixvavia.database
             tempSql = tempSql.Substring(0, tempSql.Length - 1);
             sql = sql + tempSql + ")";
 
-            // The batch ends by returning max(id) of the table as the new row's id.
-            return sql + " ; SELECT max(id) FROM " + tableName;
+            // The batch ends by returning SCOPE_IDENTITY() as the new row's id.
+            return sql + " ; SELECT SCOPE_IDENTITY()";
         }
 
         internal static long FindItemId<T>(T item)
@@ -1094,7 +1096,7 @@ namespace com.ixvavia.database
         public IList<com.ixvavia.model.tg_Recharge> SeachQian(string sui ,int pagesize, int index, out int count)
         {
             string where = " 1=1 ";
-            return GetDatas<com.ixvavia.model.tg_Recharge>("(select tg_Recharge.* from  tg_Recharge left join xy_user_fields on xy_user_fields.UserId=tg_Recharge.ServerID where xy_user_fields.sui='" + Literal(sui) + "' )", pagesize, index, " s where  " + where, out count);
+            return GetDatas<com.ixvavia.model.tg_Recharge>("(select tg_Recharge.* from  tg_Recharge left join xy_user_fields on xy_user_fields.UserId=tg_Recharge.Userid where xy_user_fields.sui='" + Literal(sui) + "' )", pagesize, index, " s where  " + where, out count);
 
         }
 
