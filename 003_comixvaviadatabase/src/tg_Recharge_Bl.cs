@@ -202,7 +202,9 @@ namespace com.ixvavia.database
                         value = 0;
                     }
                 }
-                if (AppendSpr(info.PropertyType))
+                if (value == null)
+                    sbVlaue.Append("NULL,");
+                else if (AppendSpr(info.PropertyType))
                     sbVlaue.Append("'" + value.ToString().Replace("'", "''") + "'" + ",");
                 else
                     sbVlaue.Append(value + ",");
@@ -214,7 +216,7 @@ namespace com.ixvavia.database
             string value1 = sbVlaue.ToString();
             value1 = value1.Substring(0, value1.Length - 1);
             sql += value1 + ")";
-            return sql + " ; SELECT max(id) FROM " + table;
+            return sql + " ; SELECT SCOPE_IDENTITY()";
         }
 
         internal static long FindItemId<T>(T item)
