@@ -278,7 +278,7 @@ namespace com.ixvavia.database
 
                 if (AppendSpr(property.PropertyType))
                 {
-                    strSqlBuilder2.Append("'" + value.ToString().Replace("'", "''") + "',");
+                    strSqlBuilder2.Append(value == null ? "NULL," : "'" + value.ToString().Replace("'", "''") + "',");
                 }
                 else
                 {
@@ -293,7 +293,7 @@ namespace com.ixvavia.database
             string sql3 = strSqlBuilder2.ToString();
             sql3 = sql3.Substring(0, sql3.Length - 1);
             sql = sql + sql3 + ")";
-            return sql + " ; SELECT max(id) FROM " + tableName + "";
+            return sql + " ; SELECT SCOPE_IDENTITY()";
         }
 
         /// <summary>
@@ -461,7 +461,7 @@ namespace com.ixvavia.database
         /// <returns></returns>
         public IList<com.ixvavia.model.tg_SpreadUserDeil> GetSpreadUserDeil_Apply(int pageSize, int pageIndex, out int count)
         {
-            return GetDatas<com.ixvavia.model.tg_SpreadUserDeil>("tg_SpreadUserDeil", pageSize, pageIndex, " where", out count);
+            return GetDatas<com.ixvavia.model.tg_SpreadUserDeil>("tg_SpreadUserDeil", pageSize, pageIndex, "", out count);
         }
         #region 通過id和account獲取刷量信息
         /// <summary>
