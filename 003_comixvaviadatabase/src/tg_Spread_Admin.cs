@@ -276,7 +276,11 @@ namespace com.ixvavia.database
                         obj = 0;
                     }
                 }
-                if (AppendSpr(pi.PropertyType))
+                if (obj == null)
+                {
+                    sb_value.Append("NULL,");
+                }
+                else if (AppendSpr(pi.PropertyType))
                 {
                     sb_value.Append("'" + obj.ToString().Replace("'", "''") + "',");
                 }
@@ -295,7 +299,7 @@ namespace com.ixvavia.database
             str_sb = str_sb.Substring(0, str_sb.Length - 1);
             sqlt += str_sb + ")";
 
-            return sqlt + " ; SELECT max(id) FROM " + tablename;
+            return sqlt + " ; SELECT SCOPE_IDENTITY()";
         }
         internal static long FindItemId<T>(T item)
         {
