@@ -12,7 +12,7 @@ namespace com.ixvavia.engine
     internal class MsSqlServer : IDataBase
     {
         /// <summary>
-        /// CommandTimeout is in seconds, so Append and Delete give up after 10 seconds.
+        /// CommandTimeout is in seconds, so Append and Delete give up after 10 seconds, except a backup, which has no limit.
         /// </summary>
         private const int Timeout = 10;
         private readonly string _con = "";
@@ -126,7 +126,7 @@ namespace com.ixvavia.engine
                 {
                     var sc = con.CreateCommand();
                     sc.CommandText = delSql;
-                    sc.CommandTimeout = Timeout;
+                    sc.CommandTimeout = 0;
                     // ExecuteNonQuery gives -1 for statements that report no row count, and for a
                     // backup it is returned as is.
                     n = sc.ExecuteNonQuery();
