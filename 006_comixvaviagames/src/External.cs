@@ -70,6 +70,7 @@ namespace com.ixvavia.games
                     foreach (KeyValuePair<string, string> il in dict)
                     {
                         htmlCode.AppendLine("<input type='hidden' name='" + il.Key + "' value='" + il.Value + "'/>");
+                        result.Append(il.Key + "=" + il.Value + "&");
                     }
                     htmlCode.AppendLine("<input type='submit' value='提交订单' style='display:block;'></form>");
                     htmlCode.Append("<script>document.forms['singame'].submit();</script>");
