@@ -650,6 +650,8 @@ namespace com.ixvavia.modulecontrol
                                     break;
                                 }
                             }
+                            if (posKey == "")
+                                olList[XY.MD5(NewForm["account"])] = contxt.Session.SessionID;
                         }
                         else
                         {
