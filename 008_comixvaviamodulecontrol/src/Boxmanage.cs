@@ -361,6 +361,10 @@ namespace com.ixvavia.modulecontrol
             var response = context.Response;
             NameValueCollection data = sdk.Form(context.Request.Params);
             xy_users loginUser = new User().GetUserByAccount(data["PayUser"]);
+            if (data["PayAwy"] == "tystationpay" && (Account.LoginUser == null || loginUser == null || loginUser.ID != Account.LoginUser.ID))
+            {
+                loginUser = null;
+            }
             if (loginUser == null)
             {
                 response.Redirect("/message-17.html");
