@@ -239,7 +239,7 @@ namespace com.ixvavia.modulecontrol
                 return true;
             }
 
-            string sql_inj = "exit|proc|if|waitfor|case|then|else|%null|and%|exec%|where%|execute%|insert%|select%|delete%|update%|alter%|create%|drop%|count%|xp_ |sp_ |@@|\\0|%00|'|--|and|exec|where|execute|insert|select|delete|update|alter|create|drop|count|\\*|chr|char|asc|mid|substring|master|truncate|declare|xp_cmdshell|restore|backup|net +user|net +localgroup +administrators";
+            string sql_inj = "waitfor|%null|and%|exec%|where%|execute%|insert%|select%|delete%|update%|alter%|create%|drop%|count%|xp_ |sp_ |@@|\\0|%00|--|exec|where|execute|insert|select|delete|update|alter|create|drop|\\*|chr|char|asc|mid|substring|master|truncate|declare|xp_cmdshell|restore|backup|net +user|net +localgroup +administrators";
             if (val != null && val != string.Empty)
             {
                 val = val.Replace("\r\n", "");
