@@ -64,9 +64,9 @@ namespace com.ixvavia.modulecontrol
                 template.Put("newslist", huodongs);
                 template.Put("game_list", huodonggame);
                 template.Put("pageIndex", (pageindex < 1 ? 1 : pageindex));
-                template.Put("dataCount", totalRecords);
-                template.Put("pagesize", pagesize2);
                 template.Put("dataCount", new_huodong);
+                template.Put("pagesize", pagesize2);
+                template.Put("dataCount", totalRecords);
                 template.Show("huodonglist.svt");
             }
             else
@@ -99,7 +99,7 @@ namespace com.ixvavia.modulecontrol
                     template.Put("category", category);
                     template.Put("pageIndex", (pageindex < 1 ? 1 : pageindex));
                     template.Put("dataCount", totalRecords);
-                    template.Put("pagesize", pagesize);
+                    template.Put("pagesize", pagesize2);
                     template.Put("hurl", hurl);
                     template.Show("huodonglist.svt");
                 }
