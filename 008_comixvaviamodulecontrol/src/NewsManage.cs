@@ -24,7 +24,7 @@ namespace com.ixvavia.modulecontrol
             requestPath = requestPath.Replace("/news/", "").Replace(".html", "");
             string[] pis = requestPath.Split('-');
             categoryClass = pis[0];
-            for (int i = 0; i < pis.Length; i++)
+            for (int i = 0; i < Math.Min(pis.Length, param.Length); i++)
             {
                 this.querystring += param[i] + "=" + pis[i] + "&";
             }
@@ -139,7 +139,7 @@ namespace com.ixvavia.modulecontrol
             string[] pis = requestPath.Split('-');
             categoryClass = pis[0];
 
-            for (int i = 0; i < pis.Length; i++)
+            for (int i = 0; i < Math.Min(pis.Length, param.Length); i++)
             {
                 this.querystring += param[i] + "=" + pis[i] + "&";
             }
