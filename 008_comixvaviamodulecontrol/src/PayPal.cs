@@ -77,10 +77,10 @@ namespace com.ixvavia.modulecontrol
             p.Add("cpp_header_image", "");
             p.Add("cn", "Please enter brief details, phone number and account information.");
             StringBuilder sb = new StringBuilder();
-            sb.AppendLine("<form id='paypal' name='paypal' action='" + postUrl + "' method='post'>");
+            sb.AppendLine("<form id='paypal' name='paypal' action='" + HttpUtility.HtmlAttributeEncode(postUrl) + "' method='post'>");
             foreach (var v in p)
             {
-                sb.AppendLine("<input type='hidden' name='" + v.Key + "' value='" + v.Value + "'/>");
+                sb.AppendLine("<input type='hidden' name='" + HttpUtility.HtmlAttributeEncode(v.Key) + "' value='" + HttpUtility.HtmlAttributeEncode(v.Value) + "'/>");
             }
             sb.AppendLine("<input type='submit' value='submit' style='display:block;'></form>");
             sb.Append("<script>document.forms['paypal'].submit();</script>");
