@@ -83,6 +83,11 @@ namespace com.ixvavia.modulecontrol.Payments
                 return;
             }
             xy_order ddh = om.GetOrder(OrderNumber);
+            if (ddh == null || ddh.OnPay || ddh.UserId != user.ID)
+            {
+                JumpError("订单不存在或已支付", "/pay.html", context);
+                return;
+            }
             if(paywy.PayKey == "stationpay") {
                 new StationPayGame().StationGame(context, OrderNumber);
             }
@@ -143,8 +148,9 @@ namespace com.ixvavia.modulecontrol.Payments
                                     Update(ddh);
                                 }
                             }
-                            catch
+                            catch (Exception ex)
                             {
+                                Log.Info("dianka_pay error: " + ddh.OrderId + " : " + ex.Message);
                             }
                             Dictionary<string, string> param = new System.Collections.Generic.Dictionary<string, string>();
                             if (iPayState > 0)
