@@ -129,7 +129,7 @@ namespace com.ixvavia.modulecontrol.Payments
                     string cardid = nvc["diankahao"];
                     string pwd = nvc["mima"];
                     int cardmoney = new GameCards().xinka_chongcha(cardid, pwd);
-                    if (cardmoney > 0)
+                    if (cardmoney > 0 && cardmoney >= order.PayMoney)
                     {
                         Dictionary<string, string> param1 = new Dictionary<string, string>();
                         if (new Currency().PayCurrency(order) == 200)
