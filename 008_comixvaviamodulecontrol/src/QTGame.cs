@@ -169,8 +169,8 @@ namespace com.ixvavia.modulecontrol
 
                     var dict = new Dictionary<string, string>();
 
-                    dict.Add("game=", assNVC["game"]);
-                    dict.Add("desk=", assNVC["room"]);
+                    dict.Add("game=", HttpUtility.UrlEncode(assNVC["game"]));
+                    dict.Add("desk=", HttpUtility.UrlEncode(assNVC["room"]));
                     dict.Add("player=", Account.LoginUser.ID +"");
                     dict.Add("hall=", app.Setting("qt_site_id"));
                     dict.Add("port=", app.Setting("qt_site_port"));
