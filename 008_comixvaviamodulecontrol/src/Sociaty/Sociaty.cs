@@ -27,7 +27,8 @@ namespace com.ixvavia.modulecontrol.Sociaty
 
                 if (context.Request.Url.AbsolutePath != "/cpx/login.html" && context.Request.Url.AbsolutePath != "/cpx/Spread.html")
                 {
-                    if (requestPath.IndexOf("/c/") == -1)
+                    var firstSeg = requestPath.Replace("/cpx/", "").Replace(".html", "").Split(new char[] { '-' }, StringSplitOptions.RemoveEmptyEntries);
+                    if (firstSeg.Length == 0 || firstSeg[0].IndexOf("/c/") == -1)
                     {
                         context.Response.Redirect("/cpx/login.html");
                         return;
