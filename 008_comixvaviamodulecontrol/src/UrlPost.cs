@@ -415,6 +415,7 @@ namespace com.ixvavia.modulecontrol
                         render.Put("user_fields", new com.ixvavia.business.View.Account.User().GetUserFieldById(user.ID));
                     }
                 } 
+                return;
             }
             
             if (Regex.IsMatch(path, card_page, RegexOptions.IgnoreCase))
@@ -683,6 +684,7 @@ namespace com.ixvavia.modulecontrol
             {
                 render.Put("qq1", qq1);
                 render.Show("lxwm.svt");
+                return;
             }
 
             if (path.StartsWith("/findpass/fil"))
@@ -730,6 +732,7 @@ namespace com.ixvavia.modulecontrol
                 render.Put("http_context", context);
                 render.Put("Clss", new Clss());
                 render.Show(path);
+                return;
             }
 
             render.Put("nowtime", System.DateTime.Now.ToString());
