@@ -128,7 +128,7 @@ namespace com.ixvavia.modulecontrol
             }
 
 
-            string[] temp = requestPath.Replace("/user/", "").Replace(".html", "").Split(new char[] { '-' }, StringSplitOptions.RemoveEmptyEntries);
+            string[] temp = requestPath.Replace("/user/", "").Replace("/findpass/", "").Replace(".html", "").Split(new char[] { '-' }, StringSplitOptions.RemoveEmptyEntries);
             string template_page = temp[0];
 
             EgUser(template_page, temp, template,context,requestPath);
@@ -394,7 +394,7 @@ namespace com.ixvavia.modulecontrol
             {//当3个参数都不为空时，跳转到资料存档页
                 com.ixvavia.database.Rol o = new com.ixvavia.database.Rol();
                 xy_rol rol = o.GetRol(LoginAccount.LoginUser.ID);
-                if (rol.sy_Value != ""
+                if (rol != null && rol.sy_Value != ""
                     && rol.sy_Value1 != ""
                     && rol.sy_Value2 != "")
                 {
@@ -410,7 +410,7 @@ namespace com.ixvavia.modulecontrol
             {
                 com.ixvavia.database.Rol o = new com.ixvavia.database.Rol();
                 xy_rol rol = o.GetRol(LoginAccount.LoginUser.ID);
-                if (rol.sy_Key == "" && rol.sy_Key1 == "" && rol.sy_Key2 == "" && rol.sy_Value == "" && rol.sy_Value1 == "" && rol.sy_Value2 == "")
+                if (rol == null || (rol.sy_Key == "" && rol.sy_Key1 == "" && rol.sy_Key2 == "" && rol.sy_Value == "" && rol.sy_Value1 == "" && rol.sy_Value2 == ""))
                 {
                     if (context.Request.Params["isBox"] == "true")
                     {
@@ -471,7 +471,7 @@ namespace com.ixvavia.modulecontrol
                 com.ixvavia.database.Rol o = new com.ixvavia.database.Rol();
                 xy_rol rol = o.GetRol(LoginAccount.LoginUser.ID);
                 var userField = new LoginAccount().GetUserFieldById(LoginAccount.LoginUser.ID);
-                if ((rol.CheckMail))
+                if (rol != null && (rol.CheckMail))
                 {
                     if (context.Request.Params["isBox"] == "true")
                     {
