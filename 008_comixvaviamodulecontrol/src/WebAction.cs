@@ -679,6 +679,7 @@ namespace com.ixvavia.modulecontrol
 				{
 					if (_roldata.sy_Key == key1 && _roldata.sy_Value == value1 && _roldata.sy_Key1 == key2 && _roldata.sy_Value1 == value2 && _roldata.sy_Key2 == key3 && _roldata.sy_Value2 == value3)
 					{
+						contxt.Session["protectpassword_update"] = Account.LoginUser.ID.ToString();
 						contxt.Response.Redirect("/user/passwordprotectup_new.html?sign=" + XY.MD5(Account.LoginUser.ID + "55552"));
 					}
 					else
@@ -726,8 +727,9 @@ namespace com.ixvavia.modulecontrol
 				string pwd222 = contxt.Request.Params["newpwd1"];
 				string qus333 = contxt.Request.Params["find_qus2"];
 				string pwd333 = contxt.Request.Params["newpwd2"];
-				if (qus11 == qus111 && pwd11 == pwd111 && qus22 == qus222 && pwd22 == pwd222 && qus33 == qus333 && pwd33 == pwd333)
+				if ((string)contxt.Session["protectpassword_update"] == Account.LoginUser.ID.ToString() && qus11 == qus111 && pwd11 == pwd111 && qus22 == qus222 && pwd22 == pwd222 && qus33 == qus333 && pwd33 == pwd333)
 				{
+					contxt.Session.Remove("protectpassword_update");
 					new User().UpdateProtectPassword(contxt);
 				}
 				else
