@@ -49,7 +49,7 @@ namespace com.ixvavia.modulecontrol
                string rea = "";
                try
                {
-                   if (Account.LoginUser.Group == 1)
+                   if (Account.LoginUser.Group == 1 && context.Request.UrlReferrer != null && context.Request.UrlReferrer.Host == context.Request.Url.Host)
                    {
                        string ss = new com.ixvavia.business.View.BBS.ht().delete(int.Parse(s[0]));
                        rea = context.Request.UrlReferrer.ToString();
