@@ -41,7 +41,8 @@ namespace com.ixvavia.modulecontrol.tg
             template.Put("http_context", context);
             if (AccountView.Account.LoginUser == null && context.Request.Url.AbsolutePath != "/cp/login.html" && context.Request.Url.AbsolutePath != "/cp/Spread.html")
             {
-                if (requestPath.IndexOf("/g/") == -1)
+                string[] routeParts = requestPath.Replace("/cp/", "").Replace(".html", "").Split(new char[] { '-' }, StringSplitOptions.RemoveEmptyEntries);
+                if (routeParts.Length == 0 || routeParts[0].IndexOf("/g/") == -1)
                 {
                     context.Response.Redirect("/cp/login.html");
                     return;
