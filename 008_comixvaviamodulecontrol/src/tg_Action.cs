@@ -561,6 +561,7 @@ namespace com.ixvavia.modulecontrol
                     {
                         if (roles_old12.sy_Key == find_qus_old1 && roles_old12.sy_Value == newpwd_old1 && roles_old12.sy_Key1 == find_qus_old2 && roles_old12.sy_Value1 == newpwd_old2 && roles_old12.sy_Key2 == find_qus_old3 && roles_old12.sy_Value2 == newpwd_old3)
                         {
+                            contxt.Session["passprotectup_verified"] = Account.LoginUser.ID.ToString();
                             contxt.Response.Redirect("/user/passwordprotectup_new.html");
                         }
                         else
@@ -580,15 +581,12 @@ namespace com.ixvavia.modulecontrol
                     string newpwd_old21 = contxt.Request.Params["newpwd_old1"];
                     string find_qus_old31 = contxt.Request.Params["find_qus_old2"];
                     string newpwd_old31 = contxt.Request.Params["newpwd_old2"];
-                    HttpCookie cookie1 = new HttpCookie("passprotectup");
-                    cookie1.Expires = DateTime.Now.AddDays(1);
-                    cookie1.Values.Add("key1", HttpUtility.UrlEncode(find_qus_old11));
-                    cookie1.Values.Add("value1", HttpUtility.UrlEncode(newpwd_old11));
-                    cookie1.Values.Add("key2", HttpUtility.UrlEncode(find_qus_old21));
-                    cookie1.Values.Add("value2", HttpUtility.UrlEncode(newpwd_old21));
-                    cookie1.Values.Add("key3", HttpUtility.UrlEncode(find_qus_old31));
-                    cookie1.Values.Add("value3", HttpUtility.UrlEncode(newpwd_old31));
-                    contxt.Response.AppendCookie(cookie1);
+                    if (!Account.LoginUser.ID.ToString().Equals(contxt.Session["passprotectup_verified"]))
+                    {
+                        contxt.Response.Redirect("/message-63.html");
+                        return;
+                    }
+                    contxt.Session["passprotectup"] = new string[] { find_qus_old11, newpwd_old11, find_qus_old21, newpwd_old21, find_qus_old31, newpwd_old31 };
                     contxt.Response.Redirect("/user/passwordprotectup_agin.html");
                     break;
                 case "tg_neifa":
@@ -598,12 +596,18 @@ namespace com.ixvavia.modulecontrol
                     break;
                 case "protectpassword_update_agin":
 
-                    string type_key11 = HttpUtility.UrlDecode(contxt.Request.Cookies["passprotectup"]["key1"].ToString());
-                    string type_value11 = HttpUtility.UrlDecode(contxt.Request.Cookies["passprotectup"]["value1"].ToString());
-                    string type_key21 = HttpUtility.UrlDecode(contxt.Request.Cookies["passprotectup"]["key2"].ToString());
-                    string type_value21 = HttpUtility.UrlDecode(contxt.Request.Cookies["passprotectup"]["value2"].ToString());
-                    string type_key31 = HttpUtility.UrlDecode(contxt.Request.Cookies["passprotectup"]["key3"].ToString());
-                    string type_value31 = HttpUtility.UrlDecode(contxt.Request.Cookies["passprotectup"]["value3"].ToString());
+                    string[] saved_up = contxt.Session["passprotectup"] as string[];
+                    if (saved_up == null || !Account.LoginUser.ID.ToString().Equals(contxt.Session["passprotectup_verified"]))
+                    {
+                        contxt.Response.Redirect("/message-65.html");
+                        return;
+                    }
+                    string type_key11 = saved_up[0];
+                    string type_value11 = saved_up[1];
+                    string type_key21 = saved_up[2];
+                    string type_value21 = saved_up[3];
+                    string type_key31 = saved_up[4];
+                    string type_value31 = saved_up[5];
                     string find_qus_new11 = contxt.Request.Params["find_qus"];
                     string newpwd_new11 = contxt.Request.Params["newpwd"];
                     string find_qus_new21 = contxt.Request.Params["find_qus1"];
@@ -612,6 +616,8 @@ namespace com.ixvavia.modulecontrol
                     string newpwd_new31 = contxt.Request.Params["newpwd2"];
                     if (type_key11 == find_qus_new11 && type_value11 == newpwd_new11 && type_key21 == find_qus_new21 && type_value21 == newpwd_new21 && type_key31 == find_qus_new31 && type_value31 == newpwd_new31)
                     {
+                        contxt.Session.Remove("passprotectup");
+                        contxt.Session.Remove("passprotectup_verified");
                         new User().UpdateProtectPassword(contxt);
                     }
                     else
