@@ -178,7 +178,7 @@ namespace com.ixvavia.modulecontrol
                         //关闭调试模式就不输出md5参数
                         continue;
                     }
-                    sb.AppendLine(string.Format("<input type='hidden' name='{0}' value='{1}'/>", v.Key, v.Value));
+                    sb.AppendLine(string.Format("<input type='hidden' name='{0}' value='{1}'/>", v.Key, HttpUtility.HtmlEncode(Convert.ToString(v.Value))));
                 }
                 sb.AppendLine("<input type='submit' name='' value='SUBMIT'/>");
                 if (AutoSubmit)
