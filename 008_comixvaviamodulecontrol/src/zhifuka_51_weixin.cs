@@ -36,7 +36,7 @@ namespace com.ixvavia.modulecontrol
             var paramStr = String.Format("customerid={0}&sdcustomno={1}&orderAmount={2}&cardno={3}&noticeurl={4}&backurl={5}",
                 payid, sdcustomno, orderamount, paytype, noticeurl, backurl);
 
-            signString = XY.MD5(signString + key);//进行MD5加密
+            signString = XY.MD5(paramStr + key);//进行MD5加密
 
             var url_add = paramStr + "&sign=" + signString + "&mark=" + mark + "&remarks=" + remarks;
 
