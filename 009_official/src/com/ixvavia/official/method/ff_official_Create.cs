@@ -197,7 +197,7 @@ namespace com.ixvavia.official.method
                 {
 
                     Games game=new Games();
-                    IList<xy_games>offgame= game.GetDatas<xy_games>(off.GameId.ToString());
+                    IList<xy_games>offgame= game.GetDatas<xy_games>("select * from xy_games where [ID]=" + off.GameId);
                     if(offgame.Count>0){
                         xy_games ss = offgame[0];
                         ss.WebSite="/"+off.Url+".html";
@@ -484,7 +484,7 @@ namespace com.ixvavia.official.method
             string sql = " where [OfficalId]=" + officialid;
             if (p != "list")
             {
-                sql += " and [OfficalKey] ='" + p + "' ";
+                sql += " and [OfficalKey] ='" + QuoteSafe(p) + "' ";
             }
             return this.GetDatas<xy_offiicail_news>("xy_offiicail_news", pageSize, pageIndex, sql, out count);
         }
