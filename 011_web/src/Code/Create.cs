@@ -52,7 +52,7 @@ namespace web.Code
             }
             LoadPort.Serialize(model, (fileName)); 
             content.Response.Clear();
-            content.Response.Write("接口生成成功!!!<br/><br/><br/><a href='"+path+"'>下载 "+filename+" 接口文件!</a>");
+            content.Response.Write("接口生成成功!!!<br/><br/><br/><a href='"+HttpUtility.HtmlEncode(path)+"'>下载 "+HttpUtility.HtmlEncode(filename)+" 接口文件!</a>");
             content.Response.End();
         }
     }
