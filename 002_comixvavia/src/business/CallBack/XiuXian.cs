@@ -69,6 +69,7 @@ namespace com.ixvavia.business.CallBack
                 param.Add("orderid", "");
                 param.Add("isgame", "");
                 CallBackHelp.ShowResults(Response, param);
+                return;
             }
             string csign = XY.MD5(thess);
 
