@@ -280,6 +280,32 @@ namespace BackEnd.Tests
             Refused("/api/callback.ashx?" + query, form);
         }
 
+        // C01: a correctly signed ePay return whose Status is not the success value (2) credits nothing.
+        [Fact]
+        public void C01_SignedEPayReturnWithAnotherStatusLeavesTheOrderUnpaid()
+        {
+            string name, orderId;
+            var b = Member(out name);
+            GameOrder(b, name, out orderId);
+            string sign = Md5("SerialNo=" + orderId + "&UserID=30010&Money=10&Status=1&AttachString=singame&MerchantKey=test-epay-key");
+            Assert.DoesNotContain("name='pay' value='on'", new SiteBrowser().Post("/api/callback.ashx?gw=ePay&cb=syn", "SerialNo", orderId,
+                "Money", "10", "Status", "1", "AttachString", "singame", "VerifyString", sign));
+            Assert.True(Unpaid(Row(b, orderId)));
+        }
+
+        // C01: a correctly signed 76ZU notification of less than the order's amount credits nothing.
+        [Fact]
+        public void C01_SignedZu76NotificationOfLessThanTheOrderLeavesItUnpaid()
+        {
+            string name, orderId;
+            var b = Member(out name);
+            GameOrder(b, name, out orderId);
+            string sign = Md5("test-port-info2" + orderId + "1" + "5" + "1" + "30006");
+            Assert.DoesNotContain("name='pay' value='on'", new SiteBrowser().Post("/api/callback.ashx?gw=Dpglang", "orderid", orderId,
+                "pid", "30006", "payment", "1", "money", "5", "time", "1", "sign", sign));
+            Assert.True(Unpaid(Row(b, orderId)));
+        }
+
         // C02: the provider classes with their own handlers, one case per provider whose code checks a signature.
         [Theory]
         [InlineData("wuyi_callback.ashx", "customerid=30001&sd51no=1&sdcustomno={o}&state=1&ordermoney=10&mark=x&sign=00&resign=00")]
@@ -349,6 +375,23 @@ namespace BackEnd.Tests
             var row = Row(b, orderId);
             Assert.Equal("已充值", row["Staus"]);
             Assert.Equal("游戏：订单充值失败", row["GameResults"]);
+        }
+
+        // C02: a 51wx notification signed as the provider signs it (resign = MD5 of "sign=" + sign + the other fields and the
+        // key) credits the game order.
+        [Fact]
+        public void C02_Signed51wxNotificationCreditsTheOrder()
+        {
+            string name, orderId;
+            var b = Member(out name);
+            GameOrder(b, name, out orderId);
+            string sign = Md5("customerid=30002&sd51no=1&sdcustomno=" + orderId + "&mark=x&key=test-51wx-key");
+            string resign = Md5("sign=" + sign + "&customerid=30002&ordermoney=10&sd51no=1&state=1&key=test-51wx-key");
+            Assert.NotEqual("加密结果不正确", new SiteBrowser().Post("/api/zhifuka_51_back.ashx?cb=syn", "sd51no", "1", "sdcustomno", orderId,
+                "state", "1", "ordermoney", "10", "mark", "x", "sign", sign, "resign", resign).Trim());
+            var row = Row(b, orderId);
+            Assert.Equal("True", row["OnPay"]);
+            Assert.Equal("已充值", row["Staus"]);
         }
 
         // C02: a notification the test signs with the configured Junfutong key credits the platform-currency order
