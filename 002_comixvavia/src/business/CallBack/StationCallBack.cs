@@ -106,7 +106,7 @@ namespace com.ixvavia.business.CallBack
                             string str10 = XY.MD5("UserAddExp3_" + orderInfo.OrderId);
                             if (app.Setting(str10) != orderInfo.OrderId)
                             {
-                                vip.UserAddExp(admin.SpreadID, 0M, num7, "推广玩家充值增加");
+                                vip.UserAddExp(admin.SpreadID, 0M, (int)(num7 * orderInfo.PayMoney), "推广玩家充值增加");
                                 app.Setting(str10, orderInfo.OrderId);
                             }
                         }
