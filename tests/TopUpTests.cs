@@ -306,6 +306,21 @@ namespace BackEnd.Tests
             Assert.True(Unpaid(Row(b, orderId)));
         }
 
+        // C01: a YeYou35 notification signed with the game's pay key completes the order and answers success.
+        [Fact]
+        public void C01_SignedYeYou35NotificationCompletesTheOrderAndAnswersSuccess()
+        {
+            string name, orderId;
+            var b = Member(out name);
+            GameOrder(b, name, out orderId);
+            string reply = new SiteBrowser().Post("/api/callback.ashx?gw=YeYou35", "orderid", orderId, "payment", "1", "time", "1",
+                "money", "10", "pid", "1", "success", "1", "sign", Md5("test-port-paykey" + orderId + "1" + "10" + "1" + "1"));
+            Assert.Contains("name='pay' value='on'", reply);
+            var row = Row(b, orderId);
+            Assert.Equal("True", row["OnPay"]);
+            Assert.Equal("已完结", row["GameResults"]);
+        }
+
         // C02: the provider classes with their own handlers, one case per provider whose code checks a signature.
         [Theory]
         [InlineData("wuyi_callback.ashx", "customerid=30001&sd51no=1&sdcustomno={o}&state=1&ordermoney=10&mark=x&sign=00&resign=00")]
@@ -331,6 +346,19 @@ namespace BackEnd.Tests
         public void C02_BadlySignedNotificationIsRefusedAndTheOrderStaysUnpaid(string handler, string form)
         {
             Refused("/api/" + handler, form);
+        }
+
+        // C02: a Sy86pay notification signed with the game's key that reports a failed payment leaves the order unpaid.
+        [Fact]
+        public void C02_SignedSy86payNotificationOfAFailedPaymentLeavesTheOrderUnpaid()
+        {
+            string name, orderId;
+            var b = Member(out name);
+            GameOrder(b, name, out orderId);
+            string reply = new SiteBrowser().Post("/api/sy86pay_callback.ashx", "oid", orderId, "paymoney", "10", "status", "0",
+                "time", "1", "type", "x", "sign", Md5(orderId + "test-port-info5" + "0" + "1" + "10"));
+            Assert.DoesNotContain("name='pay' value='on'", reply);
+            Assert.True(Unpaid(Row(b, orderId)));
         }
 
         [Fact]
@@ -392,6 +420,22 @@ namespace BackEnd.Tests
             var row = Row(b, orderId);
             Assert.Equal("True", row["OnPay"]);
             Assert.Equal("已充值", row["Staus"]);
+        }
+
+        // C02: a game top-up paid with platform currency (pay_away stationpay, StationCallBack) that the game's engine
+        // refuses gives the currency back.
+        [Fact]
+        public void C02_CurrencyOfARefusedGameTopUpIsGivenBack()
+        {
+            string name, son;
+            var b = Member(out name);
+            StationOrder(b, name, out son);
+            Func<string> balance = () => Regex.Match(b.Get("/pay-station.html"), "<span id=\"cur\">([^<]*)</span>").Groups[1].Value;
+            new SiteBrowser().Post("/api/junfutong_callback.ashx", "p1_usercode", "20001", "p2_order", son,
+                "p3_money", "10.00", "p4_status", "1", "p5_sign", Md5("20001&" + son + "&10.00&1&test-junfutong-key").ToLower());
+            Assert.Equal("10", balance());
+            Assert.DoesNotContain("name='pay' value='on'", PayJump(b, name, "stationpay"));
+            Assert.Equal("10", balance());
         }
 
         // C02: a notification the test signs with the configured Junfutong key credits the platform-currency order
