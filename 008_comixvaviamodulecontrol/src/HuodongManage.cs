@@ -21,7 +21,7 @@ namespace com.ixvavia.modulecontrol
             requestPath = requestPath.Replace("/huodong/", "").Replace(".html", "");
             var pa = requestPath.Split('-');
             name = pa[0];
-            for (int i = 0; i < pa.Length; i++)
+            for (int i = 0; i < Math.Min(pa.Length, param.Length); i++)
             {
                 querystring = querystring + param[i] + "=" + pa[i] + "&";
             }
