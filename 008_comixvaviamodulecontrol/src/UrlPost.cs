@@ -463,7 +463,7 @@ namespace com.ixvavia.modulecontrol
                 string isbox = context.Request.Params["isbox"];
                 string patha = path.Replace("/play/", "").Replace(".html", "");
                 string[] paramvalues = patha.Split(new char[] { '-' });
-                for (int i = 0; i < paramvalues.Length; i++)
+                for (int i = 0; i < Math.Min(paramvalues.Length, param.Length); i++)
                 {
                     querystring += param[i] + "=" + paramvalues[i] + "&";
                 }
