@@ -367,6 +367,8 @@ namespace BackEnd.Tests
             Assert.Contains("手机号不合法", b.Do("posttype", "add", "name", "Li", "address", "Road 1", "phone", "12ab", "zcode", "100000", "add", "myshop"));
             Assert.Contains("邮政编码不能为中文", b.Do("posttype", "add", "name", "Li", "address", "Road 1", "phone", "13800138000", "zcode", "北京", "add", "myshop"));
             Assert.Contains("该地址不存在", b.Do("posttype", "addedit", "sid", "999999", "name", "Li", "phone", "13800138000"));
+            // an ordinary word such as "and" is no attack
+            Assert.Equal(reply, b.Do("posttype", "add", "name", "Li", "address", "Park and Ride Road", "phone", "13800138000", "zcode", "100000", "add", "myshop"));
         }
 
         // The phonevalidation posttypes check the code SMS.SendValidationCode texts (site/api/sendvalidationcode.ashx, sms_sp_posturl).
