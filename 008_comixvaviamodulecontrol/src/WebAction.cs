@@ -701,26 +701,24 @@ namespace com.ixvavia.modulecontrol
 				string value2 = contxt.Request.Params["newpwd_old1"];
 				string key3 = contxt.Request.Params["find_qus_old2"];
 				string value3 = contxt.Request.Params["newpwd_old2"];
-				HttpCookie cook = new HttpCookie("passprotectup");
-				cook.Expires = System.DateTime.Now.AddDays(1.0);
-				cook.Values.Add("key1", HttpUtility.UrlEncode(key1));
-				cook.Values.Add("value1", HttpUtility.UrlEncode(value1));
-				cook.Values.Add("key2", HttpUtility.UrlEncode(key2));
-				cook.Values.Add("value2", HttpUtility.UrlEncode(value2));
-				cook.Values.Add("key3", HttpUtility.UrlEncode(key3));
-				cook.Values.Add("value3", HttpUtility.UrlEncode(value3));
-				contxt.Response.AppendCookie(cook);
+				contxt.Session["passprotectup"] = new string[] { key1, value1, key2, value2, key3, value3 };
 				contxt.Response.Redirect("/user/passwordprotectup_agin.html?sign=" + XY.MD5(Account.LoginUser.ID + "55552"));
 				break;
 			}
 			case "protectpassword_update_agin":
 			{
-				string qus11 = HttpUtility.UrlDecode(contxt.Request.Cookies["passprotectup"]["key1"].ToString());
-				string pwd11 = HttpUtility.UrlDecode(contxt.Request.Cookies["passprotectup"]["value1"].ToString());
-				string qus22 = HttpUtility.UrlDecode(contxt.Request.Cookies["passprotectup"]["key2"].ToString());
-				string pwd22 = HttpUtility.UrlDecode(contxt.Request.Cookies["passprotectup"]["value2"].ToString());
-				string qus33 = HttpUtility.UrlDecode(contxt.Request.Cookies["passprotectup"]["key3"].ToString());
-				string pwd33 = HttpUtility.UrlDecode(contxt.Request.Cookies["passprotectup"]["value3"].ToString());
+				string[] saved_up = contxt.Session["passprotectup"] as string[];
+				if (saved_up == null)
+				{
+					contxt.Response.Redirect("/message-65.html");
+					break;
+				}
+				string qus11 = saved_up[0];
+				string pwd11 = saved_up[1];
+				string qus22 = saved_up[2];
+				string pwd22 = saved_up[3];
+				string qus33 = saved_up[4];
+				string pwd33 = saved_up[5];
 				string qus111 = contxt.Request.Params["find_qus"];
 				string pwd111 = contxt.Request.Params["newpwd"];
 				string qus222 = contxt.Request.Params["find_qus1"];
@@ -730,6 +728,7 @@ namespace com.ixvavia.modulecontrol
 				if ((string)contxt.Session["protectpassword_update"] == Account.LoginUser.ID.ToString() && qus11 == qus111 && pwd11 == pwd111 && qus22 == qus222 && pwd22 == pwd222 && qus33 == qus333 && pwd33 == pwd333)
 				{
 					contxt.Session.Remove("protectpassword_update");
+					contxt.Session.Remove("passprotectup");
 					new User().UpdateProtectPassword(contxt);
 				}
 				else
