@@ -161,17 +161,17 @@ namespace com.ixvavia.business.View.Huodong
             IList<houdong_game> items = _article.GetDatas<houdong_game>("", 30, 1, "", out count);
 
             System.Text.StringBuilder sb = new System.Text.StringBuilder();
-            sb.AppendLine("<title>" + station + "</title>");
+            sb.AppendLine("<title>" + System.Security.SecurityElement.Escape(station) + "</title>");
             sb.AppendLine("<link>" + host + "</link>");
             sb.AppendLine("<description>Latest 30 threads</description>");
-            sb.AppendLine("<copyright>Copyright (c) " + station + "</copyright>");
+            sb.AppendLine("<copyright>Copyright (c) " + System.Security.SecurityElement.Escape(station) + "</copyright>");
             sb.AppendLine("<generator>XGSS D7</generator>");
             sb.AppendLine("<pubDate>" + XY.NowTime.ToString("R") + "</pubDate>");
             sb.AppendLine("<ttl>60</ttl>");
             foreach (houdong_game item in items)
             {
                 sb.AppendLine("<item>");
-                sb.AppendLine("<title>" + item.Biaoti + "</title>");
+                sb.AppendLine("<title>" + System.Security.SecurityElement.Escape(item.Biaoti) + "</title>");
                 sb.AppendLine("<description><![CDATA[" + item.Neirong + "]]></description>");
                 sb.AppendLine("<link>" + host + "/news/" + item.Id + ".html</link>");
                 sb.AppendLine("<pubDate>" + item.TimeSta.ToString("R") + "</pubDate>");
