@@ -278,6 +278,9 @@ namespace BackEnd.Tests
             var b = Admin();
             Assert.Equal("充值账号不能为空", b.Cmd("cmd", "compensationsta", "compname", "", "compmoney", "1"));
             Assert.Equal("补单成功！", b.Cmd("cmd", "compensationsta", "compname", "bo_member", "compmoney", "1"));
+            // an unknown account ahead of a credited one is still reported
+            string nobody = Unique("nobody");
+            Assert.Contains(nobody + ":未找到对应的账号", b.Cmd("cmd", "compensationsta", "compname", nobody + "\nbo_member", "compmoney", "1"));
         }
 
         [Fact]
