@@ -296,6 +296,11 @@ namespace BackEnd.Tests
             Assert.Equal("/message-82.html", b.Do("posttype", "mail_yanzheng", "user_mail_old", mail));
             b.Get(Regex.Match(MailTo(mail), "/api/email/OldEmail\\.aspx\\?[^\\s<\"]+").Value);
             Assert.StartsWith("/user/emailup_new.html?sign=", b.Location);
+            // the plain bind form (posttype mail) stores the address unchecked until its link is opened
+            var c = Member(out name, out pwd);
+            mail = "link" + name + "@example.com";
+            c.Do("posttype", "mail", "user_mail", mail, "new_user_mail", mail);
+            Assert.Contains("<span id=\"bound-email\">" + mail + "</span>, checked: False", c.Get("/user/email.html"));
         }
 
         [Fact]
