@@ -24,7 +24,7 @@ namespace com.ixvavia.business.View.Sociaty
             string[] str = recharge.GetSeachTC(business.View.Account.Administrator.Admin.ID.ToString(), context, 15, pg, out c);
             xy_SpreadUser DetailSpreadUser = GetSpreadUserID(userId);
 
-            if (Convert.ToDecimal(str[1]) - Convert.ToDecimal(form["txtApplyMoney"]) > 0 && Convert.ToDecimal(form["txtApplyMoney"]) > 0)
+            if (Convert.ToDecimal(str[1]) - Convert.ToDecimal(form["txtApplyMoney"]) >= 0 && Convert.ToDecimal(form["txtApplyMoney"]) > 0)
             {
                 xy_SpreadUserDeil spreadUserDeil = new xy_SpreadUserDeil()
                 {
