@@ -199,6 +199,8 @@ namespace BackEnd.Tests
             Assert.Equal("/message-13.html", agent.Location);
             agent.Post(Act, "posttype", "ApplyMoney", "atid", atid, "txtApplyMoney", "0");
             Assert.Equal("/message-13.html", agent.Location);
+            agent.Post(Act, "posttype", "ApplyMoney", "atid", atid, "txtApplyMoney", "50");
+            Assert.Equal("/message-11.html", agent.Location);   // the whole commission may be asked for
             agent.Post(Act, "posttype", "spreadusersetup", "atid", atid, "txtUserName", "", "txtD_Bank", "b",
                 "txtD_Account", "1", "txt_email", "", "txt_qq", "", "txt_idcard", "", "txt_tel", "");
             Assert.Equal("/message-84.html", agent.Location);
@@ -216,6 +218,19 @@ namespace BackEnd.Tests
 
             Assert.Equal("提现金额不能大于剩余金额，请重新提现！", promoter.Post(Act, "posttype", "tgApplyMoney", "atid", atid, "txtApplyMoney", "100000"));
             Assert.Equal(pending + 1, Span(promoter.Get("/cp/applymoney.html"), "ing"));
+        }
+
+        [Fact]
+        public void A11_PromoterWithdrawsTheWholeCommissionAndItsApprovalCountsOnce()
+        {
+            var promoter = Promoter();
+            string atid = Field(promoter.Get("/cp/applymoney.html"), "atid");
+            Assert.Equal("账户提现成功！", promoter.Post(Act, "posttype", "tgApplyMoney", "atid", atid, "txtApplyMoney", "20"));
+            string id = Regex.Match(promoter.Get("/cp/applymoney.html"), "<td>20\\.00</td>(?:<td>[^<]*</td>){3}<td>未审核</td><td>(\\d+)</td>").Groups[1].Value;
+            var admin = new SiteBrowser();
+            Assert.Equal("200", admin.AdminLogin());
+            Assert.Equal("200", admin.Cmd("cmd", "tg_pass", "evid", id));
+            Assert.NotEqual("200", admin.Cmd("cmd", "tg_pass", "evid", id));
         }
 
         [Fact]
