@@ -218,7 +218,7 @@ namespace com.ixvavia.database
                 }
 
                 if (AppendSpr(it.PropertyType))
-                    buildVal.Append("'" + value.ToString().Replace("'", "''") + "',");
+                    buildVal.Append(value == null ? "NULL," : "'" + value.ToString().Replace("'", "''") + "',");
                 else
                     buildVal.Append(value + ",");
             }
@@ -233,7 +233,7 @@ namespace com.ixvavia.database
             sql += strsql + ")";
 
 
-            return sql + " ; SELECT max(id) FROM " + tableName + "";
+            return sql + " ; SELECT SCOPE_IDENTITY()";
         }
 
 
