@@ -226,7 +226,7 @@ namespace com.ixvavia.database
 
                 if (AppendSpr(proinfo.PropertyType))
                 {
-                    Values.Append("'" + value.ToString().Replace("'", "''") + "'" + ",");
+                    Values.Append(value == null ? "NULL," : "'" + value.ToString().Replace("'", "''") + "'" + ",");
                 }
                 else
                 {
@@ -244,7 +244,7 @@ namespace com.ixvavia.database
             string vs = Values.ToString();
             vs = vs.Substring(0, vs.Length - 1);
             append += vs + ")";
-            return append + " ; SELECT max(id) FROM " + tableName;
+            return append + " ; SELECT SCOPE_IDENTITY()";
         }
         internal static long FindItemId<T>(T item)
         {
