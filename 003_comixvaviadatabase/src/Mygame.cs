@@ -210,7 +210,7 @@ private readonly IDataBase _engine = EngineFactory.CreateEngine();
                 }
                 if (AppendSpr(p.PropertyType))
                 {
-                    paramsList.Append("'" + o.ToString().Replace("'", "''") + "',");
+                    paramsList.Append(o == null ? "NULL," : "'" + o.ToString().Replace("'", "''") + "',");
                 }
                 else
                 {
@@ -224,7 +224,7 @@ private readonly IDataBase _engine = EngineFactory.CreateEngine();
             tempSql = paramsList.ToString();
             tempSql = tempSql.Substring(0, tempSql.Length - 1);
             sql = sql + tempSql + ")";
-            return sql + " ; SELECT max(id) FROM " + tablename;
+            return sql + " ; SELECT SCOPE_IDENTITY()";
         }
 
         internal static long FindItemId<T>(T item)
