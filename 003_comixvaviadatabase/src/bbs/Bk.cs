@@ -220,7 +220,7 @@ namespace com.ixvavia.database.bbs
                     }
                     else
                     {
-                        strValues.Append("'" + value.ToString().Replace("'", "''") + "',"); //加单引号
+                        strValues.Append(value == null ? "NULL," : "'" + value.ToString().Replace("'", "''") + "',"); //加单引号
                     }
 
                 }
@@ -236,7 +236,7 @@ namespace com.ixvavia.database.bbs
             fields = strValues.ToString();
             fields = fields.Substring(0, fields.Length - 1);//去掉最后一个','分隔符
             sql += fields + ")";
-            sql += " ; SELECT max(id) FROM " + table_name;//取得最后一个
+            sql += " ; SELECT SCOPE_IDENTITY()";//取得最后一个
             return sql;
         }
 
