@@ -244,7 +244,7 @@ namespace com.ixvavia.database
             str4 = builder2.ToString();
             str4 = str4.Substring(0, str4.Length - 1);
             str2 = str2 + str4 + ")";
-            return str2+" ; SELECT max(id) FROM " + tablename;
+            return str2+" ; SELECT SCOPE_IDENTITY()";
         }
 
         internal static long FindItemId<T>(T item)
