@@ -256,7 +256,7 @@ namespace com.ixvavia.database
             string par22 = par2.ToString();
             par22 = par22.Substring(0, par22.Length - 1);
             sql = sql + par22 + ")";
-            return sql + " ; SELECT max(id) FROM " + table + "";
+            return sql + " ; SELECT SCOPE_IDENTITY()";
         }
         /// <summary>
         /// 获取实体的id
