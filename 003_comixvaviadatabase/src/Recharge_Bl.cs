@@ -267,7 +267,7 @@ namespace com.ixvavia.database
             fields = strValues.ToString();
             fields = fields.Substring(0, fields.Length - 1);//去掉最后一个','分隔符
             sql += fields + ")";
-            sql += " ; SELECT max(id) FROM " + table_name;//取得最后一个
+            sql += " ; SELECT SCOPE_IDENTITY()";//取得最后一个
             return sql;
         }
         /// <summary>
