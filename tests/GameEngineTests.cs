@@ -61,5 +61,33 @@ public class Sample : CodeInterface {
             Assert.Equal(0, r.Code);
             Assert.Equal("", r.Error);
         }
+
+        [Fact]
+        public void GatewayPostsTheSignedFieldsAsTheBodyOfAMoneyRequest()
+        {
+            var free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            var game = new System.Net.HttpListener();
+            game.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            game.Start();
+            string body = null;
+            var answer = System.Threading.Tasks.Task.Run(() =>
+            {
+                var c = game.GetContext();
+                using (var sr = new System.IO.StreamReader(c.Request.InputStream)) body = sr.ReadToEnd();
+                var reply = System.Text.Encoding.UTF8.GetBytes("1");
+                c.Response.OutputStream.Write(reply, 0, reply.Length);
+                c.Response.Close();
+            });
+            var r = new External().Gateway("http://127.0.0.1:" + port + "/pay", "1", "2", "3", "4", "secret", "XY1", 10, PostType.Post, RequestType.Money);
+            answer.Wait(5000);
+            game.Stop();
+            Assert.Equal(1, r.Code);
+            Assert.Contains("orderId=XY1&", body);
+            Assert.Contains("payMoney=10&", body);
+            Assert.Contains("Sign=", body);
+        }
     }
 }
