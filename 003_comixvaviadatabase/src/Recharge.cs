@@ -431,7 +431,7 @@ namespace com.ixvavia.database
         public IList<xy_Recharge> SeachQian(string sui,int pagesize, int index, out int count)
         {
             string wheres = " 1=1 ";
-            return GetDatas<xy_Recharge>("(select xy_Recharge.* from  (select * from xy_Recharge t1 where id=(select max(id) from xy_Recharge t2 where t2.dingdan=t1.dingdan))xy_Recharge left join xy_user_fields on xy_user_fields.UserId=xy_Recharge.ServerID where xy_user_fields.sui='" + EscapeSql(sui) + "' )", pagesize, index, " s where  " + wheres + "", out count);
+            return GetDatas<xy_Recharge>("(select xy_Recharge.* from  (select * from xy_Recharge t1 where id=(select max(id) from xy_Recharge t2 where t2.dingdan=t1.dingdan))xy_Recharge left join xy_user_fields on xy_user_fields.UserId=xy_Recharge.Userid where xy_user_fields.sui='" + EscapeSql(sui) + "' )", pagesize, index, " s where  " + wheres + "", out count);
         }
 
         public string[] GetSeachTC(string account,string userid, DateTime? addstart, DateTime? addend, string gameid, string serverid, int pagesize, int index, out int count)
