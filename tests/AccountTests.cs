@@ -296,6 +296,11 @@ namespace BackEnd.Tests
             Assert.Equal("/message-82.html", b.Do("posttype", "mail_yanzheng", "user_mail_old", mail));
             b.Get(Regex.Match(MailTo(mail), "/api/email/OldEmail\\.aspx\\?[^\\s<\"]+").Value);
             Assert.StartsWith("/user/emailup_new.html?sign=", b.Location);
+            // the plain bind form (posttype mail) stores the address unchecked until its link is opened
+            var c = Member(out name, out pwd);
+            mail = "link" + name + "@example.com";
+            c.Do("posttype", "mail", "user_mail", mail, "new_user_mail", mail);
+            Assert.Contains("<span id=\"bound-email\">" + mail + "</span>, checked: False", c.Get("/user/email.html"));
         }
 
         [Fact]
@@ -367,6 +372,8 @@ namespace BackEnd.Tests
             Assert.Contains("手机号不合法", b.Do("posttype", "add", "name", "Li", "address", "Road 1", "phone", "12ab", "zcode", "100000", "add", "myshop"));
             Assert.Contains("邮政编码不能为中文", b.Do("posttype", "add", "name", "Li", "address", "Road 1", "phone", "13800138000", "zcode", "北京", "add", "myshop"));
             Assert.Contains("该地址不存在", b.Do("posttype", "addedit", "sid", "999999", "name", "Li", "phone", "13800138000"));
+            // an ordinary word such as "and" is no attack
+            Assert.Equal(reply, b.Do("posttype", "add", "name", "Li", "address", "Park and Ride Road", "phone", "13800138000", "zcode", "100000", "add", "myshop"));
         }
 
         // The phonevalidation posttypes check the code SMS.SendValidationCode texts (site/api/sendvalidationcode.ashx, sms_sp_posturl).
@@ -378,7 +385,7 @@ namespace BackEnd.Tests
             string phone = "137" + new Random().Next(10000000, 99999999);
             Assert.Equal("200", b.Post("/api/sendvalidationcode.ashx", "phone", phone, "type", "phonevalidation"));
             Assert.Equal("200", b.Post("/api/sendvalidationcode.ashx", "phone", phone, "type", "phonevalidation")); // a second code the same day
-            string code = Regex.Match(SmsLog(), "(?s).*ntext=Code to bind your phone: (\\d+)&numbers=" + phone + "&").Groups[1].Value;
+            string code = Regex.Match(SmsLog(), "(?s).*ntext=Code%20to%20bind%20your%20phone%3A%20(\\d+)&numbers=" + phone + "&").Groups[1].Value;
             Assert.NotEqual("", code);
             Assert.Equal("验证码不正确", b.Do("posttype", "phonevalidation", "uMobile_Card", phone, "uMobile_RealName", code == "234685" ? "234686" : "234685"));
             Assert.Equal("200", b.Do("posttype", "phonevalidation", "uMobile_Card", phone, "uMobile_RealName", code));

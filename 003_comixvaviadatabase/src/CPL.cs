@@ -230,7 +230,7 @@ namespace com.ixvavia.database
                 }
                 if (AppendSpr(info.PropertyType))
                 {
-                    builder2.Append("'" + obj2.ToString().Replace("'", "''") + "',");
+                    builder2.Append(obj2 == null ? "NULL," : "'" + obj2.ToString().Replace("'", "''") + "',");
                 }
                 else
                 {
@@ -244,7 +244,7 @@ namespace com.ixvavia.database
             str4 = builder2.ToString();
             str4 = str4.Substring(0, str4.Length - 1);
             str2 = str2 + str4 + ")";
-            return str2+" ; SELECT max(id) FROM " + tablename;
+            return str2+" ; SELECT SCOPE_IDENTITY()";
         }
 
         internal static long FindItemId<T>(T item)

@@ -415,6 +415,7 @@ namespace com.ixvavia.modulecontrol
                         render.Put("user_fields", new com.ixvavia.business.View.Account.User().GetUserFieldById(user.ID));
                     }
                 } 
+                return;
             }
             
             if (Regex.IsMatch(path, card_page, RegexOptions.IgnoreCase))
@@ -462,7 +463,7 @@ namespace com.ixvavia.modulecontrol
                 string isbox = context.Request.Params["isbox"];
                 string patha = path.Replace("/play/", "").Replace(".html", "");
                 string[] paramvalues = patha.Split(new char[] { '-' });
-                for (int i = 0; i < paramvalues.Length; i++)
+                for (int i = 0; i < Math.Min(paramvalues.Length, param.Length); i++)
                 {
                     querystring += param[i] + "=" + paramvalues[i] + "&";
                 }
@@ -683,6 +684,7 @@ namespace com.ixvavia.modulecontrol
             {
                 render.Put("qq1", qq1);
                 render.Show("lxwm.svt");
+                return;
             }
 
             if (path.StartsWith("/findpass/fil"))
@@ -730,6 +732,7 @@ namespace com.ixvavia.modulecontrol
                 render.Put("http_context", context);
                 render.Put("Clss", new Clss());
                 render.Show(path);
+                return;
             }
 
             render.Put("nowtime", System.DateTime.Now.ToString());
