@@ -1,4 +1,4 @@
-// The members that 002's copy of SjManager (002 src/database/SjManager.cs, .2.cs, .5.cs) adds to
+// The members that 002's copy of SjManager (002 src/database/SjManager.cs, SjManager.PayMonthAndYear.cs, SjManager.PayRate.cs) adds to
 // this class, called by 002 business/View/SJ/SjManager.cs: the payment statistics filtered by order
 // status and the pay-rate figure. 002's copy stays out of its build (a partial class cannot span two
 // assemblies); its lines are taken over here unchanged.
