@@ -8,7 +8,7 @@ using Xunit;
 
 namespace BackEnd.Tests
 {
-    // A01-A10, A13, F18: registration, login and the user centre over HTTP, as start.sh serves the portal
+    // Registration, login and the user centre over HTTP, as start.sh serves the portal
     // (base URL from PORTAL_URL if set). Mail goes to the SMTP sink (stubs/Smtp), which writes run/mail/*.eml.
     public class AccountTests
     {
@@ -66,7 +66,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void A01_RegisterSignsTheNewMemberInAndRefusesATakenName()
+        public void RegisterSignsTheNewMemberInAndRefusesATakenName()
         {
             string name, pwd;
             var b = Member(out name, out pwd);
@@ -77,7 +77,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void A01_RegisterChecksAgreementNameRulesAndPasswords()
+        public void RegisterChecksAgreementNameRulesAndPasswords()
         {
             Func<string, string, string, string, string> reg = (agree, name, p1, p2) => new SiteBrowser().Post(Act, "posttype", "reg",
                 "regtype", "station", "username", name, "password1", p1, "password2", p2, "CBAgree", agree);
@@ -91,7 +91,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void A02_NameAndRecommenderChecks()
+        public void NameAndRecommenderChecks()
         {
             string name, pwd;
             Member(out name, out pwd);
@@ -106,7 +106,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void A03_LoginSetsTheCookieAndAWrongPasswordDoesNot()
+        public void LoginSetsTheCookieAndAWrongPasswordDoesNot()
         {
             string name, pwd, reply;
             Member(out name, out pwd);
@@ -121,7 +121,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void A03_LoginVariantsAndWebActionYZ()
+        public void LoginVariantsAndWebActionYZ()
         {
             string name, pwd, reply;
             Member(out name, out pwd);
@@ -142,7 +142,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void A03_AccountLocksAfterTheConfiguredNumberOfWrongPasswords()
+        public void AccountLocksAfterTheConfiguredNumberOfWrongPasswords()
         {
             string name, pwd, reply;
             Member(out name, out pwd);
@@ -155,7 +155,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void A03_LoginCookieExpiresAfterTheConfiguredTimeout()
+        public void LoginCookieExpiresAfterTheConfiguredTimeout()
         {
             string name, pwd, reply;
             Member(out name, out pwd);
@@ -166,7 +166,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void A04_ChangePasswordThenSignInWithTheNewOne()
+        public void ChangePasswordThenSignInWithTheNewOne()
         {
             string name, pwd, reply;
             var b = Member(out name, out pwd);
@@ -179,7 +179,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void A04_ChangePasswordChecksLengthAndRepeat()
+        public void ChangePasswordChecksLengthAndRepeat()
         {
             string name, pwd, reply;
             var b = Member(out name, out pwd);
@@ -190,7 +190,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void A05_EditProfileShowsOnTheDocumentPage()
+        public void EditProfileShowsOnTheDocumentPage()
         {
             string name, pwd;
             var b = Member(out name, out pwd);
@@ -204,7 +204,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void A06_RealNameIsCheckedAndShown()
+        public void RealNameIsCheckedAndShown()
         {
             string name, pwd;
             var b = Member(out name, out pwd);
@@ -215,7 +215,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void A06_RealNameRefusesEmptyNonChineseNamesAndBadCards()
+        public void RealNameRefusesEmptyNonChineseNamesAndBadCards()
         {
             string name, pwd;
             var b = Member(out name, out pwd);
@@ -227,7 +227,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void A07_FindPasswordByEmailMailsANewOne()
+        public void FindPasswordByEmailMailsANewOne()
         {
             string name, pwd, reply;
             var b = Member(out name, out pwd);
@@ -248,7 +248,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void A07_FindPasswordBySecurityQuestions()
+        public void FindPasswordBySecurityQuestions()
         {
             string name, pwd, reply;
             var b = Member(out name, out pwd);
@@ -276,7 +276,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void A08_BindEmailSendsTheCheckMail()
+        public void BindEmailSendsTheCheckMail()
         {
             string name, pwd;
             var b = Member(out name, out pwd);
@@ -304,7 +304,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void A08_ChangeOfTheBoundAddressGetsToTheNewAddressStep()
+        public void ChangeOfTheBoundAddressGetsToTheNewAddressStep()
         {
             string name, pwd;
             var b = Member(out name, out pwd);
@@ -319,7 +319,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void A08_ChangeProfileEmailChecksTheAddress()
+        public void ChangeProfileEmailChecksTheAddress()
         {
             string name, pwd;
             var b = Member(out name, out pwd);
@@ -329,7 +329,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void A09_SetSecurityQuestionsTwiceToConfirm()
+        public void SetSecurityQuestionsTwiceToConfirm()
         {
             string name, pwd;
             var b = Member(out name, out pwd);
@@ -341,7 +341,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void A09_ChangingTheQuestionsNeedsTheOldAnswers()
+        public void ChangingTheQuestionsNeedsTheOldAnswers()
         {
             string name, pwd;
             var b = Member(out name, out pwd);
@@ -363,7 +363,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void A10_SaveShippingAddress()
+        public void SaveShippingAddress()
         {
             string name, pwd;
             var b = Member(out name, out pwd);
@@ -378,7 +378,7 @@ namespace BackEnd.Tests
 
         // The phonevalidation posttypes check the code SMS.SendValidationCode texts (site/api/sendvalidationcode.ashx, sms_sp_posturl).
         [Fact]
-        public void A13_PhoneValidationWithTheTextedCode()
+        public void PhoneValidationWithTheTextedCode()
         {
             string name, pwd;
             var b = Member(out name, out pwd);
@@ -397,7 +397,7 @@ namespace BackEnd.Tests
         // The phone page's own flow (User.SendCode / BindPhone, sms_phonelog -> sms_bindPhone): the code goes to the
         // SMS gateway (sms_sp2_posturl, the sink on 9400), which logs the form it got.
         [Fact]
-        public void A13_BindPhoneWithTheTextedCode()
+        public void BindPhoneWithTheTextedCode()
         {
             string name, pwd;
             var b = Member(out name, out pwd);
@@ -412,7 +412,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void F18_UserCentrePagesShowTheMember()
+        public void UserCentrePagesShowTheMember()
         {
             string name, pwd;
             var b = Member(out name, out pwd);
@@ -427,7 +427,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void F18_UserCentreSendsVisitorsToTheLoginPage()
+        public void UserCentreSendsVisitorsToTheLoginPage()
         {
             var anon = new SiteBrowser();
             anon.Get("/user/document.html");

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace BackEnd.Tests
 {
-    // B00-B18: the back office over HTTP as start.sh serves it (base URL from PORTAL_URL if set): login.aspx,
+    // The back office over HTTP as start.sh serves it (base URL from PORTAL_URL if set): login.aspx,
     // master.aspx?view=<view> (templates site/theme/_account/) and the admin action handler /api/action.ashx.
     public class BackOfficeTests
     {
@@ -48,7 +48,7 @@ namespace BackEnd.Tests
         static string Unique(string prefix) { return prefix + Guid.NewGuid().ToString("N").Substring(0, 8); }
 
         [Fact]
-        public void B00_LoginPageOffersTheFormAndTheShellShowsTheStartPageOnceLoggedIn()
+        public void LoginPageOffersTheFormAndTheShellShowsTheStartPageOnceLoggedIn()
         {
             var b = new SiteBrowser();
             string login = b.Get("/login.aspx");
@@ -65,7 +65,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void B00_MessagePageShowsTheDecodedMessageAndItsCallback()
+        public void MessagePageShowsTheDecodedMessageAndItsCallback()
         {
             var b = Admin();
             string page = b.Post("/master.aspx?view=message", "msg", HttpUtility.UrlEncode("操作 完成!"),
@@ -75,19 +75,19 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void B00_ViewOutsideTheLicenceGetsTheLicenceMessageForm()
+        public void ViewOutsideTheLicenceGetsTheLicenceMessageForm()
         {
             var b = Admin();
             string page = b.View("bbs_news");
             Assert.Contains("<form action='master.aspx?view=message'", page);
             Assert.Contains(HttpUtility.UrlEncode("您使用的授权不包含该模块,请重新申请!"), page);
-            Assert.DoesNotContain("Forum (B14)", page);
+            Assert.DoesNotContain("<h1>Forum</h1>", page);
             Assert.Contains(HttpUtility.UrlEncode("您使用的授权不包含该功能使用权限,请重新申请!"), b.View("no_such_view"));
-            Assert.Contains("Settings (B02)", b.View("system_config"));
+            Assert.Contains("<h1>Settings</h1>", b.View("system_config"));
         }
 
         [Fact]
-        public void B01_AdminLoginChecksTheCaptchaCodeThenTheAccount()
+        public void AdminLoginChecksTheCaptchaCodeThenTheAccount()
         {
             var b = new SiteBrowser();
             b.Captcha();
@@ -99,7 +99,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void B01_NonAdminIsRefusedCommandsAndViews()
+        public void NonAdminIsRefusedCommandsAndViews()
         {
             var anonymous = new SiteBrowser();
             string answer = anonymous.Cmd("cmd", "sys_config_setting", "site_page_bottom", "anonymous");
@@ -107,7 +107,7 @@ namespace BackEnd.Tests
             anonymous.Get("/master.aspx?view=system_config");
             Assert.Equal(HttpStatusCode.Found, (HttpStatusCode)anonymous.Status);
 
-            // bo_member (data.sql, issue 15 block) is a member of the guest group: the back office login refuses it, and
+            // bo_member (data.sql) is a member of the guest group: the back office login refuses it, and
             // signed in at the front site it may neither run commands nor open admin views.
             var member = new SiteBrowser();
             Assert.Equal("您所在的组没有后台管理权限", member.AdminLogin("bo_member", "member888"));
@@ -117,7 +117,7 @@ namespace BackEnd.Tests
             Assert.DoesNotContain("value=\"member\"", Admin().View("system_config"));
         }
             [Fact]
-        public void B02_SettingsAreStoredAndShownOnTheSettingsPage()
+        public void SettingsAreStoredAndShownOnTheSettingsPage()
         {
             var b = Admin();
             // mt7_title (the password-reset mail's subject) is read only when that mail is sent; it is put back at the end.
@@ -140,7 +140,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void B03_DatabaseBackupWritesTheBakFileAndRemembersTheFolder()
+        public void DatabaseBackupWritesTheBakFileAndRemembersTheFolder()
         {
             var b = Admin();
             string dir = Path.Combine(Path.GetTempPath(), Unique("bo_backup_")) + "/";
@@ -161,7 +161,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void B03_AxcreSwitchesTheModeShownOnTheStartPageBackAndForth()
+        public void AxcreSwitchesTheModeShownOnTheStartPageBackAndForth()
         {
             var b = Admin();
             string before = Mode(b);
@@ -172,7 +172,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void B03_StaticPageIsWrittenUnderHtmlWithItsRewriteRuleAndRemovedAgain()
+        public void StaticPageIsWrittenUnderHtmlWithItsRewriteRuleAndRemovedAgain()
         {
             var b = Admin();
             Assert.Equal("200", b.Cmd("cmd", "staticpage", "type", "produce", "page", "service"));
@@ -186,17 +186,17 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void B04_GroupIsAddedOnceThenReportedAsExisting()
+        public void GroupIsAddedOnceThenReportedAsExisting()
         {
             var b = Admin();
             string name = Unique("grp");
             Assert.Equal("请输入组名称", b.Cmd("cmd", "newgroup", "groupname", " "));
-            Assert.Equal("200", b.Cmd("cmd", "newgroup", "groupname", name, "groupdisc", "B04", "groupadmin", "on"));
-            Assert.Equal("组已经存在", b.Cmd("cmd", "newgroup", "groupname", name, "groupdisc", "B04"));
+            Assert.Equal("200", b.Cmd("cmd", "newgroup", "groupname", name, "groupdisc", "test group", "groupadmin", "on"));
+            Assert.Equal("组已经存在", b.Cmd("cmd", "newgroup", "groupname", name, "groupdisc", "test group"));
         }
 
         [Fact]
-        public void B04_MemberPasswordIsSetFromTheUsersPage()
+        public void MemberPasswordIsSetFromTheUsersPage()
         {
             string name, pwd;
             var member = SiteBrowser.Member("b", out name, out pwd);
@@ -208,12 +208,12 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void B05_NewsItemAndFriendLinkAreAddedAndShownOnTheHomePage()
+        public void NewsItemAndFriendLinkAreAddedAndShownOnTheHomePage()
         {
             var b = Admin();
             string title = Unique("news");
-            Assert.Equal("200", b.Cmd(Fields("news_append", "new_title", title, "html_html", "<p>B05</p>", "news_category", "1",
-                "new_author", "admin", "new_source", "B05", "new_show", "show")));
+            Assert.Equal("200", b.Cmd(Fields("news_append", "new_title", title, "html_html", "<p>news text</p>", "news_category", "1",
+                "new_author", "admin", "new_source", "tests", "new_show", "show")));
             string link = Unique("link");
             Assert.Equal("200", b.Cmd(Fields("station_href", "href_href", "http://" + link + ".example/", "href_name", link, "href_window", "_blank")));
             string home = new SiteBrowser().Get("/index.html");
@@ -222,7 +222,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void B06_GameNeedsItsWebsiteThenIsListedUntilDeleted()
+        public void GameNeedsItsWebsiteThenIsListedUntilDeleted()
         {
             var b = Admin();
             string name = Unique("game");
@@ -237,7 +237,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void B07_CompensationChecksItsFormAndNamesAnUnknownAccount()
+        public void CompensationChecksItsFormAndNamesAnUnknownAccount()
         {
             var b = Admin();
             Assert.Equal("充值账号不能为空", b.Cmd("cmd", "compensation", "compname", "", "compgame", "1", "compserver", "1", "compmoney", "1"));
@@ -251,7 +251,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void B08_OfficialSiteAddressIsTakenOnce()
+        public void OfficialSiteAddressIsTakenOnce()
         {
             var b = Admin();
             string url = Unique("off");
@@ -261,19 +261,19 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void B09_EventIsAddedAndListed()
+        public void EventIsAddedAndListed()
         {
             var b = Admin();
             string title = Unique("event");
             Assert.Equal("活动截止时间必须大于等于起始时间！", b.Cmd("cmd", "huodong_appadd", "game_xingzhi", "0", "timesta", "2026-02-02", "timeend", "2026-02-01",
                 "game_biaotu", "/misc/a.png", "game_jiantu", "/misc/b.png", "game_biaoti", title));
             Assert.Equal("200", b.Cmd("cmd", "huodong_appadd", "game_xingzhi", "1", "game_biaotu", "/misc/a.png", "game_jiantu", "/misc/b.png",
-                "game_biaoti", title, "html_html", "B09", "game_jianjie", "B09", "game_tui", "0"));
+                "game_biaoti", title, "html_html", "event text", "game_jianjie", "event", "game_tui", "0"));
             Assert.Contains(title, new SiteBrowser().Get("/huodong.html"));
         }
 
         [Fact]
-        public void B07_StationCurrencyCompensationIsCredited()
+        public void StationCurrencyCompensationIsCredited()
         {
             var b = Admin();
             Assert.Equal("充值账号不能为空", b.Cmd("cmd", "compensationsta", "compname", "", "compmoney", "1"));
@@ -284,16 +284,16 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void B10_VotePhotoIsAddedAndShownInTheContestantsGallery()
+        public void VotePhotoIsAddedAndShownInTheContestantsGallery()
         {
             var b = Admin();
             string account = Unique("acc"), img = "/upload/" + Unique("img") + ".jpg";
-            Assert.Equal("200", b.Cmd(Fields("photo_add", "account", account, "name", "B10", "imgurl", img)));
-            Assert.Contains("<img src=\"" + img + "\"", new SiteBrowser().Get("/votes/big_img.html?name=B10&account=" + account));
+            Assert.Equal("200", b.Cmd(Fields("photo_add", "account", account, "name", "photo", "imgurl", img)));
+            Assert.Contains("<img src=\"" + img + "\"", new SiteBrowser().Get("/votes/big_img.html?name=photo&account=" + account));
         }
 
         [Fact]
-        public void B11_MallCategoryIsAddedOnceThenReportedAsExisting()
+        public void MallCategoryIsAddedOnceThenReportedAsExisting()
         {
             var b = Admin();
             string name = Unique("cat");
@@ -302,7 +302,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void B11_RedeemedOrderIsSent()
+        public void RedeemedOrderIsSent()
         {
             var member = SiteBrowser.Member("b", out _, out _);
             string pid = System.Text.RegularExpressions.Regex.Match(member.Get("/shop/index.html"), "href=\"/shop/change/(\\d+).html\">gift12<").Groups[1].Value;
@@ -312,17 +312,17 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void B12_MerchantAccountIsOpenedOnceThenReportedAsExisting()
+        public void MerchantAccountIsOpenedOnceThenReportedAsExisting()
         {
             var b = Admin();
             string account = Unique("m"), number = Unique("n");
-            Assert.Equal("200", b.Cmd(Fields("cent_create_account", "cent_account", account, "cent_number", number, "cent_password", "p1", "cent_name", "B12")));
+            Assert.Equal("200", b.Cmd(Fields("cent_create_account", "cent_account", account, "cent_number", number, "cent_password", "p1", "cent_name", "merchant")));
             Assert.Equal("相同登录名已经存在系统", b.Cmd(Fields("cent_create_account", "cent_account", account, "cent_number", Unique("n"), "cent_password", "p1")));
             Assert.Equal("相同商户编号已经存在系统", b.Cmd(Fields("cent_create_account", "cent_account", Unique("m"), "cent_number", number, "cent_password", "p1")));
         }
 
         [Fact]
-        public void B13_PromoterShareNeedsAnAccountAndKeepsTheNewSystemOut()
+        public void PromoterShareNeedsAnAccountAndKeepsTheNewSystemOut()
         {
             var b = Admin();
             Assert.Equal("该账号不存在", b.Cmd("cmd", "RechargeBl_append", "Username", Unique("nobody"), "fcbl", "0.5"));
@@ -331,7 +331,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void B13_PromoterPromotionPageIsMadeFromTheTemplateAndServed()
+        public void PromoterPromotionPageIsMadeFromTheTemplateAndServed()
         {
             string name = Unique("tgpage");
             Assert.Equal("200", Admin().Cmd(Fields("tg_append", "txtName", name, "compserver", "1")));
@@ -341,7 +341,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void B14_ForumBoardIsListedUntilDeleted()
+        public void ForumBoardIsListedUntilDeleted()
         {
             var b = Admin();
             string name = Unique("board");
@@ -356,7 +356,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void B15_MiniGameIsAddedAndShownInTheHall()
+        public void MiniGameIsAddedAndShownInTheHall()
         {
             var b = Admin();
             string title = Unique("qt");
@@ -365,7 +365,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void B16_SmsGatewaySettingsAreStoredAndTheTestMessageReachesTheGateway()
+        public void SmsGatewaySettingsAreStoredAndTheTestMessageReachesTheGateway()
         {
             var b = Admin();
             string gateway = (Environment.GetEnvironmentVariable("SMS_URL") ?? "http://127.0.0.1:9400").TrimEnd('/');
@@ -375,14 +375,14 @@ namespace BackEnd.Tests
                 "sms_sp_posturl", gateway + "/sms", "sms_phone_use", phoneUse));
             Assert.Contains("value=\"" + number + "\"", b.View("system_smsconfig"));
             string phone = "138" + new Random().Next(10000000, 99999999);
-            Assert.Equal("200", b.Cmd("cmd", "testsmsport", "yg", "g", "sms_phone", phone, "sms_message", "B16"));
+            Assert.Equal("200", b.Cmd("cmd", "testsmsport", "yg", "g", "sms_phone", phone, "sms_message", "hello"));
             string log;
             using (var client = new WebClient()) log = client.DownloadString(gateway + "/log");
-            Assert.Contains("pid=" + number + "&type=send&ntext=B16&numbers=" + phone, log);
+            Assert.Contains("pid=" + number + "&type=send&ntext=hello&numbers=" + phone, log);
         }
 
         [Fact]
-        public void B17_TicketReplyIsShownToTheUserWhoAsked()
+        public void TicketReplyIsShownToTheUserWhoAsked()
         {
             var b = Admin(); // the admin account is also a site member and may open a ticket
             string question = Unique("ask"), reply = Unique("reply");
@@ -395,7 +395,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void B18_CplLinkIsStoredAndTheRegistrationPageAnswers()
+        public void CplLinkIsStoredAndTheRegistrationPageAnswers()
         {
             var b = Admin();
             Assert.Equal("200", b.Cmd(Fields("BbwCPL", "PortUid", Unique("cpl"), "HGameID", "1", "HServerID", "1", "HKey", "k")));

@@ -2,13 +2,13 @@ using Xunit;
 
 namespace BackEnd.Tests
 {
-    // C01/C02 rules in 002 that need no server: the signatures the payment notifications are checked with.
+    // Rules in 002 that need no server: the signatures the payment notifications are checked with.
     public class BusinessTests
     {
         // Yeepay's hmac (Digest.HmacSign, 002 com/yeepay), used by the Yeepay, EPOS and card callbacks and
         // requests: HMAC-MD5, lower-case hex (RFC 2104 test vector), and another key gives another hmac.
         [Fact]
-        public void C01_yeepay_hmac_is_hmac_md5_of_the_merchant_key()
+        public void yeepay_hmac_is_hmac_md5_of_the_merchant_key()
         {
             Assert.Equal("750c783e6ab0b503eaa86e310a5db738", com.yeepay.Utils.Digest.HmacSign("what do ya want for nothing?", "Jefe"));
             Assert.NotEqual("750c783e6ab0b503eaa86e310a5db738", com.yeepay.Utils.Digest.HmacSign("what do ya want for nothing?", "jefe"));
@@ -17,7 +17,7 @@ namespace BackEnd.Tests
         // Alipay notifications (002 com/Alipay): the MD5 sign of the parameter string plus key is accepted,
         // a changed amount or a wrong key is refused.
         [Fact]
-        public void C01_alipay_notify_sign_refuses_a_changed_parameter()
+        public void alipay_notify_sign_refuses_a_changed_parameter()
         {
             const string pre = "out_trade_no=A100&total_fee=10.00&trade_status=TRADE_SUCCESS";
             string sign = Com.Alipay.AlipayMD5.Sign(pre, "k1", "utf-8");

@@ -5,8 +5,8 @@ using Xunit;
 
 namespace BackEnd.Tests
 {
-    // F04-F09, F27, A12: forum, support tickets, mini-game hall, points mall, addresses and photo voting over HTTP,
-    // as start.sh serves the portal (base URL from PORTAL_URL if set). Seed rows: the issue 12 block of data.sql
+    // Forum, support tickets, mini-game hall, points mall, addresses and photo voting over HTTP,
+    // as start.sh serves the portal (base URL from PORTAL_URL if set). Seed rows: the community block of data.sql
     // (forum12/board12, moderator bbsmod12, gift12/bigprize12 in mall12cat, minigame12, contestant player12).
     public class CommunityTests
     {
@@ -33,7 +33,7 @@ namespace BackEnd.Tests
             return m.Groups[1].Value;
         }
 
-        // ---- forum (F04, A12) ----
+        // ---- forum ----
 
         // board12 under forum12, found through the forum's own links: the list URL of the sub-board.
         static string BoardUrl(SiteBrowser b)
@@ -51,7 +51,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void A12_member_posts_topic_and_reply_and_they_show_on_the_board()
+        public void member_posts_topic_and_reply_and_they_show_on_the_board()
         {
             var b = Member(out _);
             string board = BoardUrl(b);
@@ -66,7 +66,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void A12_empty_reply_is_refused()
+        public void empty_reply_is_refused()
         {
             var b = Member(out _);
             string topic = NewTopic(b, BoardUrl(b), "empty" + NewName());
@@ -75,7 +75,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void A12_moderator_pins_a_topic_member_cannot_delete_it()
+        public void moderator_pins_a_topic_member_cannot_delete_it()
         {
             var member = Member(out _);
             string board = BoardUrl(member);
@@ -90,7 +90,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void F04_moderator_deletes_a_reply_member_cannot()
+        public void moderator_deletes_a_reply_member_cannot()
         {
             var member = Member(out _);
             string topic = NewTopic(member, BoardUrl(member), "del" + NewName());
@@ -110,10 +110,10 @@ namespace BackEnd.Tests
             Assert.DoesNotContain(reply, member.Get(topic));
         }
 
-        // ---- support tickets (F05) ----
+        // ---- support tickets ----
 
         [Fact]
-        public void F05_ticket_submitted_listed_and_rated()
+        public void ticket_submitted_listed_and_rated()
         {
             var b = Member(out string name);
             Assert.Contains("解决游戏问题、BUG提交等", b.Get("/kefu/form1.html"));
@@ -132,7 +132,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void F05_ticket_pages_need_a_login()
+        public void ticket_pages_need_a_login()
         {
             var b = new SiteBrowser();
             Assert.Contains("/kefu/form1.html", b.Get("/kefu.html"));
@@ -140,10 +140,10 @@ namespace BackEnd.Tests
             Assert.Equal("/login.html?turn=/kefu.html", b.Location);
         }
 
-        // ---- mini-game hall (F06) ----
+        // ---- mini-game hall ----
 
         [Fact]
-        public void F06_hall_lists_games_and_play_page_shows_flash_client()
+        public void hall_lists_games_and_play_page_shows_flash_client()
         {
             var b = Member(out string name);
             string hall = b.Get("/xxyx.html");
@@ -157,14 +157,14 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void F06_play_page_needs_a_login()
+        public void play_page_needs_a_login()
         {
             var b = new SiteBrowser();
             b.Get("/xxyx/play.html?game=g12&room=r7");
             Assert.Equal("/login.html", b.Location);
         }
 
-        // ---- points mall (F07, F08, F09) ----
+        // ---- points mall ----
 
         static string ProductId(SiteBrowser b, string pname)
         {
@@ -174,7 +174,7 @@ namespace BackEnd.Tests
         static int Score(string page) { return int.Parse(Match1(page, "<span class=\"score\">(-?\\d+)</span>")); }
 
         [Fact]
-        public void F07_mall_pages_show_the_products()
+        public void mall_pages_show_the_products()
         {
             var b = new SiteBrowser();
             string index = b.Get("/shop/index.html");
@@ -191,7 +191,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void F08_redeeming_moves_points_stock_and_writes_order_and_note()
+        public void redeeming_moves_points_stock_and_writes_order_and_note()
         {
             var b = Member(out _);
             string id = ProductId(b, "gift12");
@@ -213,7 +213,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void F08_not_enough_points_changes_nothing()
+        public void not_enough_points_changes_nothing()
         {
             var b = Member(out _);
             string id = ProductId(b, "bigprize12");
@@ -226,14 +226,14 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void F08_redeeming_needs_a_login()
+        public void redeeming_needs_a_login()
         {
             var b = new SiteBrowser();
             Assert.Contains("<p class=\"msg\">UnLogin</p>", b.Get("/shop/ch/" + ProductId(b, "gift12") + "/succ.html"));
         }
 
         [Fact]
-        public void F09_address_added_listed_and_deleted()
+        public void address_added_listed_and_deleted()
         {
             var b = Member(out _);
             Assert.Contains("name=\"add\" value=\"myshop\"", b.Get("/shop/add/myshop.html"));
@@ -251,7 +251,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void F09_bad_phone_number_is_refused()
+        public void bad_phone_number_is_refused()
         {
             var b = Member(out _);
             string street = "street" + NewName();
@@ -260,7 +260,7 @@ namespace BackEnd.Tests
             Assert.DoesNotContain(street, b.Get("/shop/myshoplogin/6/1.html"));
         }
 
-        // ---- photo voting (F27) ----
+        // ---- photo voting ----
 
         static int Votes(string page, out string id)
         {
@@ -271,7 +271,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void F27_member_votes_once_a_day()
+        public void member_votes_once_a_day()
         {
             var b = Member(out _);
             string page = b.Get("/votes/index_votes.html");
@@ -289,7 +289,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void F27_voting_needs_a_login_and_photos_show()
+        public void voting_needs_a_login_and_photos_show()
         {
             var b = new SiteBrowser();
             string page = b.Get("/votes/index_votes.html");

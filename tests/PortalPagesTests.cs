@@ -4,8 +4,8 @@ using Xunit;
 
 namespace BackEnd.Tests
 {
-    // F01-F03, F16-F17, F19-F26, F28-F32: the page routes of UrlPost over HTTP, as start.sh serves the portal
-    // (base URL from PORTAL_URL if set), on the seed rows of data.sql (issue 10 block: game 2 with the official
+    // The page routes of UrlPost over HTTP, as start.sh serves the portal
+    // (base URL from PORTAL_URL if set), on the seed rows of data.sql (portal pages block: game 2 with the official
     // site /demo.html, 21 servers and 12 official news; category kfnotice with 12 articles; three events).
     public class PortalPagesTests
     {
@@ -23,7 +23,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void F01_OfficialSiteShowsIndexNewsAndLists()
+        public void OfficialSiteShowsIndexNewsAndLists()
         {
             string index = Page("/demo.html");
             Assert.Contains("官网演示游戏 官网", index);
@@ -38,7 +38,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void F01_OfficialListPagesAndOtherTemplates()
+        public void OfficialListPagesAndOtherTemplates()
         {
             string first = Page("/demo/zixun.html");
             Assert.Equal(10, Count(first, "<li><a href=\"/demo/news-"));
@@ -52,7 +52,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void F01_MixedServerPlayersGoToTheirPartnersSite()
+        public void MixedServerPlayersGoToTheirPartnersSite()
         {
             var b = new SiteBrowser();
             b.Get("/demo.html?uid=mix_player&gid=2");
@@ -61,7 +61,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void F02_GameBoxPages()
+        public void GameBoxPages()
         {
             string home = Page("/xygamebox/default.html");
             Assert.Contains("<h1>游戏盒子</h1>", home);
@@ -78,7 +78,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void F02_GameBoxUserCentreNeedsLogin()
+        public void GameBoxUserCentreNeedsLogin()
         {
             var anon = new SiteBrowser();
             anon.Get("/xygamebox/user.html");
@@ -90,7 +90,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void F03_PasswordChangePageAnonymousAndSignedIn()
+        public void PasswordChangePageAnonymousAndSignedIn()
         {
             Assert.Contains("请先 <a href=\"/login.html?turn=/change/password.html\">登录</a>", Page("/change/password.html"));
             string name;
@@ -102,7 +102,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void F16_VipPageShowsLevelsPrivilegesAndTheMember()
+        public void VipPageShowsLevelsPrivilegesAndTheMember()
         {
             string anon = Page("/vip.html");
             Assert.Contains("<td>VIP9</td><td>30000</td><td>270</td><td>90</td>", anon);
@@ -115,13 +115,13 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void F17_LoginPageShowsTheForm()
+        public void LoginPageShowsTheForm()
         {
             Assert.Contains("value=\"user_login\"", Page("/login.html"));
         }
 
         [Fact]
-        public void F19_GiftPageListsGamesServersAndCards()
+        public void GiftPageListsGamesServersAndCards()
         {
             string html = Page("/gift.html");
             Assert.Contains("示例游戏 <a href=\"/card-1.html\">", html);
@@ -138,7 +138,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void F20_CardPageListsTheGamesServers()
+        public void CardPageListsTheGamesServers()
         {
             string html = Page("/card-2.html");
             Assert.Contains("<h1>官网演示游戏 新手卡</h1>", html);
@@ -146,7 +146,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void F21_EventListFiltersAndEventPage()
+        public void EventListFiltersAndEventPage()
         {
             string all = Page("/huodong.html");
             Assert.Contains("活动幻灯片", all);
@@ -160,7 +160,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void F21_EventFiltersByState()
+        public void EventFiltersByState()
         {
             string yong = Page("/huodong/yong.html");
             Assert.Contains("长期签到活动</a> 每天签到送礼", yong);
@@ -171,7 +171,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void F22_NewsListArticleAndPaging()
+        public void NewsListArticleAndPaging()
         {
             string list = Page("/news/kfnotice.html");
             Assert.Contains("<h1>游戏公告</h1>", list);
@@ -189,7 +189,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void F22_UnknownArticleAndLinkedArticle()
+        public void UnknownArticleAndLinkedArticle()
         {
             Assert.Contains("<h1>未找到新闻或分类</h1>", Page("/news/999999.html"));
             string id = Regex.Match(Page("/news/kfnotice.html"), "/news/(\\d+)\\.html\">外链公告").Groups[1].Value;
@@ -199,7 +199,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void F23_PlayNeedsAKnownServerAndASignedInMember()
+        public void PlayNeedsAKnownServerAndASignedInMember()
         {
             var anon = new SiteBrowser();
             anon.Get("/play/1.html");
@@ -217,7 +217,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void F23_AServerNotOpenYetLetsOnlyAdminsIn()
+        public void AServerNotOpenYetLetsOnlyAdminsIn()
         {
             string id = Regex.Match(Page("/servers-2.html"), "演示预告区 \\(WILLSTART[^)]*\\) <a href=\"/play/(\\d+)\\.html\"").Groups[1].Value;
             Assert.NotEqual("", id);
@@ -231,7 +231,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void F24_ServerListPagesAndUnknownGame()
+        public void ServerListPagesAndUnknownGame()
         {
             string first = Page("/servers-2.html");
             Assert.Contains("<h1>官网演示游戏 服务器列表</h1>", first);
@@ -244,13 +244,13 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void F25_MessagePageShowsTheNumber()
+        public void MessagePageShowsTheNumber()
         {
             Assert.Contains("消息编号：83", Page("/message-83.html"));
         }
 
         [Fact]
-        public void F26_GameNewsByCategory()
+        public void GameNewsByCategory()
         {
             string cid = Regex.Match(Page("/news/kfnotice.html"), "分类编号 (\\d+)").Groups[1].Value;
             string html = Page("/kf_news/" + cid + ".html");
@@ -261,7 +261,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void F28_ServicePagesShowTheContacts()
+        public void ServicePagesShowTheContacts()
         {
             Assert.Contains("10001", Page("/service.html"));
             Assert.Contains("10001", Page("/services.html"));
@@ -273,7 +273,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void F29_HomeShowsNewsAndLinks()
+        public void HomeShowsNewsAndLinks()
         {
             // sys_theme (xy001) is one of the themes UrlPost shows default.svt for; others go to /message-83.html.
             string home = Page("/index.html");
@@ -283,7 +283,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void F30_FixedPages()
+        public void FixedPages()
         {
             string games = Page("/games.html");
             Assert.Contains("官网演示游戏 <a href=\"/servers-2.html\">", games);
@@ -294,7 +294,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void F31_FindPasswordRouteUsesTheCn1Theme()
+        public void FindPasswordRouteUsesTheCn1Theme()
         {
             // the templates are the accounts developer's (theme/cn1/find_pwd_N.svt): only the route is checked here
             foreach (string n in new[] { "1", "2", "25", "3", "4" })
@@ -303,7 +303,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void F32_AnyOtherPageRendersItsTemplate()
+        public void AnyOtherPageRendersItsTemplate()
         {
             string html = Page("/gamecard.html");
             Assert.Contains("<h1>新手卡</h1>", html);

@@ -4,10 +4,10 @@ using Xunit;
 
 namespace BackEnd.Tests
 {
-    // F10-F13, A01 (tg_spreadusersetup), A11, A14: the agent centre /cpx/, the promoter centre /cp/, their promotion
+    // The agent centre /cpx/, the promoter centre /cp/, their promotion
     // links /c/ and /g/ with their landing pages, bank details and withdrawals (WebAction) and the promoter-site
     // handler /api/tg_action.ashx, over HTTP as start.sh serves the portal (base URL from PORTAL_URL if set). Seeded in
-    // data.sql (issue 13): agent cpxagent / agent888 with links cpxlink13, cpxland13 and 50.00 commission; promoter
+    // data.sql: agent cpxagent / agent888 with links cpxlink13, cpxland13 and 50.00 commission; promoter
     // cpagent / promo888 with link cplink13 and 20.00.
     public class PromoterTests
     {
@@ -44,7 +44,7 @@ namespace BackEnd.Tests
         static SiteBrowser Promoter() { return SignIn("tg_login", "cpagent", "promo888"); }
 
         [Fact]
-        public void F10_AgentMadeInTheBackOfficeSignsInToTheAgentCentre()
+        public void AgentMadeInTheBackOfficeSignsInToTheAgentCentre()
         {
             string name = NewName();
             Register(name);
@@ -60,7 +60,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void F10_AgentCentreSendsStrangersToItsLoginAndMembersToTheMessagePage()
+        public void AgentCentreSendsStrangersToItsLoginAndMembersToTheMessagePage()
         {
             var anonymous = new SiteBrowser();
             anonymous.Get("/cpx/index.html");
@@ -73,7 +73,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void F11_AgentLinkRedirectsToItsLandingAndTheUserRegisteredThroughItShowsInTheAgentCentre()
+        public void AgentLinkRedirectsToItsLandingAndTheUserRegisteredThroughItShowsInTheAgentCentre()
         {
             var visitor = new SiteBrowser();
             visitor.Get("/c/cpxlink13.html");
@@ -93,7 +93,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void F11_UnknownAgentLinkCodeGoesToTheDeletedLinkPage()
+        public void UnknownAgentLinkCodeGoesToTheDeletedLinkPage()
         {
             var visitor = new SiteBrowser();
             visitor.Get("/c/nosuchcode13.html");
@@ -101,7 +101,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void F12_PromoterMadeInTheBackOfficeSignsInToThePromoterCentre()
+        public void PromoterMadeInTheBackOfficeSignsInToThePromoterCentre()
         {
             string name = NewName();
             Register(name);
@@ -123,7 +123,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void F12_PromoterCentreSendsStrangersToItsLoginAndMembersToTheMessagePage()
+        public void PromoterCentreSendsStrangersToItsLoginAndMembersToTheMessagePage()
         {
             var anonymous = new SiteBrowser();
             anonymous.Get("/cp/index.html");
@@ -135,7 +135,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void F13_PromoterLinkRedirectsToItsLandingAndCountsTheUserRegisteredThroughIt()
+        public void PromoterLinkRedirectsToItsLandingAndCountsTheUserRegisteredThroughIt()
         {
             var visitor = new SiteBrowser();
             visitor.Get("/g/cplink13.html");
@@ -160,7 +160,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void A01_PromoterSignUpRegistersTheMemberAndOpensItsBankRecord()
+        public void PromoterSignUpRegistersTheMemberAndOpensItsBankRecord()
         {
             string name = NewName();
             var b = new SiteBrowser();
@@ -171,7 +171,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void A11_AgentSavesBankDetailsAndAsksForAWithdrawal()
+        public void AgentSavesBankDetailsAndAsksForAWithdrawal()
         {
             var agent = Agent();
             string setup = agent.Get("/cpx/spreadusersetup.html");
@@ -191,7 +191,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void A11_AgentCannotWithdrawMoreThanTheCommissionNorSaveBankDetailsWithoutAName()
+        public void AgentCannotWithdrawMoreThanTheCommissionNorSaveBankDetailsWithoutAName()
         {
             var agent = Agent();
             string atid = Field(agent.Get("/cpx/applymoney.html"), "atid");
@@ -207,7 +207,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void A11_PromoterAsksForAWithdrawalWithinItsCommission()
+        public void PromoterAsksForAWithdrawalWithinItsCommission()
         {
             var promoter = Promoter();
             string page = promoter.Get("/cp/applymoney.html");
@@ -221,7 +221,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void A11_PromoterWithdrawsTheWholeCommissionAndItsApprovalCountsOnce()
+        public void PromoterWithdrawsTheWholeCommissionAndItsApprovalCountsOnce()
         {
             var promoter = Promoter();
             string atid = Field(promoter.Get("/cp/applymoney.html"), "atid");
@@ -234,7 +234,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void A14_PromoterSiteHandlerSignsInTakesWithdrawalsAndRefusesInternalTopUpWithoutALicensedEngine()
+        public void PromoterSiteHandlerSignsInTakesWithdrawalsAndRefusesInternalTopUpWithoutALicensedEngine()
         {
             var agent = SignIn("cpx_login", "cpxagent", "agent888", TgAct);
             string atid = Field(agent.Get("/cpx/applymoney.html"), "atid");
@@ -250,7 +250,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void A14_InternalTopUpChecksItsForm()
+        public void InternalTopUpChecksItsForm()
         {
             var promoter = SignIn("user_login", "cpagent", "promo888", TgAct);
             Assert.Equal("充值账号不能为空", promoter.Post(TgAct, "posttype", "tg_neifa", "compname", "", "compgame", "1", "compserver", "1", "compmoney", "1"));

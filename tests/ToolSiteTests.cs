@@ -7,7 +7,7 @@ using Xunit;
 
 namespace BackEnd.Tests
 {
-    // W01-W03: the tool site (011) over HTTP, as start.sh serves it (base URL from TOOLSITE_URL if set).
+    // The tool site (011) over HTTP, as start.sh serves it (base URL from TOOLSITE_URL if set).
     public class ToolSiteTests
     {
         static readonly string Base = (Environment.GetEnvironmentVariable("TOOLSITE_URL") ?? "http://127.0.0.1:8081").TrimEnd('/');
@@ -27,7 +27,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void W01_CreateWritesTheEngFileUnderTodaysDownloadFolderAndLinksIt()
+        public void CreateWritesTheEngFileUnderTodaysDownloadFolderAndLinksIt()
         {
             var b = new SiteBrowser(Base);
             string html = b.Post("/create.html", "author", "tester", "name", "W01测试", "ver", "2.0", "key", "k1",
@@ -46,7 +46,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void W01_CreateWithoutAuthorOrWithANameLeavingTheFolderRedirectsToTheForm()
+        public void CreateWithoutAuthorOrWithANameLeavingTheFolderRedirectsToTheForm()
         {
             var b = new SiteBrowser(Base);
             b.Post("/create.html", "name", "x", "ver", "1");
@@ -63,7 +63,7 @@ namespace BackEnd.Tests
         // The file the tool writes for x.example, named by a new game's port (back office), runs through the portal's
         // engine (the delivery handler tg_gai.ashx asks its User member) for Host x.example; another host is refused.
         [Fact]
-        public void W01_EngFileForADomainRunsItsCodeOnThatHostOnly()
+        public void EngFileForADomainRunsItsCodeOnThatHostOnly()
         {
             string name = "W01rt" + Guid.NewGuid().ToString("N").Substring(0, 8);
             string html = new SiteBrowser(Base).Post("/create.html", "author", "tester", "name", name, "ver", "1", "domain", "x.example", "filecode",
@@ -93,7 +93,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void W02_TestPageShowsEachStubResultAndRejectsAnUnknownCommand()
+        public void TestPageShowsEachStubResultAndRejectsAnUnknownCommand()
         {
             Assert.Equal("", Ret(Get("/test.html?cmd=game")));
             Assert.Equal("0.0", Ret(Get("/test.html?cmd=pay")));
@@ -103,7 +103,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void W03_OtherPagesRunTheBundledEngineWhichRefusesThisHost()
+        public void OtherPagesRunTheBundledEngineWhichRefusesThisHost()
         {
             string html = Get("/index.html");
             Assert.Contains("接口引擎错误", html);

@@ -11,10 +11,10 @@ using Xunit;
 
 namespace BackEnd.Tests
 {
-    // P01-P04, F14, F15, C01, C02: top-up orders, the request built for the provider, the result page and the
+    // Top-up orders, the request built for the provider, the result page and the
     // payment notifications, over HTTP as start.sh serves the portal. Providers are never reached: the tests read
     // the redirect/auto-post form the site builds, and post notifications themselves. Keys are the test keys of
-    // the issue-14 block in site/config/data.sql; the game "TopUpGame" there has the per-game provider keys.
+    // the top-up block in site/config/data.sql; the game "TopUpGame" there has the per-game provider keys.
     public class TopUpTests
     {
         static string Md5(string s)
@@ -67,7 +67,7 @@ namespace BackEnd.Tests
             return d;
         }
 
-        // P01: the member's game order of 10 through the channel (pay_away); returns the answer of /api/payjump.ashx.
+        // The member's game order of 10 through the channel (pay_away); returns the answer of /api/payjump.ashx.
         static string PayJump(SiteBrowser b, string name, string away)
         {
             string gid, sid;
@@ -76,7 +76,7 @@ namespace BackEnd.Tests
                 "pay_money", "10", "pay_away", away, "pay_bank", "ICBC");
         }
 
-        // P01: a game order for the member through the 18zf bank channel (zf_bank); returns the auto-post form fields.
+        // A game order for the member through the 18zf bank channel (zf_bank); returns the auto-post form fields.
         static Dictionary<string, string> GameOrder(SiteBrowser b, string name, out string orderId)
         {
             string html = PayJump(b, name, "zf_bank");
@@ -92,7 +92,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void P01_GameTopUpCreatesTheOrderAndSignsThe18zfRequest()
+        public void GameTopUpCreatesTheOrderAndSignsThe18zfRequest()
         {
             string name;
             var b = Member(out name);
@@ -112,11 +112,11 @@ namespace BackEnd.Tests
             Assert.Equal("网银(易发)", row["PayType"]);
         }
 
-        // P01 through pays.Recharge.CreatePay (zu76 here; boopay, epay, g265, ... hand their own names): the form goes to
+        // Through pays.Recharge.CreatePay (zu76 here; boopay, epay, g265, ... hand their own names): the form goes to
         // the address the caller hands in, signed with the key it hands in; key, address and debug entries are not posted
         // and the empty sign entry is the one filled.
         [Fact]
-        public void P01_Zu76FormGoesToTheHandedInAddressSignedWithTheHandedInKey()
+        public void Zu76FormGoesToTheHandedInAddressSignedWithTheHandedInKey()
         {
             string name;
             var b = Member(out name);
@@ -130,10 +130,10 @@ namespace BackEnd.Tests
             Assert.True(Unpaid(Row(b, f["orderid"])));
         }
 
-        // P01 JuBao: the form is encrypted and signed with the test pair of site/config/X509/jubao/jubaopay.ini, and the
+        // JuBao: the form is encrypted and signed with the test pair of site/config/X509/jubao/jubaopay.ini, and the
         // notification decrypts such a message and checks its signature: a wrong one is refused.
         [Fact]
-        public void P01_JuBaoFormIsBuiltAndABadlySignedNotificationIsRefused()
+        public void JuBaoFormIsBuiltAndABadlySignedNotificationIsRefused()
         {
             string name;
             var b = Member(out name);
@@ -144,10 +144,10 @@ namespace BackEnd.Tests
                 (f["signature"][0] == 'A' ? "B" : "A") + f["signature"].Substring(1)));
         }
 
-        // P01 weixinpay: the unified order goes to the billing stand-in (weixin_seller_posturl); the answer names the QR
+        // weixinpay: the unified order goes to the billing stand-in (weixin_seller_posturl); the answer names the QR
         // image of the code_url it returned.
         [Fact]
-        public void P01_WeixinPayAnswersWithTheQrImageOfTheOrder()
+        public void WeixinPayAnswersWithTheQrImageOfTheOrder()
         {
             string name;
             var b = Member(out name);
@@ -159,7 +159,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void P01_UnknownPayUserOrServerCreatesNoOrder()
+        public void UnknownPayUserOrServerCreatesNoOrder()
         {
             string name;
             var b = Member(out name);
@@ -171,7 +171,7 @@ namespace BackEnd.Tests
                 "pay_money", "0", "pay_away", "zf_bank", "pay_bank", "ICBC"));
         }
 
-        // P02: a platform-currency order through Junfutong's bank gateway; the order id is "SON" + the stored id.
+        // A platform-currency order through Junfutong's bank gateway; the order id is "SON" + the stored id.
         static Dictionary<string, string> StationOrder(SiteBrowser b, string name, out string son)
         {
             string html = b.Post("/api/stationjump.ashx", "pay_user", name, "pay_money", "10", "pay_away", "junfutongbank", "pay_bank", "ICBC");
@@ -182,7 +182,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void P02_CurrencyTopUpCreatesTheStationOrderAndSignsTheJunfutongRequest()
+        public void CurrencyTopUpCreatesTheStationOrderAndSignsTheJunfutongRequest()
         {
             string name;
             var b = Member(out name);
@@ -204,7 +204,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void P03_BoxTopUpCreatesTheOrderAndBuildsThePayPalForm()
+        public void BoxTopUpCreatesTheOrderAndBuildsThePayPalForm()
         {
             string name;
             var b = Member(out name);
@@ -222,7 +222,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void P04_PricePreviewNamesThePayChannel()
+        public void PricePreviewNamesThePayChannel()
         {
             string js = new SiteBrowser().Get("/api/ajaxpay.ashx?GameId=1&PayAwy=tyzf_bank&payto=game");
             Assert.Contains("$('#pay_type_name').html('网银(易发)');", js);
@@ -230,7 +230,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void F14_TopUpPagesListTheGameAndItsServers()
+        public void TopUpPagesListTheGameAndItsServers()
         {
             string name;
             var b = Member(out name);
@@ -244,7 +244,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void F15_ResultPageShowsAnExistingOrderAndTheResultItWasSent()
+        public void ResultPageShowsAnExistingOrderAndTheResultItWasSent()
         {
             string name;
             var b = Member(out name);
@@ -257,7 +257,7 @@ namespace BackEnd.Tests
             Assert.Contains("id=\"noorder\"", b.Get("/pay-results.html?orderid=NONE" + Guid.NewGuid().ToString("N").Substring(0, 6)));
         }
 
-        // C01: one case per gateway of CallBackSystem whose code checks a signature: a notification that claims
+        // One case per gateway of CallBackSystem whose code checks a signature: a notification that claims
         // payment with a wrong signature is refused and the order stays unpaid. {o} is the order id. (Alipay: no
         // notify_id, so the code does not go on to ask Alipay's notify_verify.)
         [Theory]
@@ -275,14 +275,14 @@ namespace BackEnd.Tests
         [InlineData("gw=Ship&cb=syn", "OrderNo={o}&OrderAmount=10&TransStatus=01&SignMsg=00")]
         [InlineData("gw=Yeepay", "p1_MerId=1&r0_Cmd=Buy&r1_Code=1&r3_Amt=10&r6_Order={o}&r9_BType=1&hmac=00")]
         [InlineData("gw=YeeEpos", "p1_MerId=1&r0_Cmd=Buy&r1_Code=1&r3_Amt=10&r6_Order={o}&r9_BType=1&hmac=00")]
-        public void C01_BadlySignedNotificationIsRefusedAndTheOrderStaysUnpaid(string query, string form)
+        public void BadlySignedGatewayNotificationIsRefusedAndTheOrderStaysUnpaid(string query, string form)
         {
             Refused("/api/callback.ashx?" + query, form);
         }
 
-        // C01: a correctly signed ePay return whose Status is not the success value (2) credits nothing.
+        // A correctly signed ePay return whose Status is not the success value (2) credits nothing.
         [Fact]
-        public void C01_SignedEPayReturnWithAnotherStatusLeavesTheOrderUnpaid()
+        public void SignedEPayReturnWithAnotherStatusLeavesTheOrderUnpaid()
         {
             string name, orderId;
             var b = Member(out name);
@@ -293,9 +293,9 @@ namespace BackEnd.Tests
             Assert.True(Unpaid(Row(b, orderId)));
         }
 
-        // C01: a correctly signed 76ZU notification of less than the order's amount credits nothing.
+        // A correctly signed 76ZU notification of less than the order's amount credits nothing.
         [Fact]
-        public void C01_SignedZu76NotificationOfLessThanTheOrderLeavesItUnpaid()
+        public void SignedZu76NotificationOfLessThanTheOrderLeavesItUnpaid()
         {
             string name, orderId;
             var b = Member(out name);
@@ -306,9 +306,9 @@ namespace BackEnd.Tests
             Assert.True(Unpaid(Row(b, orderId)));
         }
 
-        // C01: a YeYou35 notification signed with the game's pay key completes the order and answers success.
+        // A YeYou35 notification signed with the game's pay key completes the order and answers success.
         [Fact]
-        public void C01_SignedYeYou35NotificationCompletesTheOrderAndAnswersSuccess()
+        public void SignedYeYou35NotificationCompletesTheOrderAndAnswersSuccess()
         {
             string name, orderId;
             var b = Member(out name);
@@ -321,7 +321,7 @@ namespace BackEnd.Tests
             Assert.Equal("已完结", row["GameResults"]);
         }
 
-        // C02: the provider classes with their own handlers, one case per provider whose code checks a signature.
+        // The provider classes with their own handlers, one case per provider whose code checks a signature.
         [Theory]
         [InlineData("wuyi_callback.ashx", "customerid=30001&sd51no=1&sdcustomno={o}&state=1&ordermoney=10&mark=x&sign=00&resign=00")]
         [InlineData("zhifuka_51_back.ashx?cb=syn", "sd51no=1&sdcustomno={o}&state=1&ordermoney=10&mark=x&sign=00&resign=00")]
@@ -343,14 +343,14 @@ namespace BackEnd.Tests
         [InlineData("yeecard_callback.ashx?r0_Cmd=ChargeCardDirect&r1_Code=1&p1_MerId=30015&p2_Order={o}&p3_Amt=10&p8_cardStatus=0&hmac=00", "x=1")]
         // PayPal has no signature of its own: the IPN check asks paypal_webscr_url, where the billing stand-in says INVALID.
         [InlineData("paypal_callback.ashx?cb=syn", "item_name={o}&item_number={o}&payment_status=Completed&mc_gross=10")]
-        public void C02_BadlySignedNotificationIsRefusedAndTheOrderStaysUnpaid(string handler, string form)
+        public void BadlySignedProviderNotificationIsRefusedAndTheOrderStaysUnpaid(string handler, string form)
         {
             Refused("/api/" + handler, form);
         }
 
-        // C02: a Sy86pay notification signed with the game's key that reports a failed payment leaves the order unpaid.
+        // A Sy86pay notification signed with the game's key that reports a failed payment leaves the order unpaid.
         [Fact]
-        public void C02_SignedSy86payNotificationOfAFailedPaymentLeavesTheOrderUnpaid()
+        public void SignedSy86payNotificationOfAFailedPaymentLeavesTheOrderUnpaid()
         {
             string name, orderId;
             var b = Member(out name);
@@ -362,7 +362,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void C02_BadlySignedSwiftPassXmlNotificationIsRefused()
+        public void BadlySignedSwiftPassXmlNotificationIsRefused()
         {
             string name;
             var b = Member(out name);
@@ -390,10 +390,10 @@ namespace BackEnd.Tests
             Assert.True(Unpaid(Row(b, orderId)), url + " changed the order: " + reply);
         }
 
-        // C02: a signed Junfutong notification for a game order credits it; the delivery to the game server goes through the
+        // A signed Junfutong notification for a game order credits it; the delivery to the game server goes through the
         // game's .eng engine, licensed for another domain, whose refusal leaves the order paid and the game result failed.
         [Fact]
-        public void C02_SignedGameOrderNotificationCreditsTheOrderAndTheEngineRefusesTheDelivery()
+        public void SignedGameOrderNotificationCreditsTheOrderAndTheEngineRefusesTheDelivery()
         {
             string name, orderId;
             var b = Member(out name);
@@ -405,10 +405,10 @@ namespace BackEnd.Tests
             Assert.Equal("游戏：订单充值失败", row["GameResults"]);
         }
 
-        // C02: a 51wx notification signed as the provider signs it (resign = MD5 of "sign=" + sign + the other fields and the
+        // A 51wx notification signed as the provider signs it (resign = MD5 of "sign=" + sign + the other fields and the
         // key) credits the game order.
         [Fact]
-        public void C02_Signed51wxNotificationCreditsTheOrder()
+        public void Signed51wxNotificationCreditsTheOrder()
         {
             string name, orderId;
             var b = Member(out name);
@@ -422,10 +422,10 @@ namespace BackEnd.Tests
             Assert.Equal("已充值", row["Staus"]);
         }
 
-        // C02: a game top-up paid with platform currency (pay_away stationpay, StationCallBack) that the game's engine
+        // A game top-up paid with platform currency (pay_away stationpay, StationCallBack) that the game's engine
         // refuses gives the currency back.
         [Fact]
-        public void C02_CurrencyOfARefusedGameTopUpIsGivenBack()
+        public void CurrencyOfARefusedGameTopUpIsGivenBack()
         {
             string name, son;
             var b = Member(out name);
@@ -438,10 +438,10 @@ namespace BackEnd.Tests
             Assert.Equal("10", balance());
         }
 
-        // C02: a notification the test signs with the configured Junfutong key credits the platform-currency order
+        // A notification the test signs with the configured Junfutong key credits the platform-currency order
         // once (StationCurrency -> Currency.PayCurrency); the repeat is answered but credits nothing.
         [Fact]
-        public void C02_SignedCurrencyNotificationCreditsTheCurrencyOnce()
+        public void SignedCurrencyNotificationCreditsTheCurrencyOnce()
         {
             string name;
             var b = Member(out name);

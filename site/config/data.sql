@@ -113,10 +113,10 @@ INSERT INTO [xy_category] ([categoryName],[categoryClass],[categoryBase],[IsDele
 INSERT INTO [xy_article] ([Title],[Html],[Source],[AddTime],[Author],[Comments],[ToUrl],[IsDelete],[IsShow],[Category],[IsRecommend],[Keywords],[Description]) VALUES ('网站开通','游戏平台今天开通。','本站','2026-01-02 09:00:00','admin',0,'',0,1,1,0,'','');
 INSERT INTO [xy_article] ([Title],[Html],[Source],[AddTime],[Author],[Comments],[ToUrl],[IsDelete],[IsShow],[Category],[IsRecommend],[Keywords],[Description]) VALUES ('示例游戏一区开服','示例游戏一区已经开放。','本站','2026-01-03 09:00:00','admin',0,'',0,1,1,0,'','');
 GO
--- Issue 15 (back office): a member of the guest group (bo_member / member888) that the back office must refuse
+-- Back office: a member of the guest group (bo_member / member888) that the back office must refuse
 INSERT INTO [xy_users] ([isdelete],[Account],[Name],[Password],[Group],[State],[TestAccount],[IsBind]) VALUES (0,'bo_member','bo_member','8439188601F07FA68AB7E1BC6A7F67E0',2,0,'',0);
 GO
--- Issue 10 (portal pages F01-F32): settings the page routes read, an official-site game (ID 2, /demo.html,
+-- Portal pages: settings the page routes read, an official-site game (ID 2, /demo.html,
 -- template folder /official/website1/, 21 servers, 12 news), a game-news category (ID 2, class kfnotice, 12 articles),
 -- events, nav, slides, VIP privileges, a friends link and a gift card for game 1.
 GO
@@ -212,10 +212,10 @@ INSERT INTO [youxi_tequan] ([name],[vip1],[vip2],[vip3],[vip4],[vip5],[vip6],[vi
 INSERT INTO [xy_links] ([Linkimg],[LinkName],[LinkHref],[LinkWindow]) VALUES ('','演示友情链接','http://127.0.0.1:8080/','_blank');
 INSERT INTO [xy_gamecard] ([CName],[GameId],[ServerId],[VIP],[CanRepeat],[CInfo],[Chtml]) VALUES ('新手礼包',1,1,0,0,'新手礼包说明','');
 GO
--- Issue 11 (accounts, A01/A02): the administrator is also a promoter, so registration can name "admin" as recommender
+-- Accounts: the administrator is also a promoter, so registration can name "admin" as recommender
 INSERT INTO [xy_SpreadUser] ([Spread_ID],[UserName],[SPro],[Sur_Money],[Cash_Money],[U_Card],[Phone],[QQ],[Email],[D_Bank],[D_Account],[D_UserName],[datetime],[SQ_Cash_Money]) VALUES ('1','admin',0,0,0,'','','','admin@localhost','','','admin','2026-01-01 10:00:00',0);
 GO
--- Issue 14 (top-up P01-P04, F14, F15, C01, C02): provider settings with test keys (tests/TopUpTests.cs signs with
+-- Top-up: provider settings with test keys (tests/TopUpTests.cs signs with
 -- them), the notify/return URLs of the site/api callback handlers, and a top-up test game "TopUpGame" with one server
 -- and a port row holding the per-game provider keys (PayKey, Unid, Info2, Info5) that the callbacks read.
 INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('mall_spread_people_pay','0',0);
@@ -323,7 +323,7 @@ INSERT INTO [xy_games] ([Name],[Type],[Live],[ShowGroup],[OnFream],[WebSite],[Bb
 INSERT INTO [cynelios] ([Name],[GameId],[ShowGroup],[ServerNumber],[ServerNumber2],[StartDate],[Circuit],[State],[OnPay],[IsDelete],[CreateDate],[Img1],[Img2],[Img3],[Img4],[Img5],[Img6],[Img7],[Img8],[Img9],[Img10]) VALUES ('TopUpServer',(SELECT MAX([ID]) FROM [xy_games] WHERE [Name]='TopUpGame'),1,'1','1','2026-01-01 10:00:00','bgp','NORMAL',1,0,'2026-01-01 10:00:00','','','','','','','','','','');
 INSERT INTO [xy_ports] ([GameId],[Unid],[GameName],[GameNubmer],[GameUrl],[PayUrl],[GameKey],[PayKey],[UserUrl],[UserKey],[CardUrl],[CardKey],[Info1],[Info2],[Info3],[Info4],[Info5],[Info6],[Info7],[Info8],[Info9],[PortEngine]) VALUES ((SELECT MAX([ID]) FROM [xy_games] WHERE [Name]='TopUpGame'),'test-unid','TopUpGame','1','','https://operator.example/pay','','test-port-paykey','','','','','','test-port-info2','','','test-port-info5','','','','','休闲游戏_1.2');
 GO
--- Issue 13 (agents and promoters, F10-F13, A11, A14): rows only the back office or a paid top-up makes.
+-- Agents and promoters: rows only the back office or a paid top-up makes.
 -- An agent of the older centre /cpx/ (cpxagent / agent888) with its share row, bank row and two commission rows
 -- (D_Money 50.00 in all), and two agent links: cpxlink13 (game 2, newest server, no landing page) and cpxland13
 -- (game 1 server 1, whose landing page youxiurl/youxitankuang names). A level-1 promoter of the newer centre /cp/
@@ -353,7 +353,7 @@ INSERT INTO [xy_order] ([OrderId],[UserId],[PayMoney],[PayGameMoney],[CreateTime
 INSERT INTO [tg_Recharge] ([DingDan],[Spread_ID],[Userid],[R_Account],[R_Money],[GameID],[ServerID],[SPro],[SProEr],[D_Money],[D_MoneyEr],[DateTime],[GameName],[ServerName]) VALUES ('CP13A',(SELECT MAX([ID]) FROM [xy_users] WHERE [Account]='cpagent'),(SELECT MAX([ID]) FROM [xy_users] WHERE [Account]='cpagent'),'cpagent',100,1,1,20,0,20,0,'2026-01-02 10:00:00','demo','一区');
 INSERT INTO [tg_youxilian] ([youxi],[fu],[dizhi],[name],[sui]) VALUES ('2','-1','http://127.0.0.1:8080/g/cplink13.html',(SELECT MAX([ID]) FROM [xy_users] WHERE [Account]='cpagent'),'cplink13');
 GO
--- Issue 12 (forum, support tickets, points mall, votes, mini-game hall: F04-F09, F27, A12): the setting a new
+-- Community (forum, support tickets, points mall, votes, mini-game hall): the setting a new
 -- forum post reads (sysexp_ticp_max), the mini-game hall settings the play page reads (qt_site_*), a forum
 -- moderator in the administrator group (bbsmod12 / mod12pass), a top board forum12 with a sub-board board12,
 -- a mall category with a 5-point virtual gift (gift12) and a 99999-point prize (bigprize12), a mall notice,
@@ -377,12 +377,12 @@ GO
 INSERT INTO [bbs_bk] ([Gameid],[bkname],[IsDelete],[img],[Jibie]) VALUES ('12','forum12',0,'/misc/logo.png',1);
 INSERT INTO [bbs_bk] ([Gameid],[bkname],[IsDelete],[img],[Jibie]) VALUES ((SELECT MAX([ID]) FROM [bbs_bk] WHERE [bkname]='forum12'),'board12',0,'',2);
 GO
-INSERT INTO [xy_pCategory] ([pCategoryName],[ParentID],[addTime],[introduce],[isdelete],[about1],[about2]) VALUES ('mall12cat',0,'2026-01-01 10:00:00','issue 12 category',0,'','');
+INSERT INTO [xy_pCategory] ([pCategoryName],[ParentID],[addTime],[introduce],[isdelete],[about1],[about2]) VALUES ('mall12cat',0,'2026-01-01 10:00:00','mall category',0,'','');
 INSERT INTO [xy_product] ([pName],[pWorth],[pSellNumber],[pNumber],[pVipNeed],[pIsRecommend],[pIsVirtual],[pIsAutomatically],[pIsDiscount],[pDiscount],[pUpTime],[pUnderTime],[pIntroduce],[isdelete],[pClass],[imgurl1],[imgurl2],[imgurl3],[imgurl4],[imgurl5],[imgurl6],[imgurl7],[imgurl8],[imgurl9],[imgurl10],[disprice],[index],[what]) VALUES ('gift12',5,0,100000,'0,1,2,3,4,5,6,7,8,9','是','是','是','否',1,'2020-01-01 00:00:00','2099-12-31 00:00:00','a 5-point virtual gift',0,(SELECT MAX([ID]) FROM [xy_pCategory] WHERE [pCategoryName]='mall12cat'),'/misc/logo.png','','','','','','','','','',5,1,'');
 INSERT INTO [xy_product] ([pName],[pWorth],[pSellNumber],[pNumber],[pVipNeed],[pIsRecommend],[pIsVirtual],[pIsAutomatically],[pIsDiscount],[pDiscount],[pUpTime],[pUnderTime],[pIntroduce],[isdelete],[pClass],[imgurl1],[imgurl2],[imgurl3],[imgurl4],[imgurl5],[imgurl6],[imgurl7],[imgurl8],[imgurl9],[imgurl10],[disprice],[index],[what]) VALUES ('bigprize12',99999,0,10,'0,1,2,3,4,5,6,7,8,9','是','是','是','否',1,'2020-01-01 00:00:00','2099-12-31 00:00:00','a 99999-point prize',0,(SELECT MAX([ID]) FROM [xy_pCategory] WHERE [pCategoryName]='mall12cat'),'/misc/logo.png','','','','','','','','','',99999,2,'');
 INSERT INTO [xy_ShopArticle] ([Title],[Html],[Source],[AddTime],[Author],[Comments],[ToUrl],[IsDelete],[IsShow],[Category],[Image]) VALUES ('mallnotice12','points mall notice','本站','2026-01-01 10:00:00','admin',0,'',0,1,1,'');
 GO
-INSERT INTO [xy_QT_Game] ([qtCode],[qtName],[qtImage],[qtJianjie],[qtMName],[qtBitlv]) VALUES ('','minigame12','/misc/logo.png','mini game for issue 12','金豆',10000);
+INSERT INTO [xy_QT_Game] ([qtCode],[qtName],[qtImage],[qtJianjie],[qtMName],[qtBitlv]) VALUES ('','minigame12','/misc/logo.png','mini game','金豆',10000);
 INSERT INTO [xy_QT_slider] ([qTitle],[qAlt],[qHref],[qImg]) VALUES ('hallslide12','hallslide12','/xxyx/doc.html','/misc/logo.png');
 GO
 INSERT INTO [vote_rules] ([v1],[v2],[v3],[v4],[v5],[v6],[v7],[v8],[v9],[v0],[vnum]) VALUES (0,0,0,0,0,0,0,0,0,0,1);
@@ -390,7 +390,7 @@ INSERT INTO [vote_user] ([UId],[Account],[Name],[Votes],[img],[langue]) VALUES (
 INSERT INTO [vote_photos] ([Account],[Name],[Time],[ImgUrl]) VALUES ('player12','player12','2026-01-01 10:00:00','/misc/logo.png');
 INSERT INTO [vote_slides] ([Alt],[Title],[Href],[Url]) VALUES ('voteslide12','voteslide12','/votes/index_votes.html','/misc/logo.png');
 GO
--- Issue 10 (portal pages F01, F28): a mixed-server partner (cf_merchants ID 1, mark "mix") with its pages for
+-- Portal pages: a mixed-server partner (cf_merchants ID 1, mark "mix") with its pages for
 -- games 1 and 2, and one of its players (account mix_player) whom /service.html and /demo.html send there.
 GO
 INSERT INTO [cf_merchants] ([mName],[mNumber],[mMark],[mDomain],[mHome],[mAccount],[mPassword],[mAddtime],[mServerIp],[mAddUser],[IsDelete]) VALUES ('混服演示','M001','mix','partner.example','http://partner.example/','mix','mix','2026-01-01 10:00:00','127.0.0.1','admin',0);
@@ -398,11 +398,11 @@ INSERT INTO [cf_gamelink] ([uid],[gameid],[pErrorPage],[pPayPage],[pLoginpage],[
 INSERT INTO [cf_gamelink] ([uid],[gameid],[pErrorPage],[pPayPage],[pLoginpage],[pBbsPage],[pServicePage],[pClientDownload],[pGiftPage],[pServerPage],[pAnnounPage],[pCallBackPage],[pCallBackSynPage],[pFavoritesPage],[pFCMPage],[sPayType],[WebSite]) VALUES (1,2,'','','','','http://partner.example/service-2','','','','','','','','','','http://partner.example/game-2');
 INSERT INTO [xy_users] ([isdelete],[Account],[Name],[Password],[Group],[State],[TestAccount],[IsBind]) VALUES (0,'mix_player','mix_player','7FEF6171469E80D32C0559F88B377245',2,0,'',0);
 GO
--- Issue 10 (F23): a server of game 2 that opens in the future (WILLSTART): members below VIP1 wait, admins enter.
+-- Play: a server of game 2 that opens in the future (WILLSTART): members below VIP1 wait, admins enter.
 GO
 INSERT INTO [cynelios] ([Name],[GameId],[ShowGroup],[ServerNumber],[ServerNumber2],[StartDate],[Circuit],[State],[OnPay],[IsDelete],[CreateDate],[Img1],[Img2],[Img3],[Img4],[Img5],[Img6],[Img7],[Img8],[Img9],[Img10]) VALUES ('演示预告区',2,1,'99','99','2099-01-01 10:00:00','电信','WILLSTART',1,0,'2026-01-01 10:00:00','','','','','','','','','','');
 GO
--- Issue 10 (F23): an administrator of its own (ID 7, pages_admin / admin888) for the play tests, apart from "admin",
+-- Play: an administrator of its own (ID 7, pages_admin / admin888) for the play tests, apart from "admin",
 -- which other tests lock out with wrong passwords; with the rows registration makes.
 GO
 INSERT INTO [xy_users] ([isdelete],[Account],[Name],[Password],[Group],[State],[TestAccount],[IsBind]) VALUES (0,'pages_admin','pages_admin','7FEF6171469E80D32C0559F88B377245',1,0,'',0);
@@ -410,7 +410,7 @@ INSERT INTO [xy_user_fields] ([UserId],[AppendTime],[AppendAccount],[Sui],[Appen
 INSERT INTO [xy_score] ([uID],[score],[uVip],[string3],[string4],[string5]) VALUES (7,0,0,'','','');
 INSERT INTO [xy_live] ([UserId],[Live],[Score]) VALUES (7,0,0);
 GO
--- Issue 11 (A13): the SMS gateway settings that 002 Control/SMS.cs reads (SendVCode posts codes to sms_sp2_posturl,
+-- Accounts: the SMS gateway settings that 002 Control/SMS.cs reads (SendVCode posts codes to sms_sp2_posturl,
 -- SendMessage to sms_sp_posturl), pointed at the SMS sink (stubs/Sms, 127.0.0.1:9400).
 GO
 INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('sms_sp_number','sp0001',0);
@@ -419,7 +419,7 @@ INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('sms_sp_passwo
 INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('sms_sp_posturl','http://127.0.0.1:9400/sms',0);
 INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('sms_sp2_posturl','http://127.0.0.1:9400/vcode',0);
 GO
--- Issue 11 (A13, phone validation): what SMS.SendValidationCode (site/api/sendvalidationcode.ashx) reads: codes a member may
+-- Accounts, phone validation: what SMS.SendValidationCode (site/api/sendvalidationcode.ashx) reads: codes a member may
 -- ask for a day (sms_sp_max_count for type phonevalidation, ...2 for phonevalidation_ag, ...3 for phonevalidation_ag2)
 -- and the texts sent, where $code stands for the code.
 GO
