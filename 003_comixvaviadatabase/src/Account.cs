@@ -50,10 +50,10 @@ private readonly IDataBase _engine = EngineFactory.CreateEngine();
         {
             var s = Produce.Update(item);
             var intcount= this._engine.Update(s);
-            var aa = Produce.FindItemId(item);
+            var id = Produce.FindItemId(item);
             if (intcount > 0)
             {
-                return aa;
+                return id;
             }
             else
                 return -1; 

@@ -53,8 +53,8 @@ namespace com.ixvavia.business.View.Sociaty
         public IList<xy_Recharge> SeachQian(string id, HttpContext content, int pagesize, int index, out int count)
         {
             
-            string suta = content.Request.QueryString["sui"];
-            return _recharge.SeachQian(suta, pagesize, index, out count);
+            string sui = content.Request.QueryString["sui"];
+            return _recharge.SeachQian(sui, pagesize, index, out count);
         }
 
 

@@ -67,9 +67,9 @@ namespace com.ixvavia.business.View.Sociaty
         /// <returns></returns>
         public IList<com.ixvavia.model.tg_Recharge> SeachQian(string id, System.Web.HttpContext content, int pagesize, int index, out int count)
         {
-            string suibian = content.Request.QueryString["sui"];
+            string sui = content.Request.QueryString["sui"];
 
-            return _recharge.SeachQian(suibian, pagesize, index, out count);
+            return _recharge.SeachQian(sui, pagesize, index, out count);
         }
 
         /// <summary>

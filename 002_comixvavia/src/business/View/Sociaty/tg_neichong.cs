@@ -99,13 +99,13 @@ namespace com.ixvavia.business.View.Sociaty
 			}
 			return array;
 		}
-		public string huan(string aa)
+		public string huan(string value)
 		{
-			if (aa == null || aa == "")
+			if (value == null || value == "")
 			{
-				aa = "0";
+				value = "0";
 			}
-			return aa;
+			return value;
 		}
 		public IList<com.ixvavia.model.tg_neichong> neichongxiang(HttpContext content)
 		{
