@@ -29,7 +29,7 @@ namespace com.ixvavia.database
             foreach (DataRow dr in table.Rows)
             {
                 T item = Activator.CreateInstance<T>();
-                object obj = (object)item;
+                object obj = item;
                 PropertyInfo[] pis = obj.GetType().GetProperties();
                 foreach (PropertyInfo pi in pis)
                 {

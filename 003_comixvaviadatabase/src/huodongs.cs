@@ -62,7 +62,7 @@ namespace com.ixvavia.database
             {
                 object obj2 = assembly.CreateInstance(type.FullName);
                 T t = (T)obj2;
-                PropertyInfo[] properties = ((object)t).GetType().GetProperties();
+                PropertyInfo[] properties = t.GetType().GetProperties();
                 foreach (PropertyInfo info in properties)
                 {
                     string index = info.Name;

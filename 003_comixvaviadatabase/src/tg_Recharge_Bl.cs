@@ -83,7 +83,7 @@ namespace com.ixvavia.database
             {
                 object obj = asse.CreateInstance(modelName.FullName);
                 T item = (T)obj;
-                PropertyInfo[] info = ((object)item).GetType().GetProperties();
+                PropertyInfo[] info = item.GetType().GetProperties();
                 foreach (PropertyInfo pr in info)
                 {
                     string name = pr.Name;

@@ -180,11 +180,11 @@ namespace com.ixvavia.modulecontrol.Payments
                                 }
                                 if (decimal.Parse(app.Setting("mall_spread_people_pay_min")) <= ddh.PayMoney)
                                 {
-                                    if ((object)xj_spread != null)
+                                    if (xj_spread != null)
                                     {
                                         new VIP().UserAddExp(xj_spread.SpreadID, SpreadPays * ddh.PayMoney, (int)SpreadPay * (int)ddh.PayMoney, "推广充值获得");
                                     }
-                                    if ((object)xj_spreads != null)
+                                    if (xj_spreads != null)
                                     {
                                         new VIP().UserAddExp(xj_spreads.SpreadID, SpreadPays * ddh.PayMoney, (int)SpreadPay * (int)ddh.PayMoney, "推广充值获得");
                                     }
