@@ -180,7 +180,7 @@ namespace com.ixvavia.business.View.Account
             if (urol == null)
             {
                 urol = new xy_rol { sy_Key = "", sy_Value = "", sy_Key1 = "", sy_Value1 = "", sy_Key2 = "", sy_Value2 = "", Email = "", uid = user.ID, logintime = DateTime.Now, SignInDate = DateTime.Now, CheckMail = false };
-                urol.id = (int)new com.ixvavia.database.Rol().Add(urol);
+                urol.id = (int)rol.Add(urol);
             }
              if (urol.sy_Key == "" && urol.sy_Key1 == "" && urol.sy_Key2 == "" && urol.sy_Value == "" && urol.sy_Value1 == "" && urol.sy_Value2 == "")
             {
