@@ -442,7 +442,7 @@ namespace com.ixvavia.modulecontrol
                 {
                     context.Response.Redirect("/user/passwordprotect_Update.html");
                 }
-                if (!string.Equals(sign, XY.MD5(LoginAccount.LoginUser.ID + "55552"),
+                if (!string.Equals(sign, XY.MD5(LoginAccount.LoginUser.ID + app.Setting("sys_sign_key")),
                                       StringComparison.OrdinalIgnoreCase))
                 {
                     context.Response.Redirect("/user/passwordprotect_Update.html");
@@ -459,7 +459,7 @@ namespace com.ixvavia.modulecontrol
                     context.Response.Redirect("/user/passwordprotect_Update.html");
                     return;
                 }
-                if (!string.Equals(sign, XY.MD5(LoginAccount.LoginUser.ID + "55552"),
+                if (!string.Equals(sign, XY.MD5(LoginAccount.LoginUser.ID + app.Setting("sys_sign_key")),
                                       StringComparison.OrdinalIgnoreCase))
                 {
                     context.Response.Redirect("/user/passwordprotect_Update.html");
@@ -501,7 +501,7 @@ namespace com.ixvavia.modulecontrol
     
                     com.ixvavia.database.Rol o = new com.ixvavia.database.Rol();
                     xy_rol rol = o.GetRol(LoginAccount.LoginUser.ID);
-                    if (XY.MD5(rol.id + "55552") != keys)
+                    if (XY.MD5(rol.id + app.Setting("sys_sign_key")) != keys)
                     {
                         allright = false;
                     }
@@ -544,7 +544,7 @@ namespace com.ixvavia.modulecontrol
 
                     com.ixvavia.database.Rol o = new com.ixvavia.database.Rol();
                     xy_rol rol = o.GetRol(LoginAccount.LoginUser.ID);
-                    if (XY.MD5(rol.id + "55552") != keys)
+                    if (XY.MD5(rol.id + app.Setting("sys_sign_key")) != keys)
                     {
                         allright = false;
                     }

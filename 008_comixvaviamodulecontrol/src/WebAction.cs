@@ -547,7 +547,7 @@ namespace com.ixvavia.modulecontrol
 				}
 				com.ixvavia.database.Rol rol = new com.ixvavia.database.Rol();
 				xy_rol _roldata = rol.GetRol(Account.LoginUser.ID);
-				string md5str = XY.MD5(_roldata.id + "55552");
+				string md5str = XY.MD5(_roldata.id + app.Setting("sys_sign_key"));
 				string url_id = url_up.Query.Replace("?sign=", "");
 				if (url_id != md5str)
 				{
@@ -680,7 +680,7 @@ namespace com.ixvavia.modulecontrol
 					if (_roldata.sy_Key == key1 && _roldata.sy_Value == value1 && _roldata.sy_Key1 == key2 && _roldata.sy_Value1 == value2 && _roldata.sy_Key2 == key3 && _roldata.sy_Value2 == value3)
 					{
 						contxt.Session["protectpassword_update"] = Account.LoginUser.ID.ToString();
-						contxt.Response.Redirect("/user/passwordprotectup_new.html?sign=" + XY.MD5(Account.LoginUser.ID + "55552"));
+						contxt.Response.Redirect("/user/passwordprotectup_new.html?sign=" + XY.MD5(Account.LoginUser.ID + app.Setting("sys_sign_key")));
 					}
 					else
 					{
@@ -702,7 +702,7 @@ namespace com.ixvavia.modulecontrol
 				string key3 = contxt.Request.Params["find_qus_old2"];
 				string value3 = contxt.Request.Params["newpwd_old2"];
 				contxt.Session["passprotectup"] = new string[] { key1, value1, key2, value2, key3, value3 };
-				contxt.Response.Redirect("/user/passwordprotectup_agin.html?sign=" + XY.MD5(Account.LoginUser.ID + "55552"));
+				contxt.Response.Redirect("/user/passwordprotectup_agin.html?sign=" + XY.MD5(Account.LoginUser.ID + app.Setting("sys_sign_key")));
 				break;
 			}
 			case "protectpassword_update_agin":

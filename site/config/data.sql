@@ -16,12 +16,13 @@ INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('sys_cookie_na
 INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('sys_cookie_domain','',0);
 INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('sys_cookie_timeout','1440',0);
 GO
--- Settings: Security: password lock-out, admin safety code, alert mail
+-- Settings: Security: password lock-out, admin safety code, alert mail, signing key
 INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('sys-cef-entpwd-error','5',0);
 INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('sys-cef-entpwd-wait','10',0);
 INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('anquanyouxiang','admin@localhost',0);
 INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('sign_login_key','safe123',0);
 INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('rules_sign_code_count','5',0);
+INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('sys_sign_key','097d3b0e4cdba70882ad02c85dd7d672',0);
 GO
 -- Settings: Registration rules
 INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('user_reg_sys','on',0);

@@ -1182,7 +1182,7 @@ namespace com.ixvavia.business.View.Account
                 long num = rol.Update<xy_rol>(rol_Db);
 
                 // 在任务全局管理的时候，给当前的用户添加一个验证的邮箱验证，检测生成检测图片使用
-                string key_sign = XY.MD5(rol_Db.id + "55552");
+                string key_sign = XY.MD5(rol_Db.id + app.Setting("sys_sign_key"));
                 app.Setting(key_sign, user.ID + "");
 
                 //欺骗验证日志信息后 重新设置该链接下数据值，用于标记
@@ -1341,7 +1341,7 @@ namespace com.ixvavia.business.View.Account
                 UpdateUserInfo(user, user_fields);
                 XY.Cache.Clear();
                 // 在任务全局管理的时候，给当前的用户添加一个验证的邮箱验证，检测生成检测图片使用
-                string key_sign = XY.MD5(rol_Db.id + "55552");
+                string key_sign = XY.MD5(rol_Db.id + app.Setting("sys_sign_key"));
                 app.Setting(key_sign, "sign" + key_sign);
                 //欺骗验证日志信息后 重新设置该链接下数据值，用于标记
                 app.Setting(XY.MD5(HttpContext.Current.Request.Url.ToString()), HttpContext.Current.Request.Url.ToString());
