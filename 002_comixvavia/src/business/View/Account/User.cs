@@ -1053,7 +1053,7 @@ namespace com.ixvavia.business.View.Account
 
             DateTime now = XY.NowTime;
             string domain = app.Setting("sys_site").ToString();
-            string id = XY.Encrypt3DES(LoginUser.ID.ToString(), "123");
+            string id = XY.Encrypt3DES(LoginUser.ID.ToString(), app.Setting("sys_sign_key"));
             string datestr = XY.Encrypt3DES(DateTime.Now.ToString(), "111");
             domain = "http://" + domain + "/api/email/ReEmail.aspx?uid=" + id + "&date=" + datestr;
 
@@ -1121,7 +1121,7 @@ namespace com.ixvavia.business.View.Account
 
             DateTime now = XY.NowTime;
             string domain = app.Setting("sys_site").ToString();
-            string id = XY.Encrypt3DES(LoginUser.ID.ToString(), "123");
+            string id = XY.Encrypt3DES(LoginUser.ID.ToString(), app.Setting("sys_sign_key"));
             string datestr = XY.Encrypt3DES(DateTime.Now.ToString(), "111");
             domain = "http://" + domain + "/api/email/OldEmail.aspx?uid=" + id + "&date=" + datestr;
 
@@ -1152,7 +1152,7 @@ namespace com.ixvavia.business.View.Account
             }
             // 获取链接信息
             string xed = HttpContext.Current.Request.Params["uid"].Replace(" ", "+");
-            string x = XY.Decrypt3DES(xed, "123");
+            string x = XY.Decrypt3DES(xed, app.Setting("sys_sign_key"));
             int uid = -1;
             if (!string.IsNullOrEmpty(x))
             {
@@ -1235,7 +1235,7 @@ namespace com.ixvavia.business.View.Account
 
             DateTime now = XY.NowTime;
             string domain = app.Setting("sys_site").ToString();
-            string id = XY.Encrypt3DES(LoginUser.ID.ToString(), "123");
+            string id = XY.Encrypt3DES(LoginUser.ID.ToString(), app.Setting("sys_sign_key"));
             string datestr = XY.Encrypt3DES(DateTime.Now.ToString(), "111");
             domain = "http://" + domain + "/api/email/ReEmail.aspx?uid=" + id + "&date=" + datestr;
 
@@ -1317,7 +1317,7 @@ namespace com.ixvavia.business.View.Account
             }
             // 获取链接信息
             string xed = sdk.Form(HttpContext.Current.Request.Params["uid"]);
-            string x = XY.Decrypt3DES(xed.Replace(" ", "+").Replace("%2f", "/").Replace("%3d", "="), "123");
+            string x = XY.Decrypt3DES(xed.Replace(" ", "+").Replace("%2f", "/").Replace("%3d", "="), app.Setting("sys_sign_key"));
             int uid = -1;
             if (!string.IsNullOrEmpty(x))
             {
@@ -1399,7 +1399,7 @@ namespace com.ixvavia.business.View.Account
 
                 DateTime now = XY.NowTime;
                 string domain = app.Setting("sys_site").ToString();
-                string id = XY.Encrypt3DES(user.ID.ToString(), "123");
+                string id = XY.Encrypt3DES(user.ID.ToString(), app.Setting("sys_sign_key"));
                 string datestr = XY.Encrypt3DES(DateTime.Now.ToString(), "111");
                 domain = "http://" + domain + "/api/password/Repassword.aspx?uid=" + id + "&date=" + datestr;
 
@@ -1504,7 +1504,7 @@ namespace com.ixvavia.business.View.Account
 
                 DateTime now = XY.NowTime;
                 string domain = app.Setting("sys_site").ToString();
-                string id = XY.Encrypt3DES(user.ID.ToString(), "123");
+                string id = XY.Encrypt3DES(user.ID.ToString(), app.Setting("sys_sign_key"));
                 string datestr = XY.Encrypt3DES(DateTime.Now.ToString(), "111");
                 domain = "http://" + domain + "/api/password/Repassword.aspx?uid=" + id + "&date=" + datestr;
 
@@ -1560,7 +1560,7 @@ namespace com.ixvavia.business.View.Account
         {
             string url = HttpContext.Current.Request.Url.AbsoluteUri;
 
-            string uid = XY.Decrypt3DES(HttpContext.Current.Request.QueryString["uid"], "123");
+            string uid = XY.Decrypt3DES(HttpContext.Current.Request.QueryString["uid"], app.Setting("sys_sign_key"));
 
             string datestr = XY.Decrypt3DES(HttpContext.Current.Request.QueryString["date"].Replace(" ", "+"), "111");
 
@@ -1573,7 +1573,7 @@ namespace com.ixvavia.business.View.Account
 
                 DateTime now = XY.NowTime;
                 string domain = app.Setting("sys_site").ToString();
-                string id = XY.Encrypt3DES(user.ID.ToString(), "123");
+                string id = XY.Encrypt3DES(user.ID.ToString(), app.Setting("sys_sign_key"));
                 string datestr2 = XY.Encrypt3DES(DateTime.Now.ToString(), "111");
                 domain = "http://" + domain + "/api/password/Repassword_agin.aspx?uid=" + id + "&date=" + datestr2;
 
