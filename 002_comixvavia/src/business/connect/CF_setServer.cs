@@ -126,7 +126,7 @@ namespace com.ixvavia.business.connect
         /// <returns></returns>
         public IList<cf_postlog> GetLog(int p, int p_2, out int count)
         {
-            string cookies = XY.Cookie("tl_loginuser"); //网页传过来的cookie值
+            string cookies = XY.Decrypt3DES(XY.Cookie("tl_loginuser"), app.Setting("sys_sign_key")); //网页传过来的cookie值
             cUser.logins person = XY.JToObject<cUser.logins>(cookies); //将cookie值转化为类
             int lid = 0;
             if (person != null)
@@ -143,7 +143,7 @@ namespace com.ixvavia.business.connect
         /// <returns></returns>
         public System.Data.DataSet GetSumData()
         {
-            string cookies = XY.Cookie("tl_loginuser"); // 网页传过来的cookie值
+            string cookies = XY.Decrypt3DES(XY.Cookie("tl_loginuser"), app.Setting("sys_sign_key")); // 网页传过来的cookie值
             cUser.logins person = XY.JToObject<cUser.logins>(cookies); // 将cookie值转化为类
             int lid = 0;
             if (person != null)
@@ -162,7 +162,7 @@ namespace com.ixvavia.business.connect
         /// <returns></returns>
         public System.Data.DataSet chongzhi()
         {
-            string cookies = XY.Cookie("tl_loginuser"); //网页传过来的cookie值
+            string cookies = XY.Decrypt3DES(XY.Cookie("tl_loginuser"), app.Setting("sys_sign_key")); //网页传过来的cookie值
             cUser.logins person = XY.JToObject<cUser.logins>(cookies); //将cookie值转化为类
             int lid = 0;
             if (person != null)
@@ -190,7 +190,7 @@ where 1=1
         /// <returns></returns>
         public System.Data.DataSet chongzhu()
         {
-            string cookies = XY.Cookie("tl_loginuser"); //网页传过来的cookie值
+            string cookies = XY.Decrypt3DES(XY.Cookie("tl_loginuser"), app.Setting("sys_sign_key")); //网页传过来的cookie值
             cUser.logins person = XY.JToObject<cUser.logins>(cookies); //将cookie值转化为类
             int lid = 0;
             if (person != null)

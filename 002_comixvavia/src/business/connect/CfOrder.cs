@@ -158,7 +158,7 @@ namespace com.ixvavia.business.connect
 
         public IList<cf_order> GetOrder(int p, int p_2, out int count)
         {
-            string log = XY.Cookie("tl_loginuser");
+            string log = XY.Decrypt3DES(XY.Cookie("tl_loginuser"), app.Setting("sys_sign_key"));
             cUser.logins l = XY.JToObject<cUser.logins>(log);
             int betuid = 0;
             if (l != null)
@@ -170,7 +170,7 @@ namespace com.ixvavia.business.connect
            DateTime? dstart, DateTime? dend, string game, string server, string orderID,
            string wj, int p, int pageIndex, out int count, out string msg)
         {
-            string log = XY.Cookie("tl_loginuser");
+            string log = XY.Decrypt3DES(XY.Cookie("tl_loginuser"), app.Setting("sys_sign_key"));
             cUser.logins l = XY.JToObject<cUser.logins>(log);
             int betuid = 0;
             if (l != null)

@@ -77,7 +77,7 @@ namespace com.ixvavia.business.connect
         {
             //当前登录账户获得商户number
 
-            string jsonLoginUser = XY.Cookie("tl_loginuser");
+            string jsonLoginUser = XY.Decrypt3DES(XY.Cookie("tl_loginuser"), app.Setting("sys_sign_key"));
             logins loginu = XY.JToObject<logins>(jsonLoginUser);
             int loginuserid = 0;
             if (loginu != null)
@@ -93,7 +93,7 @@ namespace com.ixvavia.business.connect
         {
             //当前登录账户获得商户number
 
-            string jsonLoginUser = XY.Cookie("tl_loginuser");
+            string jsonLoginUser = XY.Decrypt3DES(XY.Cookie("tl_loginuser"), app.Setting("sys_sign_key"));
             logins loginu = XY.JToObject<logins>(jsonLoginUser);
             int loginuserid = 0;
             if (loginu != null)
@@ -108,7 +108,7 @@ namespace com.ixvavia.business.connect
         {
             //当前登录账户获得商户number
 
-            string jsonLoginUser = XY.Cookie("tl_loginuser");
+            string jsonLoginUser = XY.Decrypt3DES(XY.Cookie("tl_loginuser"), app.Setting("sys_sign_key"));
             logins loginu = XY.JToObject<logins>(jsonLoginUser);
             int loginuserid = 0;
             if (loginu != null)
@@ -168,7 +168,7 @@ namespace com.ixvavia.business.connect
             if (mc != null)
             {
                 logins lg = new logins() { LoginAccount = mc.mAccount, LoginID = mc.ID };
-                XY.Cookie("tl_loginuser", XY.JToJson(lg), 1);
+                XY.Cookie("tl_loginuser", XY.Encrypt3DES(XY.JToJson(lg), app.Setting("sys_sign_key")), 1);
                 return "200";
             }
             return "账号密码错误";
