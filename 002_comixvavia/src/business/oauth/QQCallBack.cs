@@ -9,6 +9,9 @@ namespace com.ixvavia.business.oauth
     {
         public bool CakkBack(string code)
         {
+            string state = XY.Cookie("qq_login_state");
+            if (string.IsNullOrEmpty(state) || state != System.Web.HttpContext.Current.Request.QueryString["state"])
+                return false;
             com.ixvavia.database.Account ac = new com.ixvavia.database.Account();
             score sc = new score();
             try

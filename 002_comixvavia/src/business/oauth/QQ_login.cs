@@ -55,6 +55,7 @@ namespace com.ixvavia.business.oauth
            string client_id = Parameter.APPID;
            string redirect_uri = HttpContext.Current.Server.UrlEncode(Parameter.CallBack);
            string state = Guid.NewGuid().ToString().Replace("-","");
+           XY.Cookie("qq_login_state", state, 1);
            string scope = "get_user_info";
            string url = string.Format("response_type={0}&client_id={1}&redirect_uri={2}&state={3}&scope={4}",
               response_type, client_id, redirect_uri, state, scope);
