@@ -127,6 +127,9 @@ namespace BackEnd.Tests
 
             Assert.Equal("200", b.Get("/kefu/do.html?cmd=pingjia&did=" + id + "&myd=5"));
             Assert.Contains("已评价 5", b.Get("/kefu/answer.html"));
+            var other = Member(out _);
+            Assert.NotEqual("200", other.Get("/kefu/do.html?cmd=pingjia&did=" + id + "&myd=1"));   // only the member who asked rates it
+            Assert.Contains("已评价 5", b.Get("/kefu/answer.html"));
             string details = b.Post("/kefu/details.html", "qaid", id);
             Assert.Contains(info, details);
         }

@@ -111,6 +111,11 @@ namespace com.ixvavia.modulecontrol
                     int did = XY.ToInt(nvc["did"]);
                     Kefu kefu = new Kefu();
                     xy_appeal appeal = kefu.GetAppeal(did);
+                    xy_users rater = com.ixvavia.business.View.Account.Account.LoginUser;
+                    if (appeal == null || rater == null || appeal.Uid != rater.ID)
+                    {
+                        break;
+                    }
                     appeal.OnState = 2;
                     appeal.reward = XY.ToInt(mydstr);
                     appeal.OnOver = true;
