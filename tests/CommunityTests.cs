@@ -132,6 +132,7 @@ namespace BackEnd.Tests
             Assert.Contains("已评价 5", b.Get("/kefu/answer.html"));
             string details = b.Post("/kefu/details.html", "qaid", id);
             Assert.Contains(info, details);
+            Assert.DoesNotContain(info, other.Post("/kefu/details.html", "qaid", id));
         }
 
         [Fact]

@@ -62,7 +62,10 @@ namespace com.ixvavia.modulecontrol
                     string qaidStr = context.Request.Form["qaid"];
                     Kefu ak = new Kefu();
                     xy_appeal xa = ak.GetAppeal(XY.ToInt(qaidStr));
-                    template.Put("qa",xa);
+                    if (xa != null && xa.Uid == com.ixvavia.business.View.Account.Account.LoginUser.ID)
+                    {
+                        template.Put("qa",xa);
+                    }
                 }
                 /*获得form-form1*/
                 string[] xx = url.Replace("/kefu/", "").Replace(".html", "").Split(new char[] { '-' }, StringSplitOptions.RemoveEmptyEntries);
