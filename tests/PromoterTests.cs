@@ -188,6 +188,12 @@ namespace BackEnd.Tests
             string page = agent.Get("/cpx/applymoney.html");
             Assert.Equal(pending + 1, Span(page, "ing"));
             Assert.Contains(bank, page);
+
+            // the withdrawal is the signed-in agent's own, whatever member id the form carries
+            string memberId = Regex.Match(Register(NewName()).Get("/user/face.html"), "user_face(\\d+)\\.jpg").Groups[1].Value;
+            agent.Post(Act, "posttype", "ApplyMoney", "atid", memberId, "txtApplyMoney", "1");
+            Assert.Equal("/message-11.html", agent.Location);
+            Assert.Equal(pending + 2, Span(agent.Get("/cpx/applymoney.html"), "ing"));
         }
 
         [Fact]

@@ -16,7 +16,7 @@ namespace com.ixvavia.business.View.Sociaty
         public void Apply(HttpContext context)
         {
             NameValueCollection form = sdk.Form(context.Request.Form);
-            int userId = XY.ToInt(form["atid"]);
+            int userId = business.View.Account.Administrator.Admin.ID;
 
             Recharge recharge = new Recharge();
             int pg = XY.ToInt(XY.Q("pg"));
