@@ -224,6 +224,11 @@ namespace BackEnd.Tests
 
             Assert.Equal("提现金额不能大于剩余金额，请重新提现！", promoter.Post(Act, "posttype", "tgApplyMoney", "atid", atid, "txtApplyMoney", "100000"));
             Assert.Equal(pending + 1, Span(promoter.Get("/cp/applymoney.html"), "ing"));
+
+            // the withdrawal is the signed-in promoter's own, whatever member id the form carries
+            string memberId = Regex.Match(Register(NewName()).Get("/user/face.html"), "user_face(\\d+)\\.jpg").Groups[1].Value;
+            Assert.Equal("账户提现成功！", promoter.Post(Act, "posttype", "tgApplyMoney", "atid", memberId, "txtApplyMoney", "1"));
+            Assert.Equal(pending + 2, Span(promoter.Get("/cp/applymoney.html"), "ing"));
         }
 
         [Fact]

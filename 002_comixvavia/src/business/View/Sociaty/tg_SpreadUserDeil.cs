@@ -20,7 +20,7 @@ namespace com.ixvavia.business.View.Sociaty
         public void Apply(HttpContext context)
         {
             NameValueCollection Form = sdk.Form(context.Request.Form);
-            int Id = XY.ToInt(Form["atid"]);
+            int Id = com.ixvavia.business.View.Account.Administrator.Admin.ID;
             tg_Recharge tgrecharge = new tg_Recharge();
             int pg = XY.ToInt(XY.Q("pg"));
             int count;
