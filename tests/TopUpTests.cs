@@ -378,6 +378,32 @@ namespace BackEnd.Tests
             Assert.True(Unpaid(Row(b, orderId)));
         }
 
+        // A WeChat Pay notification signed as WeChat Pay signs it (the non-empty fields but sign, sorted, and the
+        // weixin_seller_key) credits the order; the same one with a wrong sign is refused and leaves it unpaid.
+        [Fact]
+        public void WeixinPayNotificationCreditsTheOrderOnlyWhenSigned()
+        {
+            string name, orderId;
+            var b = Member(out name);
+            GameOrder(b, name, out orderId);
+            string xml = "<xml><mch_id>30014</mch_id><out_trade_no>" + orderId + "</out_trade_no><result_code>SUCCESS</result_code>"
+                + "<return_code>SUCCESS</return_code><total_fee>1000</total_fee><sign>{0}</sign></xml>";
+            Func<string, string> notify = sign =>
+            {
+                var request = (HttpWebRequest)WebRequest.Create(SiteBrowser.Portal + "/api/weixin_callback.ashx");
+                request.Method = "POST";
+                request.ContentType = "text/xml";
+                var body = Encoding.UTF8.GetBytes(string.Format(xml, sign));
+                using (var s = request.GetRequestStream()) s.Write(body, 0, body.Length);
+                using (var response = (HttpWebResponse)request.GetResponse())
+                    return new StreamReader(response.GetResponseStream()).ReadToEnd();
+            };
+            Assert.Contains("FAIL", notify("00"));
+            Assert.True(Unpaid(Row(b, orderId)));
+            notify(Md5("mch_id=30014&out_trade_no=" + orderId + "&result_code=SUCCESS&return_code=SUCCESS&total_fee=1000&key=test-weixin-key"));
+            Assert.Equal("已充值", Row(b, orderId)["Staus"]);
+        }
+
         static void Refused(string url, string form)
         {
             string name;

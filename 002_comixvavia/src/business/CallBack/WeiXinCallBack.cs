@@ -2,6 +2,7 @@
 
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Web;
 using System.Xml;
 using com.ixvavia.business;
@@ -28,6 +29,24 @@ namespace com.ixvavia.business.CallBack
                 reader.Close();
                 Log.Debug("微信支付异步回调2" + xmlStr);
                 xmlDoc.LoadXml(xmlStr);
+                foreach (XmlNode node in xmlDoc.SelectNodes("/xml/*"))
+                {
+                    if (node.Name != "sign" && node.InnerText != "") resMap[node.Name] = node.InnerText;
+                }
+                var sign = xmlDoc.SelectSingleNode("/xml/sign");
+                var signStr = string.Join("&", resMap.OrderBy(p => p.Key, StringComparer.Ordinal).Select(p => p.Key + "=" + p.Value)) + "&key=" + app.Setting("weixin_seller_key");
+                if (sign == null || !string.Equals(XY.MD5(signStr), sign.InnerText, StringComparison.OrdinalIgnoreCase))
+                {
+                    Log.Debug("微信支付:签名验证失败");
+                    const string k = "\r\n";
+                    var xml = "<?xml version=\"1.0\" encoding=\"UTF-8\"?><xml>";
+                    xml += string.Format(k + "<return_code><![CDATA[{0}]]></return_code>", "FAIL");
+                    xml += string.Format(k + "<return_msg><![CDATA[{0}]]></return_msg>", "签名失败");
+                    xml += k + "</xml>";
+                    context.Response.Write(xml);
+                    context.Response.End();
+                    return;
+                }
                 var orderid = xmlDoc.SelectSingleNode("/xml/out_trade_no").InnerText;
                 var fee = xmlDoc.SelectSingleNode("/xml/result_code").InnerText;
                 var om = new OrderManage();
