@@ -221,6 +221,24 @@ namespace BackEnd.Tests
             Assert.Equal("PayPal", row["PayType"]);
         }
 
+        // The PayPal form (pay_away paypalpay) charges the order at the rate of the chosen currency (curr_na_USD), and in
+        // CNY when the chosen currency has no rate.
+        [Fact]
+        public void PayPalFormChargesTheOrderAtTheRateOfTheChosenCurrency()
+        {
+            string name, gid, sid;
+            var b = Member(out name);
+            TopUpGame(b, out gid, out sid);
+            Func<string, Dictionary<string, string>> form = code => Fields(b.Post("/api/payjump.ashx", "gname_id", gid, "pay_user", name,
+                "server_id", sid, "pay_money", "10", "pay_away", "paypalpay", "currency_code", code));
+            var f = form("USD");
+            Assert.Equal("USD", f["currency_code"]);
+            Assert.Equal("1.50", f["amount"]);
+            f = form("EUR");
+            Assert.Equal("CNY", f["currency_code"]);
+            Assert.Equal("10", f["amount"]);
+        }
+
         [Fact]
         public void PricePreviewNamesThePayChannel()
         {

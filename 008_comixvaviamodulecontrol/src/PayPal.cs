@@ -46,7 +46,7 @@ namespace com.ixvavia.modulecontrol
             #endregion
             string currency_code = "CNY";//currency_code: Use 'CNY' for Chinese Yuan.
 
-            if (!string.IsNullOrEmpty(context.Request.Params["currency_code"])) currency_code = context.Request.Params["currency_code"];
+            if (!string.IsNullOrEmpty(context.Request.Params["currency_code"]) && !string.IsNullOrEmpty(app.Setting("curr_na_" + context.Request.Params["currency_code"]))) currency_code = context.Request.Params["currency_code"];
             OrderManage om = new OrderManage();
             if (order_id.StartsWith("SON"))
             {
@@ -69,7 +69,8 @@ namespace com.ixvavia.modulecontrol
             p.Add("return", app.Setting("paypal_return"));
             p.Add("cmd", "_xclick");
             p.Add("item_name", order_id);
-            p.Add("amount", "" + money);
+            decimal rate;
+            p.Add("amount", "" + (decimal.TryParse(app.Setting("curr_na_" + currency_code), out rate) ? decimal.Round(money * rate, 2) : money));
             p.Add("currency_code", currency_code);
             p.Add("pp_txn_id", order_id);
             p.Add("invoice", order_id);

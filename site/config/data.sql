@@ -295,6 +295,7 @@ INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('paypal_busine
 INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('paypal_auth_token','test-paypal-token',0);
 INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('paypal_notify_url','http://127.0.0.1:8080/api/paypal_callback.ashx?cb=syn',0);
 INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('paypal_return','http://127.0.0.1:8080/api/paypal_callback.ashx',0);
+INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('curr_na_USD','0.15',0);
 INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('pay_jubao_partnerid','30013',0);
 INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('pay_jubao_pname','TopUp',0);
 INSERT INTO [xy_configuration] ([Key],[Value],[isdelete]) VALUES ('pay_jubao_remark','TopUp',0);
