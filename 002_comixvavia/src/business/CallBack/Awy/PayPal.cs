@@ -20,7 +20,7 @@ namespace com.ixvavia.business.CallBack.Awy
 
             if (syn)
             {
-                result = IPN();
+                result = IPN() && string.Equals(context.Request.Params["business"], app.Setting("paypal_business"), StringComparison.OrdinalIgnoreCase);
 
                 if (result)
                 {
@@ -248,8 +248,9 @@ namespace com.ixvavia.business.CallBack.Awy
                         }
                     }
 
-                    string item, status, gross;
-                    if (!values.TryGetValue("item_number", out item) || item != itemnumber)
+                    string item, status, gross, business;
+                    if (!values.TryGetValue("item_number", out item) || item != itemnumber
+                        || !values.TryGetValue("business", out business) || !string.Equals(business, app.Setting("paypal_business"), StringComparison.OrdinalIgnoreCase))
                     {
                         return false;
                     }
