@@ -386,13 +386,7 @@ namespace BackEnd.Tests
             var b = Member(out name);
             string orderId;
             GameOrder(b, name, out orderId);
-            var request = (HttpWebRequest)WebRequest.Create(SiteBrowser.Portal + "/api/qw_callback.ashx?gtw=wft");
-            request.Method = "POST";
-            request.ContentType = "text/xml";
-            var body = Encoding.UTF8.GetBytes("<xml><out_trade_no>" + orderId + "</out_trade_no><status>0</status><result_code>0</result_code><pay_result>0</pay_result><sign>00</sign></xml>");
-            using (var s = request.GetRequestStream()) s.Write(body, 0, body.Length);
-            using (var response = (HttpWebResponse)request.GetResponse())
-                Assert.NotEqual("success", new StreamReader(response.GetResponseStream()).ReadToEnd().Trim());
+            Assert.NotEqual("success", PostXml("/api/qw_callback.ashx?gtw=wft", "<xml><out_trade_no>" + orderId + "</out_trade_no><status>0</status><result_code>0</result_code><pay_result>0</pay_result><sign>00</sign></xml>").Trim());
             Assert.True(Unpaid(Row(b, orderId)));
         }
 
@@ -406,20 +400,22 @@ namespace BackEnd.Tests
             GameOrder(b, name, out orderId);
             string xml = "<xml><mch_id>30014</mch_id><out_trade_no>" + orderId + "</out_trade_no><result_code>SUCCESS</result_code>"
                 + "<return_code>SUCCESS</return_code><total_fee>1000</total_fee><sign>{0}</sign></xml>";
-            Func<string, string> notify = sign =>
-            {
-                var request = (HttpWebRequest)WebRequest.Create(SiteBrowser.Portal + "/api/weixin_callback.ashx");
-                request.Method = "POST";
-                request.ContentType = "text/xml";
-                var body = Encoding.UTF8.GetBytes(string.Format(xml, sign));
-                using (var s = request.GetRequestStream()) s.Write(body, 0, body.Length);
-                using (var response = (HttpWebResponse)request.GetResponse())
-                    return new StreamReader(response.GetResponseStream()).ReadToEnd();
-            };
+            Func<string, string> notify = sign => PostXml("/api/weixin_callback.ashx", string.Format(xml, sign));
             Assert.Contains("FAIL", notify("00"));
             Assert.True(Unpaid(Row(b, orderId)));
             notify(Md5("mch_id=30014&out_trade_no=" + orderId + "&result_code=SUCCESS&return_code=SUCCESS&total_fee=1000&key=test-weixin-key"));
             Assert.Equal("已充值", Row(b, orderId)["Staus"]);
+        }
+
+        static string PostXml(string path, string xml)
+        {
+            var request = (HttpWebRequest)WebRequest.Create(SiteBrowser.Portal + path);
+            request.Method = "POST";
+            request.ContentType = "text/xml";
+            var body = Encoding.UTF8.GetBytes(xml);
+            using (var s = request.GetRequestStream()) s.Write(body, 0, body.Length);
+            using (var response = (HttpWebResponse)request.GetResponse())
+                return new StreamReader(response.GetResponseStream()).ReadToEnd();
         }
 
         static void Refused(string url, string form)
