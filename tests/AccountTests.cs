@@ -387,6 +387,7 @@ namespace BackEnd.Tests
             Assert.Equal("200", b.Post("/api/sendvalidationcode.ashx", "phone", phone, "type", "phonevalidation")); // a second code the same day
             string code = Regex.Match(SmsLog(), "(?s).*ntext=Code%20to%20bind%20your%20phone%3A%20(\\d+)&numbers=" + phone + "&").Groups[1].Value;
             Assert.NotEqual("", code);
+            new SiteBrowser().SignIn(name, pwd); // a sign-in elsewhere while the code waits
             Assert.Equal("验证码不正确", b.Do("posttype", "phonevalidation", "uMobile_Card", phone, "uMobile_RealName", code == "234685" ? "234686" : "234685"));
             Assert.Equal("200", b.Do("posttype", "phonevalidation", "uMobile_Card", phone, "uMobile_RealName", code));
             Assert.Contains("name=\"u_mobile\" value=\"" + phone + "\"", b.Get("/user/document.html"));

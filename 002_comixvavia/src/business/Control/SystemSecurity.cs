@@ -87,9 +87,10 @@ namespace com.ixvavia.business.Control
             var db = new com.ixvavia.database.General();
 
 
-            XY.Cache.Clear();
             var safeIp = (ip ?? "").Replace("'", "''");
-            var list = db.GetDatas<model.xy_safety_log>("select * from xy_safety_log where AccIp='" + safeIp + "' and DataType='IpReg_Cnn_reg'");
+            var sql = "select * from xy_safety_log where AccIp='" + safeIp + "' and DataType='IpReg_Cnn_reg'";
+            XY.Cache.Delete(XY.MD5(sql)); // only this lookup's cached rows, not the whole cache
+            var list = db.GetDatas<model.xy_safety_log>(sql);
             if (list.Count > 0)
             {
                 int sj = XY.ToInt(app.Setting("sys-cef-ipsame-fenz"), 1);
@@ -130,8 +131,9 @@ namespace com.ixvavia.business.Control
         {
             com.ixvavia.model.xy_safety_log loginCan = null;
             var db = new com.ixvavia.database.General();
-            XY.Cache.Clear();
-            var list = db.GetDatas<model.xy_safety_log>("select * from xy_safety_log where AccIp='" + XY.MD5(account) + "' and DataType='IpLogion_Can_Login'");
+            var sql = "select * from xy_safety_log where AccIp='" + XY.MD5(account) + "' and DataType='IpLogion_Can_Login'";
+            XY.Cache.Delete(XY.MD5(sql)); // only this lookup's cached rows, not the whole cache
+            var list = db.GetDatas<model.xy_safety_log>(sql);
             if (list.Count > 0)
             {
                 loginCan = list[0];
@@ -162,8 +164,9 @@ namespace com.ixvavia.business.Control
 
             com.ixvavia.model.xy_safety_log loginCan = null;
             var db = new com.ixvavia.database.General();
-            XY.Cache.Clear();
-            var list = db.GetDatas<model.xy_safety_log>("select * from xy_safety_log where AccIp='" + XY.MD5(account) + "' and DataType='IpLogion_Can_Login'");
+            var sql = "select * from xy_safety_log where AccIp='" + XY.MD5(account) + "' and DataType='IpLogion_Can_Login'";
+            XY.Cache.Delete(XY.MD5(sql)); // only this lookup's cached rows, not the whole cache
+            var list = db.GetDatas<model.xy_safety_log>(sql);
             if (list.Count > 0)
             {
                 loginCan = list[0];
@@ -200,8 +203,9 @@ namespace com.ixvavia.business.Control
         {
             com.ixvavia.model.xy_safety_log payCan = null;
             var db = new com.ixvavia.database.General();
-            XY.Cache.Clear();
-            var list = db.GetDatas<model.xy_safety_log>("select * from xy_safety_log where AccIp='" + XY.MD5(IP) + "' and DataType='IpCanPay_Can_Pay'");
+            var sql = "select * from xy_safety_log where AccIp='" + XY.MD5(IP) + "' and DataType='IpCanPay_Can_Pay'";
+            XY.Cache.Delete(XY.MD5(sql)); // only this lookup's cached rows, not the whole cache
+            var list = db.GetDatas<model.xy_safety_log>(sql);
             if (list.Count > 0)
             {
                 payCan = list[0];
@@ -235,8 +239,9 @@ namespace com.ixvavia.business.Control
 
             com.ixvavia.model.xy_safety_log payCan = null;
             var db = new com.ixvavia.database.General();
-            XY.Cache.Clear();
-            var list = db.GetDatas<model.xy_safety_log>("select * from xy_safety_log where AccIp='" + XY.MD5(IP) + "' and DataType='IpCanPay_Can_Pay'");
+            var sql = "select * from xy_safety_log where AccIp='" + XY.MD5(IP) + "' and DataType='IpCanPay_Can_Pay'";
+            XY.Cache.Delete(XY.MD5(sql)); // only this lookup's cached rows, not the whole cache
+            var list = db.GetDatas<model.xy_safety_log>(sql);
             if (list.Count > 0)
             {
                 payCan = list[0];
