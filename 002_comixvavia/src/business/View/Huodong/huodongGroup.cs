@@ -29,8 +29,8 @@ namespace com.ixvavia.business.View.Huodong
             {
                 return "分类名称已经存在";
             }
-           houdong_game category = new houdong_game();
-            long result = _Category.Add<houdong_game>(category);
+           xy_huodong category = new xy_huodong() { categoryName = catrgoryName, categoryClass = catrgoryURL, categoryBase = newsBase };
+            long result = _Category.Add<xy_huodong>(category);
             if (result > 0)
             {
                 return "200";
