@@ -603,7 +603,7 @@ namespace com.ixvavia.business.View.Sociaty
             {
                 
                 IDataBase DB = EngineFactory.CreateEngine();
-                string yiu = "update youxitankuang set xian='1'";
+                string yiu = "update youxitankuang set xian='1' where chuangid in (select id from youxiurl where dizhi='/zdy/" + Esc(zuid) + "/cpx.htm')";
                 int changzu = DB.Update(yiu);
                 new BFSystem().ZipFile(url, url + ".zip");
                 return "生成成功.";
