@@ -92,6 +92,21 @@ namespace BackEnd.Tests
             Assert.Contains("name=\"zhi\"", visitor.Get(visitor.Location));
         }
 
+        // The back office's member edit (user_edit, spread_user) puts the member under the named agent, and a later edit
+        // moves it to another agent; the nickname differs from the account, so the second edit updates the member's record.
+        [Fact]
+        public void MemberEditedInTheBackOfficeMovesToTheNamedAgent()
+        {
+            string name = NewName();
+            string id = Regex.Match(Register(name).Get("/user/face.html"), "user_face(\\d+)\\.jpg").Groups[1].Value;
+            var admin = new SiteBrowser();
+            Assert.Equal("200", admin.AdminLogin());
+            foreach (string agent in new[] { "admin", "cpxagent" })
+                Assert.Equal("200", admin.Cmd(BackOfficeTests.Fields("user_edit", "user_id", id, "Group", "1", "nickName", "n" + name,
+                    "Birthday", "2000-01-01", "spread_user", agent)));
+            Assert.Contains("<td>" + name + "</td>", Agent().Get("/cpx/spreadadmin.html"));
+        }
+
         [Fact]
         public void UnknownAgentLinkCodeGoesToTheDeletedLinkPage()
         {

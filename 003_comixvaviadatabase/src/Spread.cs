@@ -472,6 +472,7 @@ namespace com.ixvavia.database
             }
             else
             { 
+                op.ID = su.ID;
                 Update(op); 
             }
         }

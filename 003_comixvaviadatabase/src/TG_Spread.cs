@@ -484,6 +484,7 @@ namespace com.ixvavia.database
             }
             else
             {
+                model.ID = query.ID;
                 Update(model);
             }
 
