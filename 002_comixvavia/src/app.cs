@@ -21,7 +21,6 @@ namespace com.ixvavia
             new Config().SetConfig(key, value);
             XY.Cache.Delete(key);
             XY.Cache.Delete(XY.MD5("select top 1 [Value] from xy_configuration where [Key]='" + key.Trim().Replace("'", "''") + "'"));
-            XY.Cache.Delete(XY.MD5("select top 1 * from xy_configuration where [Key]='" + key.Trim().Replace("'", "''") + "'"));
         }
     }
 }

@@ -193,7 +193,7 @@ namespace com.ixvavia.database
         public bool SetConfig(string _key, string _value)
         {   
 
-            IList<xy_configuration> list = GetDatas2<xy_configuration>("select top 1 * from xy_configuration where [Key]='" + _key.Trim().Replace("'", "''") + "'");
+            IList<xy_configuration> list = DataTableToList<xy_configuration>(this._engine.Query("select top 1 * from xy_configuration where [Key]='" + _key.Trim().Replace("'", "''") + "'"));
             if (list.Count > 0)
             {
                 xy_configuration item = list[0];
