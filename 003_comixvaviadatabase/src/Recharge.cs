@@ -461,7 +461,7 @@ namespace com.ixvavia.database
             IList<xy_Recharge_Bl> fl=  GetDatas<xy_Recharge_Bl>("xy_Recharge_Bl", pagesize, index, " where  " + wheres + "", out count);
             for (int i = 0; i < fl.Count; i++)
             {
-                string wheres2 = "1=1 ";
+                string wheres2 = "1=1 and Spread_ID= '" + fl[i].UserID + "' ";
                 if (userid != "0" && userid != "")
                 {
                     wheres2 += " and Spread_ID= '" + EscapeSql(userid) + "'";
