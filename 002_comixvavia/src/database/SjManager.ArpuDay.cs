@@ -33,12 +33,12 @@ namespace com.ixvavia.database
             // SQL Server can convert once " H:00:00.000" is appended. If the conversion fails,
             // GetDataSet gets a server error for every branch.
             if (datetime != null) datetime = datetime.Replace("'", "''");
-            // If either id is null, the filters are skipped and the report covers the whole table,
+            // If either id is null, the filters are skipped and the report covers all paid orders,
             // whatever the other id holds. "-1" acts as the "all" marker for each id.
             if (gamename!=null && servername!=null)
             {
                 // Both ids are given, so the report covers one server of one game. A server id
-                // with game "-1" does not narrow anything and falls through to the whole-table
+                // with game "-1" does not narrow anything and falls through to the all-games
                 // branch.
                 if (gamename != "-1" && servername != "-1")
                 {
@@ -206,57 +206,58 @@ namespace com.ixvavia.database
                 else
                 {
                     // Reached when the game is "-1", or the server id is not "-1" while the game
-                    // is. The SQL has no gameid, serverid or OnPay condition, so each column sums
-                    // PayMoney over every xy_order row in that hour. Columns and hour mapping
-                    // match the filtered branches, with 二十四 again covering 00:00 to 00:59.
+                    // is. The SQL has no gameid or serverid condition, so each column sums PayMoney
+                    // over every xy_order row with OnPay='true' in that hour, as the filtered
+                    // branches do. Columns and hour mapping match the filtered branches, with 二十四
+                    // again covering 00:00 to 00:59.
                     return GetDataSet(
-                        "select isnull(((select SUM(PayMoney) from dbo.xy_order where datediff(HH,PayTime,Convert(datetime,'" +
+                        "select isnull(((select SUM(PayMoney) from dbo.xy_order where OnPay='true' and datediff(HH,PayTime,Convert(datetime,'" +
                         datetime +
-                        " 1:00:00.000'))=0)),0)一,isnull(((select SUM(PayMoney) from dbo.xy_order where datediff(HH,PayTime,Convert(datetime,'" +
+                        " 1:00:00.000'))=0)),0)一,isnull(((select SUM(PayMoney) from dbo.xy_order where OnPay='true' and datediff(HH,PayTime,Convert(datetime,'" +
                         datetime +
-                        " 2:00:00.000'))=0)),0)二,isnull(((select SUM(PayMoney) from dbo.xy_order where datediff(HH,PayTime,Convert(datetime,'" +
+                        " 2:00:00.000'))=0)),0)二,isnull(((select SUM(PayMoney) from dbo.xy_order where OnPay='true' and datediff(HH,PayTime,Convert(datetime,'" +
                         datetime +
-                        " 3:00:00.000'))=0)),0)三,isnull(((select SUM(PayMoney) from dbo.xy_order where datediff(HH,PayTime,Convert(datetime,'" +
+                        " 3:00:00.000'))=0)),0)三,isnull(((select SUM(PayMoney) from dbo.xy_order where OnPay='true' and datediff(HH,PayTime,Convert(datetime,'" +
                         datetime +
-                        " 4:00:00.000'))=0)),0)四,isnull(((select SUM(PayMoney) from dbo.xy_order where datediff(HH,PayTime,Convert(datetime,'" +
+                        " 4:00:00.000'))=0)),0)四,isnull(((select SUM(PayMoney) from dbo.xy_order where OnPay='true' and datediff(HH,PayTime,Convert(datetime,'" +
                         datetime +
-                        " 5:00:00.000'))=0)),0)五,isnull(((select SUM(PayMoney) from dbo.xy_order where datediff(HH,PayTime,Convert(datetime,'" +
+                        " 5:00:00.000'))=0)),0)五,isnull(((select SUM(PayMoney) from dbo.xy_order where OnPay='true' and datediff(HH,PayTime,Convert(datetime,'" +
                         datetime +
-                        " 6:00:00.000'))=0)),0)六,isnull(((select SUM(PayMoney) from dbo.xy_order where datediff(HH,PayTime,Convert(datetime,'" +
+                        " 6:00:00.000'))=0)),0)六,isnull(((select SUM(PayMoney) from dbo.xy_order where OnPay='true' and datediff(HH,PayTime,Convert(datetime,'" +
                         datetime +
-                        " 7:00:00.000'))=0)),0)七,isnull(((select SUM(PayMoney) from dbo.xy_order where datediff(HH,PayTime,Convert(datetime,'" +
+                        " 7:00:00.000'))=0)),0)七,isnull(((select SUM(PayMoney) from dbo.xy_order where OnPay='true' and datediff(HH,PayTime,Convert(datetime,'" +
                         datetime +
-                        " 8:00:00.000'))=0)),0)八,isnull(((select SUM(PayMoney) from dbo.xy_order where datediff(HH,PayTime,Convert(datetime,'" +
+                        " 8:00:00.000'))=0)),0)八,isnull(((select SUM(PayMoney) from dbo.xy_order where OnPay='true' and datediff(HH,PayTime,Convert(datetime,'" +
                         datetime +
-                        " 9:00:00.000'))=0)),0)九,isnull(((select SUM(PayMoney) from dbo.xy_order where datediff(HH,PayTime,Convert(datetime,'" +
+                        " 9:00:00.000'))=0)),0)九,isnull(((select SUM(PayMoney) from dbo.xy_order where OnPay='true' and datediff(HH,PayTime,Convert(datetime,'" +
                         datetime +
-                        " 10:00:00.000'))=0)),0)十,isnull(((select SUM(PayMoney) from dbo.xy_order where datediff(HH,PayTime,Convert(datetime,'" +
+                        " 10:00:00.000'))=0)),0)十,isnull(((select SUM(PayMoney) from dbo.xy_order where OnPay='true' and datediff(HH,PayTime,Convert(datetime,'" +
                         datetime +
-                        " 11:00:00.000'))=0)),0)十一,isnull(((select SUM(PayMoney) from dbo.xy_order where datediff(HH,PayTime,Convert(datetime,'" +
+                        " 11:00:00.000'))=0)),0)十一,isnull(((select SUM(PayMoney) from dbo.xy_order where OnPay='true' and datediff(HH,PayTime,Convert(datetime,'" +
                         datetime +
-                        " 12:00:00.000'))=0)),0)十二,isnull(((select SUM(PayMoney) from dbo.xy_order where datediff(HH,PayTime,Convert(datetime,'" +
+                        " 12:00:00.000'))=0)),0)十二,isnull(((select SUM(PayMoney) from dbo.xy_order where OnPay='true' and datediff(HH,PayTime,Convert(datetime,'" +
                         datetime +
-                        " 13:00:00.000'))=0)),0)十三,isnull(((select SUM(PayMoney) from dbo.xy_order where datediff(HH,PayTime,Convert(datetime,'" +
+                        " 13:00:00.000'))=0)),0)十三,isnull(((select SUM(PayMoney) from dbo.xy_order where OnPay='true' and datediff(HH,PayTime,Convert(datetime,'" +
                         datetime +
-                        " 14:00:00.000'))=0)),0)十四,isnull(((select SUM(PayMoney) from dbo.xy_order where datediff(HH,PayTime,Convert(datetime,'" +
+                        " 14:00:00.000'))=0)),0)十四,isnull(((select SUM(PayMoney) from dbo.xy_order where OnPay='true' and datediff(HH,PayTime,Convert(datetime,'" +
                         datetime +
-                        " 15:00:00.000'))=0)),0)十五,isnull(((select SUM(PayMoney) from dbo.xy_order where datediff(HH,PayTime,Convert(datetime,'" +
+                        " 15:00:00.000'))=0)),0)十五,isnull(((select SUM(PayMoney) from dbo.xy_order where OnPay='true' and datediff(HH,PayTime,Convert(datetime,'" +
                         datetime +
-                        " 16:00:00.000'))=0)),0)十六,isnull(((select SUM(PayMoney) from dbo.xy_order where datediff(HH,PayTime,Convert(datetime,'" +
+                        " 16:00:00.000'))=0)),0)十六,isnull(((select SUM(PayMoney) from dbo.xy_order where OnPay='true' and datediff(HH,PayTime,Convert(datetime,'" +
                         datetime +
-                        " 17:00:00.000'))=0)),0)十七,isnull(((select SUM(PayMoney) from dbo.xy_order where datediff(HH,PayTime,Convert(datetime,'" +
+                        " 17:00:00.000'))=0)),0)十七,isnull(((select SUM(PayMoney) from dbo.xy_order where OnPay='true' and datediff(HH,PayTime,Convert(datetime,'" +
                         datetime +
-                        " 18:00:00.000'))=0)),0)十八,isnull(((select SUM(PayMoney) from dbo.xy_order where datediff(HH,PayTime,Convert(datetime,'" +
+                        " 18:00:00.000'))=0)),0)十八,isnull(((select SUM(PayMoney) from dbo.xy_order where OnPay='true' and datediff(HH,PayTime,Convert(datetime,'" +
                         datetime +
-                        " 19:00:00.000'))=0)),0)十九,isnull(((select SUM(PayMoney) from dbo.xy_order where datediff(HH,PayTime,Convert(datetime,'" +
+                        " 19:00:00.000'))=0)),0)十九,isnull(((select SUM(PayMoney) from dbo.xy_order where OnPay='true' and datediff(HH,PayTime,Convert(datetime,'" +
                         datetime +
-                        " 20:00:00.000'))=0)),0)二十,isnull(((select SUM(PayMoney) from dbo.xy_order where datediff(HH,PayTime,Convert(datetime,'" +
+                        " 20:00:00.000'))=0)),0)二十,isnull(((select SUM(PayMoney) from dbo.xy_order where OnPay='true' and datediff(HH,PayTime,Convert(datetime,'" +
                         datetime +
-                        " 21:00:00.000'))=0)),0)二十一,isnull(((select SUM(PayMoney) from dbo.xy_order where datediff(HH,PayTime,Convert(datetime,'" +
+                        " 21:00:00.000'))=0)),0)二十一,isnull(((select SUM(PayMoney) from dbo.xy_order where OnPay='true' and datediff(HH,PayTime,Convert(datetime,'" +
                         datetime +
-                        " 22:00:00.000'))=0)),0)二十二,isnull(((select SUM(PayMoney) from dbo.xy_order where datediff(HH,PayTime,Convert(datetime,'" +
+                        " 22:00:00.000'))=0)),0)二十二,isnull(((select SUM(PayMoney) from dbo.xy_order where OnPay='true' and datediff(HH,PayTime,Convert(datetime,'" +
                         datetime +
-                        " 23:00:00.000'))=0)),0)二十三,isnull(((select SUM(PayMoney) from dbo.xy_order where datediff(HH,PayTime,Convert(datetime,'" +
+                        " 23:00:00.000'))=0)),0)二十三,isnull(((select SUM(PayMoney) from dbo.xy_order where OnPay='true' and datediff(HH,PayTime,Convert(datetime,'" +
                         datetime +
                         " 00:00:00.000'))=0)),0)二十四");
                 }
@@ -264,34 +265,34 @@ namespace com.ixvavia.database
             else
             {
                 // Reached when gamename or servername is null. The SQL text is the same as the
-                // branch above, so a null id and a "-1" id give the same whole-table report. Only
+                // branch above, so a null id and a "-1" id give the same all-games report. Only
                 // datetime affects the result here. A null datetime turns into an empty string in
                 // the concatenation, leaving just " H:00:00.000" for SQL Server to convert.
                 return GetDataSet(
-                "select isnull(((select SUM(PayMoney) from dbo.xy_order where datediff(HH,PayTime,Convert(datetime,'" +
-                datetime + " 1:00:00.000'))=0)),0)一,isnull(((select SUM(PayMoney) from dbo.xy_order where datediff(HH,PayTime,Convert(datetime,'" +
-                datetime + " 2:00:00.000'))=0)),0)二,isnull(((select SUM(PayMoney) from dbo.xy_order where datediff(HH,PayTime,Convert(datetime,'" +
-                datetime + " 3:00:00.000'))=0)),0)三,isnull(((select SUM(PayMoney) from dbo.xy_order where datediff(HH,PayTime,Convert(datetime,'" +
-                datetime + " 4:00:00.000'))=0)),0)四,isnull(((select SUM(PayMoney) from dbo.xy_order where datediff(HH,PayTime,Convert(datetime,'" +
-                datetime + " 5:00:00.000'))=0)),0)五,isnull(((select SUM(PayMoney) from dbo.xy_order where datediff(HH,PayTime,Convert(datetime,'" +
-                datetime + " 6:00:00.000'))=0)),0)六,isnull(((select SUM(PayMoney) from dbo.xy_order where datediff(HH,PayTime,Convert(datetime,'" +
-                datetime + " 7:00:00.000'))=0)),0)七,isnull(((select SUM(PayMoney) from dbo.xy_order where datediff(HH,PayTime,Convert(datetime,'" +
-                datetime + " 8:00:00.000'))=0)),0)八,isnull(((select SUM(PayMoney) from dbo.xy_order where datediff(HH,PayTime,Convert(datetime,'" +
-                datetime + " 9:00:00.000'))=0)),0)九,isnull(((select SUM(PayMoney) from dbo.xy_order where datediff(HH,PayTime,Convert(datetime,'" +
-                datetime + " 10:00:00.000'))=0)),0)十,isnull(((select SUM(PayMoney) from dbo.xy_order where datediff(HH,PayTime,Convert(datetime,'" +
-                datetime + " 11:00:00.000'))=0)),0)十一,isnull(((select SUM(PayMoney) from dbo.xy_order where datediff(HH,PayTime,Convert(datetime,'" +
-                datetime + " 12:00:00.000'))=0)),0)十二,isnull(((select SUM(PayMoney) from dbo.xy_order where datediff(HH,PayTime,Convert(datetime,'" +
-                datetime + " 13:00:00.000'))=0)),0)十三,isnull(((select SUM(PayMoney) from dbo.xy_order where datediff(HH,PayTime,Convert(datetime,'" +
-                datetime + " 14:00:00.000'))=0)),0)十四,isnull(((select SUM(PayMoney) from dbo.xy_order where datediff(HH,PayTime,Convert(datetime,'" +
-                datetime + " 15:00:00.000'))=0)),0)十五,isnull(((select SUM(PayMoney) from dbo.xy_order where datediff(HH,PayTime,Convert(datetime,'" +
-                datetime + " 16:00:00.000'))=0)),0)十六,isnull(((select SUM(PayMoney) from dbo.xy_order where datediff(HH,PayTime,Convert(datetime,'" +
-                datetime + " 17:00:00.000'))=0)),0)十七,isnull(((select SUM(PayMoney) from dbo.xy_order where datediff(HH,PayTime,Convert(datetime,'" +
-                datetime + " 18:00:00.000'))=0)),0)十八,isnull(((select SUM(PayMoney) from dbo.xy_order where datediff(HH,PayTime,Convert(datetime,'" +
-                datetime + " 19:00:00.000'))=0)),0)十九,isnull(((select SUM(PayMoney) from dbo.xy_order where datediff(HH,PayTime,Convert(datetime,'" +
-                datetime + " 20:00:00.000'))=0)),0)二十,isnull(((select SUM(PayMoney) from dbo.xy_order where datediff(HH,PayTime,Convert(datetime,'" +
-                datetime + " 21:00:00.000'))=0)),0)二十一,isnull(((select SUM(PayMoney) from dbo.xy_order where datediff(HH,PayTime,Convert(datetime,'" +
-                datetime + " 22:00:00.000'))=0)),0)二十二,isnull(((select SUM(PayMoney) from dbo.xy_order where datediff(HH,PayTime,Convert(datetime,'" +
-                datetime + " 23:00:00.000'))=0)),0)二十三,isnull(((select SUM(PayMoney) from dbo.xy_order where datediff(HH,PayTime,Convert(datetime,'" +
+                "select isnull(((select SUM(PayMoney) from dbo.xy_order where OnPay='true' and datediff(HH,PayTime,Convert(datetime,'" +
+                datetime + " 1:00:00.000'))=0)),0)一,isnull(((select SUM(PayMoney) from dbo.xy_order where OnPay='true' and datediff(HH,PayTime,Convert(datetime,'" +
+                datetime + " 2:00:00.000'))=0)),0)二,isnull(((select SUM(PayMoney) from dbo.xy_order where OnPay='true' and datediff(HH,PayTime,Convert(datetime,'" +
+                datetime + " 3:00:00.000'))=0)),0)三,isnull(((select SUM(PayMoney) from dbo.xy_order where OnPay='true' and datediff(HH,PayTime,Convert(datetime,'" +
+                datetime + " 4:00:00.000'))=0)),0)四,isnull(((select SUM(PayMoney) from dbo.xy_order where OnPay='true' and datediff(HH,PayTime,Convert(datetime,'" +
+                datetime + " 5:00:00.000'))=0)),0)五,isnull(((select SUM(PayMoney) from dbo.xy_order where OnPay='true' and datediff(HH,PayTime,Convert(datetime,'" +
+                datetime + " 6:00:00.000'))=0)),0)六,isnull(((select SUM(PayMoney) from dbo.xy_order where OnPay='true' and datediff(HH,PayTime,Convert(datetime,'" +
+                datetime + " 7:00:00.000'))=0)),0)七,isnull(((select SUM(PayMoney) from dbo.xy_order where OnPay='true' and datediff(HH,PayTime,Convert(datetime,'" +
+                datetime + " 8:00:00.000'))=0)),0)八,isnull(((select SUM(PayMoney) from dbo.xy_order where OnPay='true' and datediff(HH,PayTime,Convert(datetime,'" +
+                datetime + " 9:00:00.000'))=0)),0)九,isnull(((select SUM(PayMoney) from dbo.xy_order where OnPay='true' and datediff(HH,PayTime,Convert(datetime,'" +
+                datetime + " 10:00:00.000'))=0)),0)十,isnull(((select SUM(PayMoney) from dbo.xy_order where OnPay='true' and datediff(HH,PayTime,Convert(datetime,'" +
+                datetime + " 11:00:00.000'))=0)),0)十一,isnull(((select SUM(PayMoney) from dbo.xy_order where OnPay='true' and datediff(HH,PayTime,Convert(datetime,'" +
+                datetime + " 12:00:00.000'))=0)),0)十二,isnull(((select SUM(PayMoney) from dbo.xy_order where OnPay='true' and datediff(HH,PayTime,Convert(datetime,'" +
+                datetime + " 13:00:00.000'))=0)),0)十三,isnull(((select SUM(PayMoney) from dbo.xy_order where OnPay='true' and datediff(HH,PayTime,Convert(datetime,'" +
+                datetime + " 14:00:00.000'))=0)),0)十四,isnull(((select SUM(PayMoney) from dbo.xy_order where OnPay='true' and datediff(HH,PayTime,Convert(datetime,'" +
+                datetime + " 15:00:00.000'))=0)),0)十五,isnull(((select SUM(PayMoney) from dbo.xy_order where OnPay='true' and datediff(HH,PayTime,Convert(datetime,'" +
+                datetime + " 16:00:00.000'))=0)),0)十六,isnull(((select SUM(PayMoney) from dbo.xy_order where OnPay='true' and datediff(HH,PayTime,Convert(datetime,'" +
+                datetime + " 17:00:00.000'))=0)),0)十七,isnull(((select SUM(PayMoney) from dbo.xy_order where OnPay='true' and datediff(HH,PayTime,Convert(datetime,'" +
+                datetime + " 18:00:00.000'))=0)),0)十八,isnull(((select SUM(PayMoney) from dbo.xy_order where OnPay='true' and datediff(HH,PayTime,Convert(datetime,'" +
+                datetime + " 19:00:00.000'))=0)),0)十九,isnull(((select SUM(PayMoney) from dbo.xy_order where OnPay='true' and datediff(HH,PayTime,Convert(datetime,'" +
+                datetime + " 20:00:00.000'))=0)),0)二十,isnull(((select SUM(PayMoney) from dbo.xy_order where OnPay='true' and datediff(HH,PayTime,Convert(datetime,'" +
+                datetime + " 21:00:00.000'))=0)),0)二十一,isnull(((select SUM(PayMoney) from dbo.xy_order where OnPay='true' and datediff(HH,PayTime,Convert(datetime,'" +
+                datetime + " 22:00:00.000'))=0)),0)二十二,isnull(((select SUM(PayMoney) from dbo.xy_order where OnPay='true' and datediff(HH,PayTime,Convert(datetime,'" +
+                datetime + " 23:00:00.000'))=0)),0)二十三,isnull(((select SUM(PayMoney) from dbo.xy_order where OnPay='true' and datediff(HH,PayTime,Convert(datetime,'" +
                 datetime + " 00:00:00.000'))=0)),0)二十四");
             }
         }
