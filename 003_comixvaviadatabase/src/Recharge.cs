@@ -461,11 +461,8 @@ namespace com.ixvavia.database
             IList<xy_Recharge_Bl> fl=  GetDatas<xy_Recharge_Bl>("xy_Recharge_Bl", pagesize, index, " where  " + wheres + "", out count);
             for (int i = 0; i < fl.Count; i++)
             {
-                string wheres2 = "1=1 and Spread_ID= '" + fl[i].UserID + "' ";
-                if (userid != "0" && userid != "")
-                {
-                    wheres2 += " and Spread_ID= '" + EscapeSql(userid) + "'";
-                }
+                string wheres2 = "1=1 ";
+                wheres2 += " and Spread_ID= '" + fl[i].UserID + "'";
                 if (addstart.HasValue)
                 {
                     wheres2 += " and datetime >= '" + addstart.Value + "' ";

@@ -1134,11 +1134,8 @@ namespace com.ixvavia.database
             IList<com.ixvavia.model.tg_Recharge_Bl> list = GetDatas<com.ixvavia.model.tg_Recharge_Bl>("tg_Recharge_Bl", pagesize, index, " where  " + where0, out count);
             for (int k = 0; k < list.Count; k++)
             {
-                string where = "1=1 and Spread_ID= '" + list[k].UserID + "' ";
-                if (userid != "0" && userid != "")
-                {
-                    where = where + " and Spread_ID= '" + userid + "'";
-                }
+                string where = "1=1 ";
+                where = where + " and Spread_ID= '" + list[k].UserID + "'";
                 if (addstart != null)
                 {
                     where += " and datetime >= '" + addstart.Value + "' ";
