@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Text.RegularExpressions;
 using com.ixvavia.games.engine;
@@ -100,6 +101,15 @@ namespace BackEnd.Tests
             Assert.Equal("-255", Ret(Get("/test.html?cmd=user")));
             Assert.Equal("-255", Ret(Get("/test.html?cmd=card")));
             Assert.Equal("error : 未定义cmd命令!", Ret(Get("/test.html?cmd=start")));
+        }
+
+        // Pages served at the same time each show their own command's result.
+        [Fact]
+        public void TestPagesServedTogetherShowEachItsOwnResult()
+        {
+            var cmds = Enumerable.Range(0, 400).Select(i => i % 2 == 0 ? "pay" : "user").ToArray();
+            var rets = cmds.AsParallel().AsOrdered().WithDegreeOfParallelism(16).Select(c => Ret(Get("/test.html?cmd=" + c))).ToArray();
+            Assert.Equal(cmds.Select(c => c == "pay" ? "0.0" : "-255"), rets);
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Web;
 
 namespace web.Code
 {
@@ -7,7 +8,16 @@ namespace web.Code
     /// </summary>
     internal static class ConfigKey
     {
-        static Dictionary<string, object> kv = new Dictionary<string, object>();
+        // One set per request (HttpContext.Items), so that concurrent pages neither share nor corrupt it.
+        static Dictionary<string, object> kv
+        {
+            get
+            {
+                var items = HttpContext.Current.Items;
+                if (items["ConfigKey"] == null) items["ConfigKey"] = new Dictionary<string, object>();
+                return (Dictionary<string, object>)items["ConfigKey"];
+            }
+        }
 
         internal static Dictionary<string, object> Keys { get { return kv; } }
 
