@@ -379,6 +379,27 @@ namespace BackEnd.Tests
             Assert.True(Unpaid(Row(b, orderId)));
         }
 
+        // A paid Sy86pay notification completes the order as the other game-key callbacks do, so the member's agent
+        // (set by the back office's user_edit) gets the order in its recharge list.
+        [Fact]
+        public void SignedSy86payNotificationOfAPaymentCreditsTheMembersAgent()
+        {
+            string name, orderId;
+            var b = Member(out name);
+            string id = Regex.Match(b.Get("/user/face.html"), "user_face(\\d+)\\.jpg").Groups[1].Value;
+            var admin = new SiteBrowser();
+            Assert.Equal("200", admin.AdminLogin());
+            Assert.Equal("200", admin.Cmd(BackOfficeTests.Fields("user_edit", "user_id", id, "Group", "1", "nickName", name,
+                "Birthday", "2000-01-01", "spread_user", "cpxagent")));
+            GameOrder(b, name, out orderId);
+            Assert.Equal("success", new SiteBrowser().Post("/api/sy86pay_callback.ashx", "oid", orderId, "paymoney", "10", "status", "1",
+                "time", "1", "type", "T", "sign", Md5(orderId + "test-port-info5" + "1" + "1" + "10")));
+            Assert.Equal("已完结", Row(b, orderId)["Staus"]);
+            var agent = new SiteBrowser();
+            Assert.Equal("200", agent.SignIn("cpxagent", "agent888", "cpx_login"));
+            Assert.Contains("<td>" + orderId + "</td>", agent.Get("/cpx/recharge.html"));
+        }
+
         [Fact]
         public void BadlySignedSwiftPassXmlNotificationIsRefused()
         {

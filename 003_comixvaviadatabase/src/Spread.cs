@@ -448,6 +448,7 @@ namespace com.ixvavia.database
             string script = string.Format("update xy_Spread_Admin set SpreadID= '{0}' where UserID = {1} ; ", (baseId ?? "").Replace("'", "''"), uid);
             General gen = new General();
             gen.EngineSql(script);
+            XY.Cache.Delete(XY.MD5("select * from xy_Spread_Admin where UserID= " + uid));
             return 200;
         }
         public void SpreadUserBaseAdd(int uid, int baseId, string username)
@@ -475,6 +476,7 @@ namespace com.ixvavia.database
                 op.ID = su.ID;
                 Update(op); 
             }
+            XY.Cache.Delete(XY.MD5("select * from xy_Spread_Admin where UserID= " + uid));
         }
         #endregion
 

@@ -458,6 +458,7 @@ namespace com.ixvavia.database
 
             var xy = new General();
             xy.EngineSql(strsql);
+            XY.Cache.Delete(XY.MD5("select * from tg_Spread_Admin where UserID= " + uid));
             return 200;
         }
 
@@ -487,6 +488,7 @@ namespace com.ixvavia.database
                 model.ID = query.ID;
                 Update(model);
             }
+            XY.Cache.Delete(XY.MD5("select * from tg_Spread_Admin where UserID= " + uid));
 
         }
 

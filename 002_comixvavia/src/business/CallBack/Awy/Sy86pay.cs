@@ -54,6 +54,7 @@ namespace com.ixvavia.business.CallBack.Awy
                 ShowMessage("支付失败", type, oid, context.Response);
                 return;
             }
+            new PayComplete().OrderComplete(od);
             var ip = XY.ClientIp;
             od.OnPay = true;
             od.PayIp = ip;
