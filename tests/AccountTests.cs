@@ -392,7 +392,16 @@ namespace BackEnd.Tests
             Assert.Equal("200", b.Do("posttype", "phonevalidation", "uMobile_Card", phone, "uMobile_RealName", code));
             Assert.Contains("name=\"u_mobile\" value=\"" + phone + "\"", b.Get("/user/document.html"));
             Assert.Equal("您已经绑定了手机!", b.Post("/api/sendvalidationcode.ashx", "phone", phone, "type", "phonevalidation"));
+            string other, otherPwd;
+            var o = Member(out other, out otherPwd);
             Assert.Equal("200", b.Post("/api/sendvalidationcode.ashx", "phone", phone, "type", "phonevalidation_ag"));
+            // the checked code opens the next step (phonevalidation_ag2) for this member only
+            code = Regex.Match(SmsLog(), "(?s).*ntext=Code%20to%20check%20your%20bound%20phone%3A%20(\\d+)&numbers=" + phone + "&").Groups[1].Value;
+            Assert.Equal("200", b.Do("posttype", "phonevalidation_ag", "uMobile_Card", phone, "uMobile_RealName", code));
+            o.Get("/user/phonevalidation_ag2.html");
+            Assert.Equal("/user/phonevalidation_ag.html", o.Location);
+            b.Get("/user/phonevalidation_ag2.html");
+            Assert.Equal(200, b.Status);
         }
 
         // The phone page's own flow (User.SendCode / BindPhone, sms_phonelog -> sms_bindPhone): the code goes to the

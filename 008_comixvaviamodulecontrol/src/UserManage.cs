@@ -260,13 +260,13 @@ namespace com.ixvavia.modulecontrol
             }
             else if (template_page == "phonevalidation_ag2")
             {
-                object u = XY.Cache.Get(XY.MD5("cx1058987xc455x7c7455xc78xc45"));
+                object u = context.Application[XY.MD5("cx1058987xc455x7c7455xc78xc45" + LoginAccount.LoginUser.ID)];
                 if (u == null)
                 {
                     context.Response.Redirect("phonevalidation_ag.html");
                     return;
                 }
-                XY.Cache.Delete(XY.MD5("cx1058987xc455x7c7455xc78xc45"));//删除
+                context.Application.Remove(XY.MD5("cx1058987xc455x7c7455xc78xc45" + LoginAccount.LoginUser.ID));//删除
 
             }
 

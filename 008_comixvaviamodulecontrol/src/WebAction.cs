@@ -857,7 +857,7 @@ namespace com.ixvavia.modulecontrol
 				string rtnText = new SMS_Manage().PostValtate2(coll["uMobile_Card"], coll["uMobile_RealName"]);
 				if (rtnText == "200")
 				{
-					XY.Cache.Add(XY.MD5("cx1058987xc455x7c7455xc78xc45"), "3310101");
+					contxt.Application[XY.MD5("cx1058987xc455x7c7455xc78xc45" + Account.LoginUser.ID)] = "3310101";
 				}
 				contxt.Response.Write(rtnText);
 				break;

@@ -721,7 +721,7 @@ namespace com.ixvavia.modulecontrol
                     if (rtcode2 == "200")
                     {
 
-                        XY.Cache.Add(XY.MD5("cx1058987xc455x7c7455xc78xc45"), "3310101");
+                        contxt.Application[XY.MD5("cx1058987xc455x7c7455xc78xc45" + Account.LoginUser.ID)] = "3310101";
                     }
                     contxt.Response.Write(rtcode2);
                     break;
