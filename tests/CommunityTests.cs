@@ -233,7 +233,10 @@ namespace BackEnd.Tests
         public void redeeming_needs_a_login()
         {
             var b = new SiteBrowser();
-            Assert.Contains("<p class=\"msg\">UnLogin</p>", b.Get("/shop/ch/" + ProductId(b, "gift12") + "/succ.html"));
+            string id = ProductId(b, "gift12");
+            Assert.Contains("<p class=\"msg\">UnLogin</p>", b.Get("/shop/ch/" + id + "/succ.html"));
+            b.Get("/shop/selectadd/" + id + ".html"); // the address choice before a redemption
+            Assert.Equal("/login.html", b.Location);
         }
 
         [Fact]

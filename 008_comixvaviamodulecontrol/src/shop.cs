@@ -67,6 +67,11 @@ namespace com.ixvavia.modulecontrol
             //地址选择 
             if (Regex.IsMatch(requestPath, selectadd, RegexOptions.IgnoreCase))
             {
+                if (Account.LoginUser == null)
+                {
+                    context.Response.Redirect("/login.html");
+                    return;
+                }
                 int count;
                 var user = new User().GetUserByAccount(Account.LoginUser.Account);
                 IList<xy_sendaddress> xy_sendaddresss = new sendaddress().GetAdd(3,0,out count,user.ID);
