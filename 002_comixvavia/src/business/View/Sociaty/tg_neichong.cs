@@ -212,7 +212,6 @@ namespace com.ixvavia.business.View.Sociaty
 		}
 		public string QuanPass(string aid)
 		{
-			IDataBase dataBase = EngineFactory.CreateEngine();
 			string[] array = aid.Split(new char[]
 			{
 				','
@@ -220,24 +219,15 @@ namespace com.ixvavia.business.View.Sociaty
 			string text = "";
 			for (int i = 0; i < array.Length - 1; i++)
 			{
-				string safeId = array[i].Replace("'", "''");
-				string sql = string.Concat(new string[]
-				{
-					"if exists (select * from xy_order where OrderId ='",
-					safeId,
-					"' and Staus='发放中') update xy_order set Staus='已发放' where OrderId ='",
-					safeId,
-					"'"
-				});
-				int num = dataBase.Update(sql);
-				if (num < 0)
+				string passed = this.Pass(new NameValueCollection { { "evid", array[i] } });
+				if (!passed.EndsWith("发放成功。<br/>"))
 				{
 					text = text + array[i] + ",";
 				}
 			}
 			if (text.Length > 0)
 			{
-				return "全部通过操作完成。 " + text + "已经审核操作通过或作废的不能进行通过操作。";
+				return "全部通过操作完成。 " + text + "未发放：已经审核操作通过或作废的不能进行通过操作，或游戏发放失败。";
 			}
 			return "全部通过操作完成。 ";
 		}
