@@ -280,12 +280,13 @@ public IList<T> GetDatas1<T>(string tableName, int pageSize, int pageIndex, stri
         }
         public IList<xy_users> Seach(string account, string ID, string name, string state, DateTime? start, DateTime? end, string user_select_group, int size, int index, out int count)
         {
-            string sql = " where [isdelete]=0 and [state]= " + 200 + " ";
+            string sql = " where [isdelete]=0 " + (string.IsNullOrEmpty(state) ? "and [state]= " + 200 + " " : "");
             if (!string.IsNullOrEmpty(account))
             {
                 string f = "or";
                 account = account.Replace("，", ",");
                 string[] arr = account.Split(',');
+                sql += " and (1=1 ";
                 for (int i = 0; i < arr.Count(); i++)
                 {
                     if (i == 0)
@@ -295,6 +296,7 @@ public IList<T> GetDatas1<T>(string tableName, int pageSize, int pageIndex, stri
                     if (arr[i].ToString() != "")
                         sql += f + "[Account] like '%" + EscapeSql(arr[i]) + "%' ";
                 }
+                sql += ") ";
             }
             if (!string.IsNullOrEmpty(user_select_group) && user_select_group != "-1")
             {
@@ -311,6 +313,7 @@ public IList<T> GetDatas1<T>(string tableName, int pageSize, int pageIndex, stri
                 string f = "or";
                 name = name.Replace("，", ",");
                 string[] arr = name.Split(',');
+                sql += " and (1=1 ";
                 for (int i = 0; i < arr.Count(); i++)
                 {
                     if (i == 0)
@@ -320,6 +323,7 @@ public IList<T> GetDatas1<T>(string tableName, int pageSize, int pageIndex, stri
                     if (arr[i].ToString() != "")
                         sql += f + " [name] like '%" + EscapeSql(arr[i]) + "%' ";
                 }
+                sql += ") ";
             }
             if (!string.IsNullOrEmpty(state))
             {
