@@ -239,7 +239,7 @@ namespace com.ixvavia.database
 
             if (strwhere.Trim() != "")
             {
-                IList<xy_configuration> list = GetDatas2<xy_configuration>("select * from xy_configuration where='" + strwhere.Replace("'", "''") + "'");
+                IList<xy_configuration> list = GetDatas2<xy_configuration>("select * from xy_configuration where [Key]='" + strwhere.Replace("'", "''") + "'");
                 if (list.Count > 0)
                 {
                     return list[0];
