@@ -36,13 +36,21 @@ namespace com.ixvavia.database
 	            {
                     pageIndex = 1;
 	            }
-            string key = XY.MD5(string.Format(@"select top {0} a.* from(select ROW_NUMBER() OVER (order by {1} desc) as row,* from {2} {3})a where a.row >( {4} * ({5}-1))", pageSize, "ID", tableName, whereAndOrderby, pageSize, pageIndex));
+            string whereSql = whereAndOrderby ?? "";
+            string orderbySql = "ID desc";
+            int orderIndex = whereSql.LastIndexOf("order by", StringComparison.OrdinalIgnoreCase);
+            if (orderIndex >= 0)
+            {
+                orderbySql = whereSql.Substring(orderIndex + 8);
+                whereSql = whereSql.Substring(0, orderIndex);
+            }
+            string key = XY.MD5(string.Format(@"select top {0} a.* from(select ROW_NUMBER() OVER (order by {1}) as row,* from {2} {3})a where a.row >( {4} * ({5}-1))", pageSize, orderbySql, tableName, whereSql, pageSize, pageIndex));
             string keyCount = key + "_count";
             object data = XY.Cache.Get(key);
             if (data == null)
             {
-                var  SQL = string.Format(@"select top {0} a.* from(select ROW_NUMBER() OVER (order by {1} desc) as row,* from {2} {3})a where a.row >( {4} * ({5}-1))", pageSize, "ID", tableName, whereAndOrderby, pageSize, pageIndex);
-                string CountSql = string.Format(@"select count(*) from {0} {1}", tableName, whereAndOrderby);
+                var  SQL = string.Format(@"select top {0} a.* from(select ROW_NUMBER() OVER (order by {1}) as row,* from {2} {3})a where a.row >( {4} * ({5}-1))", pageSize, orderbySql, tableName, whereSql, pageSize, pageIndex);
+                string CountSql = string.Format(@"select count(*) from {0} {1}", tableName, whereSql);
                 DataTable table = _engine.Query(SQL);
                 DataTable countTable = _engine.Query(CountSql);
                 try
