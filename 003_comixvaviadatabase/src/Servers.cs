@@ -517,9 +517,7 @@ namespace com.ixvavia.database
         public IList<cynelios> GetUrlByGid(int gid,int pagesize, out int count)
         {
             string wheresql = " where isdelete=0 and  GameId=" + gid ;
-            // pagesize is also used as the page index; for example pagesize 5 returns ranks 21 to
-            // 25.
-            return GetDatas<cynelios>("cynelios", pagesize, pagesize, wheresql, out count);
+            return GetDatas<cynelios>("cynelios", pagesize, 1, wheresql, out count);
 
         }
         /// <summary>
