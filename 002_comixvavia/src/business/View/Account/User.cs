@@ -1602,7 +1602,7 @@ namespace com.ixvavia.business.View.Account
         {
             xy_users user = GetUserByAccount(username);
 
-            user.Password = password;
+            user.Password = Account.CreatePassword(password);
             UpdateUserInfo(user, null);
             HttpContext.Current.Response.Redirect("/message-43.html");
         }
