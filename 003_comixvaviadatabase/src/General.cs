@@ -17,20 +17,31 @@ namespace com.ixvavia.database
     {
         private readonly IDataBase _engine = EngineFactory.CreateEngine();
 
+        /// <summary>
+        /// Splits a trailing "order by" clause off a paged list's whereAndOrderby: returns the filter, which goes into
+        /// the derived table and the count, and gives the order for ROW_NUMBER (ID desc when there is none).
+        /// </summary>
+        internal static string SplitOrderBy(string whereAndOrderby, out string orderbySql)
+        {
+            string whereSql = whereAndOrderby ?? "";
+            orderbySql = "ID desc";
+            int orderIndex = whereSql.LastIndexOf("order by", StringComparison.OrdinalIgnoreCase);
+            if (orderIndex < 0)
+            {
+                return whereSql;
+            }
+            orderbySql = whereSql.Substring(orderIndex + 8);
+            return whereSql.Substring(0, orderIndex);
+        }
+
         public virtual IList<T> GetDatas<T>(string tableName, int pageSize, int pageIndex, string whereAndOrderby, out int count) where T : IModelContext
         {
             if (pageIndex <= 0)
             {
                 pageIndex = 1;
             }
-            string whereSql = whereAndOrderby ?? "";
-            string orderbySql = "ID desc";
-            int orderIndex = whereSql.LastIndexOf("order by", StringComparison.OrdinalIgnoreCase);
-            if (orderIndex >= 0)
-            {
-                orderbySql = whereSql.Substring(orderIndex + 8);
-                whereSql = whereSql.Substring(0, orderIndex);
-            }
+            string orderbySql;
+            string whereSql = General.SplitOrderBy(whereAndOrderby, out orderbySql);
             string SQL = string.Format(@"select top {0} a.* from(select ROW_NUMBER() OVER (order by {1}) as row,* from {2} {3})a where a.row >( {4} * ({5}-1))", pageSize, orderbySql, tableName, whereSql, pageSize, pageIndex);
             SQL = SecuritySql.Security(SQL, "General.GetDatas<T> paged");
             string key = XY.MD5(SQL);

@@ -36,14 +36,8 @@ namespace com.ixvavia.database
 	            {
                     pageIndex = 1;
 	            }
-            string whereSql = whereAndOrderby ?? "";
-            string orderbySql = "ID desc";
-            int orderIndex = whereSql.LastIndexOf("order by", StringComparison.OrdinalIgnoreCase);
-            if (orderIndex >= 0)
-            {
-                orderbySql = whereSql.Substring(orderIndex + 8);
-                whereSql = whereSql.Substring(0, orderIndex);
-            }
+            string orderbySql;
+            string whereSql = General.SplitOrderBy(whereAndOrderby, out orderbySql);
             string key = XY.MD5(string.Format(@"select top {0} a.* from(select ROW_NUMBER() OVER (order by {1}) as row,* from {2} {3})a where a.row >( {4} * ({5}-1))", pageSize, orderbySql, tableName, whereSql, pageSize, pageIndex));
             string keyCount = key + "_count";
             object data = XY.Cache.Get(key);
