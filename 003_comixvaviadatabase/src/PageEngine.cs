@@ -53,7 +53,9 @@ namespace com.ixvavia.database
                 pageIndex = 1;
             }
 
-            string sqlSource = string.Format("select top {0} a.* from(select ROW_NUMBER() OVER (order by {1} desc) as row,* from {2} {3})a where a.row >( {4} * ({5}-1)) order by a.row", pageSize, "ID", tableName, whereAndOrderby, pageSize, pageIndex);
+            string orderbySql;
+            string whereSql = General.SplitOrderBy(whereAndOrderby, out orderbySql);
+            string sqlSource = string.Format("select top {0} a.* from(select ROW_NUMBER() OVER (order by {1}) as row,* from {2} {3})a where a.row >( {4} * ({5}-1)) order by a.row", pageSize, orderbySql, tableName, whereSql, pageSize, pageIndex);
             string path = XY.MD5(sqlSource);//MD5
             string counts = path + "_count";
             object list = XY.Cache.Get(path);
@@ -62,7 +64,7 @@ namespace com.ixvavia.database
             {
 
 
-                string countSql = string.Format("select count(*) from {0} {1}", tableName, whereAndOrderby);
+                string countSql = string.Format("select count(*) from {0} {1}", tableName, whereSql);
                 DataTable dt = _engine.Query(sqlSource);
                 DataTable dtAll = _engine.Query(countSql);
 

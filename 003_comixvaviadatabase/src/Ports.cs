@@ -37,7 +37,9 @@ namespace com.ixvavia.database
             {
                 pageIndex = 1;
             }
-            string searchSql = string.Format(@"select top {0} a.* from(select ROW_NUMBER() OVER (order by {1} desc) as row,* from {2} {3})a where a.row >( {4} * ({5}-1))", pageSize, "ID",tableName, whereAndOrderby, pageSize, pageIndex);         
+            string orderbySql;
+            string whereSql = General.SplitOrderBy(whereAndOrderby, out orderbySql);
+            string searchSql = string.Format(@"select top {0} a.* from(select ROW_NUMBER() OVER (order by {1}) as row,* from {2} {3})a where a.row >( {4} * ({5}-1))", pageSize, orderbySql, tableName, whereSql, pageSize, pageIndex);         
             string id = XY.MD5(searchSql);
             string countId = id + "_count"; 
 
@@ -45,7 +47,7 @@ namespace com.ixvavia.database
             object obj = XY.Cache.Get(id);
             if (obj == null)
             {
-                string countSql = string.Format(@"select count(*) from {0} {1}", tableName, whereAndOrderby);
+                string countSql = string.Format(@"select count(*) from {0} {1}", tableName, whereSql);
                 DataTable ds =_engine.Query(searchSql);
                 DataTable countDs =_engine.Query(countSql);
                 try

@@ -48,7 +48,9 @@ namespace com.ixvavia.database
            where T : IModelContext
         {
             if (pageIndex <= 0) pageIndex = 1;
-            string sql = string.Format("select top {0} a.* from(select ROW_NUMBER() OVER (order by {1} desc) as row,* from {2} {3})a where a.row >( {4} * ({5}-1))", pageSize, "ID", tableName, whereAndOrderby, pageSize, pageIndex);
+            string orderbySql;
+            string whereSql = General.SplitOrderBy(whereAndOrderby, out orderbySql);
+            string sql = string.Format("select top {0} a.* from(select ROW_NUMBER() OVER (order by {1}) as row,* from {2} {3})a where a.row >( {4} * ({5}-1))", pageSize, orderbySql, tableName, whereSql, pageSize, pageIndex);
 
             //设置缓存KEy为sql
             string md5sql1 = XY.MD5(sql);
@@ -59,7 +61,7 @@ namespace com.ixvavia.database
             object result = XY.Cache.Get(md5sql1);
             if (result == null)
             {
-                string sql_count = string.Format("select count(*) from {0} {1}", tableName, whereAndOrderby);
+                string sql_count = string.Format("select count(*) from {0} {1}", tableName, whereSql);
 
                 DataTable table = this._engine.Query(sql);
                 DataTable table_count = this._engine.Query(sql_count);
