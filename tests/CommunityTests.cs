@@ -192,6 +192,11 @@ namespace BackEnd.Tests
             string detail = b.Get("/shop/change/" + id + ".html");
             Assert.Contains("<h1 class=\"pname\">gift12</h1>", detail);
             Assert.Contains("/login.html?turn=/shop/change/" + id + ".html", detail);
+            // a product or a notice that does not exist gives the page without it
+            Assert.DoesNotContain("class=\"pname\"", b.Get("/shop/change/0.html"));
+            Assert.Equal(200, b.Status);
+            b.Get("/shop/article/0.html");
+            Assert.Equal(200, b.Status);
         }
 
         [Fact]

@@ -174,7 +174,8 @@ namespace com.ixvavia.modulecontrol
                 string pathId = requestPath.Replace("/shop/change/", "").Replace(".html", "");
                 int id = XY.ToInt(pathId);
                 xy_product xy_products = new product().GetProduct(id);
-                xy_products.pIntroduce = sdk.UnHtml(xy_products.pIntroduce);//去除HTML标记
+                if (xy_products != null)
+                    xy_products.pIntroduce = sdk.UnHtml(xy_products.pIntroduce);//去除HTML标记
                 template.Put("product", xy_products);
                 template.Show("change.svt");
 
@@ -525,7 +526,8 @@ namespace com.ixvavia.modulecontrol
             {
                 int id = XY.ToInt(requestPath.Replace("/shop/article/", "").Replace(".html", ""));
                 xy_ShopArticle xy_ShopArticles = new ShopArticle().GetArticles(id);
-                xy_ShopArticles.Html = sdk.UnHtml(xy_ShopArticles.Html);//去除HTML标记
+                if (xy_ShopArticles != null)
+                    xy_ShopArticles.Html = sdk.UnHtml(xy_ShopArticles.Html);//去除HTML标记
                 template.Put("article", xy_ShopArticles);
                 template.Put("group", new pCategory().GetGroup());
 
