@@ -305,8 +305,8 @@ public IList<T> GetDatas1<T>(string tableName, int pageSize, int pageIndex, stri
             if (!string.IsNullOrEmpty(ID))
             {
                 ID = ID.Replace("，", ",");
-                ID = Regex.Replace(ID, "[^0-9,]", "");
-                sql += " and [ID] in (" + ID + ")";
+                ID = string.Join(",", Regex.Replace(ID, "[^0-9,]", "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries));
+                sql += " and [ID] in (" + (ID == "" ? "0" : ID) + ")";
             }
             if (!string.IsNullOrEmpty(name))
             {
